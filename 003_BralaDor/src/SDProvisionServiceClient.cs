@@ -1,0 +1,164 @@
+using System;
+using System.ServiceModel;
+using System.Xml;
+using System.Security.Principal;
+
+namespace BralaDor
+{
+    /// <summary>
+    /// Multiple concurrency without the synchronization context lets notifications run on service
+    /// threads, possibly at once, so event handlers must marshal UI work themselves.
+    /// </summary>
+    [CallbackBehavior(ConcurrencyMode = ConcurrencyMode.Multiple,
+        UseSynchronizationContext = false)]
+    public class SDProvisionServiceClient : SmClientChannelBase, SDDRInterfaces.SDProvision_DeprecatedCallback, IDisposable
+    {
+        InstanceContext context;
+        private DuplexChannelFactory<SDProvisionServiceChannel> duplexChannelFactory; //is thread save and can be eigther shared or be public visible
+        public SDProvisionServiceChannel channel;
+        protected bool bDisposed;
+        /// <summary>
+        /// Raised for each provisioning notification the service pushes back over the duplex
+        /// channel.
+        /// </summary>
+        public event SDProvisionNotificationDelegate eventProvisionNotification;
+
+        public SDProvisionServiceClient(String svr)
+            : base(svr)
+        {
+            OpenServiceChannel();
+        }
+
+        public override void OpenServiceChannel()
+        {
+            try
+            {
+                context = new System.ServiceModel.InstanceContext(this);
+
+                string spn = string.Format(@"SDProvision_DR/{0}", server);
+                EndpointAddress address = new EndpointAddress(new Uri(string.Format("net.tcp://{0}:{1}/SnapDrive/SDProvision_DR", server, URIConstant.portno())),
+                                            EndpointIdentity.CreateSpnIdentity(spn));
+
+                NetTcpBinding tcpBindingObj = new NetTcpBinding();
+                tcpBindingObj.ReceiveTimeout = TimeSpan.MaxValue;
+                tcpBindingObj.MaxReceivedMessageSize = int.MaxValue;
+
+                XmlDictionaryReaderQuotas dicReaderQuota = new XmlDictionaryReaderQuotas();
+                dicReaderQuota.MaxArrayLength = int.MaxValue;
+                dicReaderQuota.MaxBytesPerRead = int.MaxValue;
+                dicReaderQuota.MaxDepth = int.MaxValue;
+                dicReaderQuota.MaxNameTableCharCount = int.MaxValue;
+                dicReaderQuota.MaxStringContentLength = int.MaxValue;
+                tcpBindingObj.ReaderQuotas = dicReaderQuota;
+
+                // This instance is passed as the callback object, so the service's notifications
+                // reach SDProvisionNotification below.
+                duplexChannelFactory = new DuplexChannelFactory<SDProvisionServiceChannel>(this, tcpBindingObj, address);
+
+                // Delegation lets the service use the caller's Windows identity to reach further
+                // machines.
+                duplexChannelFactory.Credentials.Windows.AllowedImpersonationLevel = TokenImpersonationLevel.Delegation;
+
+                duplexChannelFactory.Open();
+
+                this.channel = duplexChannelFactory.CreateChannel();
+
+                // No client-side time limit; a call returns only when the service answers or the
+                // connection fails.
+                this.channel.OperationTimeout = TimeSpan.MaxValue;
+
+                this.channel.Open();
+
+                return;
+            }
+            catch (System.Exception e)
+            {
+                string msg = string.Format(SMEStrings.StringTable.GetString("SMUIBASELIB_ANERROR_4250"), server);
+
+                // Every open failure is rethrown as SmResult with the server-specific text
+                // prefixed to the original message.
+                SmResult r = new SmResult(e);
+                r.Message = msg + r.Message;
+                throw r;
+            }
+
+        }
+
+
+        public override void CloseServiceChannel()
+        {
+            try
+            {
+                if (null != this.duplexChannelFactory)
+                {
+                    // Closing the duplex factory also ends delivery of further notifications to
+                    // this instance.
+                    this.duplexChannelFactory.Close();
+                    this.duplexChannelFactory = null;
+                }
+                if (null != this.channel)
+                {
+                    this.channel.Close();
+                    this.channel = null;
+                }
+            }
+            catch (System.Exception e)
+            {
+                string msg = string.Format(SMEStrings.StringTable.GetString("SMUIBASELIB_ANERROR_4251"), server);
+
+                // Close failures are built into a message and then dropped, so CloseServiceChannel
+                // never throws.
+                SmResult r = new SmResult(e);
+                r.Message = msg + r.Message;
+            }
+
+            return;
+        }
+
+        #region SDProvisionCallback implementation
+
+        public void SDProvisionNotification(SDDRInterfaces.SDProvisionNotification request)
+        {
+            try
+            {
+                // With no subscriber the notification is dropped; a handler's exception is
+                // swallowed so it never faults the callback back to the service.
+                if (this.eventProvisionNotification != null)
+                {
+                    this.eventProvisionNotification(request);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        #endregion
+
+        #region IDisposable Members
+
+        public void Dispose()
+        {
+            try
+            {
+                // Repeated Dispose calls do nothing; the flag is set in finally so even a failed
+                // close is not retried.
+                if (this.bDisposed)
+                {
+                    return;
+                }
+                this.CloseServiceChannel();
+            }
+            catch (Exception)
+            {
+
+            }
+            finally
+            {
+                this.bDisposed = true;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,21 @@
+using System.Security.Principal;
+
+using SMStrings;
+using SMESTRINGS;
+using SMHelpers;
+using SMBCInterfaces;
+
+namespace SMBCCommonLib
+{
+    /// <summary>
+    /// Has no members apart from an empty constructor.
+    /// </summary>
+    public class SMBCNotificationsMgr
+    {
+
+       
+        public SMBCNotificationsMgr()
+        {
+        }
+    }
+}

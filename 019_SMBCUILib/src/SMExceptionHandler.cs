@@ -1,0 +1,55 @@
+using Microsoft.ManagementConsole;
+using SMUIBaseLib;using SMEStrings;
+using System;
+
+namespace SMBCUILib
+{
+    public class SMExceptionHandler
+    {
+        /// <summary>
+        /// Returns only the message. A null exception, or one with no message, yields an empty
+        /// string.
+        /// </summary>
+        public static string FormatException(Exception ex)
+        {
+            string text = string.Empty;
+            if (ex == null)
+            {
+                return text;
+            }
+            if (!string.IsNullOrEmpty(ex.Message))
+            {
+                text += ex.Message;
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// Same as FormatException, but also adds the source and stack trace. Any missing part is
+        /// left out, along with its label.
+        /// </summary>
+        public static string FormatExceptionEx(Exception ex)
+        {
+            string text = string.Empty;
+            if (ex == null)
+            {
+                return text;
+            }
+            if (!string.IsNullOrEmpty(ex.Message))
+            {
+                text += ex.Message;
+            }
+            if (!string.IsNullOrEmpty(ex.Source))
+            {
+                // The localized string supplies the label and separators, and must contain a {0}
+                // placeholder for the value.
+                text += string.Format(StringTable.GetString("SMBCUILIB_SOURCE0N_6"), ex.Source);
+            }
+            if (!string.IsNullOrEmpty(ex.StackTrace))
+            {
+                text += string.Format(StringTable.GetString("SMBCUILIB_STACKTRACE0N_7"), ex.StackTrace);
+            }
+            return text;
+        }
+    }
+}

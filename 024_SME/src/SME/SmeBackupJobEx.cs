@@ -1,0 +1,143 @@
+namespace SME
+{
+    using System;
+    using GaldaLor.SnapManager.SMEServices;
+    using SMFW;
+
+    public class SmeBackupJobEx : SmeJobEx
+    {
+        bool m_bDeleteSnapMgrInstance;
+
+        /// <summary>
+        /// If job setup throws, the base part is disposed before the exception leaves the
+        /// constructor, since the caller never receives the object.
+        /// </summary>
+        public SmeBackupJobEx(SmeBackupInfo backupInfo)
+            : base()
+        {
+            bool success = false;
+            try
+            {
+                SMEJob job = new SMEJob();
+                JobData = job;
+                job.JobType = SMJobType.Backup;
+                JobData.JobStatus = SMJobStatus.NotStarted;
+                job.BackupInput = backupInfo;
+                m_bDeleteSnapMgrInstance = false;
+                success = true;
+            }
+            finally
+            {
+                if (!success)
+                {
+                    base.Dispose(true);
+                }
+            }
+        }
+
+        public override void Execute()
+        {
+        }
+
+        public override void LogJobParameter()
+        {
+        }
+
+        /// <summary>
+        /// Waits on the first running verification child only, whether it is local or remote.
+        /// Returns true when there is none or when an error occurs.
+        /// </summary>
+        public bool WaitIntegrityVerificationToComplete(Int32 timeout)
+        {
+            const bool shouldCast = true;
+            SmeJobClient sMEJobService;
+
+            try
+            {
+                foreach (object o in ChildJobs)
+                {
+                    // The types must match exactly, so subclasses of these types are skipped.
+                    if (o.GetType().Equals(typeof(SmeVerificationJobEx)) == shouldCast)
+                    {
+                        SmeVerificationJobEx iJob = (SmeVerificationJobEx)o;
+                        if (iJob.JobData.JobStatus != SMJobStatus.Running)
+                        {
+                            continue;
+                        }
+                        return iJob.WaitToComplete(timeout);
+                    }
+                    else if (o.GetType().Equals(typeof(SmeJobClient)) == shouldCast)
+                    {
+                        sMEJobService = (SmeJobClient)o;
+                        if (sMEJobService.Job.JobStatus == SMJobStatus.Running)
+                        {
+                            return sMEJobService.WaitToComplete(timeout);
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                return true;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// True when any local or remote verification child is Running or Canceling; errors give
+        /// false.
+        /// </summary>
+        public override bool IsRunningIntegrityVerification
+        {
+            get
+            {
+                const bool shouldCast = true;
+                SmeVerificationJobEx ie;
+                SmeJobClient sMERemoteService = null;
+                ie = null;
+
+                try
+                {
+                    foreach (object verificationJob in ChildJobs)
+                    {
+                        if (verificationJob.GetType().Equals(typeof(SmeVerificationJobEx)) == shouldCast)
+                        {
+                            ie = (SmeVerificationJobEx)verificationJob;
+                            if (ie.JobData.JobStatus == SMJobStatus.Running
+                                || ie.JobData.JobStatus == SMJobStatus.Canceling)
+                            {
+                                return true;
+                            }
+                        }
+                        else if (verificationJob.GetType().Equals(typeof(SmeJobClient)) == shouldCast)
+                        {
+                            sMERemoteService = (SmeJobClient)verificationJob;
+                            if (sMERemoteService.Job.JobStatus == SMJobStatus.Running
+                                || sMERemoteService.Job.JobStatus == SMJobStatus.Canceling)
+                            {
+                                return true;
+                            }
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                finally
+                {
+                    // Only the last child that was inspected is disposed, even when the getter
+                    // returns true; reading this property therefore disposes child jobs.
+                    if (sMERemoteService != null)
+                    {
+                        ((IDisposable)sMERemoteService).Dispose();
+                    }
+                    if (ie != null)
+                    {
+                        ((IDisposable)ie).Dispose();
+                    }
+                }
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+internal class CSmeCOMWrapper
+{
+	public unsafe CSnapMgrServerBase2* m_pImpl;
+
+	public CSmeCOMWrapper()
+	{
+	}
+}

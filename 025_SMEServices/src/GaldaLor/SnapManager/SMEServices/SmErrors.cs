@@ -1,0 +1,84 @@
+using System;
+using System.Diagnostics;
+using System.Runtime;
+using System.ServiceModel;
+using System.Runtime.InteropServices;
+
+namespace GaldaLor.SnapManager.SMEServices
+{
+public class SmErrors
+{
+	public SmErrors()
+	{
+	}
+	/// <summary>
+	/// Always throws a fault except when ex is null, where it returns silently and the caller
+	/// carries on.
+	/// </summary>
+	public static void ProcessException(string src, System.Exception ex)
+	{
+		if (ex==null)
+		{
+			return;
+		}
+
+		SmTrace.Trace(string.Format("{0}: FaultException hr={1:X} {2}", src, Marshal.GetHRForException(ex), ex.Message));
+
+		Type exType = ex.GetType();
+		// Exact type checks: a subclass of COMException or CommunicationException falls to the
+		// final branch instead of its own.
+		if(exType == typeof (Exception))
+		{
+			SmException exSm = new SmException((Exception)ex);
+			throw new FaultException<SmException>(exSm,exSm.Message);
+		}
+		else if (exType == typeof(System.Runtime.InteropServices.COMException))
+		{
+			SmException exSm = new SmException((COMException)ex);
+			throw new FaultException<SmException>(exSm,exSm.Message);
+		}
+		else if(exType==typeof(System.ServiceModel.CommunicationException))
+		{
+			SmException exSm = new SmException((System.ServiceModel.CommunicationException)ex);
+			throw new FaultException<SmException>(exSm,exSm.Message);
+		}
+		else if(exType == typeof(FaultException))
+		{
+			throw ex;
+		}
+		else
+		{
+			SmException exSm = new SmException((ex));
+			throw new FaultException<SmException>(exSm,exSm.Message);
+		}
+	}
+
+	public static void ProcessSmException(string src, SmException ex)
+	{
+		// For this one code the message already on the exception is kept; every other code gets
+		// its text from the error table.
+		const int ErrorCode = -1073474444;
+		int nRetval=ex.ErrorCode;
+		if(nRetval != ErrorCode)
+		{
+			ex.Message=SmeErrors.GetErrorDescription(nRetval);
+		}
+		SmTrace.Trace(string.Format("{0}: SM FaultException hr={1:X} {2}", src, ex.ErrorCode, ex.Message));
+		throw new FaultException<SmException>(ex,ex.Message);
+	}
+
+	/// <summary>
+	/// Used when no exception object is available; the client sees error code -1 and the source
+	/// name.
+	/// </summary>
+	public static void ProcessUnknownException(string src)
+	{
+		SmTrace.Trace(string.Format("{0}: FaultException Unknown", src));
+		SmException exSm = new SmException();
+		exSm.Message = "An unexpected Error occured while processing the Service Request - " + src;
+		exSm.Source = src;
+		exSm.ErrorCode= -1;
+		throw new FaultException<SmException>(exSm, exSm.Message);
+	}
+}
+}

@@ -1,0 +1,9 @@
+using System.Runtime;
+using System.ServiceModel;
+public class SmeJobManagementHost
+{
+    public static bool IsJobManagementEnabled = true;
+    public SmeJobManagementHost()
+    {
+    }
+}
