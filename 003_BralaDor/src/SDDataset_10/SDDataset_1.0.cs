@@ -49,7 +49,7 @@ namespace BralaDor.SDDataset_10 {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=1)]
         [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
-        public BralaDor.SDDataset_10.BackupVersionInfo[] BackupVersions;
+        public BralaDor.BackupVersionInfo[] BackupVersions;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=2)]
         public int Records;
@@ -57,7 +57,7 @@ namespace BralaDor.SDDataset_10 {
         public SDDatasetBackupVersionIterNextResponse() {
         }
         
-        public SDDatasetBackupVersionIterNextResponse(BralaDor.SDDataset_10.SDMessage Message, BralaDor.SDDataset_10.BackupVersionInfo[] BackupVersions, int Records) {
+        public SDDatasetBackupVersionIterNextResponse(BralaDor.SDDataset_10.SDMessage Message, BralaDor.BackupVersionInfo[] BackupVersions, int Records) {
             this.Message = Message;
             this.BackupVersions = BackupVersions;
             this.Records = Records;
@@ -181,12 +181,12 @@ namespace BralaDor.SDDataset_10 {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=1)]
         [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
-        public BralaDor.SDDataset_10.DatasetMemberInfo[] MemberInfo;
+        public BralaDor.DatasetMemberInfo[] MemberInfo;
         
         public SDDatasetMemberIterNextResponse() {
         }
         
-        public SDDatasetMemberIterNextResponse(BralaDor.SDDataset_10.SDMessage Message, BralaDor.SDDataset_10.DatasetMemberInfo[] MemberInfo) {
+        public SDDatasetMemberIterNextResponse(BralaDor.SDDataset_10.SDMessage Message, BralaDor.DatasetMemberInfo[] MemberInfo) {
             this.Message = Message;
             this.MemberInfo = MemberInfo;
         }
@@ -253,12 +253,12 @@ namespace BralaDor.SDDataset_10 {
         [System.Xml.Serialization.XmlArrayItemAttribute(Namespace="http://sdw.example/SnapDrive/Common/v_1.0")]
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=3)]
         [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
-        public BralaDor.SDDataset_10.SnapshotLocator[] PrimarySnapshots;
+        public BralaDor.SnapshotLocator[] PrimarySnapshots;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=4)]
         [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
         [System.Xml.Serialization.XmlArrayItemAttribute(IsNullable=false)]
-        public BralaDor.SDDataset_10.StorageResourceMapping[] StorageResourceMappings;
+        public BralaDor.StorageResourceMapping[] StorageResourceMappings;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=5)]
         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
@@ -267,7 +267,7 @@ namespace BralaDor.SDDataset_10 {
         public SDDatasetBackupConnectRequest() {
         }
         
-        public SDDatasetBackupConnectRequest(string DatasetName, int BackupVersion, int BackupId, BralaDor.SDDataset_10.SnapshotLocator[] PrimarySnapshots, BralaDor.SDDataset_10.StorageResourceMapping[] StorageResourceMappings, string PrefixForVolumeCloneName) {
+        public SDDatasetBackupConnectRequest(string DatasetName, int BackupVersion, int BackupId, BralaDor.SnapshotLocator[] PrimarySnapshots, BralaDor.StorageResourceMapping[] StorageResourceMappings, string PrefixForVolumeCloneName) {
             this.DatasetName = DatasetName;
             this.BackupVersion = BackupVersion;
             this.BackupId = BackupId;
@@ -289,12 +289,12 @@ namespace BralaDor.SDDataset_10 {
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=1)]
         [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
         [System.Xml.Serialization.XmlArrayItemAttribute(IsNullable=false)]
-        public BralaDor.SDDataset_10.StorageResourceMapping[] ConnectedStorageResources;
+        public BralaDor.StorageResourceMapping[] ConnectedStorageResources;
         
         public SDDatasetBackupConnectResponse() {
         }
         
-        public SDDatasetBackupConnectResponse(BralaDor.SDDataset_10.SDMessage Message, BralaDor.SDDataset_10.StorageResourceMapping[] ConnectedStorageResources) {
+        public SDDatasetBackupConnectResponse(BralaDor.SDDataset_10.SDMessage Message, BralaDor.StorageResourceMapping[] ConnectedStorageResources) {
             this.Message = Message;
             this.ConnectedStorageResources = ConnectedStorageResources;
         }
@@ -318,12 +318,12 @@ namespace BralaDor.SDDataset_10 {
         [System.Xml.Serialization.XmlArrayItemAttribute(Namespace="http://sdw.example/SnapDrive/Common/v_1.0")]
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=3)]
         [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
-        public BralaDor.SDDataset_10.SDStorageResource[] AccessPointList;
+        public BralaDor.SDStorageResource[] AccessPointList;
         
         public SDDatasetVSSBackupPrepareRequest() {
         }
         
-        public SDDatasetVSSBackupPrepareRequest(string DatasetName, int BackupVersion, string NodeNameOrId, BralaDor.SDDataset_10.SDStorageResource[] AccessPointList) {
+        public SDDatasetVSSBackupPrepareRequest(string DatasetName, int BackupVersion, string NodeNameOrId, BralaDor.SDStorageResource[] AccessPointList) {
             this.DatasetName = DatasetName;
             this.BackupVersion = BackupVersion;
             this.NodeNameOrId = NodeNameOrId;
@@ -398,11 +398,11 @@ namespace BralaDor.SDDataset_10 {
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=1)]
         [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
         [System.Xml.Serialization.XmlArrayItemAttribute(Namespace="http://sdw.example/SnapDrive/Common/v_1.0")]
-        public BralaDor.SDDataset_10.SDStorageResource[] DatasetAccessPoints;
+        public BralaDor.SDStorageResource[] DatasetAccessPoints;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=2)]
         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
-        public System.Nullable<BralaDor.SDDataset_10.FileSystemType> FileSystemType;
+        public System.Nullable<BralaDor.FileSystemType> FileSystemType;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=3)]
         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
@@ -411,7 +411,7 @@ namespace BralaDor.SDDataset_10 {
         public SDDatasetMemberRemoveRequest() {
         }
         
-        public SDDatasetMemberRemoveRequest(string DatasetName, BralaDor.SDDataset_10.SDStorageResource[] DatasetAccessPoints, System.Nullable<BralaDor.SDDataset_10.FileSystemType> FileSystemType, string VolumeManagerType) {
+        public SDDatasetMemberRemoveRequest(string DatasetName, BralaDor.SDStorageResource[] DatasetAccessPoints, System.Nullable<BralaDor.FileSystemType> FileSystemType, string VolumeManagerType) {
             this.DatasetName = DatasetName;
             this.DatasetAccessPoints = DatasetAccessPoints;
             this.FileSystemType = FileSystemType;
@@ -454,17 +454,17 @@ namespace BralaDor.SDDataset_10 {
         [System.Xml.Serialization.XmlArrayItemAttribute(Namespace="http://sdw.example/SnapDrive/Common/v_1.0")]
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=3)]
         [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
-        public BralaDor.SDDataset_10.SnapshotLocator[] PrimarySnapshots;
+        public BralaDor.SnapshotLocator[] PrimarySnapshots;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=4)]
         [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
         [System.Xml.Serialization.XmlArrayItemAttribute(Namespace="http://sdw.example/SnapDrive/Common/v_1.0", IsNullable=false)]
-        public BralaDor.SDDataset_10.AccessPointSpecification[] AccessPoints;
+        public BralaDor.AccessPointSpecification[] AccessPoints;
         
         public SDDatasetRestoreRequest() {
         }
         
-        public SDDatasetRestoreRequest(string DatasetName, int BackupVersion, int BackupId, BralaDor.SDDataset_10.SnapshotLocator[] PrimarySnapshots, BralaDor.SDDataset_10.AccessPointSpecification[] AccessPoints) {
+        public SDDatasetRestoreRequest(string DatasetName, int BackupVersion, int BackupId, BralaDor.SnapshotLocator[] PrimarySnapshots, BralaDor.AccessPointSpecification[] AccessPoints) {
             this.DatasetName = DatasetName;
             this.BackupVersion = BackupVersion;
             this.BackupId = BackupId;
@@ -513,12 +513,12 @@ namespace BralaDor.SDDataset_10 {
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=3)]
         [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
         [System.Xml.Serialization.XmlArrayItemAttribute(IsNullable=false)]
-        public BralaDor.SDDataset_10.RestoreNewPathParam[] RestoreNewPathParams;
+        public BralaDor.RestoreNewPathParam[] RestoreNewPathParams;
         
         public SDDatasetRestoreNewPathRequest() {
         }
         
-        public SDDatasetRestoreNewPathRequest(string DatasetName, int BackupVersion, int BackupId, BralaDor.SDDataset_10.RestoreNewPathParam[] RestoreNewPathParams) {
+        public SDDatasetRestoreNewPathRequest(string DatasetName, int BackupVersion, int BackupId, BralaDor.RestoreNewPathParam[] RestoreNewPathParams) {
             this.DatasetName = DatasetName;
             this.BackupVersion = BackupVersion;
             this.BackupId = BackupId;
@@ -576,12 +576,12 @@ namespace BralaDor.SDDataset_10 {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://sdw.example/SnapDrive/Dataset/v_1.0", Order=1)]
         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
-        public BralaDor.SDDataset_10.JobResult ResultData;
+        public BralaDor.JobResult ResultData;
         
         public SDDatasetJobResultResponse() {
         }
         
-        public SDDatasetJobResultResponse(BralaDor.SDDataset_10.SDMessage Message, BralaDor.SDDataset_10.JobResult ResultData) {
+        public SDDatasetJobResultResponse(BralaDor.SDDataset_10.SDMessage Message, BralaDor.JobResult ResultData) {
             this.Message = Message;
             this.ResultData = ResultData;
         }

@@ -40,7 +40,7 @@ namespace BralaDor.SDDataset_10 {
         public SDDatasetMemberAddRequest() {
         }
         
-        public SDDatasetMemberAddRequest(string DatasetName, SDStorageResource[] DatasetAccessPoints, BralaDor.SDDataset_10.FileSystemType? FileSystemType, string VolumeManagerType) {
+        public SDDatasetMemberAddRequest(string DatasetName, SDStorageResource[] DatasetAccessPoints, BralaDor.FileSystemType? FileSystemType, string VolumeManagerType) {
             this.DatasetName = DatasetName;
             this.DatasetAccessPoints = DatasetAccessPoints;
             this.FileSystemType = FileSystemType;
@@ -100,7 +100,7 @@ namespace BralaDor.SDDataset_10 {
         public SDDatasetBackupAddRequest() {
         }
         
-        public SDDatasetBackupAddRequest(string DatasetName, int BackupVersion, BralaDor.SDDataset_10.SnapshotLocator[] SnapshotList, string NodeNameOrId) {
+        public SDDatasetBackupAddRequest(string DatasetName, int BackupVersion, BralaDor.SnapshotLocator[] SnapshotList, string NodeNameOrId) {
             this.DatasetName = DatasetName;
             this.BackupVersion = BackupVersion;
             this.SnapshotList = SnapshotList;
@@ -152,12 +152,12 @@ namespace BralaDor.SDDataset_10 {
         /// does not set it.
         /// </summary>
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.storagevendor.example/SnapDrive/Dataset/v_1.0", Order=4)]
-        public BralaDor.SDDataset_10.RetentionType RetentionType;
+        public BralaDor.RetentionType RetentionType;
         
         public SDDatasetBackupRetentionChangeRequest() {
         }
         
-        public SDDatasetBackupRetentionChangeRequest(string DatasetName, int BackupVersion, int BackupId, string NodeNameOrId, BralaDor.SDDataset_10.RetentionType RetentionType) {
+        public SDDatasetBackupRetentionChangeRequest(string DatasetName, int BackupVersion, int BackupId, string NodeNameOrId, BralaDor.RetentionType RetentionType) {
             this.DatasetName = DatasetName;
             this.BackupVersion = BackupVersion;
             this.BackupId = BackupId;
@@ -228,7 +228,7 @@ namespace BralaDor.SDDataset_10 {
         public SDDatasetBackupSnapshotCreateRequest() {
         }
         
-        public SDDatasetBackupSnapshotCreateRequest(string DatasetName, int BackupVersion, string NodeNameOrId, BralaDor.SDDataset_10.SnapshotLocator[] SnapshotList, bool StandAlone, BralaDor.SDDataset_10.FileSystemType? FileSystemType, string VolumeManagerType, bool RequireConsistencyGroup) {
+        public SDDatasetBackupSnapshotCreateRequest(string DatasetName, int BackupVersion, string NodeNameOrId, BralaDor.SnapshotLocator[] SnapshotList, bool StandAlone, BralaDor.FileSystemType? FileSystemType, string VolumeManagerType, bool RequireConsistencyGroup) {
             this.DatasetName = DatasetName;
             this.BackupVersion = BackupVersion;
             this.NodeNameOrId = NodeNameOrId;
@@ -277,12 +277,12 @@ namespace BralaDor.SDDataset_10 {
         public int BackupId;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.storagevendor.example/SnapDrive/Dataset/v_1.0", Order=3)]
-        public BralaDor.SDDataset_10.WhatToDelete WhatToDelete;
+        public BralaDor.WhatToDelete WhatToDelete;
         
         public SDDatasetBackupDeleteRequest() {
         }
         
-        public SDDatasetBackupDeleteRequest(string DatasetName, int BackupVersion, int BackupId, BralaDor.SDDataset_10.WhatToDelete WhatToDelete) {
+        public SDDatasetBackupDeleteRequest(string DatasetName, int BackupVersion, int BackupId, BralaDor.WhatToDelete WhatToDelete) {
             this.DatasetName = DatasetName;
             this.BackupVersion = BackupVersion;
             this.BackupId = BackupId;
@@ -366,7 +366,7 @@ namespace BralaDor.SDDataset_10 {
         public string BackupDescription;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.storagevendor.example/SnapDrive/Dataset/v_1.0", Order=2)]
-        public BralaDor.SDDataset_10.RetentionType RetentionType;
+        public BralaDor.RetentionType RetentionType;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.storagevendor.example/SnapDrive/Dataset/v_1.0", Order=3)]
         public bool ForPropagation;
@@ -374,7 +374,7 @@ namespace BralaDor.SDDataset_10 {
         public SDDatasetBackupStartRequest() {
         }
         
-        public SDDatasetBackupStartRequest(string DatasetName, string BackupDescription, BralaDor.SDDataset_10.RetentionType RetentionType, bool ForPropagation) {
+        public SDDatasetBackupStartRequest(string DatasetName, string BackupDescription, BralaDor.RetentionType RetentionType, bool ForPropagation) {
             this.DatasetName = DatasetName;
             this.BackupDescription = BackupDescription;
             this.RetentionType = RetentionType;
@@ -460,7 +460,7 @@ namespace BralaDor.SDDataset_10 {
         public SDDatasetBackupStatusResponse() {
         }
         
-        public SDDatasetBackupStatusResponse(BralaDor.SDDataset_10.SDMessage Message, BralaDor.SDDataset_10.TransferStatus[] BackupTransferStatus) {
+        public SDDatasetBackupStatusResponse(BralaDor.SDDataset_10.SDMessage Message, BralaDor.TransferStatus[] BackupTransferStatus) {
             this.Message = Message;
             this.BackupTransferStatus = BackupTransferStatus;
         }

@@ -1,3 +1,5 @@
+using SDDRInterfaces; // StorageConnectParams, StorageDisconnectParams, ConnectedStorage, HostInitiatorPorts
+
 namespace BralaDor.SDProvision_10 {
     using System.Xml.Serialization;
 
