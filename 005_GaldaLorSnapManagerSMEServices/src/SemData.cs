@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Xml.Serialization;
-using SMEServices;
 
 namespace GaldaLor.SnapManager.SMEServices {
 	/// <summary>

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Xml.Serialization;
 using SmCommonData;
-using SMEServices;
 using TaskScheduler;
 
 namespace GaldaLor.SnapManager.SMEServices {

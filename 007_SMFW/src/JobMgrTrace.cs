@@ -383,6 +383,36 @@ namespace SMFW
         }
 
         /// <summary>
+        /// Logged at Warning level, with the same layout as the job WriteInfo.
+        /// </summary>
+        public string WriteWarning(string functionName,
+                                     SMJob job,
+                                     string msg)
+        {
+            string logMsg = string.Empty;
+            try
+            {
+                Monitor.Enter(m_lockObject);
+
+                RenewLog();
+
+                logMsg = string.Format("{0}\t{1} : {2:G} Job Object JobID={3} JobStatus={4} Backup={5}, Message={6}",
+                    DateTime.Now, functionName, job.JobType, job.JobID, job.JobStatus, job.BackupName, msg);
+                m_trace.TraceEvent(TraceEventType.Warning, 0, logMsg);
+            }
+            catch (Exception ex)
+            {
+                return logMsg;
+            }
+            finally
+            {
+                Monitor.Exit(m_lockObject);
+            }
+
+            return logMsg;
+        }
+
+        /// <summary>
         /// Logged at Error level, with the same layout as the job WriteInfo.
         /// </summary>
         public string WriteError(string functionName,

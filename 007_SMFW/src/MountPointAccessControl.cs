@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using SmCommonData;
 
 namespace SMFW
 {

@@ -12,7 +12,7 @@ namespace SMFW
     ///   - SM_RESTORE_JOB 
     ///   - SM_VERIFICATION_JOB(it is not required)
     /// </summary>
-    public abstract class SMConcurrentJobMgr : IDisposable
+    public abstract partial class SMConcurrentJobMgr : IDisposable
     {
         /// <summary>
         /// Public and not readonly, so any caller can replace this label for every manager

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Net;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using SysMgmt.Common;
 #endregion
 
 

@@ -341,6 +341,19 @@ namespace SMFW
         }
 
         /// <summary>
+        /// Tells the subscribers (the job manager) that the job has finished with the given status.
+        /// </summary>
+        protected internal void raise_OnJobFinishEvent(object sender, SMJobStatus jobStatus)
+        {
+            JobFinishEventDelegate handler = this.OnJobFinishEvent;
+
+            if (handler != null)
+            {
+                handler(sender, jobStatus);
+            }
+        }
+
+        /// <summary>
         /// notify client event
         /// </summary>
         /// <param name="message"> event message </param>

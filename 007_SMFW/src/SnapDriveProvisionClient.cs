@@ -19,7 +19,8 @@ namespace SMFW
         /// <returns>Mount FlexClone info response</returns>
         public MountFlexCloneInfoResponse[] GetMultiVolumesFlexCloneStatus(string[] mountPoints)
         {
-            MountFlexCloneInfoResponse[] response = null;
+            // No storage agent answers here: an empty list, not null, since callers iterate it.
+            MountFlexCloneInfoResponse[] response = new MountFlexCloneInfoResponse[0];
 
             return response;
         }

@@ -1,4 +1,3 @@
-using std;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;

@@ -1,6 +1,5 @@
 namespace SMHelper
 {
-    using std;
 
     /// <summary>
     /// Holds no members, so it adds no behavior to the namespace.

@@ -83,7 +83,7 @@ namespace SMHelper
 		}
 	}
 
-    public class SMHelper
+    public partial class SMHelper
     {
         public static string IBM = "IBM Corporation";
 

@@ -3,6 +3,6 @@ namespace SMHelper
 	/// <summary>
 	/// This class declares no members.
 	/// </summary>
-	public class SMWin32Adapter
+	public partial class SMWin32Adapter
 	{}
 }

@@ -13,15 +13,15 @@ namespace GaldaLor.SnapManager.FSRServices
 
         private ServiceHost _serviceHost;
         private FsrTrace _fsrTrace;
-        private unsafe FractSpacePolicyMgr* _fsrPolicyMgr;
+        private FractSpacePolicyMgr _fsrPolicyMgr;
 
         /// <summary>
         /// The native policy manager is obtained when the service is constructed, before any
         /// endpoint is opened.
         /// </summary>
-        public unsafe FSRService()
+        public FSRService()
         {
-            _fsrPolicyMgr = Module1.hrf();
+            _fsrPolicyMgr = FractSpacePolicyMgr.GetInstance();
             _fsrTrace = FsrTrace.GetInstance(@"FSRService.log");
         }
         public virtual void OnStart()

@@ -16,7 +16,7 @@ namespace GaldaLor.SnapManager.FSRServices
         {
             // Frees only the array block itself. The strings the array points to are not freed
             // here, and nArraySize is not used.
-            if (wszArray != null) Module1.CoTaskMemFree((void*)wszArray);
+            if (wszArray != null) Marshal.FreeCoTaskMem((IntPtr)wszArray);
         }
         public static unsafe string NativeBSTRToManagedString(ushort* strNative)
         {
@@ -295,7 +295,7 @@ namespace GaldaLor.SnapManager.FSRServices
         /// </summary>
         public static unsafe void CleanUpNativeData(ushort** wszArray, Int32 nArraySize)
         {
-            if (wszArray != null) Module1.CoTaskMemFree((void*)wszArray);
+            if (wszArray != null) Marshal.FreeCoTaskMem((IntPtr)wszArray);
         }
     }
 
