@@ -7,7 +7,7 @@ namespace GalviVio
 {
     public class CCyvovanMshDataDir : IDisposable
     {
-        public CCyvovanMshExchange     Exchange;
+        public CSmeMshExchange     Exchange;
         private string             m_strErr;
         /*-------------------------------------------------ctr-------------------------------------------------*/
         public CCyvovanMshDataDir()
@@ -20,7 +20,7 @@ namespace GalviVio
             // Repeated calls keep the existing helper rather than replacing it.
             if (Exchange == null)
             {
-                Exchange = new CCyvovanMshExchange();
+                Exchange = new CSmeMshExchange();
             }
         }
         public string GetLastMshError()
@@ -31,7 +31,7 @@ namespace GalviVio
         //specific
         private void ReleaseExchange()
         {
-            CCyvovanMshExchange mshCnfg = Exchange;
+            CSmeMshExchange mshCnfg = Exchange;
             if (mshCnfg != null)
             {
                 mshCnfg.Dispose();
