@@ -34,7 +34,7 @@ namespace SMBCInterfaces
 		{
 			try
 			{
-				if (status == SMBCOperationStatus.eSuccessful)
+				if (status == SMBCOperationStatus.eSuccess)
 				{
 					return StringTable.GetString(@"SMBCINTERFACES_SUCCESSFUL_54", cultureDesc);
 				}

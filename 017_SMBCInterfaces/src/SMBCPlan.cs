@@ -514,8 +514,8 @@ namespace SMBCInterfaces
 
                 // The plan counts as standalone DR only when both sites are standalone. A single
                 // standalone site is not enough.
-                if (plan.smSites[0].host.eHostType == SMHostType.Standalone &&
-                    plan.smSites[1].host.eHostType == SMHostType.Standalone)
+                if (plan.smSites[0].host.eHostType == SMHostType.StandAlone &&
+                    plan.smSites[1].host.eHostType == SMHostType.StandAlone)
                     return true;
             }
             catch (Exception)
@@ -541,10 +541,10 @@ namespace SMBCInterfaces
 
                 // An Auto failover plan counts as rehome when either site is standalone. Any other
                 // failover type counts as rehome only if it is MailBoxRehome.
-                if (plan.eFailoverType == SMFailoverType.Auto)
+                if (plan.eFailoverType == SMFailoverType.UnDefined)
                 {
-                    if (plan.smSites[0].host.eHostType == SMHostType.Standalone ||
-                       plan.smSites[1].host.eHostType == SMHostType.Standalone)
+                    if (plan.smSites[0].host.eHostType == SMHostType.StandAlone ||
+                       plan.smSites[1].host.eHostType == SMHostType.StandAlone)
                         return true;
                 }
                 else
@@ -585,13 +585,13 @@ namespace SMBCInterfaces
                         (plan.smSites[0].host.strName.ToLower() == strDestName.ToLower()))
                     {
                         // Then strDestName is for the site 0
-                        if (plan.smSites[0].host.eHostType == SMHostType.Standalone)
+                        if (plan.smSites[0].host.eHostType == SMHostType.StandAlone)
                             return true;
                     }
 
                     if (((plan.smSites[1].appInfo.strAppName.ToLower() == strDestName.ToLower()) ||
                         (plan.smSites[1].host.strName.ToLower() == strDestName.ToLower())) &&
-                        (plan.smSites[1].host.eHostType == SMHostType.Standalone))
+                        (plan.smSites[1].host.eHostType == SMHostType.StandAlone))
                     {
                         // Then strDestName is for the site 1 and the storage is standalone
                         return true;
@@ -602,10 +602,10 @@ namespace SMBCInterfaces
                 {
                     // Check if standalone and one of their names match
                     if (plan.smSites[0].host.strName.ToLower() == strDestName.ToLower() &&
-                        plan.smSites[0].host.eHostType == SMHostType.Standalone)
+                        plan.smSites[0].host.eHostType == SMHostType.StandAlone)
                         return true;
                     if (plan.smSites[1].host.strName.ToLower() == strDestName.ToLower() &&
-                        plan.smSites[1].host.eHostType == SMHostType.Standalone)
+                        plan.smSites[1].host.eHostType == SMHostType.StandAlone)
                         return true;
                 }
 

@@ -240,7 +240,7 @@ namespace SMBCInterfaces
 				{
 					strOpName = StringTable.GetString(@"SMBCINTERFACES_ERROR_52");
 				}
-				else if (status == SmSdOpStatus.NA)
+				else if (status == SmSdOpStatus.NOP)
 				{
 					strOpName = StringTable.GetString(@"SMBCINTERFACES_OPERATIONNOTPER_53");
 				}

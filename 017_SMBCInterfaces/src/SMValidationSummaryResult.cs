@@ -55,7 +55,7 @@ namespace SMBCInterfaces
                 {
                     strDesc = strCheck + "     :   [" + SMEStrings.StringTable.GetString(@"SMBCINTERFACES_ERROR_16",cultureDesc) + "]";
                 }
-                else if (checkResult == SMValidationCheckResult.success)
+                else if (checkResult == SMValidationCheckResult.ok)
                 {
                     strDesc = strCheck + "     :   [" + SMEStrings.StringTable.GetString(@"SMBCINTERFACES_OK_17", cultureDesc) + "]";
                 }

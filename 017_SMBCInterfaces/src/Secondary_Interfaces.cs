@@ -246,7 +246,7 @@ namespace SMBCInterfaces
             foreach (SMLunConnectResult result in connectionResults)
             {
                 if (result.status == SmSdOpStatus.ERR || 
-                    result.status == SmSdOpStatus.OPERATION_NOT_PERFORMED ||
+                    result.status == SmSdOpStatus.NOP ||
                     result.status == SmSdOpStatus.Pending)
                     return false;
             }
@@ -284,7 +284,7 @@ namespace SMBCInterfaces
                                 strMsg += StringTable.GetString("SMBCINTERFACES_DETAILS_13") + result.strMsg + "\n";
                         }
                     }
-                    else if (result.status == SmSdOpStatus.OPERATION_NOT_PERFORMED) // Not attempted at all
+                    else if (result.status == SmSdOpStatus.NOP) // Not attempted at all
                     {
                         if (!strMsg.Contains(result.lun.LunDescription()))
                         {
@@ -360,7 +360,7 @@ namespace SMBCInterfaces
             foreach (SMLunDisConnectResult result in disconnectResults)
             {
                 if (result.status == SmSdOpStatus.ERR ||
-                    result.status == SmSdOpStatus.OPERATION_NOT_PERFORMED ||
+                    result.status == SmSdOpStatus.NOP ||
                     result.status == SmSdOpStatus.Pending)
                     return false;
             }
@@ -397,7 +397,7 @@ namespace SMBCInterfaces
                                 strMsg += StringTable.GetString("SMBCINTERFACES_DETAILS_13") + result.strMsg + "\n";
                         }
                     }
-                    else if (result.status == SmSdOpStatus.OPERATION_NOT_PERFORMED) // Not attempted at all
+                    else if (result.status == SmSdOpStatus.NOP) // Not attempted at all
                     {
                         if (!strMsg.Contains(result.lun.LunDescription()))
                         {
