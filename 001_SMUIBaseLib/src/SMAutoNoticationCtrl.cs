@@ -125,7 +125,7 @@ namespace SMUIBaseLib
         public SMAutoNoticationCtrl()
         {
             // for Internalization.
-            SMSharedStringTable.InitializeCulture();
+            SMSharedStringTable.InitializeCulture(null);
 
             // Localization setup runs before InitializeComponent, because the ApplyResources calls
             // there pick text and layout by the current UI culture.
