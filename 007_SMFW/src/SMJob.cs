@@ -184,3 +184,35 @@ namespace SMFW
         }
     }
 }
+
+namespace SMFW
+{
+    /// <summary>
+    /// Display form of one detailed job status row (what Get-JobStatus writes out).
+    /// </summary>
+    public class SMJobDetailedStatus
+    {
+        private readonly SMJobDetailedStatusData m_data;
+
+        public SMJobDetailedStatus(SMJobDetailedStatusData data)
+        {
+            if (null == data)
+            {
+                throw new ArgumentNullException("data");
+            }
+            m_data = data;
+        }
+
+        public int JobID { get { return m_data.JobID; } }
+        public SMJobType JobType { get { return m_data.JobType; } }
+        public SMJobStatus JobStatus { get { return m_data.JobStatus; } }
+        public int QueuePosition { get { return m_data.Priority; } }
+        public string Server { get { return m_data.Server; } }
+        public string ParentServer { get { return m_data.ParentServer; } }
+        public int ParentJobID { get { return m_data.ParentJobID; } }
+        public DateTime SubmissionTime { get { return m_data.SubmissionTime; } }
+        public DateTime StartTime { get { return m_data.StartTime; } }
+        public DateTime CompleteTime { get { return m_data.CompleteTime; } }
+        public string ReportFilePath { get { return m_data.ReportFilePath; } }
+    }
+}
