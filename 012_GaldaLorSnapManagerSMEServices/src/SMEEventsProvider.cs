@@ -5,10 +5,7 @@ using System.Threading;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Xml;
-using SMFW = SMSvcHost.GaldaLorServices.SnapManager.Framework;
-using SMCD = SMSvcHost.GaldaLorServices.SnapManager.Common.Data;
 using System.Net.Sockets;
-using FSRJobStatus = SMSvcHost.GaldaLorServices.SnapManager.Framework.FSR.FSRJobStatus;
 
 
 namespace GaldaLor.SnapManager.SMEServices

@@ -8,10 +8,6 @@ using System.ServiceModel;
 using System.Xml.Serialization;
 using System.Xml;
 using System.Net.Security;
-using SMFSRClient = SMSvcHost.GaldaLorServices.SnapManager.Framework.Client;
-using SMFW = SMSvcHost.GaldaLorServices.SnapManager.Framework;
-using SMCD = SMSvcHost.GaldaLorServices.SnapManager.Common.Data;
-using SMFSR = SMSvcHost.GaldaLorServices.SnapManager.Framework.FSR;
 
 namespace GaldaLor.SnapManager.SMEServices
 {

@@ -5,7 +5,7 @@ using System.Threading;
 using System.ServiceProcess;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using SMSvcHost.GaldaLorServices.SnapManager.Framework;
+using SMFW;
 
 
 namespace GaldaLor.SnapManager.SMEServices

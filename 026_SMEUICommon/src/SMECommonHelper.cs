@@ -4,7 +4,6 @@ using System.Text;
 using GaldaLor.SnapManager.SMEServices;
 using System.Windows.Forms;
 using SMEStrings;
-using SmeSvcConnector;
 
 namespace SMEUICommon
 { 

@@ -33,6 +33,16 @@ namespace SMEUICommon
         public const uint SMEERR_FRP_BACKUP_COPYNOLOG = 0xC00414CC;
 
         /// <summary>
+        /// Per storage group backup results, used as case labels by the UI. A backup that worked
+        /// but whose verification failed is SMEERR_BK_OK_VERIFYFAILED; the two codes after it
+        /// follow the end of the static list below (0x148B).
+        /// </summary>
+        public const uint SMEERR_OK = S_OK;
+        public const uint SMEERR_BKUP_SUCCEEDED_INTEGRITY_CHECK_FAILED = SMEERR_BK_OK_VERIFYFAILED;
+        public const uint SMEERR_BKUP_SUCCEEDED_INTEGRITY_NOT_CHECKED = 0xC004148C;
+        public const uint SMEERR_ESEUTIL_FOO = 0xC004148D;
+
+        /// <summary>
         /// Reinterprets the value as signed, so any code with bit 31 set reads as negative. That
         /// covers every 0xC004xxxx and 0x8xxxxxxx value here. This needs an unchecked conversion:
         /// in a checked context the cast would throw OverflowException for those values instead of

@@ -4,14 +4,11 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using SMHelper;
 using SMEStrings;
-using SMEResource;
-using SMESvrAgent;
 using System.DirectoryServices;
 using System.ServiceModel;
 using System.Runtime.InteropServices;
 using System.Threading;
 using GaldaLor.SnapManager.SMEServices;
-using SMhost;
 
 namespace SMEUICommon
 {
@@ -501,11 +498,11 @@ namespace SMEUICommon
             {
                 if (pSG.volumeInfos != null && pSG.volumeInfos.Length > 0)
                 {
-                    if (pSG.volumeInfos[0].eLunType == EnumLunType.VLD)
+                    if (pSG.volumeInfos[0].eLunType == EnumLunType.NtapVldNfs)
                     {
                         strPreFix = "VLD";
                     }
-                    else if (pSG.volumeInfos[0].eLunType == EnumLunType.LUN)
+                    else if (pSG.volumeInfos[0].eLunType == EnumLunType.NtapVdiskFCP || pSG.volumeInfos[0].eLunType == EnumLunType.NtapVdiskISCSI)
                     {
                         strPreFix = "LUN";
                     }
@@ -1183,7 +1180,7 @@ namespace SMEUICommon
                 return false;
 
             // A SnapInfo directory on a VLD is reported before any storage group is checked.
-            if (exInfo.eInfoVDType == EnumLunType.VLD)
+            if (exInfo.eInfoVDType == EnumLunType.NtapVldNfs)
             {
                 strErr = String.Format(SMEStrings.StringTable.GetString("SMEUICOMMON_SNAPINFODIRECT_132"), exInfo.strSnapInfoFolder); 
                 return true;
@@ -1203,7 +1200,7 @@ namespace SMEUICommon
                 }
                 if (bFound)
                 {
-                    if (exInfo.rgSG[i].eSIFVDType == EnumLunType.VLD)
+                    if (exInfo.rgSG[i].eSIFVDType == EnumLunType.NtapVldNfs)
                     {
                         strErr = String.Format(SMEStrings.StringTable.GetString("SMEUICOMMON_SNAPINFODIRECT_132"), exInfo.rgSG[i].strSGNewSnapInfo);                            
                         return true;
@@ -1267,7 +1264,7 @@ namespace SMEUICommon
             {
                 if (pCheck[i] == true)
                 {
-                    if (exInfo.rgSG[i].eSnapMirror != EnumSnapMirrorStatus.Mirrored)
+                    if (exInfo.rgSG[i].eSnapMirror != EnumSnapMirrorStatus.SnapMirrorOn)
                     {
                         bExistNotMirrroed = true;
                         break;
@@ -1277,7 +1274,7 @@ namespace SMEUICommon
 
             // The SnapInfo location must also be mirrored. The warning text is only built when the
             // registry setting is 0, and returning false asks the caller to confirm.
-            if (!bExistNotMirrroed && exInfo.eSnapMirror_Info != EnumSnapMirrorStatus.Mirrored)
+            if (!bExistNotMirrroed && exInfo.eSnapMirror_Info != EnumSnapMirrorStatus.SnapMirrorOn)
                 bExistNotMirrroed = true;
 
             if (bExistNotMirrroed)
@@ -1752,23 +1749,23 @@ namespace SMEUICommon
         public static string RemoteRetentionType(EnumRemoteRetentionType type)
         {
             string ret = String.Empty;
-            if (type == EnumRemoteRetentionType.Daily)
+            if (type == EnumRemoteRetentionType.RemoteRetentDaily)
             {
                 ret = StringTable.GetString("SMEUICOMMON_DAILY_30");                
             }
-            else if (type == EnumRemoteRetentionType.Hourly)
+            else if (type == EnumRemoteRetentionType.RemoteRetentHourly)
             {
                 ret = StringTable.GetString("SMEUICOMMON_HOURLY_31");                
             }
-            else if (type == EnumRemoteRetentionType.Monthly) 
+            else if (type == EnumRemoteRetentionType.RemoteRetentMonthly) 
             {
                 ret = StringTable.GetString("SMEUICOMMON_MONTHLY_32");                
             }
-            else if (type == EnumRemoteRetentionType.Unlimited)
+            else if (type == EnumRemoteRetentionType.RemoteRetentUnlimited)
             {
                 ret = StringTable.GetString("SMEUICOMMON_UNLIMITED_33");                
             }
-            else if (type == EnumRemoteRetentionType.Weekly)
+            else if (type == EnumRemoteRetentionType.RemoteRetentWeekly)
             {
                 ret = StringTable.GetString("SMEUICOMMON_WEEKLY_34");                
             }
@@ -1811,7 +1808,7 @@ namespace SMEUICommon
 
         public static EnumRemoteRetentionType RemoteRetentionType(string type) 
         {
-            EnumRemoteRetentionType RetType = EnumRemoteRetentionType.Daily;
+            EnumRemoteRetentionType RetType = EnumRemoteRetentionType.RemoteRetentDaily;
 
             if(string.IsNullOrEmpty(type))
             {
@@ -1820,23 +1817,23 @@ namespace SMEUICommon
 
             if (StringTable.GetString("SMEUICOMMON_DAILY_30").ToLower() == type.ToLower())
             {
-                RetType = EnumRemoteRetentionType.Daily;
+                RetType = EnumRemoteRetentionType.RemoteRetentDaily;
             }
             else if (StringTable.GetString("SMEUICOMMON_HOURLY_31").ToLower() == type.ToLower()) 
             {
-                RetType = EnumRemoteRetentionType.Hourly;
+                RetType = EnumRemoteRetentionType.RemoteRetentHourly;
             }
             else if (StringTable.GetString("SMEUICOMMON_MONTHLY_35").ToLower() == type.ToLower()) 
             {
-                RetType = EnumRemoteRetentionType.Monthly;
+                RetType = EnumRemoteRetentionType.RemoteRetentMonthly;
             }
             else if (StringTable.GetString("SMEUICOMMON_UNLIMITED_33").ToLower() == type.ToLower()) 
             {
-                RetType = EnumRemoteRetentionType.Unlimited;
+                RetType = EnumRemoteRetentionType.RemoteRetentUnlimited;
             } 
             else if (StringTable.GetString("SMEUICOMMON_WEEKLY_34").ToLower() == type.ToLower()) 
             {
-                RetType = EnumRemoteRetentionType.Weekly;
+                RetType = EnumRemoteRetentionType.RemoteRetentWeekly;
             }
 
             return RetType;
