@@ -17,7 +17,16 @@ namespace SMBCUILib
             string path = System.IO.Path.Combine(directoryName, _dr_sites_xml);
             // Strips the leading _uri_format, which is 6 characters. This assumes the combined
             // path starts with that prefix.
-            path = path.Substring(_uri_format.Length);
+            // Under Mono the directory of "file:///dir/x.dll" reads "file:/dir", so only "file:"
+            // is stripped there to keep the path rooted.
+            if (path.StartsWith("file:/"))
+            {
+                path = path.Substring("file:".Length);
+            }
+            else
+            {
+                path = path.Substring(_uri_format.Length);
+            }
             return path;
         }
     }
