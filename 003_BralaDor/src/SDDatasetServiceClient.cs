@@ -67,7 +67,7 @@ namespace BralaDor
 
                 // No client-side time limit; a call returns only when the service answers or the
                 // connection fails.
-                channel.OperationTimeout = TimeSpan.MaxValue;
+                channel.OperationTimeout = TimeSpan.FromMilliseconds(int.MaxValue); // the longest wait the runtime takes; Mono rejects TimeSpan.MaxValue
 
                 channel.Open();
                 return;

@@ -65,7 +65,7 @@ namespace BralaDor
 
                 // No client-side time limit; a call returns only when the service answers or the
                 // connection fails.
-                this.channel.OperationTimeout = TimeSpan.MaxValue;
+                this.channel.OperationTimeout = TimeSpan.FromMilliseconds(int.MaxValue); // the longest wait the runtime takes; Mono rejects TimeSpan.MaxValue
 
                 this.channel.Open();
                 return;

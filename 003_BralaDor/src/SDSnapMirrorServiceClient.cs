@@ -67,7 +67,7 @@ namespace BralaDor
 
                 // No client-side time limit; a call returns only when the service answers or the
                 // connection fails.
-                this.channel.OperationTimeout = TimeSpan.MaxValue;
+                this.channel.OperationTimeout = TimeSpan.FromMilliseconds(int.MaxValue); // the longest wait the runtime takes; Mono rejects TimeSpan.MaxValue
 
                 this.channel.Open();
 
@@ -101,7 +101,7 @@ namespace BralaDor
                 }
                 if (null != this.channel)
                 {
-                    this.channel.Close();
+                    this.channel.Abort(); // closed with the factory above; under Mono a duplex channel's Close() always waits out its full timeout
 
                     this.channel = null;
                 }

@@ -16,12 +16,12 @@ namespace SMBCExchangeLib
         {
             SMEx07ReCreationStrategy s7 = null; ;
             SMEx03ReCreationStrategy s3 = null;
-            if (plan.eAppType == SMAppType.Exchange03)
+            if (plan.eAppType == SMAppType.Exchange2003)
             {
                 s3 = new SMEx03ReCreationStrategy();
                 return s3;
             }
-            else if (plan.eAppType == SMAppType.Exchange07)
+            else if (plan.eAppType == SMAppType.Exchange2007)
             {
                 s7 = new SMEx07ReCreationStrategy();
                 return s7;

@@ -8,12 +8,12 @@ namespace SMBCExchangeLib
     /// Workflow activity that takes Exchange offline before disks are changed. Errors abort the
     /// workflow.
     /// </summary>
-    public class SMBCOfflineEx: ISMActivity
+    public partial class SMBCOfflineEx: ISMActivity
     {
         #region methods
         public SMBCOfflineEx()
         {
-            status = SMBCOperationStatus.Unknown;
+            status = SMBCOperationStatus.eUnknown;
             this.resultsOfflineEx = new SMBCExOfflineResults();
             this.resultsOfflineEx.strSource = SMBCHelper.GetTaskDescription(SMEBcActivities._offline_exchange);
             this.strTask = SMBCHelper.GetTaskDescription(SMEBcActivities._offline_exchange);

@@ -8,12 +8,12 @@ namespace SMBCExchangeLib
     /// Workflow activity that brings Exchange back. It is internal, so it is created only inside
     /// this assembly.
     /// </summary>
-    class SMBCReInstateExchange : ISMActivity
+    partial class SMBCReInstateExchange : ISMActivity
     {
         #region methods
         public SMBCReInstateExchange()
         {
-            status = SMBCOperationStatus.Unknown;
+            status = SMBCOperationStatus.eUnknown;
             this.resEx = new SMBCExReInstationResults();
             this.resEx.strSource = SMBCHelper.GetTaskDescription(SMEBcActivities._reinst_ex);
             this.strTask = this.resEx.strSource;

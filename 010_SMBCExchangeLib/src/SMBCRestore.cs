@@ -7,12 +7,12 @@ namespace SMBCExchangeLib
     /// <summary>
     /// Workflow activity that restores backups. It aborts the workflow on error.
     /// </summary>
-    public class SMBCRestore : ISMActivity
+    public partial class SMBCRestore : ISMActivity
     {
         #region methods
         public SMBCRestore()
         {
-            status = SMBCOperationStatus.Unknown;
+            status = SMBCOperationStatus.eUnknown;
             this.resRestore = new SMBCRestoreResults();
             this.resRestore.strSource = SMBCHelper.GetTaskDescription(SMEBcActivities._restore_bkup);
             this.strTask = this.resRestore.strSource;

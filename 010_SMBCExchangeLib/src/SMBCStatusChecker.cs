@@ -9,7 +9,7 @@ namespace SMBCExchangeLib
     /// Workflow activity for validating the site. AbortOnError is true, so a failure here stops the
     /// workflow.
     /// </summary>
-    public class SMBCValidateHost : ISMActivity
+    public partial class SMBCValidateHost : ISMActivity
     {
         #region methods
 
@@ -17,7 +17,7 @@ namespace SMBCExchangeLib
         {
             using (SmLog log = new SmLog("SMBCExchangeLib::SMBCValidateHost::SMBCValidateHost"))
             {
-                status = SMBCOperationStatus.Unknown;
+                status = SMBCOperationStatus.eUnknown;
                 this.resValidation = new SMBCSiteValidationResults();
                 // strSource carries the task description with the results, so the client can tell
                 // which step reported them.
@@ -105,7 +105,7 @@ namespace SMBCExchangeLib
     /// Workflow activity that connects LUNs. It stops the workflow on error because later steps
     /// need the disks.
     /// </summary>
-    public class SMBCConnectLuns : ISMActivity
+    public partial class SMBCConnectLuns : ISMActivity
     {
         #region methods
         public SMBCConnectLuns()
@@ -114,7 +114,7 @@ namespace SMBCExchangeLib
 			// Both result sets start null and are only filled once a connection attempt has run.
 			resultsSifLogExDataLuns = null;
 			resultsExLuns = null;
-            status = SMBCOperationStatus.Unknown;
+            status = SMBCOperationStatus.eUnknown;
             this.resLuns = new SMBCLunConnectionResults();
             this.resLuns.strSource = SMBCHelper.GetTaskDescription(SMEBcActivities._connect_luns);
             this.strTask = SMBCHelper.GetTaskDescription(SMEBcActivities._connect_luns);

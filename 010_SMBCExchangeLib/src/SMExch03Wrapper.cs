@@ -83,7 +83,7 @@ namespace SMBCExchangeLib
                 try
                 {
                     List<SMClusterResource> lstRes = null;
-                    wmiWrapper.GetResourceData(strType, strResGroup, ref lstRes);
+                    wmiWrapper.GetResourceData(strType, strResGroup, out lstRes);
                     lst = new List<T>();
 
                     foreach (SMClusterResource res in lstRes)

@@ -1,14 +1,11 @@
 using SMBCCommonLib;
-using SMBCCommonLib.Analytics;
-using SMBCCommonLib.Json;
-using SMBCCommonLib.RuleEvaluators;
 using System.ServiceModel;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 
 namespace SMBCExchangeLib
 { 
-	public class SMWkFlowMetadataStore
+	public partial class SMWkFlowMetadataStore
 	{
 		/// <summary>
 		/// Both definitions are created once per process, and every call returns the same shared

@@ -144,42 +144,42 @@ namespace SMBCExchangeLib
                                 // as gives null when the result object is of the wrong type, so
                                 // the client can receive null results without an exception here.
                                 valRes = smActivityOut as SMBCSiteValidationResults;
-                                callBack.BCSiteValidationCompleted(state, valRes, ref bAbortWkFlow);
+                                callBack.BCSiteValidationCompleted(state, valRes, out bAbortWkFlow);
                             }
                             else if (strActivity.ToLower() == SMEBcActivities._cleanup_site.ToLower())
                             {
                                 cleanUpRes = smActivityOut as SMBCCleanupResults;
-                                callBack.BCSiteCleanupCompleted(state, cleanUpRes, ref bAbortWkFlow);
+                                callBack.BCSiteCleanupCompleted(state, cleanUpRes, out bAbortWkFlow);
                             }
                             else if (strActivity.ToLower() ==
                                 SMEBcActivities._offline_exchange.ToLower())
                             {
                                 offlineRes = smActivityOut as SMBCExOfflineResults;
-                                callBack.BCExOfflineCompleted(state, offlineRes, ref bAbortWkFlow);
+                                callBack.BCExOfflineCompleted(state, offlineRes, out bAbortWkFlow);
                             }
                             else if (strActivity.ToLower() ==
                                 SMEBcActivities._break_mirrors.ToLower())
                             {
                                 breakRes = smActivityOut as SMBCBreakMirrorResults;
-                                callBack.BreakMirrorsCompleted(state, breakRes, ref bAbortWkFlow);
+                                callBack.BreakMirrorsCompleted(state, breakRes, out bAbortWkFlow);
                             }
                             else if (strActivity.ToLower() ==
                                 SMEBcActivities._connect_luns.ToLower())
                             {
                                 lunRes = smActivityOut as SMBCLunConnectionResults;
-                                callBack.LunConnectionsCompleted(state, lunRes, ref bAbortWkFlow);
+                                callBack.LunConnectionsCompleted(state, lunRes, out bAbortWkFlow);
                             }
                             else if (strActivity.ToLower() ==
                                 SMEBcActivities._reinst_ex.ToLower())
                             {
                                 resEx = smActivityOut as SMBCExReInstationResults;
-                                callBack.SMBCExReInstationCompleted(state, resEx, ref bAbortWkFlow);
+                                callBack.SMBCExReInstationCompleted(state, resEx, out bAbortWkFlow);
                             }
                             else if (strActivity.ToLower() ==
                                 SMEBcActivities._restore_bkup.ToLower())
                             {
                                 resRestore = smActivityOut as SMBCRestoreResults;
-                                callBack.RestoreCompleted(state, resRestore, ref bAbortWkFlow);
+                                callBack.RestoreCompleted(state, resRestore, out bAbortWkFlow);
                             }
                         }
                         else

@@ -176,12 +176,12 @@ namespace SMBCExchangeLib
 
     }
 
-    public class SMBCCleanup : ISMActivity
+    public partial class SMBCCleanup : ISMActivity
     {
         /// <summary>
         /// Starts as ssNotStarted, and the State setter is the only way the status changes.
         /// </summary>
-        private SMBCOperationStatus status = SMBCOperationStatus.ssNotStarted;
+        private SMBCOperationStatus status = SMBCOperationStatus.eIdle;
         private SMBCPlan plan = null;
         private ISMWorkFlowEngine wkContext = null;
         private string strTask;
@@ -286,7 +286,7 @@ namespace SMBCExchangeLib
         public SMEServices.ISMEExchangeAdmin admin;
         public ISMWFEngineEvents events;
         public SMEServices.NotifyEventHandler handlerSmeEvents = null;
-        public SMEStorageLayout smLayout;
+        public SmeStorageLayout smLayout;
 
         private void FinalRelease()
         {

@@ -10,12 +10,9 @@ using System.Xml.Serialization;
 
 using System.Management;
 
-using SMCommonData;
 
 using SMStrings;
-using SMScheduler;
 
-using SMEServiceContracts;
 using SMEStrings;
 
 using System.Security.Permissions;
@@ -179,7 +176,7 @@ namespace SMBCCommonLib
 		{
 			strActivityName = string.Empty;
             // A state attribute missing from the XML leaves this default in place.
-            eState = SMBCInterfaces.SMBCOperationStatus.OP_NOT_STARTED; 
+            eState = SMBCInterfaces.SMBCOperationStatus.eIdle; 
 			// A new activity stops the workflow on error unless the XML sets abortonerror to
 			// false.
 			bAbortOnError = true;
@@ -306,7 +303,7 @@ namespace SMBCCommonLib
 
 
 
-    public class SMBCEventsHelper
+    public partial class SMBCEventsHelper
     {
         public SMBCEventsHelper()
         { }

@@ -9,14 +9,8 @@ namespace SMBCCommonLib
     using System.Threading;
     using Microsoft.Win32;
     using SMBCInterfaces;
-    using SMCommon;
     using SMEStrings;
-    using SMScheduler;
     using SMStrings;
-    using SM_Data;
-    using SM_Service;
-    using SM_Service32;
-    using SM_Service64;
 
     /// <summary>
 	/// Configuration settings class.

@@ -1,15 +1,11 @@
 using SMStrings;
-using SMESTRINGS;
 using System.ServiceModel;
-using SMInterfaces;
 using SMHelpers;
 using SMBCInterfaces;
 using System.Security.Principal;
 using System.Xml.Serialization;
 using System.Security.AccessControl;
-using SMSched;
 using System.CodeDom;
-using SMBC;
 
 namespace SMBCCommonLib
 {

@@ -24,7 +24,7 @@ namespace SMBCCommonLib {
         /// Constructor responsible for initializing internal variables.
         /// </summary>
         public SMBCConnectLuns() {
-            status = SMBCOperationStatus.NOT_STARTED;
+            status = SMBCOperationStatus.eIdle;
         }
 
 
@@ -32,7 +32,7 @@ namespace SMBCCommonLib {
         /// Resets the state so the same instance can run again.
         /// </summary>
         public virtual void Initialize(ISMWorkFlowEngine context) {
-            status = SMBCOperationStatus.NOT_STARTED;
+            status = SMBCOperationStatus.eIdle;
         }
         public virtual void Preview(ISMWorkFlowEngine context) {
         }
@@ -50,7 +50,7 @@ namespace SMBCCommonLib {
             SMException lastEx = null;
             try {
                 SMLogMgr.Log("SMBCConnectLuns::Execute-Begin");
-                status = SMBCOperationStatus.STATUS_INPROGRESS;
+                status = SMBCOperationStatus.eExecutionOn;
                 SMBCPlan plan = null;
                 String exchangeName = null;
                 string from;

@@ -1,7 +1,6 @@
 using SMHelpers;
 using System.Security.Principal;
 using SMStrings;
-using SMSched;
 using SMBCInterfaces;
 
 namespace SMBCCommonLib

@@ -1,7 +1,6 @@
 using System.Security.Principal;
 
 using SMStrings;
-using SMESTRINGS;
 using SMHelpers;
 using SMBCInterfaces;
 

@@ -7,7 +7,6 @@ using System.IO;
 
 using SMBCInterfaces;
 using SmCommonData;
-using SMESTRINGS;
 using SMStrings;
 using SMHelpers;
 
@@ -200,7 +199,7 @@ namespace SMBCCommonLib
                 {
                     // A standalone cluster with known nodes gets one copy per node; any other host
                     // gets one copy on its own name.
-                    if ((bcPlan.smSites[x].host.eHostType == SMHostType.StandaloneCluster) &&
+                    if ((bcPlan.smSites[x].host.eHostType == SMHostType.Cluster) &&
                         (bcPlan.smSites[x].host.hostData != null) &&
                         (bcPlan.smSites[x].host.hostData.lstNodes != null) &&
                         (bcPlan.smSites[x].host.hostData.lstNodes.Count > 0))
@@ -279,7 +278,7 @@ namespace SMBCCommonLib
                 for (int x = 0; x < bcPlan.smSites.Count; x++)
                 {
                     //Check for valid host types
-                    if ((true == (bcPlan.smSites[x].host.eHostType != SMHostType.Server)) &&
+                    if ((true == (bcPlan.smSites[x].host.eHostType != SMHostType.StandAlone)) &&
                         (bcPlan.smSites[x].host.hostData != null) &&
                         (bcPlan.smSites[x].host.hostData.lstNodes != null) &&
                         (bcPlan.smSites[x].host.hostData.lstNodes.Count > 0))

@@ -7,7 +7,6 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 
 using SMBCInterfaces;
-using SMESTRINGS;
 using SMStrings;
 using SMHelpers;
 

@@ -186,7 +186,7 @@ namespace SMBCCommonLib
                     // the catch blocks.
                     sdSnapshotProxy.CloseServiceChannel();
                 }
-                catch (FaultException<SDMessage> fe)
+                catch (FaultException<SDDRInterfaces.SDMessage> fe)
                 {
                     // WCF Service fault message
                     err = new SMBCInterfaces.SMException(fe.Detail.SDError, fe.Detail.Message);
@@ -279,7 +279,7 @@ namespace SMBCCommonLib
                     sdProvisionConnectStorageResponse = sdProvisionProxy.channel.SDProvisionConnectStorage(sdProvConnStorageParams);
                     sdProvisionProxy.CloseServiceChannel();
                 }
-                catch (FaultException<SDMessage> ex)
+                catch (FaultException<SDDRInterfaces.SDMessage> ex)
                 {
                     err = new SMBCInterfaces.SMException(ex.Detail.SDError, ex.Detail.Message);
                     err.Message = "SnapDrive Error: An Error occurred while connecting the LUNs.\n" + err.Message;
@@ -374,7 +374,7 @@ namespace SMBCCommonLib
                     sdProvConnStorageResponse = sdProvisionProxy.channel.SDProvisionValidateConnectStorage(sdProvConnStorageParams);
                     sdProvisionProxy.CloseServiceChannel();
                 }
-                catch (FaultException<SDMessage> ex)
+                catch (FaultException<SDDRInterfaces.SDMessage> ex)
                 {
                     err = new SMBCInterfaces.SMException(ex.Detail.SDError, ex.Detail.Message);
                     err.Message = "SnapDrive Error: An Error occurred while validating the LUN connection parameters.\n" + err.Message;
@@ -468,7 +468,7 @@ namespace SMBCCommonLib
                     sdProvisionDisConnectStorageResponse = sdProvisionProxy.channel.SDProvisionDisconnectStorage(sdProvDisConnStorageParams);
                     sdProvisionProxy.CloseServiceChannel();
                 }
-                catch (FaultException<SDMessage> ex)
+                catch (FaultException<SDDRInterfaces.SDMessage> ex)
                 {
                     err = new SMBCInterfaces.SMException(ex.Detail.SDError, ex.Detail.Message);
                     err.Message = "SnapDrive Error: An Error occurred while disconnecting the LUNs.\n" + err.Message;
@@ -642,15 +642,15 @@ namespace SMBCCommonLib
                             sdInitiator.InitiatorInfo = new InitiatorInformation();
 
                             // Every type other than iSCSI is sent as FCP.
-                            if (smInitiator.Type == SMInitiatorType.SM_INIT_TYPE_ISCSI)
+                            if (smInitiator.Type == SMInitiatorType.iSCSI)
                             {
                                 SMLogMgr.Log("Initiator: " + smInitiator.Initiator + "  Type: iSCSI");
-                                sdInitiator.InitiatorInfo.InitiatorType = InitiatorType.ISCSI;
+                                sdInitiator.InitiatorInfo.InitiatorType = BralaDor.InitiatorType.iscsi;
                             }
                             else //Default Type = FCP
                             {
                                 SMLogMgr.Log("Initiator: " + smInitiator.Initiator + "  Type: FCP");
-                                sdInitiator.InitiatorInfo.InitiatorType = InitiatorType.FCP;
+                                sdInitiator.InitiatorInfo.InitiatorType = BralaDor.InitiatorType.fcp;
                             }
                             sdInitiator.InitiatorInfo.MappingName = smInitiator.Initiator;
                             lstSdInitiators.Add(sdInitiator);
@@ -728,19 +728,19 @@ namespace SMBCCommonLib
                     results.connectionResults.Add(result);
                     SMLogMgr.Log("Storage System: " + result.lun.Filer + " Lun: " + result.lun.FilerPath + " MP: " + result.lun.MountPoint);
                     SMLogMgr.Log("Msg: " + result.strMsg);
-                    if (result.status == SMBCInterfaces.SmSdOpStatus.SM_OK)
+                    if (result.status == SMBCInterfaces.SmSdOpStatus.OK)
                     {
                         SMLogMgr.Log("Status: OK");
                     }
-                    else if (result.status == SMBCInterfaces.SmSdOpStatus.SM_ERR)
+                    else if (result.status == SMBCInterfaces.SmSdOpStatus.ERR)
                     {
                         SMLogMgr.Log("Status: ERR");
                     }
-                    else if (result.status == SMBCInterfaces.SmSdOpStatus.SM_NOP)
+                    else if (result.status == SMBCInterfaces.SmSdOpStatus.NOP)
                     {
                         SMLogMgr.Log("Status: NOP");
                     }
-                    else if (result.status == SMBCInterfaces.SmSdOpStatus.SM_PEN)
+                    else if (result.status == SMBCInterfaces.SmSdOpStatus.Pending)
                     {
                         SMLogMgr.Log("Status: Pending");
                     }
@@ -873,15 +873,15 @@ namespace SMBCCommonLib
                             smInitiator = init;
                             sdInitiator = new SDInitiatorPort();
                             sdInitiator.InitiatorInfo = new InitiatorInformation();
-                            if (smInitiator.Type == SMInitiatorType.SM_INIT_TYPE_ISCSI)
+                            if (smInitiator.Type == SMInitiatorType.iSCSI)
                             {
                                 SMLogMgr.Log("Initiator: " + smInitiator.Initiator + "  Type: iSCSI");
-                                sdInitiator.InitiatorInfo.InitiatorType = InitiatorType.ISCSI;                                
+                                sdInitiator.InitiatorInfo.InitiatorType = BralaDor.InitiatorType.iscsi;                                
                             }
                             else //Default Type = FCP
                             {
                                 SMLogMgr.Log("Initiator: " + smInitiator.Initiator + "  Type: FCP");
-                                sdInitiator.InitiatorInfo.InitiatorType = InitiatorType.FCP;                                
+                                sdInitiator.InitiatorInfo.InitiatorType = BralaDor.InitiatorType.fcp;                                
                             }
                             sdInitiator.InitiatorInfo.MappingName = smInitiator.Initiator;
                             lstSdInitiators.Add(sdInitiator);                            
@@ -1207,7 +1207,7 @@ namespace SMBCCommonLib
                     // Entries without a message count as no-op with an empty description. When a
                     // message exists, its numeric SDError is cast straight to SmSdOpStatus, so the
                     // two enums must share values.
-                    result.status = SMBCInterfaces.SmSdOpStatus.SM_NOP;
+                    result.status = SMBCInterfaces.SmSdOpStatus.NOP;
                     result.strErrDescription = string.Empty;
                     if (param.Message != null)
                     {

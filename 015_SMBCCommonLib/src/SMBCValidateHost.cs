@@ -1,5 +1,4 @@
 using SMBCInterfaces;
-using SMESTRINGS;
 using SMHelpers;
 using SMStrings;
 using SmCommonData;
@@ -16,14 +15,14 @@ namespace SMBCCommonLib
 
         public SMBCValidateHost()
         {
-          status = SMBCOperationStatus.UnProcessed;  
+          status = SMBCOperationStatus.eIdle;  
         }
 
         #region ISMActivity Members
 
         public virtual void Initialize(ISMWorkFlowEngine context)
         {
-            status = SMBCOperationStatus.UnProcessed;
+            status = SMBCOperationStatus.eIdle;
         }
 
         public virtual void Execute(ISMWorkFlowEngine context)

@@ -25,7 +25,7 @@ namespace SMBCCommonLib
 
         public SMBreakMirrors()
         {
-            this.status = SMBCOperationStatus.NONE;
+            this.status = SMBCOperationStatus.eIdle;
             this.resMirrors = new SMBCBreakMirrorResults();
             // strSource is set again from strTask two lines below, with the same value.
             resMirrors.strSource = SMBCHelper.GetTaskDescription(SMEBcActivities._break_mirrors);
@@ -48,7 +48,7 @@ namespace SMBCCommonLib
             {
                 SMLogMgr.Log("SMBreakMirrors::Initialize-Begin");
 
-                this.status = SMBCOperationStatus.NONE;
+                this.status = SMBCOperationStatus.eIdle;
                 this.wkContext = context;
                 // Needs the plan under the "bcplan" key. GetData returns null both for a missing
                 // key and for a missing context or data container, so either case ends up in the
@@ -70,12 +70,12 @@ namespace SMBCCommonLib
                 // The results object is published as output before Execute fills it. Readers of
                 // the output see the same instance, which Execute fills in later.
                 SMWkFlowDataHelper.SetOutPut(context, SMEBcActivities._break_mirrors, resMirrors);
-                this.status = SMBCOperationStatus.INITILIAZED;
+                this.status = SMBCOperationStatus.eInitialized;
             }
             catch (SMException smex)
             {
                 autoSMEx = smex;
-                this.status = SMBCOperationStatus.INIT_FAILED;
+                this.status = SMBCOperationStatus.eError;
                 SMLogMgr.ReportandLog(autoSMEx, context.Events);
                 // SMExceptions are re-thrown as they are, while other exceptions are wrapped
                 // below. Either way State is INIT_FAILED.
@@ -84,7 +84,7 @@ namespace SMBCCommonLib
             catch (System.Exception sex)
             {
                 sysEx = sex;
-                this.status = SMBCOperationStatus.INIT_FAILED;
+                this.status = SMBCOperationStatus.eError;
                 bcSMEx = new SMException("An Error occurred during the initialization of [Break Mirrors] task.");
                 bcSMEx.Source = SMEBcActivities._break_mirrors + ": Initialization Error";
                 // The original system exception is reported, but the generic wrapper is what is
@@ -128,7 +128,7 @@ namespace SMBCCommonLib
             {
                 SMLogMgr.Log("SMBreakMirrors::Execute-Begin");
 
-                status = SMBCOperationStatus.IN_PROGRESS;
+                status = SMBCOperationStatus.eExecutionOn;
 
                 // Relies on Initialize having run successfully. Otherwise plan is null, and the
                 // resulting exception is caught below and turned into a WARNING result.
@@ -201,7 +201,7 @@ namespace SMBCCommonLib
                 {
                     // Only SM_STATE_ACTIVE counts as invalid. Every other state, including unknown
                     // ones, is accepted as broken.
-                    if (dr.eSnapMirrorState == SMMirrorState.SM_STATE_ACTIVE)
+                    if (dr.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATESNAPMIRRORED)
                     {
                         SMLogMgr.ReportandLog(string.Format("{0} is in an invalid state for Disaster Recovery operations", dr.GetDescription()), context.Events);
                         invalidMirrors.Add(dr);
@@ -231,13 +231,13 @@ namespace SMBCCommonLib
                     }
 
 
-                    this.resMirrors.eStatus = SMBCOperationStatus.WARNING;
+                    this.resMirrors.eStatus = SMBCOperationStatus.eWarning;
                     this.resMirrors.invalidMirrors = invalidMirrors;
 
                 }
                 else
                 {
-                    this.resMirrors.eStatus = SMBCOperationStatus.SUCCESS;
+                    this.resMirrors.eStatus = SMBCOperationStatus.eSuccess;
                     msg = "The Task: [" + strTask + "] completed successfully. All the DR Mirrors are in broken-off state.";
                 }
 
@@ -249,7 +249,7 @@ namespace SMBCCommonLib
                 // Any failure is downgraded to WARNING and swallowed, so the workflow continues
                 // past this step even though AbortOnError is true.
                 exSys = ex;
-                resMirrors.eStatus = SMBCOperationStatus.WARNING;
+                resMirrors.eStatus = SMBCOperationStatus.eWarning;
                 resMirrors.strMessage = SMBCMsgHandler.FormatEx(exSys);
                 SMLogMgr.ReportandLog("Task Result Details:\n",context.Events);
                 SMLogMgr.ReportandLog(exSys, context.Events);

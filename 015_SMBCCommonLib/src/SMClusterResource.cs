@@ -105,7 +105,7 @@ namespace SMBCCommonLib
 
 				strName = string.Empty;
 				strType = string.Empty;
-				state = SMClusterResourceState.Unknown;
+				state = SMClusterResourceState.ClusterResourceStateUnknown;
 				strOwner = string.Empty;
 				strResGroup = string.Empty;
 				strStatus = string.Empty;

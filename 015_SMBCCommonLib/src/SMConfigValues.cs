@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using SMBCInterfaces;
 
-using SMCommonData;
 
 namespace SMBCCommonLib
 {

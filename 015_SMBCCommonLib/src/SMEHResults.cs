@@ -3,7 +3,6 @@ namespace SMBCCommonLib
     using System.Diagnostics.CodeAnalysis;
     using System.Security;
     using System.Management.Automation; 
-    using SMCommon;
 
     public static class SMEHResults
     {

@@ -1,6 +1,5 @@
 using System.Text;
 using System.Runtime.InteropServices;
-using SMCommon;
 
 namespace SMBCCommonLib
 {

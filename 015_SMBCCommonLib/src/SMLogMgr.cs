@@ -4,14 +4,13 @@ namespace SMBCCommonLib
     using System.ServiceModel;
     using System.Threading;
     using SMBCInterfaces;
-    using SMCommon;
     using SMEStrings;
     using SMHelpers;
     
     /// <summary>
     /// Helper functions for centralized managed logging.
     /// </summary>
-    public class SMLogMgr
+    public partial class SMLogMgr
 	{
         public SMLogMgr()
         {
@@ -102,7 +101,7 @@ namespace SMBCCommonLib
 	/// <summary>
 	/// Wmi connection helper.
 	/// </summary>
-    public class SmWmiConnection
+    public partial class SmWmiConnection
     {
         public SmWmiConnection()
         {

@@ -1,7 +1,6 @@
 namespace SMBCCommonLib
 {
     using System.Management.Automation;
-    using SMCommon;
     using SMBCInterfaces;
 
     /// <summary>

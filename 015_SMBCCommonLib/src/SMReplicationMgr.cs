@@ -196,7 +196,7 @@ namespace SMBCCommonLib {
                     }
 
                     //mirror relationship already broken
-                    if (SMMirrorState.StateBroken == snapMirrorInfo.eSnapMirrorState) {
+                    if (SMMirrorState.SNAPMIRROR_STATEBBROKENOFF == snapMirrorInfo.eSnapMirrorState) {
                         string desc = snapMirrorInfo.GetDescription();
                         SMLogMgr.ReportandLog("Mirror: [" + desc + "] need not to be broken", this.events);
                         continue;
@@ -859,8 +859,8 @@ namespace SMBCCommonLib {
                 smSnapMirror.strSourceLocation = mirror.source;
                 smSnapMirror.strDestinationLocation = mirror.destination;
                 smSnapMirror.strSourceSnapshot = sdStatus.BaseSnapshotName;
-                smSnapMirror.eSnapMirrorState = sdStatus.SnapMirrorState;
-                smSnapMirror.eSnapMirrorStatus = sdStatus.SnapMirrorStatus;
+                smSnapMirror.eSnapMirrorState = (SMMirrorState)sdStatus.SnapMirrorState;
+                smSnapMirror.eSnapMirrorStatus = (SMMirrorStatus)sdStatus.SnapMirrorStatus;
                 smSnapMirror.nLag = sdStatus.Lag;
 
                 SMLogMgr.Log("SourceLocation: " + smSnapMirror.strSourceLocation);
@@ -906,8 +906,8 @@ namespace SMBCCommonLib {
                 smSnapMirror.strDestinationLocation = sdStatus.SnapMirrorRelationship.DestinationStorageLocation.StorageSystemName + 
                     ":" + sdStatus.SnapMirrorRelationship.DestinationStorageLocation.StorageVolumeName;
                 smSnapMirror.strSourceSnapshot = sdStatus.BaseSnapshotName;
-                smSnapMirror.eSnapMirrorState = sdStatus.SnapMirrorState;
-                smSnapMirror.eSnapMirrorStatus = sdStatus.SnapMirrorStatus;
+                smSnapMirror.eSnapMirrorState = (SMMirrorState)sdStatus.SnapMirrorState;
+                smSnapMirror.eSnapMirrorStatus = (SMMirrorStatus)sdStatus.SnapMirrorStatus;
                 smSnapMirror.nLag = sdStatus.Lag;
 
                 SMLogMgr.Log("DestinationLocation: " + smSnapMirror.strDestinationLocation);
@@ -941,8 +941,8 @@ namespace SMBCCommonLib {
                 smSnapMirror.strSourceLocation = sdStatus.SnapMirrorRelationship.SourceStorageLocation.StorageSystemName + ":" + sdStatus.SnapMirrorRelationship.SourceStorageLocation.StorageVolumeName;
                 smSnapMirror.strDestinationLocation = sdStatus.SnapMirrorRelationship.DestinationStorageLocation.StorageSystemName + ":" + sdStatus.SnapMirrorRelationship.DestinationStorageLocation.StorageVolumeName;
                 smSnapMirror.strSourceSnapshot = sdStatus.BaseSnapshotName;
-                smSnapMirror.eSnapMirrorState = sdStatus.SnapMirrorState;
-                smSnapMirror.eSnapMirrorStatus = sdStatus.SnapMirrorStatus;
+                smSnapMirror.eSnapMirrorState = (SMMirrorState)sdStatus.SnapMirrorState;
+                smSnapMirror.eSnapMirrorStatus = (SMMirrorStatus)sdStatus.SnapMirrorStatus;
                 smSnapMirror.nLag = sdStatus.Lag;
 
                 SMLogMgr.Log("SourceLocation: " + smSnapMirror.strSourceLocation);
@@ -994,8 +994,8 @@ namespace SMBCCommonLib {
                 // from the requested source name.
                 smSnapMirror.strSourceAlias = sdStatus.SnapMirrorRelationship.SourceStorageLocation.StorageSystemName.ToLower() + ":" + sdStatus.SnapMirrorRelationship.SourceStorageLocation.StorageVolumeName.ToLower();
                 smSnapMirror.strSourceSnapshot = sdStatus.BaseSnapshotName;
-                smSnapMirror.eSnapMirrorState = sdStatus.SnapMirrorState;
-                smSnapMirror.eSnapMirrorStatus = sdStatus.SnapMirrorStatus;
+                smSnapMirror.eSnapMirrorState = (SMMirrorState)sdStatus.SnapMirrorState;
+                smSnapMirror.eSnapMirrorStatus = (SMMirrorStatus)sdStatus.SnapMirrorStatus;
                 smSnapMirror.nLag = sdStatus.Lag;
 
                 SMLogMgr.Log("SourceLocation: " + smSnapMirror.strSourceLocation);

@@ -1049,7 +1049,7 @@ namespace SMBCCommonLib
                 try
                 {
                     // Defaults are set first so each value is defined before any lookup can fail.
-                    state = SMClusterResourceState.ClusterResourceUnknown;
+                    state = SMClusterResourceState.ClusterResourceStateUnknown;
                     strOwner = string.Empty;
                     strStatus = string.Empty;
                     strResGroup = string.Empty;
@@ -1220,7 +1220,7 @@ namespace SMBCCommonLib
             ManagementObjectSearcher searcher = null;
             using (SmLog Log = new SmLog("SMBCCommonLib::SMResWMIWrapper::IsResourcePresent"))
             {
-                state = SMClusterResourceState.ClusterResourceUnknown;
+                state = SMClusterResourceState.ClusterResourceStateUnknown;
                 strStatus = string.Empty;
                 bDifferentType = false;
                 bDifferentGroup = false;

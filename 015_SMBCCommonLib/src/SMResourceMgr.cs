@@ -4,7 +4,6 @@ using System.Management;
 using System.ServiceModel;
 
 using SMBCInterfaces;
-using SME.ServiceContracts;
 
 namespace SMBCCommonLib
 {
@@ -167,7 +166,7 @@ namespace SMBCCommonLib
                 //check if clustered
                 if (!cw.IsClusterSystem(out strClusterName, out lstNodes))
                 {
-                    hostInfo.eHostType = SMHostType.SM_HOST_TYPE_STANDALONE;
+                    hostInfo.eHostType = SMHostType.StandAlone;
                     if(string.IsNullOrEmpty(szAppName))
                         hostInfo.strName = Environment.MachineName;
                     else
@@ -190,7 +189,7 @@ namespace SMBCCommonLib
                 SMLogMgr.Log("Retrieving Operating System Information: [Completed]");
 
                 hostInfo.strName = strClusterName;
-                hostInfo.eHostType = SMHostType.SM_HOST_TYPE_CLUSTERED;
+                hostInfo.eHostType = SMHostType.Cluster;
 
                 // hostData is dereferenced here and below without being assigned in this method,
                 // so SMHost must supply a non-null hostData with initialised lists.

@@ -9,7 +9,7 @@ namespace SMBCCommonLib
     /// <summary>
     /// Holds one workflow, its status and an event sink. State starts as NOT_INITIALIZED.
     /// </summary>
-    public class SMWorkflowEngine : ISMWorkFlowEngine, IDisposable
+    public partial class SMWorkflowEngine : ISMWorkFlowEngine, IDisposable
     {
         SMWorkflow m_smWflow;
         SMBCOperationStatus m_State;
@@ -23,7 +23,7 @@ namespace SMBCCommonLib
             {
                 m_EventSink = null;
                 m_smWflow = null;
-                m_State = SMBCOperationStatus.SM_OP_STATUS_NOT_INITIALIZED;
+                m_State = SMBCOperationStatus.eNotInitialized;
                 m_EventSink = null;
                 bExecErrors = false;
 
@@ -36,7 +36,7 @@ namespace SMBCCommonLib
                 // A null sink is rejected and moves the state to UNINITIALIZED before throwing.
                 if (eventSink == null)
                 {
-                    m_State = SMBCOperationStatus.SM_OP_STATUS_UNINITIALIZED;
+                    m_State = SMBCOperationStatus.eNotInitialized;
                     SMException se = new SMException("Event Sink object is null. RegisterEventSink Failed-End");
                     SMLogMgr.ReportandLog(se);
                     throw se;
@@ -209,7 +209,7 @@ namespace SMBCCommonLib
     /// Activity metadata is shared process-wide through a static field. It starts empty until
     /// InitializeMetadata loads it from the embedded resource.
     /// </summary>
-    public class SMActivityMetadataStore
+    public partial class SMActivityMetadataStore
     {
         static SMActivityDefinitions actMetadata = new SMActivityDefinitions();
         public static void InitializeMetadata()
@@ -299,7 +299,7 @@ namespace SMBCCommonLib
                 SMActivity smActivity = new SMActivity();
                 smActivity.strActivityName = strActivityName;
                 smActivity.nId = nId;
-                smActivity.eState = SMBCOperationStatus.SM_OP_STATUS_NOT_INITIALIZED;
+                smActivity.eState = SMBCOperationStatus.eNotInitialized;
                 smActivity.bAbortOnError = bAbortOnError;
 
                 // The activity is looked up by name in the shared metadata. The assembly and type

@@ -1,5 +1,4 @@
 using SMStrings;
-using SMESTRINGS;
 using System.Management.Automation.Runspaces;
 using System.Management.Automation;
 using System.Management.Automation.Host;

@@ -1,8 +1,6 @@
 using System;
 using System.ServiceModel;
 
-using SMESTRINGS;
-using SMInterfaces;
 using SMBCInterfaces;
 using SmCommonData;
 using SMStrings;

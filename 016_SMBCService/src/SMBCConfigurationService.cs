@@ -13,7 +13,7 @@ namespace SMBCService
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession,
         ConcurrencyMode = ConcurrencyMode.Reentrant)]
-    public class SMBCConfigurationService : ISMBCConfigurationService, IDisposable
+    public partial class SMBCConfigurationService : ISMBCConfigurationService, IDisposable
     {
         public SMBCConfigurationService()
         {

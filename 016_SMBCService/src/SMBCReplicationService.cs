@@ -12,7 +12,7 @@ namespace SMBCService
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession,
         ConcurrencyMode = ConcurrencyMode.Reentrant)]
-    public class SMBCReplicationService : ISMBCReplicationService, IDisposable
+    public partial class SMBCReplicationService : ISMBCReplicationService, IDisposable
     {
         #region IDisposable Members
 

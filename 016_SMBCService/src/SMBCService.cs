@@ -5,7 +5,7 @@ namespace SMBCService
     using SMBCCommonLib;
     using SMBCInterfaces;
 
-    public class SMBCService
+    public partial class SMBCService
     {
         /// <summary>
         /// Static hosts are shared across the process, not per instance, so every instance sees the

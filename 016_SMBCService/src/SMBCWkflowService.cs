@@ -7,7 +7,7 @@ namespace SMBCService
 
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession,
         ConcurrencyMode = ConcurrencyMode.Reentrant)]
-    public class SMBCWkflowService : ISMBusinessContinuanceService
+    public partial class SMBCWkflowService : ISMBusinessContinuanceService
     {
         private ISMWFEngineEvents eventSink;
         private ISMWorkFlowEngine wfEngine;
@@ -29,7 +29,7 @@ namespace SMBCService
             this.bcWflowDef = null;
             this.bcWkFlow = null;
 
-            this.state = SMBCOperationStatus.EnumNotRun;
+            this.state = SMBCOperationStatus.eIdle;
             this.bcPlan = null;
         }
 

@@ -69,7 +69,7 @@ namespace SMBCServiceProxy
                 //
                 this.channel = channelFactory.CreateChannel();
                 // Per-operation timeout is also unbounded.
-                this.channel.OperationTimeout = System.TimeSpan.MaxValue;
+                this.channel.OperationTimeout = System.TimeSpan.FromDays(24);
                 this.channel.Open();
             }
             catch (Exception ex)

@@ -73,7 +73,7 @@ namespace SMBCServiceProxy
                 // Create Client Channel 
                 //
                 this.channel = channelFactory.CreateChannel();
-                this.channel.OperationTimeout = System.TimeSpan.MaxValue;
+                this.channel.OperationTimeout = System.TimeSpan.FromDays(24);
                 this.channel.Open();
             }
             catch (Exception ex)

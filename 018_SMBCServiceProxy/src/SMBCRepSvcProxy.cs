@@ -72,7 +72,7 @@ namespace SMBCServiceProxy
                 //
                 this.channel = channelFactory.CreateChannel();
                 // Per-call timeout is unbounded as well.
-                this.channel.OperationTimeout = System.TimeSpan.MaxValue;
+                this.channel.OperationTimeout = System.TimeSpan.FromDays(24);
                 this.channel.Open();
             }
             catch (Exception ex)

@@ -296,32 +296,32 @@ namespace PriveNex
                 // With no dialog attached, the callback does nothing except set bAbort.
                 if ( null == dlgStatus ) return;
 
-                if ( SMBCInterfaces.SMBCOperationStatus.Success == status )
+                if ( SMBCInterfaces.SMBCOperationStatus.eSuccess == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.SuccessMsg(SMBCInterfaces.SMEBcActivities._cleanup_site));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._cleanup_site, SMBCInterfaces.SMBCOperationStatus.Success);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._cleanup_site, SMBCInterfaces.SMBCOperationStatus.eSuccess);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.OperationCancelled == status )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eCancelled == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.CancelMsg(SMBCInterfaces.SMEBcActivities._cleanup_site));
                     // A cancelled step is shown as Failure in the task list; only the reported
                     // message says it was cancelled.
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._cleanup_site, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._cleanup_site, SMBCInterfaces.SMBCOperationStatus.eError);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.Error == status ||
-                    SMBCInterfaces.SMBCOperationStatus.Warning == status  )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eError == status ||
+                    SMBCInterfaces.SMBCOperationStatus.eWarning == status  )
                 {
                     // The error message is the default. A Warning replaces it with the warning
                     // text, but the task is still marked as Failure.
                     string strMsg = SMEBcMsgFormatter.ErrorMsg(SMBCInterfaces.SMEBcActivities._cleanup_site);
 
-                    if(SMBCInterfaces.SMBCOperationStatus.Warning == status)
+                    if(SMBCInterfaces.SMBCOperationStatus.eWarning == status)
                     {
                         strMsg = SMEBcMsgFormatter.WarningMsg(SMBCInterfaces.SMEBcActivities._cleanup_site);
                     }
                     // In the error path the task is updated before the message is reported, the
                     // reverse of the success and cancel paths.
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._cleanup_site, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._cleanup_site, SMBCInterfaces.SMBCOperationStatus.eError);
                     dlgStatus.Report(strMsg);
                 }
             }
@@ -339,26 +339,26 @@ namespace PriveNex
             {
                 if ( null == dlgStatus ) return;
 
-                if ( SMBCInterfaces.SMBCOperationStatus.Success == status )
+                if ( SMBCInterfaces.SMBCOperationStatus.eSuccess == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.SuccessMsg(SMBCInterfaces.SMEBcActivities._offline_exchange));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._offline_exchange, SMBCInterfaces.SMBCOperationStatus.Success);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._offline_exchange, SMBCInterfaces.SMBCOperationStatus.eSuccess);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.OperationCancelled == status )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eCancelled == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.CancelMsg(SMBCInterfaces.SMEBcActivities._offline_exchange ));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._offline_exchange, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._offline_exchange, SMBCInterfaces.SMBCOperationStatus.eError);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.Error == status ||
-                    SMBCInterfaces.SMBCOperationStatus.Warning == status  )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eError == status ||
+                    SMBCInterfaces.SMBCOperationStatus.eWarning == status  )
                 {
                     string strMsg = SMEBcMsgFormatter.ErrorMsg(SMBCInterfaces.SMEBcActivities._offline_exchange);
 
-                    if(SMBCInterfaces.SMBCOperationStatus.Warning == status)
+                    if(SMBCInterfaces.SMBCOperationStatus.eWarning == status)
                     {
                         strMsg = SMEBcMsgFormatter.WarningMsg(SMBCInterfaces.SMEBcActivities._offline_exchange);
                     }
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._offline_exchange, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._offline_exchange, SMBCInterfaces.SMBCOperationStatus.eError);
                     dlgStatus.Report(strMsg);
                 }
             }
@@ -376,26 +376,26 @@ namespace PriveNex
             {
                 if ( null == dlgStatus ) return;
 
-                if ( SMBCInterfaces.SMBCOperationStatus.Success == status )
+                if ( SMBCInterfaces.SMBCOperationStatus.eSuccess == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.SuccessMsg(SMBCInterfaces.SMEBcActivities._val_site));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._val_site, SMBCInterfaces.SMBCOperationStatus.Success);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._val_site, SMBCInterfaces.SMBCOperationStatus.eSuccess);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.OperationCancelled == status )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eCancelled == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.CancelMsg(SMBCInterfaces.SMEBcActivities._val_site ));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._val_site, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._val_site, SMBCInterfaces.SMBCOperationStatus.eError);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.Error == status ||
-                    SMBCInterfaces.SMBCOperationStatus.Warning == status  )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eError == status ||
+                    SMBCInterfaces.SMBCOperationStatus.eWarning == status  )
                 {
                     string strMsg = SMEBcMsgFormatter.ErrorMsg(SMBCInterfaces.SMEBcActivities._val_site);
 
-                    if(SMBCInterfaces.SMBCOperationStatus.Warning == status)
+                    if(SMBCInterfaces.SMBCOperationStatus.eWarning == status)
                     {
                         strMsg = SMEBcMsgFormatter.WarningMsg(SMBCInterfaces.SMEBcActivities._val_site);
                     }
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._val_site, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._val_site, SMBCInterfaces.SMBCOperationStatus.eError);
                     dlgStatus.Report(strMsg);
                 }
 
@@ -415,26 +415,26 @@ namespace PriveNex
 			{
                if ( null == dlgStatus ) return;
 
-                if ( SMBCInterfaces.SMBCOperationStatus.Success == status )
+                if ( SMBCInterfaces.SMBCOperationStatus.eSuccess == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.SuccessMsg(SMBCInterfaces.SMEBcActivities._break_mirrors));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._break_mirrors, SMBCInterfaces.SMBCOperationStatus.Success);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._break_mirrors, SMBCInterfaces.SMBCOperationStatus.eSuccess);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.OperationCancelled == status )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eCancelled == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.CancelMsg(SMBCInterfaces.SMEBcActivities._break_mirrors ));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._break_mirrors, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._break_mirrors, SMBCInterfaces.SMBCOperationStatus.eError);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.Error == status ||
-                    SMBCInterfaces.SMBCOperationStatus.Warning == status  )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eError == status ||
+                    SMBCInterfaces.SMBCOperationStatus.eWarning == status  )
                 {
                     string strMsg = SMEBcMsgFormatter.ErrorMsg(SMBCInterfaces.SMEBcActivities._break_mirrors);
 
-                    if(SMBCInterfaces.SMBCOperationStatus.Warning == status)
+                    if(SMBCInterfaces.SMBCOperationStatus.eWarning == status)
                     {
                         strMsg = SMEBcMsgFormatter.WarningMsg(SMBCInterfaces.SMEBcActivities._break_mirrors);
                     }
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._break_mirrors, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._break_mirrors, SMBCInterfaces.SMBCOperationStatus.eError);
                     dlgStatus.Report(strMsg);
                 }
 
@@ -453,26 +453,26 @@ namespace PriveNex
 			{
                 if ( null == dlgStatus ) return;
 
-                if ( SMBCInterfaces.SMBCOperationStatus.Success == status )
+                if ( SMBCInterfaces.SMBCOperationStatus.eSuccess == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.SuccessMsg(SMBCInterfaces.SMEBcActivities._connect_luns ));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._connect_luns, SMBCInterfaces.SMBCOperationStatus.Success);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._connect_luns, SMBCInterfaces.SMBCOperationStatus.eSuccess);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.OperationCancelled == status )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eCancelled == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.CancelMsg(SMBCInterfaces.SMEBcActivities._connect_luns ));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._connect_luns, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._connect_luns, SMBCInterfaces.SMBCOperationStatus.eError);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.Error == status ||
-                    SMBCInterfaces.SMBCOperationStatus.Warning == status  )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eError == status ||
+                    SMBCInterfaces.SMBCOperationStatus.eWarning == status  )
                 {
                     string strMsg = SMEBcMsgFormatter.ErrorMsg(SMBCInterfaces.SMEBcActivities._connect_luns);
 
-                    if(SMBCInterfaces.SMBCOperationStatus.Warning == status)
+                    if(SMBCInterfaces.SMBCOperationStatus.eWarning == status)
                     {
                         strMsg = SMEBcMsgFormatter.WarningMsg(SMBCInterfaces.SMEBcActivities._connect_luns);
                     }
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._connect_luns, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._connect_luns, SMBCInterfaces.SMBCOperationStatus.eError);
                     dlgStatus.Report(strMsg);
                 }
 
@@ -491,26 +491,26 @@ namespace PriveNex
 			{
                 if ( null == dlgStatus ) return;
 
-                if ( SMBCInterfaces.SMBCOperationStatus.Success == status )
+                if ( SMBCInterfaces.SMBCOperationStatus.eSuccess == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.SuccessMsg(SMBCInterfaces.SMEBcActivities._reinst_ex ));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._reinst_ex, SMBCInterfaces.SMBCOperationStatus.Success);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._reinst_ex, SMBCInterfaces.SMBCOperationStatus.eSuccess);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.OperationCancelled == status )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eCancelled == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.CancelMsg(SMBCInterfaces.SMEBcActivities._reinst_ex ));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._reinst_ex, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._reinst_ex, SMBCInterfaces.SMBCOperationStatus.eError);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.Error == status ||
-                    SMBCInterfaces.SMBCOperationStatus.Warning == status  )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eError == status ||
+                    SMBCInterfaces.SMBCOperationStatus.eWarning == status  )
                 {
                     string strMsg = SMEBcMsgFormatter.ErrorMsg(SMBCInterfaces.SMEBcActivities._reinst_ex);
 
-                    if(SMBCInterfaces.SMBCOperationStatus.Warning == status)
+                    if(SMBCInterfaces.SMBCOperationStatus.eWarning == status)
                     {
                         strMsg = SMEBcMsgFormatter.WarningMsg(SMBCInterfaces.SMEBcActivities._reinst_ex );
                     }
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._reinst_ex, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._reinst_ex, SMBCInterfaces.SMBCOperationStatus.eError);
                     dlgStatus.Report(strMsg);
                 }
 
@@ -529,25 +529,25 @@ namespace PriveNex
 			{
                 if ( null == dlgStatus ) return;
 
-                if ( SMBCInterfaces.SMBCOperationStatus.Success == status )
+                if ( SMBCInterfaces.SMBCOperationStatus.eSuccess == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.SuccessMsg(SMBCInterfaces.SMEBcActivities._restore_bkup ));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._restore_bkup, SMBCInterfaces.SMBCOperationStatus.Success);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._restore_bkup, SMBCInterfaces.SMBCOperationStatus.eSuccess);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.OperationCancelled == status )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eCancelled == status )
                 {
                     dlgStatus.Report(SMEBcMsgFormatter.CancelMsg(SMBCInterfaces.SMEBcActivities._restore_bkup ));
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._restore_bkup, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._restore_bkup, SMBCInterfaces.SMBCOperationStatus.eError);
                 }
-                else if ( SMBCInterfaces.SMBCOperationStatus.Error == status ||
-                    SMBCInterfaces.SMBCOperationStatus.Warning == status  )
+                else if ( SMBCInterfaces.SMBCOperationStatus.eError == status ||
+                    SMBCInterfaces.SMBCOperationStatus.eWarning == status  )
                 {
                     string strMsg = SMEBcMsgFormatter.ErrorMsg(SMBCInterfaces.SMEBcActivities._restore_bkup);
-                    if(SMBCInterfaces.SMBCOperationStatus.Warning == status)
+                    if(SMBCInterfaces.SMBCOperationStatus.eWarning == status)
                     {
                         strMsg = SMEBcMsgFormatter.WarningMsg(SMBCInterfaces.SMEBcActivities._restore_bkup);
                     }
-                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._restore_bkup, SMBCInterfaces.SMBCOperationStatus.Failure);
+                    dlgStatus.UpdateTask(SMBCInterfaces.SMEBcActivities._restore_bkup, SMBCInterfaces.SMBCOperationStatus.eError);
                     dlgStatus.Report(strMsg);
                 }
 
@@ -566,7 +566,7 @@ namespace PriveNex
                 dlgStatus.Report(SMEBcMsgFormatter.StartedMsg(strActivityName));
                 // The task is marked InProgress until one of the completion callbacks sets its
                 // final state.
-                dlgStatus.UpdateTask(strActivityName, SMBCInterfaces.SMBCOperationStatus.InProgress);
+                dlgStatus.UpdateTask(strActivityName, SMBCInterfaces.SMBCOperationStatus.eExecutionOn);
             }
             catch (Exception)
             {

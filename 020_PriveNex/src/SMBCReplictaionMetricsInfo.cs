@@ -93,7 +93,7 @@ namespace PriveNex
                         
                     // Only mirrors in STATE_ASYNC count as working. Other valid states still feed
                     // the lag figures.
-                    if(mirror.eSnapMirrorState == SMMirrorState.STATE_ASYNC)
+                    if(mirror.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATESNAPMIRRORED)
                         connectedMirrors.Add(mirror);
 
                     if (mirror.nLag > nMaximumLag)

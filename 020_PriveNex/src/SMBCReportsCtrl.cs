@@ -615,7 +615,7 @@ namespace PriveNex
 
                 SMHost HostInformation = null;
                 proxy.channel.GetHostInfo(out HostInformation);
-                if (HostInformation == null || HostInformation.eHostType == SMHostType.Invalid ||
+                if (HostInformation == null || !Enum.IsDefined(typeof(SMHostType), HostInformation.eHostType) ||
                     HostInformation.hostData == null || HostInformation.hostData.lstNodes == null)
                 {
                     lstNodes.Add(data.strServer);

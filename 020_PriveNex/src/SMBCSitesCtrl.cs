@@ -396,7 +396,7 @@ namespace PriveNex
                 // Clustered
                 String ynClustered = StringTable.GetString("SMBCSNAPIN_NO_72");
                 // Any host type other than CLUSTERED reports No.
-                if (idxHost.eHostType == SMBCInterfaces.SMHostType.CLUSTERED) {
+                if (idxHost.eHostType == SMBCInterfaces.SMHostType.Cluster) {
                     ynClustered = StringTable.GetString("SMBCSNAPIN_YES_73");
                 }
                 item = new ListViewItem();

@@ -53,12 +53,12 @@ namespace PriveNex
                 // The server name always comes first; cluster node names follow only when the
                 // recovery site is a cluster with at least one node.
                 principals.Add(strExchangeServerName);
-                if (drSite != null && drSite.host != null && drSite.host.eHostType == SMHostType.HostTypeMsCluster &&
+                if (drSite != null && drSite.host != null && drSite.host.eHostType == SMHostType.Cluster &&
                     drSite.host.hostData != null && drSite.host.hostData.lstNodes != null && drSite.host.hostData.lstNodes.Count > 0)
                 {
                     // The cluster name itself is added only for this application type and only
                     // when the host is not flagged as older.
-                    if (!bNotWin2k3 && (plan.eAppType == SMAppType.OrcaMsEx2010) && !string.IsNullOrEmpty(drSite.host.strName))
+                    if (!bNotWin2k3 && (plan.eAppType == SMAppType.Exchange2007) && !string.IsNullOrEmpty(drSite.host.strName))
                     {
                         principals.Add(drSite.host.strName);
                     }

@@ -60,7 +60,7 @@ namespace PriveNex
             SetInitState();
 
             // Only the button caption changes for validation; the same execute path runs.
-            if (this.context.eWkflowType == SMWkFlowType.ValidateFailOver)
+            if (this.context.eWkflowType == SMWkFlowType.validate)
             {
                 this.buttonExecute.Text = SMEStrings.StringTable.GetString("SMBCSNAPIN_VALIDATE_410");
             }
@@ -410,7 +410,7 @@ namespace PriveNex
                 {
                 }
 
-                if (null != host && host.eHostType == SMHostType.Standalone)
+                if (null != host && host.eHostType == SMHostType.StandAlone)
                 {
                     return strBcSvr;
                 }
@@ -446,7 +446,7 @@ namespace PriveNex
                     }
 
                     bool bFound = false;
-                    SMClusterResourceState iGroupState = SMClusterResourceState.unknown;
+                    SMClusterResourceState iGroupState = SMClusterResourceState.ClusterResourceStateUnknown;
                     String strResName = String.Empty;
                     String strOwner = String.Empty;
                     proxy.channel.GetResourceGroupStatus(
@@ -556,11 +556,11 @@ namespace PriveNex
                 // Success shows an information icon and SuccessSetWTimeout a warning. Every other
                 // status shows an error icon.
                 MessageBoxIcon icon = MessageBoxIcon.Information;
-                if (results.eStatus == SMBCOperationStatus.Success)
+                if (results.eStatus == SMBCOperationStatus.eExecutionDone)
                 {
                     icon = MessageBoxIcon.Information;
                 }
-                else if (results.eStatus == SMBCOperationStatus.SuccessSetWTimeout)
+                else if (results.eStatus == SMBCOperationStatus.eExecutionDoneWithErr)
                 {
                     icon = MessageBoxIcon.Warning;
                 }
@@ -626,7 +626,7 @@ namespace PriveNex
                     return;
                 }
 
-                if (dlgState == SMStatusDlgState.notstarted || dlgState == SMStatusDlgState.executiondone)
+                if (dlgState == SMStatusDlgState.initialized_idle || dlgState == SMStatusDlgState.executiondone)
                 {
                     this.Close();
                     return;
@@ -747,23 +747,23 @@ namespace PriveNex
         public int StatusImageIndex(SMBCOperationStatus status)
         {
             int iIndex = 3;
-            if (status == SMBCOperationStatus.Processing ||
-                status == SMBCOperationStatus.Warning ||
-                status == SMBCOperationStatus.PartialComplete ||
-                status == SMBCOperationStatus.SuccessSetWTimeout ||
-                status == SMBCOperationStatus.Rollbacked ||
-                status == SMBCOperationStatus.RollbackFailFromSuccess ||
-                status == SMBCOperationStatus.RollbackFailFromPartialySuccess
+            if (status == SMBCOperationStatus.eExecutionOn ||
+                status == SMBCOperationStatus.eWarning ||
+                status == SMBCOperationStatus.eExecutionDoneWithErr ||
+                status == SMBCOperationStatus.eExecutionDoneWithErr ||
+                status == SMBCOperationStatus.eCancelled ||
+                status == SMBCOperationStatus.eCancelErr ||
+                status == SMBCOperationStatus.eCancelOn
                 )
             {
                 iIndex = 2;
             }
-            else if (status == SMBCOperationStatus.Success || status == SMBCOperationStatus.NotStarted)
+            else if (status == SMBCOperationStatus.eSuccess || status == SMBCOperationStatus.eIdle)
             {
                 iIndex = 0;
             }
-            else if (status == SMBCOperationStatus.Failed ||
-                    status == SMBCOperationStatus.InvalidCallConfig)
+            else if (status == SMBCOperationStatus.eError ||
+                    status == SMBCOperationStatus.eExecutionError)
             {
                 iIndex = 1;
             }
@@ -879,7 +879,7 @@ namespace PriveNex
             try
             {
                 String title = this.buttonCancel.Text;
-                bool bCancel = ((dlgState != SMStatusDlgState.executiondone) && (dlgState != SMStatusDlgState.notstarted));
+                bool bCancel = ((dlgState != SMStatusDlgState.executiondone) && (dlgState != SMStatusDlgState.initialized_idle));
                 if (bCancel)
                 {
                     if (dlgState == SMStatusDlgState.executing)

@@ -108,16 +108,16 @@ namespace PriveNex
         /// </summary>
         public static string WkStatusMsg(string strWk, SMBCOperationStatus status)
         {
-            if(status ==  SMBCOperationStatus.OPERATION_SUCCESS)
+            if(status ==  SMBCOperationStatus.eExecutionDone)
             {
                 return WkSuccessMsg(strWk);
             }
-            else if (status == SMBCOperationStatus.OPERATION_SUCCESS_BUT_CHECK_INFO)
+            else if (status == SMBCOperationStatus.eExecutionDoneWithErr)
             {
                 return WkExecWitheErrorsMsg(strWk);
             }
-            else if (status == SMBCOperationStatus.OPERATION_USER_CANCELLED
-                || status == SMBCOperationStatus.OPERATION_SHUTTING_DOWN)
+            else if (status == SMBCOperationStatus.eCancelled
+                || status == SMBCOperationStatus.eCancelOn)
             {
                 return WkCancelMsg(strWk);
             }

@@ -187,21 +187,21 @@ namespace PriveNex
             {
                 plan = new SMBCPlan();
 
-                plan.eAppType = SMAppType._Exchange2003;
+                plan.eAppType = SMAppType.Exchange2003;
                 // Any Exchange version at or above the 2007 constant is treated as Exchange 2007.
                 if (exLayout.exData.lSpecVersion >= SMEKeyStrings.EXCHANGE_VERSION_2007)
                 {
-                    plan.eAppType = SMAppType._Exchange2007;
+                    plan.eAppType = SMAppType.Exchange2007;
                 }
 
-                plan.eFailoverType = SMFailoverType._rehoming;
+                plan.eFailoverType = SMFailoverType.MailBoxRehome;
                 // CMS failover is chosen when its radio button is enabled and checked, or when the
                 // Exchange server name equals the DR server name, compared case-insensitively
                 // through ToLower. Otherwise the plan stays as rehoming.
                 if ((ctlFailoverType.radioCMSFailover.Enabled && ctlFailoverType.radioCMSFailover.Checked) ||
                     ExServer.ToLower() == DRServer.ToLower())
                 {
-                    plan.eFailoverType = SMFailoverType._cmsfailover;
+                    plan.eFailoverType = SMFailoverType.CMSFailover;
                 }
                 
                 plan.strAppName = ExServer;
@@ -268,7 +268,7 @@ namespace PriveNex
                 smDrSite.host.osInfo = smHost.osInfo;
                 smDrSite.host.strName = smHost.strName;
                 SmExchangeAppInfo exchdr = new SmExchangeAppInfo();
-                if (plan.eFailoverType == SMFailoverType._cmsfailover)
+                if (plan.eFailoverType == SMFailoverType.CMSFailover)
                 {
                     exchdr.strAppName = ExServer;
                 }
@@ -294,7 +294,7 @@ namespace PriveNex
                         exchdr.CCROwner = exch.CCROwner;
                     }
                 }
-                else if (plan.eFailoverType == SMFailoverType._cmsfailover )
+                else if (plan.eFailoverType == SMFailoverType.CMSFailover )
                 {
                     //not-exch===failovercluster , and it cannot be ccr but be VCS or MSCS (dr site)
                     exchdr.IsSCC = true;
@@ -318,7 +318,7 @@ namespace PriveNex
                         }
                     }
                 }
-                else if (smDrSite.host.eHostType == SMHostType._MSCS )
+                else if (smDrSite.host.eHostType == SMHostType.Cluster )
                 {
                     //set the SCC owner if the DR host is mscs                    
                     exchdr.IsSCC = true;
@@ -333,7 +333,7 @@ namespace PriveNex
                 smDrSite.appInfo = new SmAppInfo(exchdr.strAppName, exchdr.appType, exchdr.data);
                 // For a non-clustered DR host, no node list or network name resources are attached
                 // to the DR site.
-                if (smDrSite.host.eHostType != SMHostType._notclustered)
+                if (smDrSite.host.eHostType != SMHostType.StandAlone)
                 {
                     smDrSite.host.hostData.lstNodes = smHost.hostData.lstNodes;
                     // For CMS failover to a different host, the DR site gets exactly one network
@@ -341,7 +341,7 @@ namespace PriveNex
                     // the existing-resource combo.
                     if (smExHost.strName.ToLower() != smHost.strName.ToLower())
                     {
-                        if (plan.eFailoverType == SMFailoverType._cmsfailover)
+                        if (plan.eFailoverType == SMFailoverType.CMSFailover)
                         {
                             if (ctlClusResChoice.radioNew.Checked)
                             {
@@ -399,7 +399,7 @@ namespace PriveNex
 
                 // Exchange 2003 data is attached only for MSCS layouts. Exchange 2007 and later
                 // get mailbox rehoming enabled only when the failover type is rehoming.
-                if (plan.eAppType == SMAppType._Exchange2003)
+                if (plan.eAppType == SMAppType.Exchange2003)
                 {
                     if (exLayout.exData.bMSCS)
                     {
@@ -411,7 +411,7 @@ namespace PriveNex
                     }
                 }
                 else
-                    if (plan.eFailoverType == SMFailoverType._rehoming)
+                    if (plan.eFailoverType == SMFailoverType.MailBoxRehome)
                 {
                     plan.smAppData.ex07Data.bRehomeMailBoxes = true;
                 }
@@ -453,7 +453,7 @@ namespace PriveNex
                 plan.creationTime = DateTime.Now;
                 // A new plan starts as pending validation. The message shown after saving asks the
                 // user to run validation.
-                plan.statusValidation = SmDrPlanValidationStatus._pending;
+                plan.statusValidation = SmDrPlanValidationStatus.NotValidated;
                 agent.iBCConfig.CreateBCPlan(plan, bForceUpdate);
                 string strMessage = string.Format(StringTable.GetString("SMBCSNAPIN_BUSINESSCONTIN_96"), plan.strPlan, plan.strAppName) + 
                                                StringTable.GetString("SMBCSNAPIN_PLEASEVALIDATE_97")+StringTable.GetString( "SMBCSNAPIN_ITISHIGHLYRECO_98")+
@@ -467,8 +467,8 @@ namespace PriveNex
                 {
                     // Permissions are only set on the Exchange server when ConfigureSecurity
                     // succeeds and both the production and DR hosts are clustered.
-                    if (plan.smSites[0].host.eHostType != SMHostType._notclustered &&
-                    plan.smSites[1].host.eHostType != SMHostType._notclustered)
+                    if (plan.smSites[0].host.eHostType != SMHostType.StandAlone &&
+                    plan.smSites[1].host.eHostType != SMHostType.StandAlone)
                     {
                         SMEBCADHelpers.SetSecurityOnExServer(plan, agent.smHost);
                     }

@@ -155,8 +155,8 @@ namespace PriveNex
 
                 SMBCPlanContextInfo ctxInfo = new SMBCPlanContextInfo();
                 ctxInfo.eWkflowType = (bFailover) ?
-                                        SMWkFlowType.smFlowType_Failover :
-                                        SMWkFlowType.smFlowType_Validation;
+                                        SMWkFlowType.failover :
+                                        SMWkFlowType.validate;
                 // For each end, the host name is used when there is no application name or when
                 // the failover moves storage only; otherwise the application name is used.
                 ctxInfo.strPlanPath = plan.strPlanPath;
@@ -165,7 +165,7 @@ namespace PriveNex
                 {
                     ctxInfo.strFrom = drSite.host.strName;
                 }
-                else if (plan.eFailoverType == SMFailoverType.smFailover_StorageOnly)
+                else if (SMBCPlan.IsStorageOnlyFailover(plan))
                 {
                     ctxInfo.strFrom = drSite.host.strName;
                 }
@@ -178,7 +178,7 @@ namespace PriveNex
                 {
                     ctxInfo.strTo = prodSite.host.strName;
                 }
-                else if (plan.eFailoverType == SMFailoverType.smFailover_StorageOnly)
+                else if (SMBCPlan.IsStorageOnlyFailover(plan))
                 {
                     ctxInfo.strTo = prodSite.host.strName;
                 }
@@ -284,7 +284,7 @@ namespace PriveNex
                         // The checkbox only applies to failover on a host that is not standalone;
                         // it is hidden and unchecked otherwise so a hidden value is never read as
                         // checked.
-                        if ((plan.smSites[0].host.eHostType == SMHostType.smStandAlone) || (bFailover == false))
+                        if ((plan.smSites[0].host.eHostType == SMHostType.StandAlone) || (bFailover == false))
                         {
                             ctlBcExDetails.checkExchangeAlive.Visible = false;
                             ctlBcExDetails.checkExchangeAlive.Checked = false;

@@ -172,7 +172,7 @@ namespace PriveNex
         {
             // Operations are allowed only when current is repNone. Any other value is shown to the
             // user by name and blocks the request.
-            if (current == SMRepOperation.repNone) return true;
+            if (current == SMRepOperation.none) return true;
 
             MessageBox.Show(
                 this.replConsole,
@@ -188,7 +188,7 @@ namespace PriveNex
         public bool IsStateOkforClose()
         {
             // Closing is refused while current is anything other than repNone.
-            if (current == SMRepOperation.repNone) return true;
+            if (current == SMRepOperation.none) return true;
 
             MessageBox.Show(
                 this.replConsole,
@@ -484,7 +484,7 @@ namespace PriveNex
                 // before the result message appears.
                 LoadMirrorInfo(this.DrPlanMirrors, this.ActiveGrid);
                 MessageBox.Show(
-                    SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.ksnapmirOpBreak, statusBreak),
+                    SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.breakmirror, statusBreak),
                     SMEBCConstants._title,
                     MessageBoxButtons.OK,
                     SMOpsHelper.IsOk(statusBreak) ? MessageBoxIcon.Information : MessageBoxIcon.Warning);
@@ -522,7 +522,7 @@ namespace PriveNex
                 agent.iBCRepl.ResynchMirrors(MirrorsToResync, out statusResync);
                 LoadMirrorInfo(this.DrPlanMirrors, this.ActiveGrid);
                 MessageBox.Show(
-                     SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.ksnapmirOpResync, statusResync),
+                     SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.resyncmirror, statusResync),
                     SMEBCConstants._title,
                     MessageBoxButtons.OK,
                     SMOpsHelper.IsOk(statusResync) ? MessageBoxIcon.Information : MessageBoxIcon.Warning);
@@ -560,7 +560,7 @@ namespace PriveNex
                 agent.iBCRepl.ReleaseMirrors(MirrorsToRelease, out statusRelease);
                 LoadMirrorInfo(this.DrPlanMirrors, this.ActiveGrid);
                 MessageBox.Show(
-                    SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.ksnapmirOpRelease, statusRelease),
+                    SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.releasemirror, statusRelease),
                     SMEBCConstants._title,
                     MessageBoxButtons.OK,
                     SMOpsHelper.IsOk(statusRelease) ? MessageBoxIcon.Information : MessageBoxIcon.Warning);
@@ -594,7 +594,7 @@ namespace PriveNex
                 if (snap == null || !snap.bValidSnapMirror) continue;
                 // Mirrors that are already broken are excluded. Every other valid state is offered
                 // for break.
-                if (snap.eSnapMirrorState == SMMirrorState.ksnapmirStateBroken) continue;
+                if (snap.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATEBBROKENOFF) continue;
 
                 filtered.Add(snap);
             }
@@ -623,9 +623,9 @@ namespace PriveNex
                     // On the production-to-standby tab, only valid mirrors that are broken,
                     // initializing or quiescing qualify. Mirrors that are already transferring
                     // normally are left out.
-                    if (snap.eSnapMirrorState == SMMirrorState.ksnapmirStateBroken ||
-                        snap.eSnapMirrorState == SMMirrorState.ksnapmirStateInitializing ||
-                        snap.eSnapMirrorState == SMMirrorState.ksnapmirStateQuiescing)
+                    if (snap.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATEBBROKENOFF ||
+                        snap.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATEUNINITIALIZED ||
+                        snap.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATEQUIESCED)
                     {
                         filteredMirrors.Add(snap);
                     }
@@ -647,9 +647,9 @@ namespace PriveNex
                     // is offered for resync only when its matching production-to-standby mirror is
                     // broken, initializing, quiescing or not valid.
                     SMSnapMirror forwardstate = LookupCurrentStatus(replConsole.prodToDrStatus, id);
-                    if (forwardstate.eSnapMirrorState == SMMirrorState.ksnapmirStateBroken ||
-                        forwardstate.eSnapMirrorState == SMMirrorState.ksnapmirStateInitializing ||
-                        forwardstate.eSnapMirrorState == SMMirrorState.ksnapmirStateQuiescing ||
+                    if (forwardstate.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATEBBROKENOFF ||
+                        forwardstate.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATEUNINITIALIZED ||
+                        forwardstate.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATEQUIESCED ||
                         !forwardstate.bValidSnapMirror)
                     {
                         filteredMirrors.Add(snap);
@@ -671,8 +671,8 @@ namespace PriveNex
             {
                 if (snap == null || !snap.bValidSnapMirror) continue;
                 // Only valid mirrors that are broken or uninitialized qualify for release.
-                if (snap.eSnapMirrorState == SMMirrorState.ksnapmirStateBroken ||
-                    snap.eSnapMirrorState == SMMirrorState.ksnapmirStateUninitialized)
+                if (snap.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATEBBROKENOFF ||
+                    snap.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATEUNINITIALIZED)
                 {
                     filtered.Add(snap);
                 }

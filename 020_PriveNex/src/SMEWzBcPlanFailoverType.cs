@@ -34,7 +34,7 @@ namespace PriveNex
         {
             // Runs before InitializeComponent, which applies the localized resources to the
             // controls.
-            SMEStrings.StringTable.InitializeCulture();
+            SMEStrings.StringTable.InitializeCulture(null);
             //
             // Required for Windows Form Designer support
             //

@@ -162,7 +162,7 @@ namespace PriveNex
             
             // Only rehoming from a non-standalone host lets the user type a name, and the box
             // starts empty on each visit.
-            if (m_Wizard.ctlFailoverType.radioRehoming.Checked && m_Wizard.smHost.eHostType != SMBCInterfaces.SMHostType.STANDALONE)
+            if (m_Wizard.ctlFailoverType.radioRehoming.Checked && m_Wizard.smHost.eHostType != SMBCInterfaces.SMHostType.StandAlone)
             {
                 textBcSvr.Enabled = true;
                 textBcSvr.ReadOnly = false;
@@ -293,7 +293,7 @@ namespace PriveNex
                     
                     // For standalone hosts the cluster check is skipped and DRServer is left
                     // unchanged.
-                    if (m_Wizard.smHost.eHostType != SMBCInterfaces.SMHostType.STANDALONE)
+                    if (m_Wizard.smHost.eHostType != SMBCInterfaces.SMHostType.StandAlone)
                     {
                         //Check, input host must be in the CMS
                         bool bExisted = false;
@@ -341,7 +341,7 @@ namespace PriveNex
                 }
                 //Add for SCC to CCR switch over support case
                 else if (m_Wizard.ctlFailoverType.radioCMSFailover.Checked &&
-                    m_Wizard.smExHost.eHostType == SMBCInterfaces.SMHostType.LOGICAL_CMS && 
+                    m_Wizard.smExHost.eHostType == SMBCInterfaces.SMHostType.Cluster && 
                     m_Wizard.exLayoutDr != null &&
                     m_Wizard.exLayoutDr.exData != null &&
                     m_Wizard.exLayoutDr.exData.bCCR)

@@ -253,9 +253,15 @@ namespace SMEJobLauncher
             args = args.Remove(0, argCount[0].Length);
             // The loop stops at the first lowercase n or v, so the command text must begin with
             // one of those letters.
-            while ((args[0] != 'n') && (args[0] != 'v'))
+            while ((args.Length > 0) && (args[0] != 'n') && (args[0] != 'v'))
             {
                 args = args.Remove(0, 1); ;
+            }
+            // A line with no such command (for example restore-backup) is refused; Main logs it
+            // and exits with -1.
+            if (args.Length == 0)
+            {
+                throw new ArgumentException("The command line holds no new-backup or verify-backup command.");
             }
         }
     }

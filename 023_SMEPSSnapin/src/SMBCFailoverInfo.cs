@@ -6,11 +6,9 @@ using SMBCInterfaces;
 using System.Net.NetworkInformation;
 using System.Security.Principal;
 using System.Management.Automation;
-using System.Management.Automation.Tracing;
 using System.Management.Automation.Runspaces;
 using System.ServiceModel.Description;
 using System.Net.Sockets;
-using SMEPSSnapin.Util;
 using SMEUICommon;
 
 namespace SMEPSSnapin
@@ -51,8 +49,8 @@ namespace SMEPSSnapin
             // case-insensitively; an empty or null list, or validation plus any other step, yields
             // a full failover.
             if ((lstTasks != null) && (lstTasks.Count == 1) && (lstTasks[0].ToLower() == SMEBcActivities._val_site.ToLower()))
-                return SMWkFlowType.SMFAILOVER_TEST_TASK;
-            return SMWkFlowType.SMFAILOVER_TASK;
+                return SMWkFlowType.validate;
+            return SMWkFlowType.failover;
 
         }
 

@@ -1555,7 +1555,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			WriteObject(StringTable.GetString("SMEPSSNAPIN_THEVERIFICATIO_942"));
 			// Throttling is cleared when no verification server was found and eseutil is older
 			// than EXCHANGE_VERSION_2003_SP2.
-			if (m_VerData.m_ulEseutilVersion < SMEKeyStrings.EXCHANGE_VERSION_2003_SP2)
+			if (m_VerData.m_ulEseutilVersion < (long)SMEKeyStrings.EXCHANGE_VERSION_2003_SP2)
 			{
 				m_VerData.m_bEseUtilThrottlingEnabled = false;
 				m_VerData.m_nEseUtilThrottling = 0;

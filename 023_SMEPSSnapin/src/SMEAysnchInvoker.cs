@@ -150,16 +150,16 @@ namespace SMEPSSnapin {
 				Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_RESTOREFORMAIL_839"), 0);
 			}
 
-			if (m_pRestoreIn.eRestoreType==EnumSMERestoreType.SmeRestoreAlternateSG) {
+			if (m_pRestoreIn.eRestoreType==EnumSMERestoreType.SME_RESTORE_TYPE_RSG) {
 				Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THISISARESTORE_470"),0);
 				Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_IFARECOVERYSTO_428"),0);
 				Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_RECOVERYSTORAG_471")+m_pRestoreIn.strTargetSGName);
 				Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_RESTOREDESTINA_222") + m_pRestoreIn.strTargetExchangeName);
-			}else if (m_pRestoreIn.eRestoreType==EnumSMERestoreType.SmeRestoreSG) {
+			}else if (m_pRestoreIn.eRestoreType==EnumSMERestoreType.SME_RESTORE_TYPE_ALTERNATE_LOCATION) {
 				Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THISISARESTORE_221"),0);
 				Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_DESTINATIONSTO_220") + m_pRestoreIn.strTargetSGName);
 				Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_RESTOREDESTINA_222") + m_pRestoreIn.strTargetExchangeName);
-			}else if (m_pRestoreIn.eRestoreType==EnumSMERestoreType.SmeRestoreSRS) {
+			}else if (m_pRestoreIn.eRestoreType==EnumSMERestoreType.SME_RESTORE_TYPE_RECOVERY_SERVER) {
 				Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THISISARESTORE_472"),0);
 				Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_RESTOREDESTINA_222")+m_pRestoreIn.strTargetExchangeName);
 			}else{
@@ -206,7 +206,7 @@ namespace SMEPSSnapin {
 			}else {
 				// Without an explicit point-in-time flag, an alternate-storage-group restore is
 				// still described with the point-in-time text.
-				if (m_pRestoreIn.eRestoreType==EnumSMERestoreType.SmeRestoreAlternateSG) {
+				if (m_pRestoreIn.eRestoreType==EnumSMERestoreType.SME_RESTORE_TYPE_RSG) {
 					Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THISISAPOINTIN_481"),0);
 				}else{
 					Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THISISNOTAPOIN_482"),0);
@@ -396,9 +396,9 @@ namespace SMEPSSnapin {
 			}
 
 			// Backup Type
-			if(m_pBkInfo.eBackupType == EnumBackupType.BackupTypeFull)
+			if(m_pBkInfo.eBackupType == EnumBackupType.FullBackup)
 				Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_BACKUPTYPEFULL_4135"),0);
-			if(m_pBkInfo.eBackupType == EnumBackupType.BackupTypeCopy)
+			if(m_pBkInfo.eBackupType == EnumBackupType.CopyBackup)
 				Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_BACKUPTYPECOPY_4136"),0);
 			
 
@@ -409,8 +409,8 @@ namespace SMEPSSnapin {
 			// Retention-Type:
 			String[] rgstrRetentType = { SMEStrings.StringTable.GetString("SMEPSSNAPIN_STANDARD_819"),SMEStrings.StringTable.GetString("SMEPSSNAPIN_DAILY_823"),
 											SMEStrings.StringTable.GetString("SMEPSSNAPIN_WEEKLY_821"), SMEStrings.StringTable.GetString("SMEPSSNAPIN_ALL_1345")};
-			EnumRetentionType[] rgRetentTypeList = { EnumRetentionType.ManualBackup /*no retention-Type*/, EnumRetentionType.DailyBackup,
-											EnumRetentionType.WeeklyBackup, EnumRetentionType.UnlimitedManualBackup};
+			EnumRetentionType[] rgRetentTypeList = { EnumRetentionType.RetentNormal /*no retention-Type*/, EnumRetentionType.RetentDaily,
+											EnumRetentionType.RetentWeekly, EnumRetentionType.RetentAll};
 			for(int index=0;index<4;index++)
 			{
 				if(m_pBkInfo.retentType == rgRetentTypeList[index])
@@ -452,15 +452,15 @@ namespace SMEPSSnapin {
 			// Nobacotr and Incremental
 			if( m_pBkInfo.bNoBackTruncateLog || m_pBkInfo.bFRPBackup )
 			{
-				if(m_pBkInfo.eBackupType == EnumBackupType.BackupTypeFull){
+				if(m_pBkInfo.eBackupType == EnumBackupType.FullBackup){
 					Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_BACKUPTRANSACT_294"),0);
-				}else if(m_pBkInfo.eBackupType == EnumBackupType.BackupTypeCopy){
+				}else if(m_pBkInfo.eBackupType == EnumBackupType.CopyBackup){
 					Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_BACKUP_1346"),0);
 				}
 			}else{
-				if(m_pBkInfo.eBackupType == EnumBackupType.BackupTypeFull){
+				if(m_pBkInfo.eBackupType == EnumBackupType.FullBackup){
 					Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_BACKUPTRANSACT_295"),0);
-				}else if(m_pBkInfo.eBackupType == EnumBackupType.BackupTypeCopy){
+				}else if(m_pBkInfo.eBackupType == EnumBackupType.CopyBackup){
 					Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_BACKUP_1347"),0);
 				}
 			}
@@ -698,7 +698,7 @@ namespace SMEPSSnapin {
 
                     // A live point-in-time restore gets a second confirmation. Test restores
                     // (bVerify) and alternate-group restores skip it.
-                    if (m_pRestoreIn.bPointToTime && !m_pRestoreIn.bVerify && m_pRestoreIn.eRestoreType != EnumSMERestoreType.SmeRestoreAlternateSG) {
+                    if (m_pRestoreIn.bPointToTime && !m_pRestoreIn.bVerify && m_pRestoreIn.eRestoreType != EnumSMERestoreType.SME_RESTORE_TYPE_RSG) {
                         
                         if(!cmd.ShouldProcess(SMEStrings.StringTable.GetString("SMEPSSNAPIN_AREYOUSURETHAT_841"),
                                 SMEStrings.StringTable.GetString("SMEPSSNAPIN_WARNINGAPOINTI_842"), SMEStrings.StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERFOR_827"))){
@@ -755,7 +755,7 @@ namespace SMEPSSnapin {
                     do {
                     } while (m_svrAsyncAgent.ProcessMessages() == true);
 
-                    if (m_eSection == CONTROL_FILE_SECTION.CONTROL_FILE_SYS_CONFIG) {
+                    if (m_eSection == CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE) {
                         cmd.WriteObject(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THEIMPORTCONFI_193"));
                     }
                 }
@@ -769,6 +769,133 @@ namespace SMEPSSnapin {
                      SMEStrings.StringTable.GetString("SMEPSSNAPIN_ERRORINVOKINGS_21"), ErrorCategory.InvalidOperation, cmd));
             }
         }//StartInvoke()
+        #endregion
+
+        #region Business continuance
+        //  business continuance plan run by exec-bc
+        public SMBCInterfaces.SMBCPlanContextInfo m_bcContext;
+        public String m_strBcNode;
+
+        /// <summary>
+        /// Builds the workflow context of the exec-bc cmdlet in cmd (its validated plan, sites and
+        /// tasks) and finds the node that runs it. Runs on the cmdlet's thread, as GetNode writes
+        /// to the cmdlet.
+        /// </summary>
+        public void LoadBcInvoker()
+        {
+            SMEBCFailover bcCmd = (SMEBCFailover)cmd;
+            SMBCInterfaces.SMBCPlanContextInfo context = bcCmd.context;
+            context.eWkflowType = bcCmd.drInfo.GetWkFlowType();
+            context.strPlanPath = bcCmd.plan.strPlanPath;
+            bool bStorageOnly = SMBCInterfaces.SMBCPlan.IsStorageOnlyFailover(bcCmd.plan);
+            // For each end the host name is used when there is no application name or the plan
+            // moves storage only; otherwise the application name.
+            context.strFrom = BcSiteName(bcCmd.siteFrom, bStorageOnly);
+            context.strTo = BcSiteName(bcCmd.siteTo, bStorageOnly);
+            context.strDestination = bcCmd.siteTo.strStorageSet;
+            context.strSource = bcCmd.siteFrom.strStorageSet;
+            context.lstActivities = new List<String>(bcCmd.drInfo.lstTasks);
+            m_bcContext = context;
+
+            m_strBcNode = bcCmd.GetNode(bcCmd.plan, context);
+            if (String.IsNullOrEmpty(m_strBcNode))
+            {
+                m_strBcNode = bcCmd.BcServer;
+            }
+            Text(SMBCInterfaces.SMBCPlanContextInfo.GetTaskDescriptionForPlan(context), 0);
+        }
+
+        private static String BcSiteName(SMBCInterfaces.SMSite site, bool bStorageOnly)
+        {
+            if (site.appInfo == null || String.IsNullOrEmpty(site.appInfo.strAppName) || bStorageOnly)
+            {
+                return site.host.strName;
+            }
+            return site.appInfo.strAppName;
+        }
+
+        /// <summary>
+        /// Runs the workflow on the BC service of the node found by LoadBcInvoker
+        /// (Initialize, then Execute) on a worker thread, and writes its progress and result from
+        /// the cmdlet's thread until it ends.
+        /// </summary>
+        public void StartBcInvoke()
+        {
+            SMEBCFailover bcCmd = (SMEBCFailover)cmd;
+            SMBCPSAgent agent = new SMBCPSAgent(m_strBcNode);
+            agent.Initialize();
+            agent.RegisterBcEventSink((bcCmd.sink != null) ? bcCmd.sink : new SMEBCSink(cmd));
+
+            SMBCInterfaces.SMBCWorkflowResults results = null;
+            Exception error = null;
+            foreach (String strMsg in SMEMsgQueue.Pop())
+            {
+                if (strMsg != SMEMsgQueue._TERMINATE_MSG)
+                {
+                    cmd.WriteObject(strMsg);
+                }
+            }
+            System.Threading.Thread worker = new System.Threading.Thread(delegate()
+            {
+                try
+                {
+                    agent.iBCMgmt.Initialize(m_bcContext);
+                    agent.iBCMgmt.Execute(out results);
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+                finally
+                {
+                    SMEMsgQueue.Push(SMEMsgQueue._TERMINATE_MSG);
+                    SMEMsgQueue.evtSync.Set();
+                }
+            });
+            worker.IsBackground = true;
+            worker.Start();
+
+            bool bRunning = true;
+            while (bRunning)
+            {
+                SMEMsgQueue.evtSync.WaitOne(1000, false);
+                foreach (String strMsg in SMEMsgQueue.Pop())
+                {
+                    if (strMsg == SMEMsgQueue._TERMINATE_MSG)
+                    {
+                        bRunning = false;
+                    }
+                    else
+                    {
+                        cmd.WriteObject(strMsg);
+                    }
+                }
+            }
+            try
+            {
+                agent.Dispose();
+            }
+            catch (Exception)
+            {
+            }
+            if (error != null)
+            {
+                throw error;
+            }
+            if (results == null)
+            {
+                cmd.WriteError(new ErrorRecord(new Exception(SMBCInterfaces.SMBCPlanContextInfo.GetTaskDescriptionForPlan(m_bcContext)),
+                    SMEPSErrors.INVOKE_FAILED, ErrorCategory.InvalidResult, cmd));
+                return;
+            }
+            cmd.WriteObject(results.strSource);
+            cmd.WriteObject(results.strMessage);
+            if (results.eStatus != SMBCInterfaces.SMBCOperationStatus.eSuccess &&
+                results.eStatus != SMBCInterfaces.SMBCOperationStatus.eWarning)
+            {
+                cmd.WriteError(new ErrorRecord(new Exception(results.strMessage), SMEPSErrors.INVOKE_FAILED, ErrorCategory.InvalidResult, cmd));
+            }
+        }
         #endregion
 	}
 

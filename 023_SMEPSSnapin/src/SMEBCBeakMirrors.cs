@@ -312,7 +312,7 @@ namespace SMEPSSnapin
             // The per-mirror status list feeds both the summary and the detail list written below.
             agent.iBCRepl.BreakMirrors(lstMirrors, out lstMirrorStatus);
 
-            WriteObject(SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.BreakMirrors, lstMirrorStatus));
+            WriteObject(SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.breakmirror, lstMirrorStatus));
             WriteObject(Environment.NewLine);
             List<SMMirrorInfo> lstInfo = SMMirrorInfo.GetMirrorInfoList(lstMirrorStatus);
             WriteObject(lstInfo);

@@ -258,7 +258,7 @@ namespace SMEPSSnapin
                     WriteDebug(SMBCMsgHandler.FormatEx(e));
                 }
 
-                if (host != null && host.eHostType == SMHostType.clsStandalone)
+                if (host != null && host.eHostType == SMHostType.StandAlone)
                 {
                     WriteDebug(StringTable.GetString("SMEPSSNAPIN_ITISASTANDALON_586"));
                     return BcServer;
@@ -298,7 +298,7 @@ namespace SMEPSSnapin
                     }
 
                     Boolean bFound = false;
-                    SMClusterResourceState eState = SMClusterResourceState.ClusterResourceUnknown;
+                    SMClusterResourceState eState = SMClusterResourceState.ClusterResourceStateUnknown;
                     string strErrorMessage = String.Empty;
                     string strGrpOwnerNode = String.Empty;
                     WriteDebug(StringTable.GetString("SMEPSSNAPIN_RETRIEVINGRESO_888"));
@@ -564,8 +564,8 @@ namespace SMEPSSnapin
                         }
                         else if (strTemp.ToLower() == SMEBcActivities._reinst_ex.ToLower() &&
                             plan != null && plan.smSites != null && plan.smSites.Count == 2 &&
-                            plan.smSites[0].host != null && plan.smSites[0].host.eHostType == SMHostType.clsStandalone
-                            && plan.smSites[1].host != null && plan.smSites[1].host.eHostType == SMHostType.clsStandalone)
+                            plan.smSites[0].host != null && plan.smSites[0].host.eHostType == SMHostType.StandAlone
+                            && plan.smSites[1].host != null && plan.smSites[1].host.eHostType == SMHostType.StandAlone)
                         {
                             WriteDebug(String.Format(StringTable.GetString("SMEPSSNAPIN_TASK0NEEDNOTBE_241"), strTemp));
 

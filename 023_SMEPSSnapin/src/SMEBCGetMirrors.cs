@@ -13,8 +13,6 @@ using System.ServiceModel;
 
 using SMEUICommon;
 using SMEStrings;
-using SMEServiceContracts;
-using SMEServiceProxy;
 
 namespace SMEPSSnapin
 {
@@ -335,7 +333,7 @@ namespace SMEPSSnapin
                 // lstStatus is filled only if this call returns.
                 agent.iBCRepl.GetSnapMirrorInfo(lstMirrors, out lstStatus);
 
-                WriteObject(SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.Status, lstStatus));
+                WriteObject(SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.getmirror, lstStatus));
                 WriteObject(Environment.NewLine);
 
                 List<SMMirrorInfo> lstInfo = SMMirrorInfo.GetMirrorInfoList(lstStatus);

@@ -13,8 +13,6 @@ using System.ServiceModel;
 
 using SMEUICommon;
 using SMEStrings;
-using SMEServiceContracts;
-using SMEServiceProxy;
 
 namespace SMEPSSnapin
 {
@@ -335,7 +333,7 @@ namespace SMEPSSnapin
                 // lstStatus is assigned only if this call returns.
                 agent.iBCRepl.ReleaseMirrors(lstMirrors, out lstStatus);
 
-                WriteObject(SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.Release, lstStatus));
+                WriteObject(SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.releasemirror, lstStatus));
                 WriteObject(Environment.NewLine);
 
                 List<SMMirrorInfo> lstInfo = SMMirrorInfo.GetMirrorInfoList(lstStatus);

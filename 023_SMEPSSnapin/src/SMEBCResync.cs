@@ -306,7 +306,7 @@ namespace SMEPSSnapin
             // The status list returned here is used for both the summary and the per-mirror list.
             agent.iBCRepl.ResynchMirrors(lstMirrors, out lstMirrorStatus);
 
-            WriteObject(SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.ResyncMirrors, lstMirrorStatus));
+            WriteObject(SMOpsHelper.GetSnapMirrorOperationStatus(SMMirOp.resyncmirror, lstMirrorStatus));
             WriteObject(Environment.NewLine);
             List<SMMirrorInfo> lstInfo = SMMirrorInfo.GetMirrorInfoList(lstMirrorStatus);
             WriteObject(lstInfo);

@@ -5,7 +5,6 @@ using System.Management.Automation;
 
 using SMEStrings;
 using GaldaLor.SnapManager.SMEServices;
-using SMFW = GaldaLor.SnapManager.SMCommon;
 
 namespace SMEPSSnapin
 {

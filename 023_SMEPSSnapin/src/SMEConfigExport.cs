@@ -317,35 +317,35 @@ namespace SMEPSSnapin
                     {
                         if (Section[i].ToLower() == "storage")
                         {
-                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.STORAGE;
+                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE;
                         }
                         else if (Section[i].ToLower() == "notification")
                         {
-                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.NOTIFICATION;
+                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.CONTROL_FILE_NOTIFY;
                         }
                         else if (Section[i].ToLower() == "verification")
                         {
-                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.VERIFICATION;
+                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY;
                         }
                         else if (Section[i].ToLower() == "report")
                         {
-                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.REPORT;
+                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.CONTROL_FILE_REPORT;
                         }
                         else if (Section[i].ToLower() == "backup")
                         {
-                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.BACKUP;
+                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.CONTROL_FILE_BACKUP;
                         }
                         else if (Section[i].ToLower() == "scheduledjob")
                         {
-                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.SCHEDULEDJOB;
+                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS;
                         }
                         else if (Section[i].ToLower() == "snapmirrorvolume")
                         {
-                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.SNAPMIRRORVOLUME;
+                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL;
                         }
                         else if (Section[i].ToLower() == "monitor")
                         {
-                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.MONITOR;
+                            m_eSection |= GaldaLor.SnapManager.SMEServices.CONTROL_FILE_SECTION.CONTROL_FILE_MONITOR;
                         }
                         else
                         {

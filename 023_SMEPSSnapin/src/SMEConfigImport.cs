@@ -9,11 +9,8 @@ using System.Text;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using SMEUICommon;
-using SMEUICommon.UtilityClass;
-using SMEUICommon.Utility_Classes;
 using GaldaLor.SnapManager.SMEServices;
 using SMEStrings;
-using SMWinService;
 using System.Security.Cryptography.X509Certificates;
 using System.Security;
 using TaskScheduler;
@@ -319,7 +316,7 @@ namespace SMEPSSnapin
                 if (Section == null)
                 {
                     WriteVerbose(StringTable.GetString(SMEPSSnapinStrings.SMEPSSNAPIN_THEREISNOSECTI_569));
-                    m_eSection = CONTROL_FILE_SECTION.CONTROL_SECTION_ALL;
+                    m_eSection = CONTROL_FILE_SECTION.CONTROL_FILE_ALL;
                 }
                 else
                 {
@@ -329,32 +326,32 @@ namespace SMEPSSnapin
                     // Flags are combined with OR, so repeated names are harmless and case does not
                     // matter. "Storage", "report", "storage" gives STORAGE | REPORT. An empty
                     // array leaves NONE.
-                    m_eSection = CONTROL_FILE_SECTION.CONTROL_SECTION_NONE;
+                    m_eSection = CONTROL_FILE_SECTION.CONTROL_FILE_NONE;
                     for (int i = 0; i < Section.Length; i++)
                     {
                         if (Section[i].ToLower().CompareTo( "storage") == 0)
-                            m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_SECTION_STORAGE;
+                            m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE;
                         else
                             if (Section[i].ToLower().CompareTo("notification") == 0)
-                                m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_SECTION_NOTIFICATION; 
+                                m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_FILE_NOTIFY; 
                             else
                                 if (Section[i].ToLower().CompareTo("verification") == 0)
-                                    m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_SECTION_VERIFICATION;
+                                    m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY;
                                 else
                                     if (Section[i].ToLower().CompareTo("report") == 0)
-                                        m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_SECTION_REPORT;
+                                        m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_FILE_REPORT;
                                     else
                                         if (Section[i].ToLower().CompareTo("backup") == 0)
-                                            m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_SECTION_BACKUP;
+                                            m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_FILE_BACKUP;
                                         else
                                             if (Section[i].ToLower().CompareTo("scheduledjob") == 0)
-                                                m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_SECTION_SCHEDULE_JOB;
+                                                m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS;
                                             else
                                                 if (Section[i].ToLower().CompareTo("snapmirrorvolume") == 0)
-                                                    m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_SECTION_SNAPMIRROR_VOLUME;
+                                                    m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL;
                                                 else
                                                     if (Section[i].ToLower().CompareTo("monitor") == 0)
-                                                        m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_SECTION_MONITOR;
+                                                        m_eSection = m_eSection | CONTROL_FILE_SECTION.CONTROL_FILE_MONITOR;
                                                     else
                                                     {
                                                         // Unknown names are collected rather than returned
@@ -377,7 +374,7 @@ namespace SMEPSSnapin
                     }
                     strLog.Add(string.Format(StringTable.GetString(SMEPSSnapinStrings.SMEPSSNAPIN_THEFOLLOWINGSE_720), strSectionInput, Server));
                 }
-                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_SECTION_SCHEDULE_JOB) == CONTROL_FILE_SECTION.CONTROL_SECTION_SCHEDULE_JOB)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS) == CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS)
                 {
                     // Only null is rejected here. Empty strings pass and are refused at apply
                     // time, before any task is created.
@@ -421,7 +418,7 @@ namespace SMEPSSnapin
 
                     // An empty -Section array leaves no flags set and ends here without contacting
                     // the service.
-                    if (m_eSection == CONTROL_FILE_SECTION.CONTROL_SECTION_NONE)
+                    if (m_eSection == CONTROL_FILE_SECTION.CONTROL_FILE_NONE)
                     {
                         WriteObject(StringTable.GetString(SMEPSSnapinStrings.SMEPSSNAPIN_THEREISNOSECTI_567));
                         return false;
@@ -541,9 +538,9 @@ namespace SMEPSSnapin
                             WriteObject(strError);
                         }
                         else
-                            if (m_eSection != CONTROL_FILE_SECTION.CONTROL_SECTION_NONE)
+                            if (m_eSection != CONTROL_FILE_SECTION.CONTROL_FILE_NONE)
                             {
-                                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_SECTION_STORAGE) == CONTROL_FILE_SECTION.CONTROL_SECTION_STORAGE)
+                                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE) == CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE)
                                 {
                                     WriteObject(StringTable.GetString(SMEPSSnapinStrings.SMEPSSNAPIN_ALLIMPORTEDSET_260));
                                 }
@@ -555,7 +552,7 @@ namespace SMEPSSnapin
 
                     }
                     // ApplyServer Configure Settings
-                    if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_SECTION_STORAGE) == CONTROL_FILE_SECTION.CONTROL_SECTION_STORAGE && m_exchInfo != null)
+                    if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE) == CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE && m_exchInfo != null)
                     {
                         if (IsConfigureChanged(m_exchInfo))
                         {
@@ -711,7 +708,7 @@ namespace SMEPSSnapin
             string strReturn = null;
             try
             {
-                if((m_eSection&CONTROL_FILE_SECTION.CONTROL_SECTION_NOTIFICATION) == CONTROL_FILE_SECTION.CONTROL_SECTION_NOTIFICATION)
+                if((m_eSection&CONTROL_FILE_SECTION.CONTROL_FILE_NOTIFY) == CONTROL_FILE_SECTION.CONTROL_FILE_NOTIFY)
                 {
                     if(m_commConfig !=null && m_commConfig.notifyInfo!=null)
                     {
@@ -821,7 +818,7 @@ namespace SMEPSSnapin
             string strTotal = null;
             try
             {
-                if (m_eSection == CONTROL_FILE_SECTION.CONTROL_SECTION_NONE)
+                if (m_eSection == CONTROL_FILE_SECTION.CONTROL_FILE_NONE)
                 {
                     strReturn = StringTable.GetString(SMEPSSnapinStrings.SMEPSSNAPIN_THEREISNOSECTI_570);
                     WriteObject(strReturn);
@@ -832,7 +829,7 @@ namespace SMEPSSnapin
                 // the sole section. With any other bits set, the remaining sections run.
                 // Notification is never applied again below, because ApplyNotificationSettings
                 // already handled it.
-                if (m_eSection == CONTROL_FILE_SECTION.CONTROL_SECTION_NOTIFICATION)
+                if (m_eSection == CONTROL_FILE_SECTION.CONTROL_FILE_NOTIFY)
                 {
                     return true;// Already applied above at  ApplyNotificationSettings( ref SmeNotifyInfo pNotifyInfo  );
                 }
@@ -843,7 +840,7 @@ namespace SMEPSSnapin
                     strTotal = strReturn;
                     return true;
                 }
-                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_SECTION_VERIFICATION) == CONTROL_FILE_SECTION.CONTROL_SECTION_VERIFICATION)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY) == CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY)
                 {
                     if (m_commConfig.verifyInfo != null)
                     {
@@ -898,7 +895,7 @@ namespace SMEPSSnapin
                     WriteObject(strReturn);
                     strTotal += strReturn;
                 }
-                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_SECTION_REPORT) == CONTROL_FILE_SECTION.CONTROL_SECTION_REPORT)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_REPORT) == CONTROL_FILE_SECTION.CONTROL_FILE_REPORT)
                 {
                     if (m_commConfig.reportFolder != null)
                     {
@@ -946,7 +943,7 @@ namespace SMEPSSnapin
                     WriteObject(strReturn);
                     strTotal += strReturn;
                 }
-                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_SECTION_BACKUP) == CONTROL_FILE_SECTION.CONTROL_SECTION_BACKUP)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_BACKUP) == CONTROL_FILE_SECTION.CONTROL_FILE_BACKUP)
                 {
                     if(m_commConfig.backupSettings !=null)
                     {
@@ -1036,7 +1033,7 @@ namespace SMEPSSnapin
                         strTotal += strReturn;
                     }
                 }
-                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_SECTION_SNAPMIRROR_VOLUME) == CONTROL_FILE_SECTION.CONTROL_SECTION_SNAPMIRROR_VOLUME)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL) == CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL)
                 {
                     // Mirrored volumes are applied only when the service returned no exchange info
                     // and at least one mirrored volume. Otherwise nothing is written for this
@@ -1152,7 +1149,7 @@ namespace SMEPSSnapin
                         strTotal += strReturn;
                     }
                 }
-                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_SECTION_SCHEDULE_JOB) == CONTROL_FILE_SECTION.CONTROL_SECTION_SCHEDULE_JOB)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS) == CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS)
                 {
                     if (m_commConfig.smScheduledJobList!=null && m_commConfig.smScheduledJobList.scheduledJobList != null)
                     {                        
@@ -1370,7 +1367,7 @@ namespace SMEPSSnapin
                 }
                 // When the file has no monitor settings, nothing is sent and no message is
                 // written.
-                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_SECTION_MONITOR) == CONTROL_FILE_SECTION.CONTROL_SECTION_MONITOR)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_MONITOR) == CONTROL_FILE_SECTION.CONTROL_FILE_MONITOR)
                 {
                     if (m_commConfig.monitorSettings != null)
                     {

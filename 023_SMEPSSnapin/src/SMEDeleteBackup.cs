@@ -578,7 +578,7 @@ namespace SMEPSSnapin
                                         // The service's own error code is used as is, while the
                                         // other failures are converted to an HRESULT from the
                                         // exception.
-                                        nRet = rfe.Detail.ErrorCode;
+                                        nRet = (System.UInt32)rfe.Detail.ErrorCode;
 
                                     }
                                     catch (System.ServiceModel.FaultException fe)
@@ -830,7 +830,7 @@ namespace SMEPSSnapin
             }            
         }
         public GaldaLor.SnapManager.SMEServices.SmeSrcDestVolumeList lstMirror = new GaldaLor.SnapManager.SMEServices.SmeSrcDestVolumeList();
-        private SMEPSSnapin.SMERestoreData data = new SMEPSSnapin.SMERestoreData();
+        private global::SMEPSSnapin.SMERestoreData data = new global::SMEPSSnapin.SMERestoreData();
         public System.Collections.Generic.List<string> m_lstSelSGs = new System.Collections.Generic.List<string>();
         private System.Collections.Generic.Dictionary<int, int> hash = new System.Collections.Generic.Dictionary<int, int>();
         public uint nTarVer;
@@ -840,7 +840,7 @@ namespace SMEPSSnapin
         public SMUIBaseLib.SMNode nodeSG;
         public SMUIBaseLib.SMNode nodeBackup;
         public SMERstProvider m_Provider;
-        public SMEPSSnapin.SMEAysnchInvoker smeInv;
+        public global::SMEPSSnapin.SMEAysnchInvoker smeInv;
         public uint m_nType;
         public SMEAgent m_Agent;
         public GaldaLor.SnapManager.SMEServices.SmeExchangeInfo m_exInfo;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using GaldaLor.SnapManager.SMEServices;
 using System.Threading;
 using SMUIBaseLib;
-using SMEServiceProxy;
 
 using System.Net;
 
@@ -132,10 +131,10 @@ namespace SMEPSSnapin
         private string strManagementGroup = string.Empty;
 
         EnumRetentionType[] m_retentionTypes = new EnumRetentionType[] {
-            EnumRetentionType.SME_RT_UNLIMITED, 
-            EnumRetentionType.SME_RT_COUNT, 
-            EnumRetentionType.SME_RT_TIME, 
-            EnumRetentionType.SME_RT_BOTH, 
+            EnumRetentionType.RetentNormal, 
+            EnumRetentionType.RetentDaily, 
+            EnumRetentionType.RetentWeekly, 
+            EnumRetentionType.RetentMonthly, 
         };
 
         string[] m_lstMgmtGroups = new string[] {

@@ -55,7 +55,7 @@ namespace SMEPSSnapin
         public bool RecoveryPoint;
         public bool bArchiveBackup;
         public bool bArchiveBackupCopyRemoteCCRNode;
-        public EnumRemoteRetentionType remoteRetention = EnumRemoteRetentionType.TYPE_DAILY;
+        public EnumRemoteRetentionType remoteRetention = EnumRemoteRetentionType.RemoteRetentDaily;
         public String strRemoteRetention = StringTable.GetString("SMEPSSNAPIN_DAILY_820");
         public bool bArchiveVerify;
 
@@ -377,7 +377,7 @@ namespace SMEPSSnapin
     {
         public override string Name
         {
-            get { return "ObdaLin.SnapManager.PS.Admin"; }
+            get { return "GaldaLor.SnapManager.Exchange.PS.Admin"; }
         }
         public override string Vendor
         {

@@ -1,7 +1,7 @@
 namespace SMEPSSnapin
 {
     using GaldaLor.SnapManager.SMEServices;
-    using SMEPSSnapin;
+    using global::SMEPSSnapin;
     using SMEStrings;
     using SMEUICommon;
     using SMUIBaseLib;
@@ -57,7 +57,7 @@ namespace SMEPSSnapin
         /// <summary>
         /// Parallel to m_lstMgmtGroups: the same index gives the same retention type.
         /// </summary>
-        private EnumRetentionType[] m_retentionTypes = new EnumRetentionType[] { EnumRetentionType.SME_RETENTION_STANDARD, EnumRetentionType.SME_RETENTION_DAILY, EnumRetentionType.SME_RETENTION_WEEKLY, EnumRetentionType.SME_RETENTION_MONTHLY };
+        private EnumRetentionType[] m_retentionTypes = new EnumRetentionType[] { EnumRetentionType.RetentNormal, EnumRetentionType.RetentDaily, EnumRetentionType.RetentWeekly, EnumRetentionType.RetentMonthly };
         private string[] m_lstMgmtGroups = new string[] { StringTable.GetString("SMEPSSNAPIN_STANDARD_819"), StringTable.GetString("SMEPSSNAPIN_DAILY_820"), StringTable.GetString("SMEPSSNAPIN_WEEKLY_821"), StringTable.GetString("SMEPSSNAPIN_MONTHLY_822") };
 
         protected override void BeginProcessing()
@@ -239,21 +239,21 @@ namespace SMEPSSnapin
             // these branches and keeps the restore type the new object starts with.
             if (this.Destination.ToLower() == SMERestoreData.torsg.ToLower())
             {
-                pRestoreIn.eRestoreType = EnumSMERestoreType.SME_RESTORETYPE_RSG;
+                pRestoreIn.eRestoreType = EnumSMERestoreType.SME_RESTORE_TYPE_RSG;
                 pRestoreIn.strTargetSGName = this.TargetDatabase;
                 pRestoreIn.strTargetExchangeName = this.DestinationServer;
                 pRestoreIn.TargetExchangeVersionNum = this.nTarVer;
             }
             else if (this.Destination.ToLower() == SMERestoreData.todiffsg.ToLower())
             {
-                pRestoreIn.eRestoreType = EnumSMERestoreType.SME_RESTORETYPE_VLM;
+                pRestoreIn.eRestoreType = EnumSMERestoreType.SME_RESTORE_TYPE_ALTERNATE_LOCATION;
                 pRestoreIn.strTargetSGName = this.TargetDatabase;
                 pRestoreIn.strTargetExchangeName = this.DestinationServer;
                 pRestoreIn.TargetExchangeVersionNum = this.nTarVer;
             }
             else if (this.Destination.ToLower() == SMERestoreData.filerestore.ToLower())
             {
-                pRestoreIn.eRestoreType = EnumSMERestoreType.SME_RESTORETYPE_VFM;
+                pRestoreIn.eRestoreType = EnumSMERestoreType.SME_RESTORE_TYPE_NON_EXCHANGE_LOCATION;
                 pRestoreIn.strTargetExchangeName = this.DestinationServer;
                 pRestoreIn.TargetExchangeVersionNum = this.nTarVer;
             }
@@ -606,7 +606,7 @@ namespace SMEPSSnapin
                 }
                 base.WriteVerbose(StringTable.GetString("SMEPSSNAPIN_CHECKFREE_1"));
                 // A recovery storage group restore skips the free-space check.
-                if (info.eRestoreType != EnumSMERestoreType.SME_RESTORETYPE_RSG)
+                if (info.eRestoreType != EnumSMERestoreType.SME_RESTORE_TYPE_RSG)
                 {
                     bool freeDiskSpaceForRestore = this.CheckFreeDiskSpaceForRestore();
                     if (!freeDiskSpaceForRestore)
@@ -789,7 +789,7 @@ namespace SMEPSSnapin
         /// </summary>
         public void InitializeSnapMirrorCtrls(ref bool bVerMirr)
         {
-            if (this.m_Provider.m_rgSGInfo.eVerifDestStatus != EnumFlexCloneDestVolumeStatus.SME_FCDVS_NOT_PRESENT)
+            if (this.m_Provider.m_rgSGInfo.eVerifDestStatus != EnumFlexCloneDestVolumeStatus.FLEXCLONE_DEST_VOL_OFF)
             {
                 bVerMirr = true;
             }

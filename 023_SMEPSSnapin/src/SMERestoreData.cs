@@ -3,8 +3,6 @@ using System.Net;
 using GaldaLor.SnapManager.SMEServices;
 using System.Management.Automation;
 using SMUIBaseLib;
-using SMEServiceProxy;
-using SMEServiceContracts;
 
 
 namespace SMEPSSnapin

@@ -684,11 +684,11 @@ namespace SMEPSSnapin
                                                         SMEStrings.StringTable.GetString("SMEPSSNAPIN_UNLIMITED_2") };
                 string[] szRemoteRetention = rgszRemoteRetentionText;
 
-                EnumRemoteRetentionType[] rgRemoteRetention = { EnumRemoteRetentionType.Remote_RetentionHourly, 
-                                                         EnumRemoteRetentionType.Remote_RetentionDaily, 
-                                                         EnumRemoteRetentionType.Remote_RetentionWeekly, 
-                                                         EnumRemoteRetentionType.Remote_RetentionMonthly,
-                                                         EnumRemoteRetentionType.Remote_RetentionUnlimited}; 
+                EnumRemoteRetentionType[] rgRemoteRetention = { EnumRemoteRetentionType.RemoteRetentHourly, 
+                                                         EnumRemoteRetentionType.RemoteRetentDaily, 
+                                                         EnumRemoteRetentionType.RemoteRetentWeekly, 
+                                                         EnumRemoteRetentionType.RemoteRetentMonthly,
+                                                         EnumRemoteRetentionType.RemoteRetentUnlimited}; 
 
                 // If the archive retention level matches none of the five known levels, the remote
                 // retention row is left out.
@@ -713,10 +713,10 @@ namespace SMEPSSnapin
 
             string[] szRetention = rgRetentionText;
 
-            EnumRetentionType[] rgRetention = {EnumRetentionType.RetentionStandard, 
-                                                 EnumRetentionType.RetentionDaily, 
-                                                 EnumRetentionType.RetentionWeekly, 
-                                                 EnumRetentionType.RetentionMonthly}; 
+            EnumRetentionType[] rgRetention = {EnumRetentionType.RetentNormal, 
+                                                 EnumRetentionType.RetentDaily, 
+                                                 EnumRetentionType.RetentWeekly, 
+                                                 EnumRetentionType.RetentMonthly}; 
 
             // If the local retention level is not one of the four listed, no retention row is
             // added.

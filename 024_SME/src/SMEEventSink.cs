@@ -3,7 +3,7 @@
 /// </summary>
 internal class SMEEventSink
 {
-    public unsafe CSnapMgrServerBase2* m_pEventForwarder = null;
+    public CSnapMgrServerBase2 m_pEventForwarder = null;
 
     public unsafe SMEEventSink() : base()
     {

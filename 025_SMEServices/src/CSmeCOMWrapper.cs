@@ -1,6 +1,6 @@
 internal class CSmeCOMWrapper
 {
-	public unsafe CSnapMgrServerBase2* m_pImpl;
+	public CSnapMgrServerBase2 m_pImpl;
 
 	public CSmeCOMWrapper()
 	{

@@ -4,7 +4,6 @@ using System.Management.Automation;
 using SmCommonData;
 using SMUIBaseLib;
 using SMEUICommon;
-using SMHELPERLib;
 using System.Management.Automation.Runspaces;
 
 namespace SMEUISnapin

@@ -12,7 +12,6 @@ using System.ServiceModel;
 using Action = Microsoft.ManagementConsole.Action;
 
 
-using WcfExchangeAgent = GaldaLor.SnapManager.SMEServices.SmeExchangeAgent;
 
 using SMEUICommon;
 
@@ -282,7 +281,7 @@ namespace SMEUISnapin
 				{
 					string strActionTitle = SMEStrings.StringTable.GetString("SMEUISNAPIN_DELETESTORAGEG_226");
                     // if the current exchange version is 2003 show Disconnect Mounted LUNs instead of Delete text
-                    if ((m_Provider.m_svrSME.m_Data.lSpecVersion >= (long)(SMEKeyStrings.EXCHANGE_VERSION_2003_SP1)) && (m_Provider.m_svrSME.m_Data.lSpecVersion <= (long)(SMEKeyStrings.EXCHANGE_VERSION_2003_SP4)))
+                    if ((m_Provider.m_svrSME.m_Data.lSpecVersion >= (SMEKeyStrings.EXCHANGE_VERSION_2003_SP1)) && (m_Provider.m_svrSME.m_Data.lSpecVersion <= (SMEKeyStrings.EXCHANGE_VERSION_2003_SP4)))
 					    strActionTitle = SMEStrings.StringTable.GetString("SMEUISNAPIN_DISCONNECTLUNS_227");
 
 					Microsoft.ManagementConsole.Action actionSGDelete = new Microsoft.ManagementConsole.Action(strActionTitle, strActionTitle);
@@ -619,7 +618,7 @@ namespace SMEUISnapin
                 // use the m_svrSME.ServiceProvider interface for single call methods
 
                 // if the current exchange version is 2003 show Disconnect Mounted LUNs
-                if ((m_Provider.m_svrSME.m_Data.lSpecVersion >= (long)(SMEKeyStrings.EXCHANGE_VERSION_2003_SP1)) && (m_Provider.m_svrSME.m_Data.lSpecVersion <= (long)(SMEKeyStrings.EXCHANGE_VERSION_2003_SP4)))
+                if ((m_Provider.m_svrSME.m_Data.lSpecVersion >= (SMEKeyStrings.EXCHANGE_VERSION_2003_SP1)) && (m_Provider.m_svrSME.m_Data.lSpecVersion <= (SMEKeyStrings.EXCHANGE_VERSION_2003_SP4)))
 				{
 						status.ReportProgress(4, 10, SMEStrings.StringTable.GetString("SMEUISNAPIN_DISCONNECTINGL_239"));
 
@@ -667,7 +666,7 @@ namespace SMEUISnapin
 						// Dump Messagebox to Custom status too
 						MessageBox.Show(string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_ALLTHELUNSMOUN_243"), strSGName), SMEStrings.StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
-				else if (m_Provider.m_svrSME.m_Data.lSpecVersion >= (long)(SMEKeyStrings.EXCHANGE_VERSION_2007))
+				else if (m_Provider.m_svrSME.m_Data.lSpecVersion >= (SMEKeyStrings.EXCHANGE_VERSION_2007))
 				{
                     status.ReportProgress(4, 10, SMEStrings.StringTable.GetString("SMEUISNAPIN_DELETINGSTORAG_244"));
 

@@ -647,7 +647,7 @@ namespace SMEUISnapin
                 bool bret = GetBackupInData( false, out BkInfo, out strScriptHost, out strScriptPath, out strScriptArgs );
                 if( !bret )
 				{
-					Logger.Write(SMEStrings.StringTable.GetString("SMEUISNAPIN_GETBACKUPINDATA_1655"),SMEStrings.StringTable.GetString("SMEUISNAPIN_CRITICAL_256"));
+					SMEUICommon.Logger.Write(SMEStrings.StringTable.GetString("SMEUISNAPIN_GETBACKUPINDATA_1655"),SMEStrings.StringTable.GetString("SMEUISNAPIN_CRITICAL_256"));
 					return;
 				}
                 m_pDlg = new SMEStatusDlg(m_Agent);
@@ -687,23 +687,23 @@ namespace SMEUISnapin
                 int VerifyKeepNum = System.Convert.ToInt32(ctlBkOptions.comboVer.Text);
                 int UTMNum = System.Convert.ToInt32(ctlBkRetainUTM.comboUtmBkups.Text);
                 double UTMDays = System.Convert.ToDouble(ctlBkRetainUTM.comboUtmDays.Text);
-                GaldaLor.SnapManager.SMEServices.EnumRetentionType mgmtType= GaldaLor.SnapManager.SMEServices.EnumRetentionType.ENUM_STANDARD;
+                GaldaLor.SnapManager.SMEServices.EnumRetentionType mgmtType= GaldaLor.SnapManager.SMEServices.EnumRetentionType.RetentNormal;
               			
 				if(ctlBkMgmtGroup.radioStandard.Checked)
 				{
-                    mgmtType = GaldaLor.SnapManager.SMEServices.EnumRetentionType.ENUM_STANDARD;
+                    mgmtType = GaldaLor.SnapManager.SMEServices.EnumRetentionType.RetentNormal;
 				}
 				else if(ctlBkMgmtGroup.radioDaily.Checked)
 				{
-                    mgmtType = GaldaLor.SnapManager.SMEServices.EnumRetentionType.ENUM_DAILY;
+                    mgmtType = GaldaLor.SnapManager.SMEServices.EnumRetentionType.RetentDaily;
 				}
 				else if(ctlBkMgmtGroup.radioAll.Checked)
 				{
-                    mgmtType = GaldaLor.SnapManager.SMEServices.EnumRetentionType.ENUM_ALL;
+                    mgmtType = GaldaLor.SnapManager.SMEServices.EnumRetentionType.RetentAll;
 				}
 				else if(ctlBkMgmtGroup.radioWeekly.Checked)
 				{
-                    mgmtType = GaldaLor.SnapManager.SMEServices.EnumRetentionType.ENUM_WEEKLY;
+                    mgmtType = GaldaLor.SnapManager.SMEServices.EnumRetentionType.RetentWeekly;
 				}
 				// fMinKeep starts at 8 and stays 8 when "no delete" is chosen. Otherwise it takes
 				// the verify count, the retention days or the retention count.
@@ -1007,11 +1007,11 @@ namespace SMEUISnapin
                 // gives it.
                 if(ctlBkType.rdbtnFullBackupType.Checked)
                 {
-                    pBkInfo.eBackupType = GaldaLor.SnapManager.SMEServices.EnumBackupType.ENUM_BACKUPTYPE_FULL;
+                    pBkInfo.eBackupType = GaldaLor.SnapManager.SMEServices.EnumBackupType.FullBackup;
                 }
                 else if(ctlBkType.rdbtnCopyBackupType.Checked)
                 {
-                    pBkInfo.eBackupType = GaldaLor.SnapManager.SMEServices.EnumBackupType.ENUM_BACKUPTYPE_COPY;
+                    pBkInfo.eBackupType = GaldaLor.SnapManager.SMEServices.EnumBackupType.CopyBackup;
                 }
 
                 return true;

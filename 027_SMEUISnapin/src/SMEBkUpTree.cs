@@ -22,7 +22,7 @@ namespace SMEUISnapin
             //default culture is english
             //if u need a flavour of english say british then u need to pass the culture to the Intialize culture function
 
-            StringTable.InitializeCulture();
+            StringTable.InitializeCulture(null);
 
             InitializeComponent();
         }

@@ -90,7 +90,7 @@ namespace SMEUISnapin
             {
                 if (m_svrSME == null)
                 {
-                    Logger.Write(SMEStrings.StringTable.GetString("SMEUISNAPIN_THESMESERVERAGE_1660") + m_strServer, SMEStrings.StringTable.GetString("SMEUISNAPIN_CRITICAL_256"));
+                    SMEUICommon.Logger.Write(SMEStrings.StringTable.GetString("SMEUISNAPIN_THESMESERVERAGE_1660") + m_strServer, SMEStrings.StringTable.GetString("SMEUISNAPIN_CRITICAL_256"));
                     return null;
                 }
 
@@ -158,7 +158,7 @@ namespace SMEUISnapin
                 // everything below dereferences it.
                 if (null == exInfo || SMEHResults.FAILED(hrRet))
                 {
-                    Logger.Write(SMEStrings.StringTable.GetString("SMEUISNAPIN_GETEXCHANGEINFO_1661") + m_strServer, SMEStrings.StringTable.GetString("SMEUISNAPIN_CRITICAL_256"));
+                    SMEUICommon.Logger.Write(SMEStrings.StringTable.GetString("SMEUISNAPIN_GETEXCHANGEINFO_1661") + m_strServer, SMEStrings.StringTable.GetString("SMEUISNAPIN_CRITICAL_256"));
                     String strMessage = "";
                     // Text returned by the server takes precedence. The formatted HRESULT message
                     // is used only when the server returned no text.
@@ -432,15 +432,15 @@ namespace SMEUISnapin
             }
             // Any mirroring status other than success, failed or partial leaves this value empty.
             String strSMInfo = String.Empty;
-            if (m_exInfo.rgSG[nSG].eSnapMirror == EnumSnapMirrorStatus.ENUM_SUCCESS)
+            if (m_exInfo.rgSG[nSG].eSnapMirror == EnumSnapMirrorStatus.SnapMirrorOn)
             {
                 strSMInfo = SMEStrings.StringTable.GetString("SMEUISNAPIN_YES_3094");
             }
-            else if (m_exInfo.rgSG[nSG].eSnapMirror == EnumSnapMirrorStatus.ENUM_FAILED)
+            else if (m_exInfo.rgSG[nSG].eSnapMirror == EnumSnapMirrorStatus.SnapMirrorOff)
             {
                 strSMInfo = SMEStrings.StringTable.GetString("SMEUISNAPIN_NO_3093");
             }
-            else if (m_exInfo.rgSG[nSG].eSnapMirror == EnumSnapMirrorStatus.ENUM_PARTIAL)
+            else if (m_exInfo.rgSG[nSG].eSnapMirror == EnumSnapMirrorStatus.SnapMirrorPartial)
             {
                 strSMInfo = SMEStrings.StringTable.GetString("SMEUISNAPIN_PARTIAL_3170");
             }
@@ -746,11 +746,11 @@ namespace SMEUISnapin
                 if (pSG.volumeInfos != null && pSG.volumeInfos.Length > 0)
                 {
                     // Only the first volume's LUN type labels the whole group.
-                    if (pSG.volumeInfos[0].eLunType == EnumLunType.ENUM_LUNTYPE_VLD_DRIVE)
+                    if (pSG.volumeInfos[0].eLunType == EnumLunType.NtapVldNfs)
                     {
                         strDBDisks = "VLD";
                     }
-                    else if (pSG.volumeInfos[0].eLunType == EnumLunType.ENUM_LUNTYPE_LUN)
+                    else if (pSG.volumeInfos[0].eLunType == EnumLunType.NtapVdiskFCP)
                     {
                         strDBDisks = "LUN";
                     }

@@ -83,10 +83,10 @@ namespace SMEUISnapin
 		/// </summary>
 		private EnumRetentionType[] m_retentionTypes = new EnumRetentionType[]
 		{
-			EnumRetentionType.RETENTION_ALL,
-			EnumRetentionType.RETENTION_DAILY,
-			EnumRetentionType.RETENTION_WEEKLY,
-			EnumRetentionType.RETENTION_HOURLY
+			EnumRetentionType.RetentAll,
+			EnumRetentionType.RetentDaily,
+			EnumRetentionType.RetentWeekly,
+			EnumRetentionType.RetentNormal
 		};
 
 		/// <summary>
@@ -612,7 +612,7 @@ namespace SMEUISnapin
 				{
 					advOptions.GetResultState(ref this.m_bNoBackTruncatedLog, ref this.bDoCCRSecondary, ref this.bDoRemoteBkOnCCRSecondary, ref this.m_bSecondaryCopyBkExtraWarned, ref this.m_fSecondaryCopyBkDelAmt, ref this.m_bSecondaryCopyBkDelExcess, ref this.m_lstSecondaryCopyBkHosts, ref this.m_eBackupType, ref this.m_bPrimaryCopyBackupWarned);
 				}
-				if (this.m_bNoBackTruncatedLog && !this.m_Agent.m_Data.m_bDAG && !this.m_Agent.m_Data.m_bIsCCR && this.m_eBackupType != EnumBackupType.BKUP_TYPE_FULL_COPY)
+				if (this.m_bNoBackTruncatedLog && !this.m_Agent.m_Data.m_bDAG && !this.m_Agent.m_Data.m_bIsCCR && this.m_eBackupType != EnumBackupType.CopyBackup)
 				{
 					this.checkVerDBLogs.Checked = true;
 					this.checkVerDBLogs.Enabled = false;
@@ -826,7 +826,7 @@ namespace SMEUISnapin
 						bResult = this.GetBackupInData(false, out backupInfo, out strRunCmdHost, out strRunCmdPath, out strRunCmdArgs);
 						if (!bResult)
 						{
-							Logger.Write(StringTable.GetString("SMEUISNAPIN_GETBACKUPINDATA_1655"), StringTable.GetString("SMEUISNAPIN_CRITICAL_256"));
+							SMEUICommon.Logger.Write(StringTable.GetString("SMEUISNAPIN_GETBACKUPINDATA_1655"), StringTable.GetString("SMEUISNAPIN_CRITICAL_256"));
 						}
 						else
 						{
@@ -1155,7 +1155,7 @@ namespace SMEUISnapin
 				{
 					pBkInfo.remoteRetentType = SMESvrAgentBase.RemoteRetentionType(this.comboRemoteMgmtGroup.SelectedItem as string);
 					// Keeping every remote copy without SnapVault needs explicit confirmation.
-					if ((this.radioCreateBackUp.Checked || bArchive) && !this.bSnapVaultEnabledOnAnyDb && pBkInfo.remoteRetentType == EnumRetentionType.RETENTION_ALL)
+					if ((this.radioCreateBackUp.Checked || bArchive) && !this.bSnapVaultEnabledOnAnyDb && pBkInfo.remoteRetentType == EnumRemoteRetentionType.RemoteRetentAll)
 					{
 						DialogResult retentionResult = MessageBox.Show(StringTable.GetString("SMEUISNAPIN_YOUARESELECTING_1652"), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
 						if (retentionResult != DialogResult.Yes)

@@ -11,7 +11,6 @@ using TaskScheduler;
 using GaldaLor.SnapManager.SMEServices;
 using SMUIBaseLib;
 using SMEUICommon;
-using SMScheduler;
 using SMHelper;
 using SMEStrings;
 
@@ -93,7 +92,7 @@ namespace SMEUISnapin
                     string strNoPolicy = SMEStrings.StringTable.GetString("SMEUISNAPIN_NODATASETPROTE_1440");
 
                     ctlDataSetSel.SetFatalError(strNoPolicy, null, null);
-                    ctlDataSetSel.m_pExInfo.SetDataSetPossible(EnumDataSetEnabled.ERROR_ALL);
+                    ctlDataSetSel.m_pExInfo.SetDataSetPossible(EnumDataSetEnabled.eDISABLED_ALL);
                     return;
                 }
 
@@ -112,7 +111,7 @@ namespace SMEUISnapin
 
                 string strErrInfo = SMEStrings.StringTable.GetString("SMEUISNAPIN_ANERROROCCURED_1441");
                 ctlDataSetSel.SetFatalError(strErrInfo, strError, extraInfo);
-                ctlDataSetSel.m_pExInfo.SetDataSetPossible(EnumDataSetEnabled.ERROR_ALL);
+                ctlDataSetSel.m_pExInfo.SetDataSetPossible(EnumDataSetEnabled.eDISABLED_ALL);
             }
             finally
             {
@@ -242,7 +241,7 @@ namespace SMEUISnapin
                 }
 
                 //Verification credential
-                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONFIGURE_VERIFY) == CONTROL_FILE_SECTION.CONFIGURE_VERIFY) && ctlImpExp.m_commConfig.verifyInfo != null)
+                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY) == CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY) && ctlImpExp.m_commConfig.verifyInfo != null)
                 {
                     m_Agent.m_VerData.m_strEseComputer = m_Agent.m_VerDataOld.m_strEseComputer;
                     m_Agent.m_VerData.m_strExchEsePath = m_Agent.m_VerDataOld.m_strExchEsePath;
@@ -263,7 +262,7 @@ namespace SMEUISnapin
                 }
 
                 //Report folder
-                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONFIGURE_REPORT) == CONTROL_FILE_SECTION.CONFIGURE_REPORT) && ctlImpExp.m_commConfig.reportFolder != null)
+                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_REPORT) == CONTROL_FILE_SECTION.CONTROL_FILE_REPORT) && ctlImpExp.m_commConfig.reportFolder != null)
                 {
                     m_Agent.m_Data.strReportFolder = m_Agent.m_Data.strReportFolderOld;
                     m_Agent.m_Data.strReportFolderOld = null;
@@ -271,7 +270,7 @@ namespace SMEUISnapin
 
                 // Dropping ctlMove.m_pExInfo here also stops the Finish path from starting a
                 // configuration run with imported server data.
-                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONFIGURE_EXCHANGE) == CONTROL_FILE_SECTION.CONFIGURE_EXCHANGE) && ctlImpExp.m_exchInfo != null)
+                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE) == CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE) && ctlImpExp.m_exchInfo != null)
                 {
                     ctlMove.m_pExInfo = null;
                     ctlImpExp.m_exchInfo = null;
@@ -346,7 +345,7 @@ namespace SMEUISnapin
                     || (
                         ctlImpExp.m_bImport == true
                         && ctlImpExp.m_exchInfo != null
-                        && ((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONFIGURE_EXCHANGE) == CONTROL_FILE_SECTION.CONFIGURE_EXCHANGE)
+                        && ((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE) == CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE)
                        )
                    )
                 {
@@ -427,7 +426,7 @@ namespace SMEUISnapin
                 {
                     // Without an import, the section mask is cleared so the status dialog applies
                     // no control-file sections.
-                    ctlImpExp.m_eSection = CONTROL_FILE_SECTION.NIL;
+                    ctlImpExp.m_eSection = CONTROL_FILE_SECTION.CONTROL_FILE_NONE;
                 }
 
                 //Execute the SME High Available configuration
@@ -534,21 +533,21 @@ namespace SMEUISnapin
                     return true;
                 }
 
-                if (ctlImpExp.m_eSection == CONTROL_FILE_SECTION.NIL)
+                if (ctlImpExp.m_eSection == CONTROL_FILE_SECTION.CONTROL_FILE_NONE)
                 {
                     return bRes;
                 }
-                if (ctlImpExp.m_eSection == CONTROL_FILE_SECTION.CONTROL_FILE_CONFIGURE_BASIC_MSG)
+                if (ctlImpExp.m_eSection == SMEWzConfigImpExp.SECTION.CONFIGURE_BASIC_MSG)
                 {
                     return true;
                 }
-                if (ctlImpExp.m_eSection == CONTROL_FILE_SECTION.SETTING_REFRESH)
+                if (ctlImpExp.m_eSection == SMEWzConfigImpExp.SECTION.SETTING_REFRESH)
                 {
                     return true;
                 }
 
                 //Verification credential
-                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONFIGURE_VERIFY) == CONTROL_FILE_SECTION.CONFIGURE_VERIFY) && ctlImpExp.m_commConfig.verifyInfo != null)
+                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY) == CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY) && ctlImpExp.m_commConfig.verifyInfo != null)
                 {
                     if (m_Agent.m_VerData.m_strEseComputer == null || m_Agent.m_VerData.m_strEseComputer == string.Empty)
                     {
@@ -607,7 +606,7 @@ namespace SMEUISnapin
                 }
 
                 //Report folder
-                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONFIGURE_REPORT) == CONTROL_FILE_SECTION.CONFIGURE_REPORT) && ctlImpExp.m_commConfig.reportFolder != null)
+                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_REPORT) == CONTROL_FILE_SECTION.CONTROL_FILE_REPORT) && ctlImpExp.m_commConfig.reportFolder != null)
                 {
                     uiHr = SMEHResults.S_OK;
 
@@ -662,7 +661,7 @@ namespace SMEUISnapin
                 }
 
                 //Run command file settings
-                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONFIGURE_BACKUP) == CONTROL_FILE_SECTION.CONFIGURE_BACKUP) && ctlImpExp.m_commConfig.backupSettings != null)
+                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_BACKUP) == CONTROL_FILE_SECTION.CONTROL_FILE_BACKUP) && ctlImpExp.m_commConfig.backupSettings != null)
                 {
                     //For Exchange server
                     if (ctlImpExp.m_commConfig.backupSettings.bkupSettingsSrvr != null)
@@ -742,7 +741,7 @@ namespace SMEUISnapin
                 }
 
                 //Selected verification volume list
-                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONFIGURE_IMPORT_EXPORT) == CONTROL_FILE_SECTION.CONFIGURE_IMPORT_EXPORT)
+                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL) == CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL)
                         && ctlMove.m_pExInfo == null
                         && ctlImpExp.m_snapMirrorVolumeList != null
                         && ctlImpExp.m_snapMirrorVolumeList.cSnapMirrorVolumeCount > 0
@@ -862,7 +861,7 @@ namespace SMEUISnapin
 
 
                 //Scheduling tasks
-                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONFIGURE_TASK) == CONTROL_FILE_SECTION.CONFIGURE_TASK)
+                if (((ctlImpExp.m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS) == CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS)
                         && ctlImpExp.m_commConfig.smScheduledJobList != null
                         && ctlImpExp.m_commConfig.smScheduledJobList.scheduledJobList != null)
                 {

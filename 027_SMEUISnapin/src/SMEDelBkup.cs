@@ -28,7 +28,7 @@ namespace SMEUISnapin
 
         public SMEDelBkup(SMEAgent agent)
         {
-            SMEStrings.InitializeCulture();
+            SMEStrings.InitializeCulture(null);
             InitializeComponent();
             m_Agent = agent;
         }
@@ -38,7 +38,7 @@ namespace SMEUISnapin
         /// </summary>
         public SMEDelBkup()
         {
-            SMEStrings.InitializeCulture();
+            SMEStrings.InitializeCulture(null);
             InitializeComponent();
         }
 

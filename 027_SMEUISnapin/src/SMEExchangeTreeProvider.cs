@@ -10,7 +10,6 @@ using Microsoft.ManagementConsole;
 using SMUIBaseLib ;
 using SMHelper ;
 using SMEStrings;
-using SMEServiceContracts;
 
 using SMEPSSnapin ;
 

@@ -1,13 +1,11 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
-using SMEUISnapin.Logic;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Diagnostics;
 using System.Drawing;
-using SmCommonData.Data;
 
 namespace SMEUISnapin
 {
@@ -47,7 +45,7 @@ namespace SMEUISnapin
 
         public SMEReportsCtrl()
         {
-            SMEStrings.StringTable.InitializeCulture();
+            SMEStrings.StringTable.InitializeCulture(null);
             //
             // Required for Windows Form Designer support
             //

@@ -270,7 +270,7 @@ namespace SMEUISnapin
 
 
             // eRestoreType
-            pRestoreIn.eRestoreType = EnumSMERestoreType.smeRestoreType_Full;
+            pRestoreIn.eRestoreType = EnumSMERestoreType.SME_RESTORE_TYPE_NORMAL;
             // nBackupVersion
             pRestoreIn.nBackupVersion = 0;
             // nRemoteBackup

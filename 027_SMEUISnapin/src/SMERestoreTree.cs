@@ -5,11 +5,8 @@ using System.Text;
 using System.Windows.Forms;
 using SMUIBaseLib;
 using SMEUICommon;
-using SMHELPERLib;
-using SMProviderBase;
 using SMEStrings;
 using SmCommonData;
-using SMScheduler;
 
 namespace SMEUISnapin
 {

@@ -508,21 +508,21 @@ namespace SMEUISnapin
             {
                 if ((SMERestoreType)base.Context[SMEKeyStrings.RESTORE_DEST] == SMERestoreType.RSG)
                 {
-                    pRestoreIn.eRestoreType = GaldaLor.SnapManager.SMEServices.EnumSMERestoreType.SME_RESTORETYPE_RSG;
+                    pRestoreIn.eRestoreType = GaldaLor.SnapManager.SMEServices.EnumSMERestoreType.SME_RESTORE_TYPE_RSG;
                     pRestoreIn.strTargetSGName = this.ctlRstRecSG.textNewRSG.Text;
                     pRestoreIn.strTargetExchangeName = this.ctlRstRecSG.txtDestServer.Text;
                     pRestoreIn.TargetExchangeVersionNum = this.ctlRstRecSG.m_nTargetVersion;
                 }
                 else if ((SMERestoreType)base.Context[SMEKeyStrings.RESTORE_DEST] == SMERestoreType.DiffSG)
                 {
-                    pRestoreIn.eRestoreType = GaldaLor.SnapManager.SMEServices.EnumSMERestoreType.SME_RESTORETYPE_DIFFSG;
+                    pRestoreIn.eRestoreType = GaldaLor.SnapManager.SMEServices.EnumSMERestoreType.SME_RESTORE_TYPE_ALTERNATE_LOCATION;
                     pRestoreIn.strTargetSGName = this.ctlRstSG.textNewSG.Text;
                     pRestoreIn.strTargetExchangeName = this.ctlRstSG.txtDestServer.Text;
                     pRestoreIn.TargetExchangeVersionNum = this.ctlRstSG.m_nTargetVersion;
                 }
                 else if ((SMERestoreType)base.Context[SMEKeyStrings.RESTORE_DEST] == SMERestoreType.FileRestore)
                 {
-                    pRestoreIn.eRestoreType = GaldaLor.SnapManager.SMEServices.EnumSMERestoreType.SME_RESTORETYPE_FILERESTORE;
+                    pRestoreIn.eRestoreType = GaldaLor.SnapManager.SMEServices.EnumSMERestoreType.SME_RESTORE_TYPE_NON_EXCHANGE_LOCATION;
                     pRestoreIn.strTargetExchangeName = this.ctlRstNonExPaths.txtDestServer.Text;
                 }
             }

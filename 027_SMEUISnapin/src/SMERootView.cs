@@ -1,7 +1,5 @@
 using System;
 using Microsoft.ManagementConsole;
-using SMEServiceContracts;
-using SMEServiceProxy;
 using SMEUICommon;
 using System.Windows.Forms;
 

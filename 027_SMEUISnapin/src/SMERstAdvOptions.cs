@@ -13,14 +13,14 @@ namespace SMEUISnapin
 
 		public SMERstAdvOptions()
 		{
-			StringTable.InitializeCulture();
+			StringTable.InitializeCulture(null);
 			InitializeComponent();
 		}
 
 		public SMERstAdvOptions(SMERstDlg rstDlg)
 		{
 			m_rstDlg = rstDlg;
-			StringTable.InitializeCulture();
+			StringTable.InitializeCulture(null);
 			InitializeComponent();
 		}
 

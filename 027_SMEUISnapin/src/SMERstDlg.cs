@@ -9,7 +9,6 @@ using System.ServiceModel;
 using GaldaLor.SnapManager.SMEServices;
 using SMEUICommon;
 using SMEStrings;
-using SMScheduler;
 using SMUIBaseLib;
 namespace SMEUISnapin
 {
@@ -262,7 +261,7 @@ namespace SMEUISnapin
             // value.
             if (bNativeSnapVaultRestore == false)
             {
-                if (m_Provider.m_rgSGInfo.eVerifDestStatus != EnumFlexCloneDestVolumeStatus.eEnumFlexCloneDestVolumeStatus_None)
+                if (m_Provider.m_rgSGInfo.eVerifDestStatus != EnumFlexCloneDestVolumeStatus.FLEXCLONE_DEST_VOL_OFF)
                 {
                     if (System.Windows.Forms.MessageBox.Show(SMEStrings.StringTable.GetString("SMEUISNAPIN_DOYOUWISHTOVER_1490"), SMEStrings.StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                     {
@@ -374,7 +373,7 @@ namespace SMEUISnapin
                             // change the override flag.
                             pRestoreData.bOverrideEse = bOverEseFile;
                             // Only for first time restore
-                            if (pRestoreData.eRestoreType != EnumSMERestoreType.eSMERestoreType_Replace)
+                            if (pRestoreData.eRestoreType != EnumSMERestoreType.SME_RESTORE_TYPE_NORMAL)
                             {
                                 if (CheckFreeDiskSpaceForRestore() == false)
                                 {

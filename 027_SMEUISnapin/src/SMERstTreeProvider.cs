@@ -12,7 +12,6 @@ using SMEStrings;
 using SMEUICommon;
 using SMUIBaseLib;
 using Microsoft.Win32;
-using FSRServiceContracts;
 using System.ServiceModel.Description;
 
 namespace SMEUISnapin
@@ -543,10 +542,10 @@ namespace SMEUISnapin
                                          StringTable.GetString("SMEUISNAPIN_DAILY_3035"),
                                          StringTable.GetString("SMEUISNAPIN_WEEKLY_3079"),
                                          StringTable.GetString("SMEUISNAPIN_MONTHLY_3038") };
-            EnumRetentionType[] enumRetentLevel = {EnumRetentionType.RetentionTypeNotSet,
-                                                  EnumRetentionType.RetentionTypeDaily,
-                                                  EnumRetentionType.RetentionTypeWeekly,
-                                                  EnumRetentionType.RetentionTypeMonthly};
+            EnumRetentionType[] enumRetentLevel = {EnumRetentionType.RetentNormal,
+                                                  EnumRetentionType.RetentDaily,
+                                                  EnumRetentionType.RetentWeekly,
+                                                  EnumRetentionType.RetentMonthly};
             int i;
             for (i = 0; i < enumRetentLevel.Length; i++)
             {
@@ -564,11 +563,11 @@ namespace SMEUISnapin
                                                 StringTable.GetString("SMEUISNAPIN_WEEKLY_3079"),
                                                 StringTable.GetString("SMEUISNAPIN_MONTHLY_3038"), 
                                                 StringTable.GetString("SMEUISNAPIN_UNLIMITED_3081")};
-            EnumRemoteRetentionType[] enumRetentLevel_backup = {EnumRemoteRetentionType.RemoteRetentionTypeNotSet,
-                                                            EnumRemoteRetentionType.RemoteRetentionTypeDaily,
-                                                            EnumRemoteRetentionType.RemoteRetentionTypeWeekly,
-                                                            EnumRemoteRetentionType.RemoteRetentionTypeMonthly,
-                                                            EnumRemoteRetentionType.RemoteRetentionTypeUnlimited};
+            EnumRemoteRetentionType[] enumRetentLevel_backup = {EnumRemoteRetentionType.RemoteRetentHourly,
+                                                            EnumRemoteRetentionType.RemoteRetentDaily,
+                                                            EnumRemoteRetentionType.RemoteRetentWeekly,
+                                                            EnumRemoteRetentionType.RemoteRetentMonthly,
+                                                            EnumRemoteRetentionType.RemoteRetentUnlimited};
 
             if (m_pSnapInfo.rgSGDir[uSgIndex].rgSnapShot[uSsIndex].bRemoteBackup)
             {
@@ -888,11 +887,11 @@ namespace SMEUISnapin
                                          StringTable.GetString("SMEUISNAPIN_WEEKLY_3079"),
                                          StringTable.GetString("SMEUISNAPIN_MONTHLY_3038"),
                                          StringTable.GetString("SMEUISNAPIN_UNLIMITED_3081")};
-            EnumRemoteRetentionType[] enumRetentLevel = {EnumRemoteRetentionType.RemoteRetentionTypeNotSet,
-                                                    EnumRemoteRetentionType.RemoteRetentionTypeDaily,
-                                                    EnumRemoteRetentionType.RemoteRetentionTypeWeekly,
-                                                    EnumRemoteRetentionType.RemoteRetentionTypeMonthly,
-                                                    EnumRemoteRetentionType.RemoteRetentionTypeUnlimited};
+            EnumRemoteRetentionType[] enumRetentLevel = {EnumRemoteRetentionType.RemoteRetentHourly,
+                                                    EnumRemoteRetentionType.RemoteRetentDaily,
+                                                    EnumRemoteRetentionType.RemoteRetentWeekly,
+                                                    EnumRemoteRetentionType.RemoteRetentMonthly,
+                                                    EnumRemoteRetentionType.RemoteRetentUnlimited};
 
             for (int i = 0; i < enumRetentLevel.Length; i++)
             {

@@ -25,7 +25,7 @@ namespace SMEUISnapin
             try
             {
                 string strReportFolder = String.Empty;
-                if (op == SMEOp.bkup)
+                if (op == SMEOp.bk)
                 {
                     strReportFolder = SMEKeyStrings.CLIENT_REPORT_FOLDER_BACKUP;
                     strOp = StringTable.GetString("SMEUISNAPIN_BACKUP_1206");

@@ -14,8 +14,6 @@ using Microsoft.ManagementConsole.Internal;
 using System.Runtime.InteropServices;
 using SMUIBaseLib;
 using SMHelper;
-using SMRestore;
-using SMConfigure;
 using GaldaLor.SnapManager.SMEServices;
 using System.ServiceModel;
 using System.Runtime;
@@ -667,12 +665,12 @@ namespace SMEUISnapin
             try
             {
                 // no need to do anything if we don't need to save any configs
-                if(m_eSection == CONTROL_FILE_SECTION.UNKNOWN)
+                if(m_eSection == CONTROL_FILE_SECTION.CONTROL_FILE_NONE)
                     return true;
 
                 // print out the snap mirror list
                 Text("");
-                if( ((uint)m_eSection & (uint)CONTROL_FILE_SECTION.CFS_FLEXCLONE_DEST_VOLUME) == (uint)CONTROL_FILE_SECTION.CFS_FLEXCLONE_DEST_VOLUME && 
+                if( ((uint)m_eSection & (uint)CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL) == (uint)CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL && 
                     (this.m_commConfig != null) && (this.m_commConfig.snapMirrorList != null)  && 
                     (this.m_commConfig.snapMirrorList.pSelectedSrcDestVols != null) )
                 {
@@ -1200,7 +1198,7 @@ namespace SMEUISnapin
                 {
                     ApplySnapMirrorDestinationSettings();
                 }
-                else if( m_nType == SMEUICommon.SMEKeyStrings.TASK_TYPE_RESTORE && this.m_pRestoreIn.eRestoreType == EnumSMERestoreType.SmeRestoreToRDB)
+                else if( m_nType == SMEUICommon.SMEKeyStrings.TASK_TYPE_RESTORE && this.m_pRestoreIn.eRestoreType == EnumSMERestoreType.SME_RESTORE_TYPE_RSG)
                 {
                     SMENotificationHandler.Notify(SMENotificationType.BKUP, this.m_pRestoreIn.strTargetExchangeName);
                 }
@@ -1755,7 +1753,7 @@ namespace SMEUISnapin
 
 			        if(       m_pRestoreIn.bPointToTime == true && 
                        m_pRestoreIn.bVerify == false && 
-                       m_pRestoreIn.eRestoreType != EnumSMERestoreType.SmeRestoreToRDB &&
+                       m_pRestoreIn.eRestoreType != EnumSMERestoreType.SME_RESTORE_TYPE_RSG &&
                        MessageBox.Show(
                                         SMEStrings.StringTable.GetString("SMEUISNAPIN_WARNINGAPOINTI_817") + 
                                         SMEStrings.StringTable.GetString("SMEUISNAPIN_AREYOUSURETHAT_818"),
@@ -2287,7 +2285,7 @@ namespace SMEUISnapin
                     m_sTaskList.Add(SMEUICommon.SMEKeyStrings.TASK_RESTORE_TEST_AFTERWARD_NONPIT);
                     m_ulTaskList.Add(SMEUICommon.SMEKeyStrings.TASKID_RESTORE_TEST_AFTERWARD_NONPIT);
 
-                    if(m_pRestoreIn.eRestoreType == EnumSMERestoreType.SmeRestoreToTargetDB)
+                    if(m_pRestoreIn.eRestoreType == EnumSMERestoreType.SME_RESTORE_TYPE_NORMAL)
                     {
                         m_sTaskList.Add(SMEUICommon.SMEKeyStrings.TASK_RESTORE_TEST_LIVELOGS_NONPIT);
                         m_ulTaskList.Add(SMEUICommon.SMEKeyStrings.TASKID_RESTORE_TEST_LIVELOGS_NONPIT);
@@ -2311,7 +2309,7 @@ namespace SMEUISnapin
             {
                 // we did this step before take the snapshot, because we need to test the restore on the original volume
                 // for db level, it will be done by the service during do the snapshoting
-                if(m_pRestoreIn.eRestoreType == EnumSMERestoreType.SmeRestoreToTargetDB)
+                if(m_pRestoreIn.eRestoreType == EnumSMERestoreType.SME_RESTORE_TYPE_NORMAL)
                 {
                     // here is a special case for database level restore under VSS base,
                     // in this case, we do not to do snapshot, because snapshot do not get
@@ -2338,7 +2336,7 @@ namespace SMEUISnapin
 
                     if(m_pRestoreIn.bArcMode == false && m_pRestoreIn.bSingleMailbox == false )
 		            {
-			            if(m_rgSGInfo.bMSCS == false && m_pRestoreIn.eRestoreType == EnumSMERestoreType.SmeRestoreToTargetDB)
+			            if(m_rgSGInfo.bMSCS == false && m_pRestoreIn.eRestoreType == EnumSMERestoreType.SME_RESTORE_TYPE_NORMAL)
 			            {
                             m_sTaskList.Add(SMEUICommon.SMEKeyStrings.TASK_RESTORE_SNAPRESTORE);
                             m_ulTaskList.Add(SMEUICommon.SMEKeyStrings.TASKID_RESTORE_SNAPRESTORE);
@@ -2390,7 +2388,7 @@ namespace SMEUISnapin
                     // across nodes cases have to be treated in a seperate call...
                     if(m_pRestoreIn.bArcMode == false && m_pRestoreIn.bSingleMailbox == false )
 		            {
-			            if(m_rgSGInfo.bMSCS == false && m_pRestoreIn.eRestoreType == EnumSMERestoreType.SmeRestoreToTargetDB)
+			            if(m_rgSGInfo.bMSCS == false && m_pRestoreIn.eRestoreType == EnumSMERestoreType.SME_RESTORE_TYPE_NORMAL)
 			            {
                             m_sTaskList.Add(SMEUICommon.SMEKeyStrings.TASK_RESTORE_SNAPRESTORE);
                             m_ulTaskList.Add(SMEUICommon.SMEKeyStrings.TASKID_RESTORE_SNAPRESTORE);
@@ -2475,21 +2473,21 @@ namespace SMEUISnapin
 
             try
             {
-                if(this.m_pRestoreIn.eRestoreType == EnumSMERestoreType.SmeRestoreToRDB)
+                if(this.m_pRestoreIn.eRestoreType == EnumSMERestoreType.SME_RESTORE_TYPE_RSG)
                 {
                     Text( SMEStrings.StringTable.GetString("SMEUISNAPIN_RESTORETORECOVERY_3116") ); 
                     Text( SMEStrings.StringTable.GetString("SMEUISNAPIN_RECOVERYSTORAG_1182") + this.m_pRestoreIn.strTargetSGName);					//"Destination Storage group:%s"
                     Text( SMEStrings.StringTable.GetString("SMEUISNAPIN_DESTINATIONEXC_1183") + this.m_pRestoreIn.strTargetExchangeName);			//"Destination Exchange server:%s"
                     Text( SMEStrings.StringTable.GetString("SMEUISNAPIN_RECOVERYSTORAGEDELETED_3117") );
                 }
-                else if(this.m_pRestoreIn.eRestoreType == EnumSMERestoreType.SmeRestoreToAlternateExchange)
+                else if(this.m_pRestoreIn.eRestoreType == EnumSMERestoreType.SME_RESTORE_TYPE_ALTERNATE_LOCATION)
                 {
                     Text( SMEStrings.StringTable.GetString("SMEUISNAPIN_THISISARESTORE_827"));		 //"This is a restore to an Alternate Exchange Server:"
                     Text( SMEStrings.StringTable.GetString("SMEUISNAPIN_STORAGEGROUP_1184") + this.m_pRestoreIn.strTargetSGName);					//"Destination Storage group:%s"
                     Text( SMEStrings.StringTable.GetString("SMEUISNAPIN_DESTINATIONEXC_1185") + this.m_pRestoreIn.strTargetExchangeName);			//"Destination Exchange server:%s"
                     Text("\n");
                 }
-                else if(this.m_pRestoreIn.eRestoreType == EnumSMERestoreType.SmeRestoreToExternSGSnapshot)
+                else if(this.m_pRestoreIn.eRestoreType == EnumSMERestoreType.SME_RESTORE_TYPE_NON_EXCHANGE_LOCATION)
                 {
                     Text( SMEStrings.StringTable.GetString("SMEUISNAPIN_THISISARESTORE_3118") ); 
                     Text( SMEStrings.StringTable.GetString("SMEUISNAPIN_DESTINATIONEXC_1186") + this.m_pRestoreIn.strTargetExchangeName);				//"Destination Exchange server:%s"
@@ -2582,7 +2580,7 @@ namespace SMEUISnapin
                 Text( SMEStrings.StringTable.GetString("SMEUISNAPIN_THISISAPOINTIN_3104") + 
                       SMEStrings.StringTable.GetString("SMEUISNAPIN_ALLDATAAFTERTH_830"), 0 );
             }
-            else if(m_pRestoreIn.eRestoreType == EnumSMERestoreType.SmeRestoreToRDB)
+            else if(m_pRestoreIn.eRestoreType == EnumSMERestoreType.SME_RESTORE_TYPE_RSG)
             {
                 Text(SMEStrings.StringTable.GetString("SMEUISNAPIN_THISISAPOINTIN_3105"), 0);
             }
@@ -2820,10 +2818,10 @@ namespace SMEUISnapin
                                        SMEStrings.StringTable.GetString("SMEUISNAPIN_WEEKLY_3079"),  // "Weekly", 
                                        SMEStrings.StringTable.GetString("SMEUISNAPIN_ALL_3080"), };// "All" };
 
-                EnumRetentionType[] typeFlagArray = { EnumRetentionType.Standard,
-                                                      EnumRetentionType.Daily,
-                                                      EnumRetentionType.Weekly,
-                                                       EnumRetentionType.All};
+                EnumRetentionType[] typeFlagArray = { EnumRetentionType.RetentNormal,
+                                                      EnumRetentionType.RetentDaily,
+                                                      EnumRetentionType.RetentWeekly,
+                                                       EnumRetentionType.RetentAll};
                 for(int i = 0 ; i < 4 ; i++ )
                 {
                     if( m_pBkInfo.retentType == typeFlagArray[i] )
@@ -2836,11 +2834,11 @@ namespace SMEUISnapin
                 }
             }
 
-            if(m_pBkInfo.eBackupType == EnumBackupType.SmeFullBackup)
+            if(m_pBkInfo.eBackupType == EnumBackupType.FullBackup)
             {
                 Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_BACKUPTYPEFULL_4135"), 0);
             }
-            else if(m_pBkInfo.eBackupType == EnumBackupType.SmeCopyBackup)
+            else if(m_pBkInfo.eBackupType == EnumBackupType.CopyBackup)
             {
                 Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_BACKUPTYPECOPY_4136"), 0);
             }
@@ -2916,22 +2914,22 @@ namespace SMEUISnapin
 
             if(m_pBkInfo.bNoBackTruncateLog || m_pBkInfo.bFRPBackup)
             {
-                if(m_pBkInfo.eBackupType == EnumBackupType.SmeFullBackup)
+                if(m_pBkInfo.eBackupType == EnumBackupType.FullBackup)
                 {
                     Text(SMEStrings.StringTable.GetString("SMEUISNAPIN_BACKUPTRANSACT_843"), 0);
                 }
-                else if(m_pBkInfo.eBackupType == EnumBackupType.SmeCopyBackup)
+                else if(m_pBkInfo.eBackupType == EnumBackupType.CopyBackup)
                 {
                     Text(SMEStrings.StringTable.GetString("SMEUISNAPIN_BACKUPTRANSACTION_4162"), 0);
                 }
             }
             else
             {
-                if(this.m_pBkInfo.eBackupType == EnumBackupType.SmeFullBackup)
+                if(this.m_pBkInfo.eBackupType == EnumBackupType.FullBackup)
                 {
                     Text(SMEStrings.StringTable.GetString("SMEUISNAPIN_BACKUPTRANSACT_844"), 0);
                 }
-                else if(this.m_pBkInfo.eBackupType == EnumBackupType.SmeCopyBackup)
+                else if(this.m_pBkInfo.eBackupType == EnumBackupType.CopyBackup)
                 {
                     Text(SMEStrings.StringTable.GetString("SMEUISNAPIN_BACKUPTRANSACTION_4163"), 0);
                 }
@@ -3325,7 +3323,7 @@ namespace SMEUISnapin
             this.panel2 = new System.Windows.Forms.Panel();
             this.labelTime = new System.Windows.Forms.Label();
             this.labelTimeTitle = new System.Windows.Forms.Label();
-            this.progressStatus = new SMUIBaseLib.SMEProgressCtrl();
+            this.progressStatus = new SMEProgressCtrl();
             this.tableStatus.SuspendLayout();
             this.tabStatus.SuspendLayout();
             this.tabTasks.SuspendLayout();

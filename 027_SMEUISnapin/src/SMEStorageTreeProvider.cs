@@ -9,7 +9,6 @@ using Microsoft.ManagementConsole;
 using SMUIBaseLib;
 using SMHelper ; 
 using SMEStrings;
-using SMEServiceContracts;
 
 using SMEPSSnapin ;
 

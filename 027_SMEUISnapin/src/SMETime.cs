@@ -1,5 +1,3 @@
-using SMEHelper;
-using SMEServiceProxy;
 using System;
 using System.Text;
 
@@ -99,7 +97,7 @@ namespace SMEUISnapin
             if (context == SMEOpContext.ConnNotRequired) {
                 return true;
             }
-            else if (context == SMEOpContext.Connect) {
+            else if (context == SMEOpContext.ConnRequired) {
                 if (connectionStatus == SMEConnectionStatus.ConnectionDone) {
                     return true;
                 } else if (connectionStatus == SMEConnectionStatus.Connecting) {

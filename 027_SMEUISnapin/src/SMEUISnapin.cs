@@ -26,7 +26,11 @@ namespace SMEUISnapin
         SameSG,
         DiffSG,
         RSG,
-        FileRestore
+        FileRestore,
+        // Names some callers use for the same values.
+        SR_CLIENT = SameSG,
+        ExistingSG = SameSG,
+        DB = SameSG
     }
 
     public enum SMERstType {

@@ -47,7 +47,7 @@ namespace SMEUISnapin
         public SMEWzBackupCopyOpt()
         {
             // Must precede InitializeComponent, which applies the page's localized resources.
-            SMEStrings.StringTable.InitializeCulture();
+            SMEStrings.StringTable.InitializeCulture(null);
             InitializeComponent();
             SMWzPageMetadata wzPage = new SMWzPageMetadata(this);
             // ActionNext, ActionBack and IsNextSet read the metadata back from Tag, so Tag must

@@ -40,7 +40,7 @@ namespace SMEUISnapin
 
         public SMEWzBackupType()
         {
-            SMEStrings.StringTable.InitializeCulture();
+            SMEStrings.StringTable.InitializeCulture(null);
 
             InitializeComponent();
 

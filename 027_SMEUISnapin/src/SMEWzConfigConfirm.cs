@@ -38,7 +38,7 @@ namespace SMEUISnapin
             m_Agent = exAgent;
             // Culture setup runs before InitializeComponent, which applies resources through
             // ComponentResourceManager for the current UI culture.
-            SMEStrings.StringTable.InitializeCulture();
+            SMEStrings.StringTable.InitializeCulture(null);
             // This call is required by the Windows.Forms Designer.
             InitializeComponent();
             // ActionBack reads this metadata back from Tag to find the current panel and the
@@ -76,7 +76,7 @@ namespace SMEUISnapin
                 }
 
                 SmeExchangeInfo pExInfo = ctlMove.m_pExInfo;
-                SmeExchangeVldInfo pVValInfo = ctlMove.m_pVldList;
+                SmeLunList pVValInfo = ctlMove.m_pVldList;
                 // Import mode needs both the control-file option on the start page and import
                 // chosen on the import/export page. Otherwise the interactive settings are
                 // summarized further down.

@@ -38,9 +38,9 @@ namespace SMEUISnapin
         /// Starts with all eight section bits set, matching the eight flags above, which all start
         /// true. buttonAdv_Click keeps the flags and the mask in step.
         /// </summary>
-        public CONTROL_FILE_SECTION m_eSection = CONTROL_FILE_SECTION.CFS_STORAGE_LAYOUT | CONTROL_FILE_SECTION.CFS_NOTIFICATION |
-            CONTROL_FILE_SECTION.CFS_VERIFICATION | CONTROL_FILE_SECTION.CFS_SME_REPORT | CONTROL_FILE_SECTION.CFS_BACKUP_SETTINGS |
-            CONTROL_FILE_SECTION.CFS_SNAPMIRROR_VOL_LIST | CONTROL_FILE_SECTION.CFS_SCHEDULED_JOB_LIST | CONTROL_FILE_SECTION.CFS_MONITOR_SETTINGS;
+        public CONTROL_FILE_SECTION m_eSection = CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE | CONTROL_FILE_SECTION.CONTROL_FILE_NOTIFY |
+            CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY | CONTROL_FILE_SECTION.CONTROL_FILE_REPORT | CONTROL_FILE_SECTION.CONTROL_FILE_BACKUP |
+            CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL | CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS | CONTROL_FILE_SECTION.CONTROL_FILE_MONITOR;
         public SmwCommonConfigure m_commConfig = null;
         public SmeExchangeInfo m_exchInfo = null;
         public SmeSnapMirrorVolumeList m_snapMirrorVolumeList = null;
@@ -406,67 +406,67 @@ namespace SMEUISnapin
                 // m_eSection at zero, which both import and export refuse.
                 if (m_bStorage)
                 {
-                    m_eSection |= CONTROL_FILE_SECTION.CFS_STORAGE_LAYOUT;
+                    m_eSection |= CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE;
                 }
                 else
                 {
-                    m_eSection &= ~CONTROL_FILE_SECTION.CFS_STORAGE_LAYOUT;
+                    m_eSection &= ~CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE;
                 }
                 if (m_bNotify)
                 {
-                    m_eSection |= CONTROL_FILE_SECTION.CFS_NOTIFICATION;
+                    m_eSection |= CONTROL_FILE_SECTION.CONTROL_FILE_NOTIFY;
                 }
                 else
                 {
-                    m_eSection &= ~CONTROL_FILE_SECTION.CFS_NOTIFICATION;
+                    m_eSection &= ~CONTROL_FILE_SECTION.CONTROL_FILE_NOTIFY;
                 }
                 if (m_bVerify)
                 {
-                    m_eSection |= CONTROL_FILE_SECTION.CFS_VERIFICATION;
+                    m_eSection |= CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY;
                 }
                 else
                 {
-                    m_eSection &= ~CONTROL_FILE_SECTION.CFS_VERIFICATION;
+                    m_eSection &= ~CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY;
                 }
                 if (m_bReport)
                 {
-                    m_eSection |= CONTROL_FILE_SECTION.CFS_SME_REPORT;
+                    m_eSection |= CONTROL_FILE_SECTION.CONTROL_FILE_REPORT;
                 }
                 else
                 {
-                    m_eSection &= ~CONTROL_FILE_SECTION.CFS_SME_REPORT;
+                    m_eSection &= ~CONTROL_FILE_SECTION.CONTROL_FILE_REPORT;
                 }
                 if (m_bBackup)
                 {
-                    m_eSection |= CONTROL_FILE_SECTION.CFS_BACKUP_SETTINGS;
+                    m_eSection |= CONTROL_FILE_SECTION.CONTROL_FILE_BACKUP;
                 }
                 else
                 {
-                    m_eSection &= ~CONTROL_FILE_SECTION.CFS_BACKUP_SETTINGS;
+                    m_eSection &= ~CONTROL_FILE_SECTION.CONTROL_FILE_BACKUP;
                 }
                 if (m_bSnapMir)
                 {
-                    m_eSection |= CONTROL_FILE_SECTION.CFS_SNAPMIRROR_VOL_LIST;
+                    m_eSection |= CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL;
                 }
                 else
                 {
-                    m_eSection &= ~CONTROL_FILE_SECTION.CFS_SNAPMIRROR_VOL_LIST;
+                    m_eSection &= ~CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL;
                 }
                 if (m_bSchedJobs)
                 {
-                    m_eSection |= CONTROL_FILE_SECTION.CFS_SCHEDULED_JOB_LIST;
+                    m_eSection |= CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS;
                 }
                 else
                 {
-                    m_eSection &= ~CONTROL_FILE_SECTION.CFS_SCHEDULED_JOB_LIST;
+                    m_eSection &= ~CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS;
                 }
                 if (m_bMonitor)
                 {
-                    m_eSection |= CONTROL_FILE_SECTION.CFS_MONITOR_SETTINGS;
+                    m_eSection |= CONTROL_FILE_SECTION.CONTROL_FILE_MONITOR;
                 }
                 else
                 {
-                    m_eSection &= ~CONTROL_FILE_SECTION.CFS_MONITOR_SETTINGS;
+                    m_eSection &= ~CONTROL_FILE_SECTION.CONTROL_FILE_MONITOR;
                 }
             }
             catch (Exception ex)
@@ -693,7 +693,7 @@ namespace SMEUISnapin
 
                 // Each selected section is applied when the service returned it. Otherwise its
                 // name is added to strSum for the summary at the end.
-                if ((m_eSection & CONTROL_FILE_SECTION.CFS_STORAGE_LAYOUT) == CONTROL_FILE_SECTION.CFS_STORAGE_LAYOUT)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE) == CONTROL_FILE_SECTION.CONTROL_FILE_STORAGE)
                 {
                     if (m_exchInfo != null && m_vldList != null)
                     {
@@ -706,7 +706,7 @@ namespace SMEUISnapin
                         strSum += StringTable.GetString("SMEUISNAPIN_STORAGELAYOUT_3084");
                     }
                 }
-                if ((m_eSection & CONTROL_FILE_SECTION.CFS_VERIFICATION) == CONTROL_FILE_SECTION.CFS_VERIFICATION)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY) == CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY)
                 {
                     if ((null != m_commConfig) && (null != m_commConfig.verifyInfo))
                     {
@@ -776,7 +776,7 @@ namespace SMEUISnapin
                         strSum += StringTable.GetString("SMEUISNAPIN_VERIFICATIONSE_3086");
                     }
                 }
-                if ((m_eSection & CONTROL_FILE_SECTION.CFS_NOTIFICATION) == CONTROL_FILE_SECTION.CFS_NOTIFICATION)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_NOTIFY) == CONTROL_FILE_SECTION.CONTROL_FILE_NOTIFY)
                 {
                     if ((null != m_commConfig) && (null != m_commConfig.notifyInfo))
                     {
@@ -817,7 +817,7 @@ namespace SMEUISnapin
                         strSum += StringTable.GetString("SMEUISNAPIN_NOTIFICATIONSE_3087");
                     }
                 }
-                if ((m_eSection & CONTROL_FILE_SECTION.CFS_SME_REPORT) == CONTROL_FILE_SECTION.CFS_SME_REPORT)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_REPORT) == CONTROL_FILE_SECTION.CONTROL_FILE_REPORT)
                 {
                     if ((null != m_commConfig) && (null != m_commConfig.reportFolder))
                     {
@@ -829,7 +829,7 @@ namespace SMEUISnapin
                         strSum += StringTable.GetString("SMEUISNAPIN_REPORTFOLDERSE_2120");
                     }
                 }
-                if ((m_eSection & CONTROL_FILE_SECTION.CFS_MONITOR_SETTINGS) == CONTROL_FILE_SECTION.CFS_MONITOR_SETTINGS)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_MONITOR) == CONTROL_FILE_SECTION.CONTROL_FILE_MONITOR)
                 {
                     if ((null != m_commConfig) && (null != m_commConfig.monitorSettings))
                     {
@@ -877,21 +877,21 @@ namespace SMEUISnapin
                 }
                 // These three sections are only checked for presence; nothing from them is copied
                 // into the wizard here.
-                if ((m_eSection & CONTROL_FILE_SECTION.CFS_BACKUP_SETTINGS) == CONTROL_FILE_SECTION.CFS_BACKUP_SETTINGS)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_BACKUP) == CONTROL_FILE_SECTION.CONTROL_FILE_BACKUP)
                 {
                     if ((null == m_commConfig) || (null == m_commConfig.backupSettings))
                     {
                         strSum += StringTable.GetString("SMEUISNAPIN_BACKUPSETTINGS_2121");
                     }
                 }
-                if ((m_eSection & CONTROL_FILE_SECTION.CFS_SNAPMIRROR_VOL_LIST) == CONTROL_FILE_SECTION.CFS_SNAPMIRROR_VOL_LIST)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL) == CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL)
                 {
                     if ((null == m_commConfig) || (null == m_commConfig.snapMirrorList))
                     {
                         strSum += StringTable.GetString("SMEUISNAPIN_SNAPMIRROREDVO_2122");
                     }
                 }
-                if ((m_eSection & CONTROL_FILE_SECTION.CFS_SCHEDULED_JOB_LIST) == CONTROL_FILE_SECTION.CFS_SCHEDULED_JOB_LIST)
+                if ((m_eSection & CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS) == CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS)
                 {
                     if ((null == m_commConfig) || (null == m_commConfig.smScheduledJobList))
                     {

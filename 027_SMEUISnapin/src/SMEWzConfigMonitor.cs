@@ -44,7 +44,7 @@ namespace SMEUISnapin
         {
             this.m_Agent = exAgent;
 
-            SMEStrings.StringTable.InitializeCulture();
+            SMEStrings.StringTable.InitializeCulture(null);
             
             InitializeComponent();
 

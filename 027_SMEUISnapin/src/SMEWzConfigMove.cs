@@ -86,7 +86,7 @@ namespace SMEUISnapin
         {
             this.m_Agent = exAgent;
 
-            SMESA_LANG_IDS LangID = SMEStrings.StringTable.InitializeCulture(null);
+            SMEStrings.StringTable.InitializeCulture(null);
 
             // This call is required by the Windows Form Designer.
             InitializeComponent();
@@ -543,7 +543,7 @@ namespace SMEUISnapin
 
             if (m_pVldList.rgVLDInfo[iIndex].bGaldaLorDisk == true)
             {
-                if(m_pVldList.rgVLDInfo[iIndex].eVDType == EnumLunType.eSME_VLD_VLD)
+                if(m_pVldList.rgVLDInfo[iIndex].eVDType == EnumLunType.NtapVldNfs)
                 {
                     MessageBox.Show(StringTable.GetString("SMEUISNAPIN_CANNOTMOVEASTO_1480"), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
@@ -1267,11 +1267,11 @@ namespace SMEUISnapin
             {
                 if (m_pExInfo.bVLDed_Info)
                 {
-                    if (m_pExInfo.eInfoVDType == EnumLunType.eSME_VLD_VLD)
+                    if (m_pExInfo.eInfoVDType == EnumLunType.NtapVldNfs)
                     {
                         wszText = string.Format(StringTable.GetString("SMEUISNAPIN_VLD0_2026"), m_pExInfo.strSnapInfoDisk);
                     }
-                    else if (m_pExInfo.eInfoVDType == EnumLunType.eSME_VLD_LUN)
+                    else if (m_pExInfo.eInfoVDType == EnumLunType.NtapVdiskFCP)
                     {
                         wszText = string.Format(StringTable.GetString("SMEUISNAPIN_LUN0_2027"), m_pExInfo.strSnapInfoDisk);
                     }
@@ -1567,11 +1567,11 @@ namespace SMEUISnapin
                             
                             if (pVldList.rgVLDInfo[i].bHasNTFS)
                             {
-                                if (pVldList.rgVLDInfo[i].eVDType == EnumLunType.eSME_VLD_VLD)
+                                if (pVldList.rgVLDInfo[i].eVDType == EnumLunType.NtapVldNfs)
                                 {
                                     wszText += string.Format(StringTable.GetString("SMEUISNAPIN_VLD0NA_2029"), pVldList.rgVLDInfo[i].strVLD);
                                 }
-                                else if(pVldList.rgVLDInfo[i].eVDType == EnumLunType.eSME_VLD_LUN)
+                                else if(pVldList.rgVLDInfo[i].eVDType == EnumLunType.NtapVdiskFCP)
                                 {
                                     wszText = string.Format(StringTable.GetString("SMEUISNAPIN_LUN01_2030"), pVldList.rgVLDInfo[i].strVLD, wszTmp);
                                 }
@@ -1585,11 +1585,11 @@ namespace SMEUISnapin
                             {
                                 first=false;
                             
-                                if(pVldList.rgVLDInfo[i].eVDType == EnumLunType.eSME_VLD_VLD)
+                                if(pVldList.rgVLDInfo[i].eVDType == EnumLunType.NtapVldNfs)
                                 {
                                     wszText = string.Format(StringTable.GetString("SMEUISNAPIN_VLD0NA_2029"), pVldList.rgVLDInfo[i].strVLD);
                                 }
-                                else if(pVldList.rgVLDInfo[i].eVDType == EnumLunType.eSME_VLD_LUN)
+                                else if(pVldList.rgVLDInfo[i].eVDType == EnumLunType.NtapVdiskFCP)
                                 {
                                     wszText = string.Format(StringTable.GetString("SMEUISNAPIN_LUN0NA_2032"), pVldList.rgVLDInfo[i].strVLD);
                                 }
@@ -1693,11 +1693,11 @@ namespace SMEUISnapin
             {
                 if (pSG.volumeInfos[0] != null)
                 {
-                    if (pSG.volumeInfos[0].eLunType == EnumLunType.eSME_VLD_VLD)
+                    if (pSG.volumeInfos[0].eLunType == EnumLunType.NtapVldNfs)
                     {
                         wszTemp = "VLD";
                     }
-                    else if (pSG.volumeInfos[0].eLunType == EnumLunType.eSME_VLD_LUN)
+                    else if (pSG.volumeInfos[0].eLunType == EnumLunType.NtapVdiskFCP)
                     {
                         wszTemp = "LUN";
                     }
@@ -1909,13 +1909,13 @@ namespace SMEUISnapin
             {
                 if (m_pExInfo.rgSG[j].bVLDed_SIF == true)
                 {
-                    if (m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.eSME_VLD_VLD)
+                    if (m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.NtapVldNfs)
                     {
                         m_pExInfo.rgSG[j].bVLDed_SIF = false;
 
                         wszText = string.Format(StringTable.GetString("SMEUISNAPIN_VLD0_2026"), m_pExInfo.rgSG[j].strSGSnapInfoDisk);
                     }
-                    else if (m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.eSME_VLD_LUN)
+                    else if (m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.NtapVdiskFCP)
                     {
                         wszText = string.Format(StringTable.GetString("SMEUISNAPIN_LUN0_2027"), m_pExInfo.rgSG[j].strSGSnapInfoDisk);
                     }
@@ -2349,14 +2349,14 @@ namespace SMEUISnapin
 
                         // insert pszOut string into the list control
                         if (m_pVldList.rgVLDInfo[iIndex].bGaldaLorDisk &&
-                            m_pVldList.rgVLDInfo[iIndex].eVDType != EnumLunType.eSME_VLD_VLD)                                                                                                
+                            m_pVldList.rgVLDInfo[iIndex].eVDType != EnumLunType.NtapVldNfs)                                                                                                
                         {
                             string wszOut;
-                            if (m_pVldList.rgVLDInfo[iIndex].eVDType == EnumLunType.eSME_VLD_VLD)
+                            if (m_pVldList.rgVLDInfo[iIndex].eVDType == EnumLunType.NtapVldNfs)
                             {
                                 wszOut = string.Format(StringTable.GetString("SMEUISNAPIN_VLD0_2026"), m_pVldList.rgVLDInfo[iIndex].strVLD);
                             }
-                            else if (m_pVldList.rgVLDInfo[iIndex].eVDType == EnumLunType.eSME_VLD_LUN)
+                            else if (m_pVldList.rgVLDInfo[iIndex].eVDType == EnumLunType.NtapVdiskFCP)
                             {
                                 wszOut = string.Format(StringTable.GetString("SMEUISNAPIN_LUN0_2027"), m_pVldList.rgVLDInfo[iIndex].strVLD);
                             }

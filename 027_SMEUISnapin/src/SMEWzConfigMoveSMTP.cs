@@ -57,7 +57,7 @@ namespace SMEUISnapin
             m_Agent = exAgent;
             // The culture is set before InitializeComponent and before any StringTable lookup, so
             // every caption set below comes from the same culture.
-            SMEStrings.StringTable.InitializeCulture();
+            SMEStrings.StringTable.InitializeCulture(null);
             InitializeComponent();
 
             this.buttonLink.Enabled = true;
@@ -373,7 +373,7 @@ namespace SMEUISnapin
             }
             // A GaldaLor disk of type LunType_VM is refused as a target for these files.
             if (m_pVldList.rgVLDInfo[nVLDBoxIndex].bGaldaLorDisk == true &&
-                m_pVldList.rgVLDInfo[nVLDBoxIndex].eVDType == EnumLunType.LunType_VM)
+                m_pVldList.rgVLDInfo[nVLDBoxIndex].eVDType == EnumLunType.NtapVldNfs)
             {
                 MessageBox.Show(SMEStrings.StringTable.GetString("SMEUISNAPIN_CANNOTMOVETHES_1482"),
                     SMEStrings.StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -419,11 +419,11 @@ namespace SMEUISnapin
             // a non-GaldaLor disk.
             if (m_pVldList.rgVLDInfo[dwVLD].bGaldaLorDisk)
             {
-                if (m_pVldList.rgVLDInfo[dwVLD].eVDType == EnumLunType.LunType_VM)
+                if (m_pVldList.rgVLDInfo[dwVLD].eVDType == EnumLunType.NtapVldNfs)
                 {
                     strStatus = string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_VLD0_2026"), m_pVldList.rgVLDInfo[dwVLD].strVLD);
                 }
-                else if (m_pVldList.rgVLDInfo[dwVLD].eVDType == EnumLunType.LunType_Lun)
+                else if (m_pVldList.rgVLDInfo[dwVLD].eVDType == EnumLunType.NtapVdiskFCP)
                 {
                     strStatus = string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_LUN0_2027"), m_pVldList.rgVLDInfo[dwVLD].strVLD);
                 }
@@ -471,7 +471,7 @@ namespace SMEUISnapin
                 return;
             }
             if (m_pVldList.rgVLDInfo[nVLDBoxIndex].bGaldaLorDisk == true &&
-                m_pVldList.rgVLDInfo[nVLDBoxIndex].eVDType == EnumLunType.LunType_VM)
+                m_pVldList.rgVLDInfo[nVLDBoxIndex].eVDType == EnumLunType.NtapVldNfs)
             {
                 MessageBox.Show(SMEStrings.StringTable.GetString("SMEUISNAPIN_CANNOTMOVEASTO_1480"),
                     SMEStrings.StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -1058,11 +1058,11 @@ namespace SMEUISnapin
                 {
                     if (m_pExInfo.bVLDed_Info)
                     {
-                        if (m_pExInfo.eInfoVDType == EnumLunType.LunType_VM)
+                        if (m_pExInfo.eInfoVDType == EnumLunType.NtapVldNfs)
                         {
                             sFrom = string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_VLD0_2026"), m_pExInfo.strSnapInfoDisk);
                         }
-                        else if (m_pExInfo.eInfoVDType == EnumLunType.LunType_Lun)
+                        else if (m_pExInfo.eInfoVDType == EnumLunType.NtapVdiskFCP)
                         {
                             sFrom = string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_LUN0_2027"), m_pExInfo.strSnapInfoDisk);
                         }
@@ -1195,12 +1195,12 @@ namespace SMEUISnapin
                             {
                                 // VM labels take only the disk name, so the licence marker is not
                                 // shown for them.
-                                if (pVldList.rgVLDInfo[i].eVDType == EnumLunType.LunType_VM)
+                                if (pVldList.rgVLDInfo[i].eVDType == EnumLunType.NtapVldNfs)
                                 {
                                     strNode = string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_VLD0NA_2029"),
                                         pVldList.rgVLDInfo[i].strVLD);
                                 }
-                                else if (pVldList.rgVLDInfo[i].eVDType == EnumLunType.LunType_Lun)
+                                else if (pVldList.rgVLDInfo[i].eVDType == EnumLunType.NtapVdiskFCP)
                                 {
                                     strNode = string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_LUN01_2030"),
                                         pVldList.rgVLDInfo[i].strVLD, strReport);
@@ -1215,12 +1215,12 @@ namespace SMEUISnapin
                             {
                                 // A disk without NTFS is never picked as the first disk.
                                 bSetFirst = false;
-                                if (pVldList.rgVLDInfo[i].eVDType == EnumLunType.LunType_VM)
+                                if (pVldList.rgVLDInfo[i].eVDType == EnumLunType.NtapVldNfs)
                                 {
                                     strNode = string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_VLD0NA_2029"),
                                         pVldList.rgVLDInfo[i].strVLD);
                                 }
-                                else if (pVldList.rgVLDInfo[i].eVDType == EnumLunType.LunType_Lun)
+                                else if (pVldList.rgVLDInfo[i].eVDType == EnumLunType.NtapVdiskFCP)
                                 {
                                     strNode = string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_LUN0NA_2032"),
                                         pVldList.rgVLDInfo[i].strVLD);
@@ -1322,9 +1322,9 @@ namespace SMEUISnapin
             {
                 if (pSG.volumeInfos[0] != null)
                 {
-                    if (pSG.volumeInfos[0].eLunType == EnumLunType.LunType_VM)
+                    if (pSG.volumeInfos[0].eLunType == EnumLunType.NtapVldNfs)
                         sType = "VLD";
-                    else if (pSG.volumeInfos[0].eLunType == EnumLunType.LunType_Lun)
+                    else if (pSG.volumeInfos[0].eLunType == EnumLunType.NtapVdiskFCP)
                         sType = "LUN";
                     else
                         sType = "VDISK";
@@ -1707,14 +1707,14 @@ namespace SMEUISnapin
             m_pExInfo.rgSG[j].bBad_SIF = true;
             if (m_pExInfo.rgSG[j].bVLDed_SIF)
             {
-                if (m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.LunType_VM)
+                if (m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.NtapVldNfs)
                 {
                     // Clearing bVLDed_SIF here means a VM-type SnapInfo disk then fails the check
                     // below and gets the local status text.
                     m_pExInfo.rgSG[j].bVLDed_SIF = false;
                     sFrom = string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_VLD0_2026"), m_pExInfo.rgSG[j].strSGSnapInfoDisk);
                 }
-                else if (m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.LunType_Lun)
+                else if (m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.NtapVdiskFCP)
                 {
                     sFrom = string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_LUN0_2027"), m_pExInfo.rgSG[j].strSGSnapInfoDisk);
                 }
@@ -2437,14 +2437,14 @@ namespace SMEUISnapin
                         m_pVldList.rgVLDInfo[idx].bUsed = false;
                         m_pVldList.rgVLDInfo[idx].dwDbFlag = -1;
                         if (m_pVldList.rgVLDInfo[idx].bGaldaLorDisk == true &&
-                            m_pVldList.rgVLDInfo[idx].eVDType != EnumLunType.LunType_VM)
+                            m_pVldList.rgVLDInfo[idx].eVDType != EnumLunType.NtapVldNfs)
                         {
                             string strItem;
-                            if (m_pVldList.rgVLDInfo[idx].eVDType == EnumLunType.LunType_VM)
+                            if (m_pVldList.rgVLDInfo[idx].eVDType == EnumLunType.NtapVldNfs)
                             {
                                 strItem = string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_VLD0_2026"), m_pVldList.rgVLDInfo[idx].strVLD);
                             }
-                            else if (m_pVldList.rgVLDInfo[idx].eVDType == EnumLunType.LunType_Lun)
+                            else if (m_pVldList.rgVLDInfo[idx].eVDType == EnumLunType.NtapVdiskFCP)
                             {
                                 strItem = string.Format(SMEStrings.StringTable.GetString("SMEUISNAPIN_LUN0_2027"), m_pVldList.rgVLDInfo[idx].strVLD);
                             }

@@ -18,7 +18,7 @@ namespace SMEUISnapin
 
 		public SMEWzReseedConfirm()
 		{
-			StringTable.InitializeCulture();
+			StringTable.InitializeCulture(null);
 			InitializeComponent();
 			SMWzPageMetadata pageMetadata = new SMWzPageMetadata(this);
 			this.Tag = pageMetadata;

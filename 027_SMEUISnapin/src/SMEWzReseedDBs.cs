@@ -33,7 +33,7 @@ namespace SMEUISnapin
 
 		public SMEWzReseedDBs()
 		{
-			StringTable.InitializeCulture();
+			StringTable.InitializeCulture(null);
 			InitializeComponent();
 			SMWzPageMetadata pageMetadata = new SMWzPageMetadata(this);
 			this.Tag = pageMetadata;

@@ -10,12 +10,10 @@ using SMEStrings;
 
 
 using SMEUICommon;
-using Toro.SmStorage.Common;
 using Microsoft.ManagementConsole;
 using System.DirectoryServices;
 
 
-using SMEManageWs;
 using System.Runtime.InteropServices;
 
 
@@ -239,12 +237,12 @@ namespace SMEUISnapin
                 oCurPageInfo.m_panelCurrent.Visible = false;
                 if (eRestoreDest == SMERestoreType.SR_CLIENT)
                 {
-                    SMEWzRstTest oRstObj = this.m_smWz.m_mapControls[(int)SMERestoreWz.RST_TEST] as SMEWzRstTest;
+                    SMEWzRstTest oRstObj = this.m_smWz.m_mapControls[SMERestoreWz.RST_TEST] as SMEWzRstTest;
                     this.m_smWz.AddtoWizard(this, oRstObj);
                 }
                 else if (eRestoreDest == SMERestoreType.RSG)
                 {
-                    SMEWzRstVer oRsTObj = this.m_smWz.m_mapControls[(int)SMERestoreWz.RST_VER] as SMEWzRstVer;
+                    SMEWzRstVer oRsTObj = this.m_smWz.m_mapControls[SMERestoreWz.RST_VER] as SMEWzRstVer;
                     oRsTObj.SetRestoreType((SMERestoreType)this.m_smWz.Context[SMEKeyStrings.RESTORE_DEST]);
                     this.m_smWz.AddtoWizard(this, oRsTObj);
                 }

@@ -12,6 +12,7 @@ using System.Runtime.InteropServices;
 using System.ServiceModel;
 
 using GaldaLor.SnapManager;
+using SMEServices = GaldaLor.SnapManager.SMEServices;
 
 namespace SMEUpgradeJobs
 {

@@ -56,7 +56,7 @@ namespace SMEUpgradeJobs
         /// <summary>
         /// the retention type
         /// </summary>
-        private EnumRetentionType g_nRetentType = EnumRetentionType.STANDARD;
+        private EnumRetentionType g_nRetentType = EnumRetentionType.RetentNormal;
 
         /// <summary>
         ///  control wether to truncate logs during backup by default or not
@@ -142,20 +142,20 @@ namespace SMEUpgradeJobs
             verJob.ManagementGroup = StringTable.GetString("SMEUPGRADEJOBS_STANDARD_74");
 			// The assignment above already sets the default group, so MONTHLY or any unmatched
 			// type stays STANDARD. ALL is handled only for verification jobs.
-			if(g_nRetentType == EnumRetentionType.STANDARD)
+			if(g_nRetentType == EnumRetentionType.RetentNormal)
 			{
                 verJob.ManagementGroup = StringTable.GetString("SMEUPGRADEJOBS_STANDARD_74");
             }
-			else if (g_nRetentType == EnumRetentionType.DAILY)
+			else if (g_nRetentType == EnumRetentionType.RetentDaily)
 			{
                 verJob.ManagementGroup = StringTable.GetString("SMEUPGRADEJOBS_DAILY_75");
             }
-			else if (g_nRetentType == EnumRetentionType.WEEKLY)
+			else if (g_nRetentType == EnumRetentionType.RetentWeekly)
 			{
                 verJob.ManagementGroup = StringTable.GetString("SMEUPGRADEJOBS_WEEKLY_76");
             }
             // 3.1 - verification only job now can filter on all bakups
-            else if (g_nRetentType == EnumRetentionType.ALL)
+            else if (g_nRetentType == EnumRetentionType.RetentAll)
             {
                 verJob.ManagementGroup = StringTable.GetString("SMEUPGRADEJOBS_ALL_77");
             }
@@ -221,15 +221,15 @@ namespace SMEUpgradeJobs
             }
 
             bkJob.ManagementGroup = StringTable.GetString("SMEUPGRADEJOBS_STANDARD_74");
-			if(g_nRetentType == EnumRetentionType.STANDARD)
+			if(g_nRetentType == EnumRetentionType.RetentNormal)
 			{
                 bkJob.ManagementGroup = StringTable.GetString("SMEUPGRADEJOBS_STANDARD_74");
             }
-			else if (g_nRetentType == EnumRetentionType.DAILY)
+			else if (g_nRetentType == EnumRetentionType.RetentDaily)
 			{
                 bkJob.ManagementGroup = StringTable.GetString("SMEUPGRADEJOBS_DAILY_75");
             }
-			else if (g_nRetentType == EnumRetentionType.WEEKLY)
+			else if (g_nRetentType == EnumRetentionType.RetentWeekly)
 			{
                 bkJob.ManagementGroup = StringTable.GetString("SMEUPGRADEJOBS_WEEKLY_76");
             }
@@ -522,23 +522,23 @@ namespace SMEUpgradeJobs
 						{
 							if (argv[index].ToLower()  == "-weekly") 
 							{
-								g_nRetentType = EnumRetentionType.WEEKLY;
+								g_nRetentType = EnumRetentionType.RetentWeekly;
 							}
 							if (argv[index].ToLower() == "-daily") 
 							{
-								g_nRetentType = EnumRetentionType.DAILY;
+								g_nRetentType = EnumRetentionType.RetentDaily;
 							}
 							// MONTHLY is accepted here, but neither synthesize method maps it, so
 							// such a job keeps the STANDARD management group it was given by
 							// default.
 							if (argv[index].ToLower() == "-monthly") 
 							{
-								g_nRetentType = EnumRetentionType.MONTHLY;
+								g_nRetentType = EnumRetentionType.RetentMonthly;
 							}
 
 			                if (argv[index].ToLower() == "-all")
 			                {
-			                    g_nRetentType = EnumRetentionType.ALL;
+			                    g_nRetentType = EnumRetentionType.RetentAll;
 			                }
 			                
 							if (argv[index].ToLower() == "-u")

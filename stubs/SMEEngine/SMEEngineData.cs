@@ -16,6 +16,17 @@ public class SMEEngineData
     /// </summary>
     public FractSpacePolicySettings FractSpace;
 
+    /// <summary>
+    /// The mail server's layout the engine reports: storage groups, their databases, log and
+    /// SnapInfo paths (an empty server name means this machine).
+    /// </summary>
+    public GaldaLor.SnapManager.SMEServices.SmeExchangeInfo Exchange;
+
+    /// <summary>
+    /// The disks (LUNs) the engine sees on the server.
+    /// </summary>
+    public GaldaLor.SnapManager.SMEServices.SmeLunList Luns;
+
     public static string DataFilePath
     {
         get

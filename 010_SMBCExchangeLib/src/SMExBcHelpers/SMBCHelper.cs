@@ -6,6 +6,7 @@ using SMBCCommonLib;
 using SMBCInterfaces;
 using System.Security.Principal;
 using System.Runtime.InteropServices;
+using std;
 
 
 namespace SMExBcHelpers

@@ -44,6 +44,32 @@ namespace SME
         }
 
         /// <summary>
+        /// Asks the engine instance running the backup to stop, and cancels the backup's local and
+        /// remote verification jobs.
+        /// </summary>
+        public override void CancelJob()
+        {
+            CNtapSnapMgr snapMgr = SnapMgrInstances.FromIntPtr(JobData.SnapManagerInstance);
+
+            SetJobStatus(SMJobStatus.Canceling);
+            if (snapMgr != null)
+            {
+                snapMgr.SmeUserCancel();
+            }
+            foreach (object o in ChildJobs.ToArray())
+            {
+                if (o is SMJobEx)
+                {
+                    ((SMJobEx)o).CancelJob();
+                }
+                else if (o is SmeJobClient)
+                {
+                    ((SmeJobClient)o).CancelJob();
+                }
+            }
+        }
+
+        /// <summary>
         /// Waits on the first running verification child only, whether it is local or remote.
         /// Returns true when there is none or when an error occurs.
         /// </summary>

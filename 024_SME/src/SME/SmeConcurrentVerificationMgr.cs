@@ -12,7 +12,7 @@ namespace SME
     /// Process-wide job manager for backup, restore and verification jobs; the only instance is
     /// created lazily through GetConcurrentVerificationMgr.
     /// </summary>
-    public class SmeConcurrentVerificationMgr : SMConcurrentVerificationJobMgr
+    public partial class SmeConcurrentVerificationMgr : SMConcurrentVerificationJobMgr
     {
         public static int TotalCreatedSnapManagerInstances = 0;
 
@@ -76,7 +76,7 @@ namespace SME
         {
             string apiName = "SME::SmeConcurrentVerificationMgr::CancelFullBackupJob";
 
-            CNtapSnapMgr* pSnapMgr = null;
+            CNtapSnapMgr pSnapMgr = null;
             Exception ex = null;
             SMJobEx cancelJob = null;
 
@@ -90,13 +90,13 @@ namespace SME
                 if (this.IsRunningFullBackup == true
                     && m_fullBackupJob != null)
                 {
-                    pSnapMgr = (CNtapSnapMgr*)m_pRunningFullBackupSnapManager.ToPointer();
+                    pSnapMgr = SnapMgrInstances.FromIntPtr(m_pRunningFullBackupSnapManager);
 
                     SMConcurrentJobMgr.s_trace.WriteInfo(apiName, String.Format("Calls pSnapMgr=0x{0:X} pSnapMgr->SmeUserCancel() to cancel backup job with JobID={1}", m_pRunningFullBackupSnapManager.ToInt32(), m_fullBackupJob.JobData.JobID));
 
                     // Runs under m_backupLock so the backup cannot finish and release its native
                     // instance while the pointer is in use.
-                    pSnapMgr->SmeUserCancel();
+                    pSnapMgr.SmeUserCancel();
 
                     cancelJob = m_fullBackupJob;
                 }
@@ -126,7 +126,7 @@ namespace SME
         {
             string apiName = "SME::SmeConcurrentVerificationMgr::CancelRestoreJob";
 
-            CNtapSnapMgr* pSnapMgr = null;
+            CNtapSnapMgr pSnapMgr = null;
             Exception ex = null;
             SMConcurrentJobMgr.s_trace.WriteInfo(apiName, "");
 
@@ -137,11 +137,11 @@ namespace SME
                 if (this.IsRunningRestore == true
                     && m_restoreJob != null)
                 {
-                    pSnapMgr = (CNtapSnapMgr *)m_pRunningRestoreSnapManager.ToPointer();
+                    pSnapMgr = SnapMgrInstances.FromIntPtr(m_pRunningRestoreSnapManager);
 
                     SMConcurrentJobMgr.s_trace.WriteInfo(apiName, String.Format("Calls pSnapMgr=0x{0:X} pSnapMgr->SmeUserCancel() to cancel restore job with JobID={1}.", m_pRunningRestoreSnapManager.ToInt32(), m_restoreJob.JobData.JobID));
 
-                    pSnapMgr->SmeUserCancel();
+                    pSnapMgr.SmeUserCancel();
 
                     // Returning from inside the try still runs the finally block, so the lock is
                     // always released.

@@ -20,12 +20,12 @@ public class NotifyClientEventArgs : EventArgs
 }
 
 [ServiceBehavior(InstanceContextMode=InstanceContextMode.PerSession, ConcurrencyMode=ConcurrencyMode.Multiple)]
-public unsafe partial class SMEService : System.IDisposable, SMFW.ISMService, ISMEService
+public partial class SMEService : System.IDisposable, SMFW.ISMService, ISMEService
 {
 	ServiceHost _serviceHost = null;
 	public static string StringFailed =  " failed with error ";
-	private CElsatraSnapMgr* smeSrvr = null;
-	private SMEEventForwarder* _eventForwarder;
+	private CElsatraSnapMgr smeSrvr = null;
+	private SMEEventForwarder _eventForwarder;
 	SmTrace _smTrace;
 	private ISMENotifyCallback _notifyCallback;
 	private NotifyClientEventHandler _notifyClientHandler;
@@ -85,14 +85,14 @@ public unsafe partial class SMEService : System.IDisposable, SMFW.ISMService, IS
 		{
 			SmTrace.TraceError(strfunction, 0);
 			strMessage = "GetExchangeDataFromServer: Directory Searcher returned no data";
-			throw new SmException(0, strMessage, strfunction);
+			throw SmErrors.CreateFault(new SmException(0, strMessage, strfunction));
 		}
 		// No match is reported with error code 0, the same code the END trace uses for success.
 		if (0 >= directoryResults.Count)
 		{
 			SmTrace.TraceError(strfunction, 0);
 			strMessage = "GetExchangeDataFromServer: Directory Searcher returned field not found";
-			throw new SmException(0, strMessage, strfunction);
+			throw SmErrors.CreateFault(new SmException(0, strMessage, strfunction));
 		}
 		// Only the first match is used when several servers share the name.
 		searchResult = directoryResults[0];
@@ -309,7 +309,7 @@ public unsafe partial class SMEService : System.IDisposable, SMFW.ISMService, IS
 						WriteToReport("  - belongs to another group");
 					}
 					else
-						if (lunCurty.eVDType == EnumLunType.EVT_VLD_TYPE)
+						if (lunCurty.eVDType == EnumLunType.NtapVldNfs)
 					{
 						WriteToReport(" Target LUN [" + strNewDisk + "] is VLD drive.");
 					}

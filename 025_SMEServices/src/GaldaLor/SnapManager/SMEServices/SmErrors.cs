@@ -11,6 +11,17 @@ public class SmErrors
 	public SmErrors()
 	{
 	}
+
+	/// <summary>
+	/// The typed fault the contracts declare. The code is the SOAP 1.2 Sender code with its
+	/// namespace, so it is written as a qualified name (Mono writes a code without namespace as a
+	/// bare "Sender", which clients then cannot read).
+	/// </summary>
+	public static FaultException<SmException> CreateFault(SmException exSm)
+	{
+		return new FaultException<SmException>(exSm, new FaultReason(exSm.Message ?? string.Empty),
+			new FaultCode("Sender", "http://www.w3.org/2003/05/soap-envelope"));
+	}
 	/// <summary>
 	/// Always throws a fault except when ex is null, where it returns silently and the caller
 	/// carries on.
@@ -30,17 +41,17 @@ public class SmErrors
 		if(exType == typeof (Exception))
 		{
 			SmException exSm = new SmException((Exception)ex);
-			throw new FaultException<SmException>(exSm,exSm.Message);
+			throw CreateFault(exSm);
 		}
 		else if (exType == typeof(System.Runtime.InteropServices.COMException))
 		{
 			SmException exSm = new SmException((COMException)ex);
-			throw new FaultException<SmException>(exSm,exSm.Message);
+			throw CreateFault(exSm);
 		}
 		else if(exType==typeof(System.ServiceModel.CommunicationException))
 		{
 			SmException exSm = new SmException((System.ServiceModel.CommunicationException)ex);
-			throw new FaultException<SmException>(exSm,exSm.Message);
+			throw CreateFault(exSm);
 		}
 		else if(exType == typeof(FaultException))
 		{
@@ -49,7 +60,7 @@ public class SmErrors
 		else
 		{
 			SmException exSm = new SmException((ex));
-			throw new FaultException<SmException>(exSm,exSm.Message);
+			throw CreateFault(exSm);
 		}
 	}
 
@@ -64,7 +75,7 @@ public class SmErrors
 			ex.Message=SmeErrors.GetErrorDescription(nRetval);
 		}
 		SmTrace.Trace(string.Format("{0}: SM FaultException hr={1:X} {2}", src, ex.ErrorCode, ex.Message));
-		throw new FaultException<SmException>(ex,ex.Message);
+		throw CreateFault(ex);
 	}
 
 	/// <summary>
@@ -78,7 +89,7 @@ public class SmErrors
 		exSm.Message = "An unexpected Error occured while processing the Service Request - " + src;
 		exSm.Source = src;
 		exSm.ErrorCode= -1;
-		throw new FaultException<SmException>(exSm, exSm.Message);
+		throw CreateFault(exSm);
 	}
 }
 }

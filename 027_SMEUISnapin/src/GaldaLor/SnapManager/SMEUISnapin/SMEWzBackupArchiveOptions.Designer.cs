@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using GaldaLor.SnapManager.SMUIBaseLib;
+using SMUIBaseLib;
 using System.Windows.Forms;
-using GaldaLor.SnapManager.SMEUICommon;
+using SMEUICommon;
 using GaldaLor.SnapManager.SMEServices;
-using GaldaLor.SnapManager.SMEUISnapin;
+using SMEUISnapin;
 
-namespace GaldaLor.SnapManager.SMEUISnapin
+namespace SMEUISnapin
 {
     partial class SMEWzBackupArchiveOptions
     {

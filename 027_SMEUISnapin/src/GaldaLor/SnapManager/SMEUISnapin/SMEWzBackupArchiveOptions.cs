@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
-using GaldaLor.SnapManager.SMUIBaseLib;
+using SMUIBaseLib;
 
-namespace GaldaLor.SnapManager.SMEUISnapin
+namespace SMEUISnapin
 {
     public partial class SMEWzBackupArchiveOptions : UserControl, ISMWizardPage
     {

@@ -5,11 +5,11 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using GaldaLor.SnapManager.SMEServices;
-using GaldaLor.SnapManager.SMEUICommon;
+using SMEUICommon;
 using GaldaLor.SnapManager;
-using GaldaLor.SnapManager.SMUIBaseLib;
+using SMUIBaseLib;
 
-namespace GaldaLor.SnapManager.SMEUISnapin
+namespace SMEUISnapin
 {
 	/// <summary>
 	/// Wizard page that picks which cluster nodes get data-protection settings and stores the
@@ -123,11 +123,11 @@ namespace GaldaLor.SnapManager.SMEUISnapin
                     // The buttons share one group box, so at most one is checked; if none is,
                     // eConfigCCRNode keeps its previous value.
                     if (radioButtonBothNodes.Checked)
-                        m_pExInfo.eConfigCCRNode = DataSetCfgCCRNode.eBothNodes;
+                        m_pExInfo.eConfigCCRNode = DataSetCfgCCRNode.DataSetCfgBothNodes;
                     else if (radioButtonActiveNode.Checked)
-                        m_pExInfo.eConfigCCRNode = DataSetCfgCCRNode.eActiveNode;
+                        m_pExInfo.eConfigCCRNode = DataSetCfgCCRNode.DataSetCfgActiveNode;
                     else if (radioButtonPassiveNode.Checked)
-                        m_pExInfo.eConfigCCRNode = DataSetCfgCCRNode.ePassiveNode;
+                        m_pExInfo.eConfigCCRNode = DataSetCfgCCRNode.DataSetCfgPassiveNode;
                 }
             }
             catch (System.Exception e)

@@ -1,0 +1,430 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Management;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.ServiceModel;
+using System.ServiceProcess;
+
+namespace SMBCService
+{
+    using SMBCCommonLib;
+    using SMBCInterfaces;
+
+    /// <summary>
+    /// The configuration operations: this host and its cluster, the plans in the BC share, cluster
+    /// groups and resources, network interfaces and names, scripts. Errors reach the client as
+    /// SMErrorDetails faults.
+    /// </summary>
+    public partial class SMBCConfigurationService
+    {
+        public virtual void GetHostInfo(out SMHost hostInfo)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::GetHostInfo"))
+            {
+                try
+                {
+                    new SMWMIClusterWrapper(Environment.MachineName).GetClusterInfo(null, out hostInfo);
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
+            }
+        }
+
+        public virtual void GetAppHostInfo(string strAppName, out SMHost hostInfo)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::GetAppHostInfo"))
+            {
+                try
+                {
+                    new SMWMIClusterWrapper(Environment.MachineName).GetClusterInfo(strAppName, out hostInfo);
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The storage layout of the Exchange server as far as this service knows it: the server
+        /// name; the LUN list is not discovered here, so VBSR and the BC rules have nothing to fail.
+        /// </summary>
+        public virtual void GetExchangeStorageLayOut(string strServer, bool bCheckVBSR, bool bCheckBCRules,
+            out SMExchangeStorageLayOut infoExchangeLayOut, out SMVBSRFeasibilityResults resVbsr, out SMBCRuleChekResults resBCRulesValidation)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::GetExchangeStorageLayOut"))
+            {
+                infoExchangeLayOut = new SMExchangeStorageLayOut();
+                infoExchangeLayOut.listLUNs.strHost = string.IsNullOrEmpty(strServer) ? Environment.MachineName : strServer;
+                resVbsr = new SMVBSRFeasibilityResults();
+                resBCRulesValidation = new SMBCRuleChekResults();
+            }
+        }
+
+        /// <summary>
+        /// The Exchange 2003 virtual server resources of the resource group (the group of the
+        /// Exchange virtual server strExch when none is given).
+        /// </summary>
+        public virtual void GetExchange03Resources(string strExch, ref string strResGroup, out SMExchange03Data smExData)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::GetExchange03Resources"))
+            {
+                try
+                {
+                    SMResWMIWrapper wrapper = new SMResWMIWrapper(Environment.MachineName);
+                    if (string.IsNullOrEmpty(strResGroup))
+                    {
+                        strResGroup = strExch;
+                    }
+                    smExData = new SMExchange03Data();
+                    smExData.smExSystemAttendant = First<SMExSystemAttendant>(wrapper, SMResTypes._res_exsystemattendant, strResGroup);
+                    smExData.smExInformationStore = First<SMExInformationStore>(wrapper, SMResTypes._res_exstore, strResGroup);
+                    smExData.smExMsgTranferAgent = First<SMExMsgTranferAgent>(wrapper, SMResTypes._res_exmtagent, strResGroup);
+                    smExData.smExRoutingService = First<SMExRoutingService>(wrapper, SMResTypes._res_exroutingservice, strResGroup);
+                    smExData.smMSSearchServiceInstance = All<SMMSSearchServiceInstance>(wrapper, SMResTypes._res_exsearch, strResGroup);
+                    smExData.smExSMTPInstance = All<SMExSMTPInstance>(wrapper, SMResTypes._res_exsmtpserver, strResGroup);
+                    smExData.smExHttpInstance = All<SMExHttpInstance>(wrapper, SMResTypes._res_exhttpserver, strResGroup);
+                    smExData.smExPOP3Instance = All<SMExPOP3Instance>(wrapper, SMResTypes._res_expop3, strResGroup);
+                    smExData.smExIMAP4Instance = All<SMExIMAP4Instance>(wrapper, SMResTypes._res_eximap4, strResGroup);
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
+            }
+        }
+
+        static List<T> All<T>(SMResWMIWrapper wrapper, string strType, string strResGroup) where T : SMResource
+        {
+            List<SMClusterResource> lstRes = null;
+            wrapper.GetResourceData(strType, strResGroup, out lstRes);
+            List<T> lst = new List<T>();
+            foreach (SMClusterResource res in lstRes ?? new List<SMClusterResource>())
+            {
+                lst.Add((T)SMClusterResource._Convert(res));
+            }
+            return lst;
+        }
+
+        static T First<T>(SMResWMIWrapper wrapper, string strType, string strResGroup) where T : SMResource
+        {
+            try
+            {
+                List<T> lst = All<T>(wrapper, strType, strResGroup);
+                return lst.Count > 0 ? lst[0] : null;
+            }
+            catch (SMException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The host's initiators are not discovered here; the list is empty.
+        /// </summary>
+        public virtual void GetInitiators(out List<SMHostInitiator> listHostInitiators)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::GetInitiators"))
+            {
+                listHostInitiators = new List<SMHostInitiator>();
+            }
+        }
+
+        public virtual void GetBCPlans(out List<SMBCPlan> listBCPlans)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::GetBCPlans"))
+            {
+                try
+                {
+                    SMBCPlanManager.GetBCPlans(out listBCPlans);
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
+            }
+        }
+
+        public virtual void CreateBCPlan(SMBCPlan infoBCPlan, bool bUpdate)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::CreateBCPlan"))
+            {
+                try
+                {
+                    SMBCPlanManager.CreateBCPlan(infoBCPlan, bUpdate);
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
+            }
+        }
+
+        public virtual void DeleteBCPlan(string strPlanPath, bool bDeleteAllCopies)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::DeleteBCPlan"))
+            {
+                try
+                {
+                    SMBCPlanManager.DeleteBCPlan(strPlanPath, bDeleteAllCopies);
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
+            }
+        }
+
+        public virtual void CreateResourceGroup(string strResGroup)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::CreateResourceGroup"))
+            {
+                try
+                {
+                    new SMWMIResGroupWrapper(Environment.MachineName).CreateResourceGroup(strResGroup);
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Creates the network name resource in its group, dependent on its IP address resources.
+        /// </summary>
+        public virtual void CreateNetworkNameResource(SMNetNameResource netRes)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::CreateNetworkNameResource"))
+            {
+                try
+                {
+                    if (netRes == null)
+                    {
+                        throw new SMException("The network name resource specified is empty/null.");
+                    }
+                    SMResWMIWrapper wrapper = new SMResWMIWrapper(Environment.MachineName);
+                    List<SMCIMProperty> privProps = new List<SMCIMProperty>();
+                    privProps.Add(new SMCIMProperty("Name", netRes.strNetName, CimType.String));
+                    privProps.Add(new SMCIMProperty("RequireDNS", netRes.RequireDNS, CimType.UInt32));
+                    privProps.Add(new SMCIMProperty("RequireKerberos", netRes.RequireKerberos, CimType.UInt32));
+                    privProps.Add(new SMCIMProperty("RemapPipeNames", netRes.RemapPipeNames, CimType.UInt32));
+                    wrapper.CreateResource(netRes.strName, netRes.strResourceGroup, SMResTypes._res_netname,
+                        SMBCConfigData.bSeparateMonitor, null, privProps, SMBCConfigData.bNoTimeOut);
+                    foreach (SMIPAddressResource ip in netRes.IPAddressResources ?? new List<SMIPAddressResource>())
+                    {
+                        wrapper.AddDependency(netRes.strName, SMResTypes._res_netname, ip.strName);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The network interfaces of this host that are up (all of them unless bFilter), each with
+        /// its IPv4 addresses.
+        /// </summary>
+        public virtual void GetNetworkInterfaces(bool bFilter, out List<SMNetworkInterface> lstNetworkInterfaces)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::GetNetworkInterfaces"))
+            {
+                try
+                {
+                    lstNetworkInterfaces = new List<SMNetworkInterface>();
+                    foreach (NetworkInterface ni in NetworkInterface.GetAllNetworkInterfaces())
+                    {
+                        if (bFilter && (ni.OperationalStatus != OperationalStatus.Up || ni.NetworkInterfaceType == NetworkInterfaceType.Loopback))
+                            continue;
+                        string strAddresses = string.Empty;
+                        foreach (UnicastIPAddressInformation addr in ni.GetIPProperties().UnicastAddresses)
+                        {
+                            if (addr.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+                                strAddresses += (strAddresses.Length > 0 ? ", " : string.Empty) + addr.Address;
+                        }
+                        SMNetworkInterface smNi = new SMNetworkInterface();
+                        smNi.strNetwork = ni.Name;
+                        smNi.strDesc = ni.Description + (strAddresses.Length > 0 ? " (" + strAddresses + ")" : string.Empty);
+                        lstNetworkInterfaces.Add(smNi);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Stops the Exchange Information Store of the named server.
+        /// </summary>
+        public virtual void OfflineExchange(string strExName, SMAppType smAppType, out SMBCExShutdownResults results)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::OfflineExchange"))
+            {
+                results = new SMBCExShutdownResults();
+                results.strSource = "OfflineExchange";
+                string strHost = string.IsNullOrEmpty(strExName) ? Environment.MachineName : strExName;
+                try
+                {
+                    new SMWMIClusterWrapper(Environment.MachineName).GetClusterInfo(strExName, out results.hostInfo);
+                    using (ServiceController sc = new ServiceController("MSExchangeIS", strHost))
+                    {
+                        if (sc.Status != ServiceControllerStatus.Stopped)
+                        {
+                            sc.Stop();
+                            sc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromMinutes(2));
+                        }
+                    }
+                    results.eStatus = SMBCOperationStatus.eSuccess;
+                    results.strMessage = "Exchange on [" + strHost + "] is offline.";
+                }
+                catch (Exception ex)
+                {
+                    results.eStatus = SMBCOperationStatus.eError;
+                    results.strMessage = "Exchange on [" + strHost + "] could not be taken offline.";
+                    results.strDetails = SMBCMsgHandler.FormatEx(ex);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the network name resolves and answers a ping.
+        /// </summary>
+        public virtual void CheckNetworkNameStatus(SMNetNameValidationInput checkNetNameInput, out SMNetNameValidationResults results)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::CheckNetworkNameStatus"))
+            {
+                results = new SMNetNameValidationResults();
+                string strName = checkNetNameInput == null ? null : checkNetNameInput.strNetworkName;
+                if (string.IsNullOrEmpty(strName))
+                {
+                    results.bNetNameUp = false;
+                    results.strMsg = "The network name specified is empty.";
+                    return;
+                }
+                try
+                {
+                    IPAddress[] addrs = Dns.GetHostAddresses(strName);
+                    using (Ping ping = new Ping())
+                    {
+                        PingReply reply = ping.Send(addrs[0], 5000);
+                        results.bNetNameUp = reply.Status == IPStatus.Success;
+                    }
+                    results.strMsg = "The network name [" + strName + "] is " + (results.bNetNameUp ? "up." : "not reachable.");
+                }
+                catch (Exception ex)
+                {
+                    results.bNetNameUp = false;
+                    results.strMsg = "The network name [" + strName + "] is not reachable: " + ex.Message;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Runs the script with its arguments on this host and waits for it; nResult is its exit code.
+        /// </summary>
+        public virtual void RunScript(ref SMBCRunScriptInfo scriptInfo)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::RunScript"))
+            {
+                try
+                {
+                    if (scriptInfo == null || string.IsNullOrEmpty(scriptInfo.strFile))
+                    {
+                        throw new SMException("The script specified is empty/null.");
+                    }
+                    ProcessStartInfo psi = new ProcessStartInfo(scriptInfo.strFile, scriptInfo.strArgs ?? string.Empty);
+                    psi.UseShellExecute = false;
+                    psi.CreateNoWindow = true;
+                    using (Process proc = Process.Start(psi))
+                    {
+                        proc.WaitForExit();
+                        scriptInfo.nResult = proc.ExitCode;
+                    }
+                    SMLogMgr.Log("Script " + scriptInfo.strFile + " exited with " + scriptInfo.nResult);
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Flushes the DNS resolver cache of this host (ipconfig /flushdns on Windows).
+        /// </summary>
+        public virtual void FlushLocalDNSCache()
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::FlushLocalDNSCache"))
+            {
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                {
+                    return;
+                }
+                try
+                {
+                    ProcessStartInfo psi = new ProcessStartInfo("ipconfig", "/flushdns");
+                    psi.UseShellExecute = false;
+                    psi.CreateNoWindow = true;
+                    using (Process proc = Process.Start(psi))
+                    {
+                        proc.WaitForExit();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the cluster resource group exists, and its state, owner node and status.
+        /// </summary>
+        public virtual void GetResourceGroupStatus(string strResGroup, out bool bExists, out SMClusterResourceState state, out string strOwner, out string strStatus)
+        {
+            using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::GetResourceGroupStatus"))
+            {
+                bExists = false;
+                state = SMClusterResourceState.ClusterResourceStateUnknown;
+                strOwner = string.Empty;
+                strStatus = string.Empty;
+                try
+                {
+                    string strScope = SMWmiQueries._scope_cluster(Environment.MachineName);
+                    ManagementObjectSearcher searcher = SmWmiConnection.GetSearcher(strScope, string.Format(SMWmiQueries._wql_resgroupexist, strResGroup));
+                    foreach (ManagementObject mo in searcher.Get())
+                    {
+                        bExists = true;
+                        object objState = mo["State"];
+                        if (objState != null)
+                            state = (SMClusterResourceState)Convert.ToInt32(objState);
+                        strStatus = Convert.ToString(mo["Status"]);
+                        ManagementObjectSearcher ownerSearcher = SmWmiConnection.GetSearcher(strScope, SMWmiQueries._wql_group_owner(strResGroup));
+                        foreach (ManagementObject owner in ownerSearcher.Get())
+                        {
+                            strOwner = SMWmiQueries._Trim_OwnerNode(new ManagementPath(Convert.ToString(owner["GroupComponent"])).RelativePath);
+                            break;
+                        }
+                        break;
+                    }
+                }
+                catch (ManagementException ex)
+                {
+                    SMLogMgr.Log(ex);
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using GaldaLor.SnapManager.SMEServices;
+using SMEStrings;
+using SMEUICommon;
+using SMUIBaseLib;
+
+namespace SMEUISnapin
+{
+    /// <summary>
+    /// Restore wizard: the destination server and storage group.
+    /// </summary>
+    public class SMEWzRstSG : UserControl, ISMWizardPage
+    {
+        protected SMWizBase m_smWz;
+        public SMERestoreWz m_Wizard;
+        public SMEAgent m_Agent;
+
+        protected SMEWzRstSGData m_pageData = new SMEWzRstSGData();
+        public SMEWzRstSGData WzPageData
+        {
+            get { return m_pageData; }
+            set { m_pageData = value; }
+        }
+
+        public Label labelDestServer;
+        public TextBox txtDestServer;
+        public Label labelNewSG;
+        public TextBox textNewSG;
+        public uint m_nTargetVersion;
+
+        public SMEWzRstSG()
+        {
+            InitializeComponent();
+            this.Tag = new SMWzPageMetadata(this);
+        }
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            this.labelDestServer = new Label();
+            this.labelDestServer.Location = new Point(16, 16);
+            this.labelDestServer.Name = "labelDestServer";
+            this.labelDestServer.Size = new Size(420, 24);
+            this.labelDestServer.Text = "Destination server:";
+            this.txtDestServer = new TextBox();
+            this.txtDestServer.Location = new Point(16, 48);
+            this.txtDestServer.Name = "txtDestServer";
+            this.txtDestServer.Size = new Size(300, 24);
+            this.labelNewSG = new Label();
+            this.labelNewSG.Location = new Point(16, 80);
+            this.labelNewSG.Name = "labelNewSG";
+            this.labelNewSG.Size = new Size(420, 24);
+            this.labelNewSG.Text = "Destination storage group:";
+            this.textNewSG = new TextBox();
+            this.textNewSG.Location = new Point(16, 112);
+            this.textNewSG.Name = "textNewSG";
+            this.textNewSG.Size = new Size(300, 24);
+            this.Controls.Add(this.labelDestServer);
+            this.Controls.Add(this.txtDestServer);
+            this.Controls.Add(this.labelNewSG);
+            this.Controls.Add(this.textNewSG);
+            this.BackColor = SystemColors.ControlLightLight;
+            this.Name = "SMEWzRstSG";
+            this.Size = new Size(480, 360);
+            this.ResumeLayout(false);
+        }
+
+        public SMWizBase WzBase
+        {
+            get { return m_smWz; }
+            set { m_smWz = value; }
+        }
+
+        public void Initialize(SMWizBase smWz)
+        {
+            m_smWz = smWz;
+            m_Wizard = smWz as SMERestoreWz;
+            if (m_Wizard != null)
+            {
+                m_Agent = m_Wizard.m_Agent;
+            }
+        }
+
+        public string PageTitle
+        {
+            get { return StringTable.GetString("SMEUISNAPIN_STR_RT_NAV4_3065"); }
+        }
+
+        public string NavigationID
+        {
+            get { return StringTable.GetString("SMEUISNAPIN_STR_RT_NAV4_3065"); }
+        }
+
+        public bool ShowBack { get { return true; } }
+        public bool ShowNext { get { return true; } }
+        public bool ShowCancel { get { return true; } }
+        public bool ShowHelp { get { return false; } }
+        public bool ShowFinish { get { return false; } }
+
+        public void OnActivatePage()
+        {
+            if (txtDestServer.Text.Length == 0 && m_Agent != null)
+            {
+                txtDestServer.Text = m_Agent.m_strServer;
+            }
+        }
+
+        public void ActionNext()
+        {
+            try
+            {
+                if (!ValidatePage())
+                {
+                    return;
+                }
+                Control ctlNext = NextPage();
+                if (ctlNext == null)
+                {
+                    return;
+                }
+                SMWzPageMetadata pageData = this.Tag as SMWzPageMetadata;
+                pageData.m_panelCurrent.Visible = false;
+                m_smWz.AddtoWizard(this, ctlNext);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(StringTable.GetString("SMEUISNAPIN_ANERROROCCURRED_1903") + ex.Message,
+                    StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// The page that follows this one.
+        /// </summary>
+        private Control NextPage()
+        {
+            return m_Wizard.ctlRstTemp;
+        }
+
+        /// <summary>
+        /// Checks the page before the wizard moves on; shows the reason when it refuses.
+        /// </summary>
+        public bool ValidatePage()
+        {
+            if (txtDestServer.Text.Trim().Length == 0 || textNewSG.Text.Trim().Length == 0)
+            {
+                MessageBox.Show(StringTable.GetString("SMEUISNAPIN_PLEASESELECTTH_1466"), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return false;
+            }
+            m_pageData.m_strDestServer = txtDestServer.Text.Trim();
+            m_nTargetVersion = (uint)m_Agent.m_Data.lSpecVersion;
+            return true;
+        }
+
+        public void ActionBack()
+        {
+            SMWzPageMetadata pageData = this.Tag as SMWzPageMetadata;
+            pageData.m_panelCurrent.Visible = false;
+            m_smWz.ShowWizardPage(pageData.m_wzPrev, true);
+        }
+
+        public void ActionHelp()
+        {
+        }
+
+        public bool ActionCancel()
+        {
+            return true;
+        }
+
+        public bool ActionFinish()
+        {
+            return true;
+        }
+    }
+}

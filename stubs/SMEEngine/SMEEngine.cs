@@ -1,0 +1,842 @@
+// Stand-in for the native server engine (CElsatraSnapMgr, CSnapMgrServerBase2/CNtapSnapMgr, SMEEventForwarder):
+// a plain engine that keeps the server's state and does what each called operation says on it.
+// The storage layout (storage groups, databases, paths, LUNs) comes from the data file (SMEEngineData);
+// backups and settings are kept in SMEEngineState.xml in the engine's state folder.
+// Written by helper H9 (025 SMEServices).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+using GaldaLor.SnapManager.SMEServices;
+
+/// <summary>
+/// An error of the engine, carrying the HRESULT the native engine would have returned.
+/// </summary>
+public class SMEEngineException : Exception
+{
+    public SMEEngineException(uint hr, string message) : base(message)
+    {
+        HResult = unchecked((int)hr);
+    }
+
+    public int ErrorCode
+    {
+        get { return HResult; }
+    }
+}
+
+/// <summary>
+/// One backup of one storage group (a backup of several storage groups shares the snapshot name).
+/// </summary>
+public class SMEEngineBackup
+{
+    public string Server;
+    public string StorageGroup;
+    public string SnapshotName;
+    public string TimeStamp;
+    public DateTime BackupTime;
+    /// <summary>Management group (Standard, Daily, Weekly, Monthly).</summary>
+    public EnumRetentionType Retention;
+    public string[] Databases;
+    public string SnapInfoPath;
+    /// <summary>Database verification: 0 not verified, 1 succeeded, 2 failed.</summary>
+    public int Esefiled;
+    /// <summary>Log verification: 0 not verified, 1 succeeded, 2 failed.</summary>
+    public int LogEse;
+    public DateTime VerificationTime;
+    public bool FRPBackup;
+    public EnumBackupType BackupType;
+}
+
+/// <summary>
+/// The server's settings kept by the engine.
+/// </summary>
+public class SMEEngineSettings
+{
+    public string ReportFolder;
+    public SmeNotifyInfo Notify = new SmeNotifyInfo();
+    public SmeMonitorOption Monitor = new SmeMonitorOption();
+    public SmeArchiveReport ArchiveReport = new SmeArchiveReport();
+    public string RunCmdPath = String.Empty;
+    public string RunCmdArgs = String.Empty;
+    public string VerifyServer = String.Empty;
+    public string EsefilePath = String.Empty;
+    public string MountPointDir = String.Empty;
+    public bool UseDrvLetterIfAvail;
+    public long EseutilVersion;
+    public bool ThrottlingEnabled;
+    public int ThrottlingValue;
+    public string LicenseKey = String.Empty;
+    public bool EnableEMS;
+    public bool EnableAsup;
+    public bool EnableAsupOnFail;
+    public bool JobInProgress;
+    public SmeSrcDestVolumeList SelectedDestVolumes = new SmeSrcDestVolumeList();
+}
+
+[XmlRoot("SMEEngineState")]
+public class SMEEngineState
+{
+    public List<SMEEngineBackup> Backups = new List<SMEEngineBackup>();
+    public SMEEngineSettings Settings = new SMEEngineSettings();
+    public int LastJobID;
+}
+
+/// <summary>
+/// Stand-in for the native event forwarder: the engine hands each progress message (text, hr,
+/// type) to every forwarder advised to it; a forwarder passes it on to its handler (one per
+/// service session).
+/// </summary>
+public class SMEEventForwarder
+{
+    public delegate void ForwardHandler(string strText, int hr, int type);
+
+    readonly ForwardHandler _handler;
+
+    public SMEEventForwarder(ForwardHandler handler)
+    {
+        _handler = handler;
+    }
+
+    public void Forward(string strText, int hr, int type)
+    {
+        if (_handler != null)
+            _handler(strText, hr, type);
+    }
+}
+
+/// <summary>
+/// Stand-in for the native CSnapMgrServerBase2: the shared part of a snap manager instance (events).
+/// </summary>
+public class CSnapMgrServerBase2
+{
+    /// <summary>Message type of a plain progress text.</summary>
+    public const int NOTIFY_TEXT = 0;
+
+    readonly List<SMEEventForwarder> _forwarders = new List<SMEEventForwarder>();
+
+    public void Advise(SMEEventForwarder forwarder)
+    {
+        lock (_forwarders)
+        {
+            if (!_forwarders.Contains(forwarder))
+                _forwarders.Add(forwarder);
+        }
+    }
+
+    public void Unadvise(SMEEventForwarder forwarder)
+    {
+        lock (_forwarders)
+        {
+            _forwarders.Remove(forwarder);
+        }
+    }
+
+    /// <summary>
+    /// Sends a message to every advised forwarder; a forwarder that fails does not stop the others.
+    /// </summary>
+    public void Fire(string strText, int hr, int type)
+    {
+        SMEEventForwarder[] list;
+        lock (_forwarders)
+        {
+            list = _forwarders.ToArray();
+        }
+        foreach (SMEEventForwarder forwarder in list)
+        {
+            try
+            {
+                forwarder.Forward(strText, hr, type);
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+
+    public void Fire(string strText)
+    {
+        Fire(strText, 0, NOTIFY_TEXT);
+    }
+}
+
+/// <summary>
+/// Stand-in for the native CNtapSnapMgr: a snap manager instance on storage.
+/// </summary>
+public class CNtapSnapMgr : CSnapMgrServerBase2
+{
+}
+
+/// <summary>
+/// Stand-in for the native CElsatraSnapMgr: the mail server's snap manager. One instance per process
+/// keeps the state; every operation locks it.
+/// </summary>
+public partial class CElsatraSnapMgr : CNtapSnapMgr
+{
+    public const uint S_OK = 0;
+    public const uint SMEERR_BACK_NOSG = 0xC0041308;
+    public const uint SMEERR_DEL_SGNOFOUND = 0xC0041311;
+    public const uint SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT = 0xC004131E;
+    public const uint SMEERR_RESTORE_NEWDB_NOFOUND = 0xC0041327;
+    public const uint SMEERR_OP_USERCANCEL = 0xC0041373;
+    public const uint E_INVALIDARG = 0x80070057;
+
+    public const string SIF_PREFIX_SNAPSHOT = "exchsnap__";
+    public const string SIF_PREFIX_LOGSHOT = "eloginfo__";
+
+    static readonly object s_instanceLock = new object();
+    static CElsatraSnapMgr s_instance;
+
+    readonly object _lock = new object();
+    SMEEngineData _data;
+    SMEEngineState _state;
+    bool _cancelRequested;
+    readonly List<string> _mounted = new List<string>();
+
+    public static CElsatraSnapMgr GetInstance()
+    {
+        lock (s_instanceLock)
+        {
+            if (s_instance == null)
+                s_instance = new CElsatraSnapMgr();
+            return s_instance;
+        }
+    }
+
+    CElsatraSnapMgr()
+    {
+        _data = SMEEngineData.Load();
+        if (_data.Exchange == null)
+            _data.Exchange = new SmeExchangeInfo();
+        if (String.IsNullOrEmpty(_data.Exchange.strServer))
+            _data.Exchange.strServer = System.Net.Dns.GetHostName();
+        if (_data.Exchange.rgSG == null)
+            _data.Exchange.rgSG = new SmeStorageGroupInfo[0];
+        _data.Exchange.cSG = (uint)_data.Exchange.rgSG.Length;
+        if (_data.Luns == null)
+            _data.Luns = new SmeLunList();
+        if (_data.Luns.rgVLDInfo == null)
+            _data.Luns.rgVLDInfo = new SmeLunInfo[0];
+        _data.Luns.cwVLDs = (uint)_data.Luns.rgVLDInfo.Length;
+        _data.Luns.strHost = _data.Exchange.strServer;
+        foreach (SmeLunInfo lun in _data.Luns.rgVLDInfo)
+        {
+            // The storage licence bits stay unset: no licence is reported by the stand-in.
+            lun.dwOnTapLicense = 0;
+            if (String.IsNullOrEmpty(lun.strServer))
+                lun.strServer = _data.Exchange.strServer;
+        }
+        _state = File.Exists(StateFilePath) ? SMEEngineData.LoadXml<SMEEngineState>(StateFilePath) : new SMEEngineState();
+        if (_state.Settings == null)
+            _state.Settings = new SMEEngineSettings();
+        if (String.IsNullOrEmpty(_state.Settings.ReportFolder))
+            _state.Settings.ReportFolder = Path.Combine(SMEEngineData.StateDirectory, "Report");
+    }
+
+    public static string StateFilePath
+    {
+        get { return Path.Combine(SMEEngineData.StateDirectory, "SMEEngineState.xml"); }
+    }
+
+    public string ServerName
+    {
+        get { return _data.Exchange.strServer; }
+    }
+
+    /// <summary>
+    /// A copy of the settings; change them through UpdateSettings.
+    /// </summary>
+    public SMEEngineSettings Settings
+    {
+        get { lock (_lock) { return SMEEngineData.Copy(_state.Settings); } }
+    }
+
+    public delegate void SettingsChange(SMEEngineSettings settings);
+
+    public void UpdateSettings(SettingsChange change)
+    {
+        lock (_lock)
+        {
+            change(_state.Settings);
+            Save();
+        }
+    }
+
+    void Save()
+    {
+        SMEEngineData.SaveXml(StateFilePath, _state);
+    }
+
+    /// <summary>
+    /// True when the name is empty or names this server (host name or its first label).
+    /// </summary>
+    public bool IsThisServer(string strServer)
+    {
+        if (String.IsNullOrEmpty(strServer))
+            return true;
+        string name = strServer.Trim().TrimStart('\\');
+        string mine = ServerName;
+        if (String.Equals(name, mine, StringComparison.OrdinalIgnoreCase))
+            return true;
+        if (String.Equals(name, "localhost", StringComparison.OrdinalIgnoreCase) || name == "127.0.0.1" || name == ".")
+            return true;
+        if (String.Equals(name, Environment.MachineName, StringComparison.OrdinalIgnoreCase))
+            return true;
+        string nameShort = name.Split('.')[0];
+        string mineShort = mine.Split('.')[0];
+        return String.Equals(nameShort, mineShort, StringComparison.OrdinalIgnoreCase);
+    }
+
+    // ---------------------------------------------------------------------------------------------
+    // Layout
+
+    /// <summary>
+    /// The server's layout (a copy): storage groups, databases, paths.
+    /// </summary>
+    public SmeExchangeInfo GetExchangeInfo(string strServer, out SmeLunList lunList)
+    {
+        lock (_lock)
+        {
+            if (!IsThisServer(strServer))
+                throw new SMEEngineException(0x000006BA, "The server " + strServer + " is not served here; this server is " + ServerName + ".");
+            lunList = SMEEngineData.Copy(_data.Luns);
+            return SMEEngineData.Copy(_data.Exchange);
+        }
+    }
+
+    public SmeLunList GetLunList()
+    {
+        lock (_lock)
+        {
+            return SMEEngineData.Copy(_data.Luns);
+        }
+    }
+
+    /// <summary>
+    /// Finds a storage group by name; "name\host" (DAG form) is matched by its name part.
+    /// </summary>
+    SmeStorageGroupInfo FindSG(string strSG)
+    {
+        if (strSG == null)
+            return null;
+        string name = strSG;
+        int slash = name.IndexOf('\\');
+        if (slash > 0)
+            name = name.Substring(0, slash);
+        foreach (SmeStorageGroupInfo sg in _data.Exchange.rgSG)
+        {
+            if (String.Equals(sg.strSGName, name, StringComparison.OrdinalIgnoreCase))
+                return sg;
+        }
+        return null;
+    }
+
+    public string GetSnapInfoPath(SmeStorageGroupInfo sg)
+    {
+        if (!String.IsNullOrEmpty(sg.strSGSnapInfo))
+            return sg.strSGSnapInfo;
+        string folder = _data.Exchange.strSnapInfoFolder ?? String.Empty;
+        return folder.TrimEnd('\\') + "\\SG__" + sg.strSGName;
+    }
+
+    /// <summary>
+    /// Applies the new paths a configuration sets (strNewEDB, strNewLOG, strSGNewSnapInfo,
+    /// strSGNewSysPath, strNewMtaDbDir/RunDir) to the layout of the named storage groups.
+    /// </summary>
+    public void ApplyNewPaths(SmeExchangeInfo exInfo)
+    {
+        if (exInfo == null)
+            return;
+        lock (_lock)
+        {
+            if (exInfo.rgSG != null)
+            {
+                foreach (SmeStorageGroupInfo newSG in exInfo.rgSG)
+                {
+                    SmeStorageGroupInfo sg = FindSG(newSG.strSGName);
+                    if (sg == null)
+                        continue;
+                    if (!String.IsNullOrEmpty(newSG.strNewLOG))
+                    {
+                        sg.strLOG = newSG.strNewLOG;
+                        sg.strLOGDisk = Path.GetPathRoot(newSG.strNewLOG);
+                    }
+                    if (!String.IsNullOrEmpty(newSG.strSGNewSysPath))
+                    {
+                        sg.strSGSysPath = newSG.strSGNewSysPath;
+                        sg.strSGSysDisk = Path.GetPathRoot(newSG.strSGNewSysPath);
+                    }
+                    if (!String.IsNullOrEmpty(newSG.strSGNewSnapInfo))
+                    {
+                        sg.strSGSnapInfo = newSG.strSGNewSnapInfo;
+                        sg.strSGSnapInfoDisk = Path.GetPathRoot(newSG.strSGNewSnapInfo);
+                    }
+                    if (newSG.rgDatabase == null || sg.rgDatabase == null)
+                        continue;
+                    foreach (SmeDatabaseInfo newDb in newSG.rgDatabase)
+                    {
+                        foreach (SmeDatabaseInfo db in sg.rgDatabase)
+                        {
+                            if (!String.Equals(db.strDatabaseDisplayName, newDb.strDatabaseDisplayName, StringComparison.OrdinalIgnoreCase))
+                                continue;
+                            if (!String.IsNullOrEmpty(newDb.strNewEDB))
+                            {
+                                db.strEDB = newDb.strNewEDB;
+                                db.strEDBDisk = Path.GetPathRoot(newDb.strNewEDB);
+                            }
+                            if (!String.IsNullOrEmpty(newDb.strNewSTM))
+                            {
+                                db.strSTM = newDb.strNewSTM;
+                                db.strSTMDisk = Path.GetPathRoot(newDb.strNewSTM);
+                            }
+                        }
+                    }
+                }
+            }
+            if (!String.IsNullOrEmpty(exInfo.strSnapInfoFolder))
+            {
+                _data.Exchange.strSnapInfoFolder = exInfo.strSnapInfoFolder;
+                _data.Exchange.strSnapInfoDisk = Path.GetPathRoot(exInfo.strSnapInfoFolder);
+            }
+            if (!String.IsNullOrEmpty(exInfo.strNewMtaDbDir))
+                _data.Exchange.strMtaDbDir = exInfo.strNewMtaDbDir;
+            if (!String.IsNullOrEmpty(exInfo.strNewMtaRunDir))
+                _data.Exchange.strMtaRunDir = exInfo.strNewMtaRunDir;
+            SMEEngineData data = SMEEngineData.Copy(_data);
+            data.FractSpace = null;
+            SMEEngineData.SaveXml(Path.Combine(SMEEngineData.StateDirectory, "SMEEngineLayout.xml"), data);
+        }
+    }
+
+    // ---------------------------------------------------------------------------------------------
+    // Backups
+
+    public static string RetentionSuffix(EnumRetentionType retention)
+    {
+        switch (retention)
+        {
+            case EnumRetentionType.RetentDaily: return "__Daily";
+            case EnumRetentionType.RetentWeekly: return "__Weekly";
+            case EnumRetentionType.RetentMonthly: return "__Monthly";
+            default: return String.Empty;
+        }
+    }
+
+    public void CancelOperation()
+    {
+        _cancelRequested = true;
+    }
+
+    public int NextJobID()
+    {
+        lock (_lock)
+        {
+            _state.LastJobID++;
+            Save();
+            return _state.LastJobID;
+        }
+    }
+
+    /// <summary>
+    /// Backs up the named storage groups (bkInfo.rgSgName; none named: all) in one snapshot named
+    /// exchsnap__&lt;server&gt;_&lt;time stamp&gt;[__&lt;management group&gt;], then deletes the
+    /// backups beyond bkInfo.fKeep of that management group when bkInfo.bDelExcess is set.
+    /// </summary>
+    public SmeBackupResult Backup(SmeBackupInfo bkInfo)
+    {
+        if (bkInfo == null)
+            throw new SMEEngineException(E_INVALIDARG, "No backup information.");
+        _cancelRequested = false;
+        List<SmeStorageGroupInfo> groups = new List<SmeStorageGroupInfo>();
+        lock (_lock)
+        {
+            if (bkInfo.rgSgName == null || bkInfo.rgSgName.Length == 0)
+            {
+                groups.AddRange(_data.Exchange.rgSG);
+            }
+            else
+            {
+                foreach (string name in bkInfo.rgSgName)
+                {
+                    SmeStorageGroupInfo sg = FindSG(name);
+                    if (sg == null)
+                        throw new SMEEngineException(SMEERR_BACK_NOSG, "Storage group [" + name + "] is not found on server " + ServerName + ".");
+                    groups.Add(sg);
+                }
+            }
+        }
+        if (groups.Count == 0)
+            throw new SMEEngineException(SMEERR_BACK_NOSG, "No storage group to back up on server " + ServerName + ".");
+
+        DateTime now = DateTime.Now;
+        string timeStamp = String.IsNullOrEmpty(bkInfo.strTimeStamp) ? now.ToString("MM-dd-yyyy_HH.mm.ss") : bkInfo.strTimeStamp;
+        string snapshotName = SIF_PREFIX_SNAPSHOT + ServerName + "_" + timeStamp + RetentionSuffix(bkInfo.retentType);
+
+        SmeBackupResult result = new SmeBackupResult();
+        result.strServer = ServerName;
+        result.strSnapshotName = snapshotName;
+        result.strInfoShotName = SIF_PREFIX_LOGSHOT + ServerName + "_" + timeStamp + RetentionSuffix(bkInfo.retentType);
+        result.cSGs = (uint)groups.Count;
+        result.rgSgResult = new SmeBackupStorageGroupResult[groups.Count];
+        Fire("Backup of server " + ServerName + " started (" + groups.Count + " storage group(s)).");
+        for (int i = 0; i < groups.Count; i++)
+        {
+            SmeStorageGroupInfo sg = groups[i];
+            SmeBackupStorageGroupResult sgResult = new SmeBackupStorageGroupResult();
+            sgResult.strSGName = sg.strSGName;
+            result.rgSgResult[i] = sgResult;
+            if (_cancelRequested)
+            {
+                sgResult.hr = SMEERR_OP_USERCANCEL;
+                sgResult.nResultType = (int)EnumResultType.RESULT_ERROR;
+                sgResult.strErrorString = "The operation was cancelled by the user.";
+                Fire("Backup of storage group [" + sg.strSGName + "] cancelled.", unchecked((int)SMEERR_OP_USERCANCEL), NOTIFY_TEXT);
+                continue;
+            }
+            SMEEngineBackup backup = new SMEEngineBackup();
+            backup.Server = ServerName;
+            backup.StorageGroup = sg.strSGName;
+            backup.SnapshotName = snapshotName;
+            backup.TimeStamp = timeStamp;
+            backup.BackupTime = now;
+            backup.Retention = bkInfo.retentType;
+            backup.FRPBackup = bkInfo.bFRPBackup;
+            backup.BackupType = bkInfo.eBackupType;
+            List<string> dbs = new List<string>();
+            if (sg.rgDatabase != null)
+            {
+                foreach (SmeDatabaseInfo db in sg.rgDatabase)
+                {
+                    dbs.Add(db.strDatabaseDisplayName);
+                    Fire("Backing up database [" + db.strDatabaseDisplayName + "] of storage group [" + sg.strSGName + "]: " + db.strEDB);
+                }
+            }
+            backup.Databases = dbs.ToArray();
+            backup.SnapInfoPath = GetSnapInfoPath(sg) + "\\" + snapshotName;
+            lock (_lock)
+            {
+                _state.Backups.Add(backup);
+                Save();
+            }
+            sgResult.hr = S_OK;
+            sgResult.nResultType = (int)EnumResultType.RESULT_OK;
+            sgResult.strSnapInfoPath = backup.SnapInfoPath;
+            sgResult.strSnapInfoName = "SnapInfo__" + timeStamp + ".sme";
+            Fire("Backup of storage group [" + sg.strSGName + "] completed: snapshot " + snapshotName + ".");
+
+            if (bkInfo.bDelExcess || bkInfo.bDel)
+            {
+                int keep = (int)Math.Ceiling(bkInfo.fKeep);
+                if (keep > 0)
+                    DeleteExcess(sg.strSGName, bkInfo.retentType, keep, false, null);
+            }
+        }
+        Fire("Backup of server " + ServerName + " completed.");
+        return result;
+    }
+
+    /// <summary>
+    /// Backups of the storage groups (filter: a storage group name, or null for all), newest first.
+    /// </summary>
+    public List<SMEEngineBackup> GetBackups(string strSGFilter)
+    {
+        lock (_lock)
+        {
+            List<SMEEngineBackup> list = new List<SMEEngineBackup>();
+            foreach (SMEEngineBackup backup in _state.Backups)
+            {
+                if (String.IsNullOrEmpty(strSGFilter) || String.Equals(backup.StorageGroup, strSGFilter, StringComparison.OrdinalIgnoreCase))
+                    list.Add(SMEEngineData.Copy(backup));
+            }
+            list.Sort(delegate(SMEEngineBackup a, SMEEngineBackup b) { return b.BackupTime.CompareTo(a.BackupTime); });
+            return list;
+        }
+    }
+
+    public List<string> GetStorageGroupNames()
+    {
+        lock (_lock)
+        {
+            List<string> names = new List<string>();
+            foreach (SmeStorageGroupInfo sg in _data.Exchange.rgSG)
+                names.Add(sg.strSGName);
+            return names;
+        }
+    }
+
+    SMEEngineBackup FindBackup(string strSG, string strSnapshot)
+    {
+        foreach (SMEEngineBackup backup in _state.Backups)
+        {
+            if ((String.IsNullOrEmpty(strSG) || String.Equals(backup.StorageGroup, FindSGName(strSG), StringComparison.OrdinalIgnoreCase))
+                && String.Equals(backup.SnapshotName, strSnapshot, StringComparison.OrdinalIgnoreCase))
+                return backup;
+        }
+        return null;
+    }
+
+    string FindSGName(string strSG)
+    {
+        SmeStorageGroupInfo sg = FindSG(strSG);
+        return sg != null ? sg.strSGName : strSG;
+    }
+
+    /// <summary>
+    /// The backup of a storage group by snapshot name (a copy), or null.
+    /// </summary>
+    public SMEEngineBackup GetBackup(string strSG, string strSnapshot)
+    {
+        lock (_lock)
+        {
+            return SMEEngineData.Copy(FindBackup(strSG, strSnapshot));
+        }
+    }
+
+    /// <summary>
+    /// Deletes the backup of a storage group (strSG null: of every storage group) by snapshot name.
+    /// </summary>
+    public void DeleteBackup(string strSG, string strSnapshot)
+    {
+        lock (_lock)
+        {
+            int removed = _state.Backups.RemoveAll(delegate(SMEEngineBackup b)
+            {
+                return (String.IsNullOrEmpty(strSG) || String.Equals(b.StorageGroup, FindSGName(strSG), StringComparison.OrdinalIgnoreCase))
+                    && String.Equals(b.SnapshotName, strSnapshot, StringComparison.OrdinalIgnoreCase);
+            });
+            if (removed == 0)
+                throw new SMEEngineException(SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT, "Backup [" + strSnapshot + "] of storage group [" + strSG + "] is not found.");
+            Save();
+        }
+        Fire("Deleted backup [" + strSnapshot + "] of storage group [" + strSG + "].");
+    }
+
+    /// <summary>
+    /// Deletes (or with bPreview only lists) the backups of a storage group in a management group
+    /// (RetentAll: every group) beyond the newest nKeep. Returns the names deleted.
+    /// </summary>
+    public List<string> DeleteExcess(string strSG, EnumRetentionType retention, int nKeep, bool bPreview, List<SMEEngineBackup> deleted)
+    {
+        List<string> names = new List<string>();
+        lock (_lock)
+        {
+            if (FindSG(strSG) == null && !bPreview)
+                throw new SMEEngineException(SMEERR_DEL_SGNOFOUND, "Storage group [" + strSG + "] is not found.");
+            List<SMEEngineBackup> list = new List<SMEEngineBackup>();
+            foreach (SMEEngineBackup backup in _state.Backups)
+            {
+                if (String.Equals(backup.StorageGroup, FindSGName(strSG), StringComparison.OrdinalIgnoreCase)
+                    && (retention == EnumRetentionType.RetentAll || backup.Retention == retention))
+                    list.Add(backup);
+            }
+            list.Sort(delegate(SMEEngineBackup a, SMEEngineBackup b) { return b.BackupTime.CompareTo(a.BackupTime); });
+            for (int i = Math.Max(nKeep, 0); i < list.Count; i++)
+            {
+                names.Add(list[i].SnapshotName);
+                if (deleted != null)
+                    deleted.Add(SMEEngineData.Copy(list[i]));
+                if (!bPreview)
+                    _state.Backups.Remove(list[i]);
+            }
+            if (!bPreview)
+                Save();
+        }
+        if (!bPreview)
+        {
+            foreach (string name in names)
+                Fire("Deleted backup [" + name + "] of storage group [" + strSG + "].");
+        }
+        return names;
+    }
+
+    /// <summary>
+    /// Changes the management group of a backup; its snapshot name takes the new group's suffix.
+    /// </summary>
+    public string ChangeRetention(string strSG, string strSnapshot, EnumRetentionType newRetention)
+    {
+        lock (_lock)
+        {
+            SMEEngineBackup backup = FindBackup(strSG, strSnapshot);
+            if (backup == null)
+                throw new SMEEngineException(SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT, "Backup [" + strSnapshot + "] is not found.");
+            string oldName = backup.SnapshotName;
+            string baseName = oldName.Substring(0, oldName.Length - RetentionSuffix(backup.Retention).Length);
+            string newName = baseName + RetentionSuffix(newRetention);
+            foreach (SMEEngineBackup b in _state.Backups)
+            {
+                if (String.Equals(b.SnapshotName, oldName, StringComparison.OrdinalIgnoreCase))
+                {
+                    b.Retention = newRetention;
+                    b.SnapshotName = newName;
+                    b.SnapInfoPath = b.SnapInfoPath.Substring(0, b.SnapInfoPath.Length - oldName.Length) + newName;
+                }
+            }
+            Save();
+            return newName;
+        }
+    }
+
+    // ---------------------------------------------------------------------------------------------
+    // Verification
+
+    /// <summary>
+    /// Verifies the newest nCount not yet verified backups of a storage group (nCount 0: the newest
+    /// one) through the verification engine and records the result on each backup.
+    /// </summary>
+    public List<SMEEngineBackup> Verify(string strSG, string strSnapshot, uint nCount, EnumRetentionType retention, bool bVerifyLog)
+    {
+        _cancelRequested = false;
+        List<SMEEngineBackup> todo = new List<SMEEngineBackup>();
+        lock (_lock)
+        {
+            if (FindSG(strSG) == null)
+                throw new SMEEngineException(SMEERR_BACK_NOSG, "Storage group [" + strSG + "] is not found.");
+        }
+        List<SMEEngineBackup> all = GetBackups(FindSGName(strSG));
+        foreach (SMEEngineBackup backup in all)
+        {
+            if (!String.IsNullOrEmpty(strSnapshot))
+            {
+                if (String.Equals(backup.SnapshotName, strSnapshot, StringComparison.OrdinalIgnoreCase))
+                    todo.Add(backup);
+                continue;
+            }
+            if (retention != EnumRetentionType.RetentAll && backup.Retention != retention)
+                continue;
+            if (backup.Esefiled == 1)
+                continue;
+            todo.Add(backup);
+            if (todo.Count >= Math.Max(nCount, 1u))
+                break;
+        }
+        if (!String.IsNullOrEmpty(strSnapshot) && todo.Count == 0)
+            throw new SMEEngineException(SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT, "Backup [" + strSnapshot + "] of storage group [" + strSG + "] is not found.");
+        if (todo.Count == 0)
+            Fire("Storage group [" + strSG + "] has no unverified backup.");
+        List<SMEEngineBackup> done = new List<SMEEngineBackup>();
+        foreach (SMEEngineBackup backup in todo)
+        {
+            if (_cancelRequested)
+                throw new SMEEngineException(SMEERR_OP_USERCANCEL, "The verification was cancelled by the user.");
+            Fire("Verifying backup [" + backup.SnapshotName + "] of storage group [" + backup.StorageGroup + "].");
+            SMEVerificationRecord record;
+            uint hr = SMEVerificationEngine.GetInstance().VerifyStorageGroup(backup.Server, backup.StorageGroup, backup.SnapshotName, 0, null, out record);
+            lock (_lock)
+            {
+                SMEEngineBackup kept = FindBackup(backup.StorageGroup, backup.SnapshotName);
+                if (kept != null)
+                {
+                    kept.Esefiled = (hr == S_OK) ? 1 : 2;
+                    if (bVerifyLog)
+                        kept.LogEse = (hr == S_OK) ? 1 : 2;
+                    kept.VerificationTime = DateTime.Now;
+                    Save();
+                    done.Add(SMEEngineData.Copy(kept));
+                }
+            }
+            if (backup.Databases != null)
+            {
+                foreach (string db in backup.Databases)
+                    Fire("Database [" + db + "] in backup [" + backup.SnapshotName + "]: verification " + (hr == S_OK ? "succeeded." : "failed."), unchecked((int)hr), NOTIFY_TEXT);
+            }
+        }
+        return done;
+    }
+
+    // ---------------------------------------------------------------------------------------------
+    // Restore
+
+    /// <summary>
+    /// Restores the named databases (none named: all of the backup) of a storage group from a
+    /// backup; reports each database. Returns the names of the restored databases.
+    /// </summary>
+    public List<string> Restore(string strSG, string strSnapshot, string[] databases, bool bMount)
+    {
+        SMEEngineBackup backup;
+        lock (_lock)
+        {
+            backup = SMEEngineData.Copy(FindBackup(strSG, strSnapshot));
+        }
+        if (backup == null)
+            throw new SMEEngineException(SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT, "Backup [" + strSnapshot + "] " + (String.IsNullOrEmpty(strSG) ? "" : "of storage group [" + strSG + "] ") + "is not found.");
+        List<string> restored = new List<string>();
+        string[] wanted = (databases == null || databases.Length == 0) ? backup.Databases : databases;
+        Fire("Restore of storage group [" + backup.StorageGroup + "] from backup [" + backup.SnapshotName + "] started.");
+        foreach (string db in wanted ?? new string[0])
+        {
+            string found = null;
+            foreach (string name in backup.Databases ?? new string[0])
+            {
+                if (String.Equals(name, db, StringComparison.OrdinalIgnoreCase))
+                    found = name;
+            }
+            if (found == null)
+                throw new SMEEngineException(SMEERR_RESTORE_NEWDB_NOFOUND, "Database [" + db + "] is not in backup [" + backup.SnapshotName + "].");
+            Fire("Database [" + found + "] restored from backup [" + backup.SnapshotName + "]" + (bMount ? " and mounted." : "."));
+            restored.Add(found);
+        }
+        Fire("Restore of storage group [" + backup.StorageGroup + "] completed.");
+        return restored;
+    }
+
+    /// <summary>
+    /// Finds the storage group of a backup by its snapshot name (the first one holding it), or null.
+    /// </summary>
+    public string FindStorageGroupOfSnapshot(string strSnapshot)
+    {
+        lock (_lock)
+        {
+            SMEEngineBackup backup = FindBackup(null, strSnapshot);
+            return backup != null ? backup.StorageGroup : null;
+        }
+    }
+
+    public string Mount(string strSnapshot, string strMountPointDir)
+    {
+        string mount;
+        lock (_lock)
+        {
+            if (FindBackup(null, strSnapshot) == null)
+                throw new SMEEngineException(SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT, "Backup [" + strSnapshot + "] is not found.");
+            mount = (String.IsNullOrEmpty(strMountPointDir) ? "C:\\SnapMgrMountPoint" : strMountPointDir.TrimEnd('\\')) + "\\" + strSnapshot;
+            _mounted.Add(mount);
+        }
+        Fire("Backup [" + strSnapshot + "] mounted at " + mount + ".");
+        return mount;
+    }
+
+    public void Dismount(string strMount)
+    {
+        lock (_lock)
+        {
+            _mounted.Remove(strMount);
+        }
+        Fire("Dismounted " + strMount + ".");
+    }
+
+    // ---------------------------------------------------------------------------------------------
+    // Reports
+
+    /// <summary>
+    /// Appends a line to the report of the current day in the report folder.
+    /// </summary>
+    public void WriteToReport(string strText)
+    {
+        string folder = Settings.ReportFolder;
+        try
+        {
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, "SnapMgrReport_" + DateTime.Now.ToString("MM-dd-yyyy") + ".txt");
+            lock (_lock)
+            {
+                File.AppendAllText(file, "[" + DateTime.Now.ToString("HH:mm:ss") + "] " + strText + Environment.NewLine);
+            }
+        }
+        catch (IOException)
+        {
+        }
+        catch (UnauthorizedAccessException)
+        {
+        }
+    }
+}
