@@ -8,11 +8,11 @@ using System.Threading;
 
 namespace SnapManagerService
 {
-    static class Program
+    public static class Program
     {
         /// <summary>
         /// Under Mono the services listen on this machine at InternalPortBase+1 (SMEService), +2 (queue),
-        /// +3 (FSR); app setting "InternalPortBase", default 18100.
+        /// +3 (FSR), +4..+6 (BC config, replication, mgmt); app setting "InternalPortBase", default 18100.
         /// </summary>
         static int InternalPortBase
         {
@@ -24,7 +24,11 @@ namespace SnapManagerService
             }
         }
 
-        static int Main(string[] args)
+        /// <summary>
+        /// Creates the plug-ins and the router that owns the service port, and starts them; what failed
+        /// to start is written to the error output and left out of the returned list.
+        /// </summary>
+        public static List<SMFW.ISMService> Start(out NetTcpRouter router)
         {
             // FsrTrace writes its journal to FractSpaceData\Journal beside the assembly.
             Directory.CreateDirectory(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FractSpaceData"), "Journal"));
@@ -32,22 +36,30 @@ namespace SnapManagerService
             string port = GaldaLor.SnapManager.SMEServices.SMEService.ReadPortValueFromRegistry();
             // The services cannot share the port under Mono: a router owns it and passes each
             // connection to its service's own port (see NetTcpRouter).
-            NetTcpRouter router = new NetTcpRouter();
+            router = new NetTcpRouter();
             router.AddRoute("/GaldaLorServices/SMEServices/", InternalPortBase + 1);
             router.AddRoute("/GaldaLorServices/SMEQueueService/", InternalPortBase + 2);
             router.AddRoute("/GaldaLorServices/FSRServices/", InternalPortBase + 3);
+            router.AddRoute(SMBCService.SMBCService.BasePath + "config", InternalPortBase + 4);
+            router.AddRoute(SMBCService.SMBCService.BasePath + "replication", InternalPortBase + 5);
+            router.AddRoute(SMBCService.SMBCService.BasePath + "mgmt", InternalPortBase + 6);
             router.Start(Int32.Parse(port));
 
             GaldaLor.SnapManager.SMEServices.SMEService smeService = new GaldaLor.SnapManager.SMEServices.SMEService();
-            smeService.ListenUri = new Uri("net.tcp://localhost:" + (InternalPortBase + 1) + "/GaldaLorServices/SMEServices/Service");
+            smeService.ListenUri = Local(1, "/GaldaLorServices/SMEServices/Service");
+            SME.SmeQueueService queueService = new SME.SmeQueueService();
+            queueService.ListenUri = Local(2, SME.SmeQueueService.ServicePath);
+            SMBCService.SMBCService bcService = new SMBCService.SMBCService();
+            bcService.ConfigListenUri = Local(4, SMBCService.SMBCService.BasePath + "config");
+            bcService.ReplicationListenUri = Local(5, SMBCService.SMBCService.BasePath + "replication");
+            bcService.MgmtListenUri = Local(6, SMBCService.SMBCService.BasePath + "mgmt");
 
             List<SMFW.ISMService> services = new List<SMFW.ISMService>();
             services.Add(smeService);
-            services.Add(new RoutedQueueService(new Uri("net.tcp://localhost:" + (InternalPortBase + 2) + SME.SmeQueueService.ServicePath)));
-            services.Add(new RoutedFSRService(new Uri("net.tcp://localhost:" + (InternalPortBase + 3) + "/GaldaLorServices/FSRServices/FSR_Service")));
-            // BC service (016), once it builds: services.Add(new SMBCService.SMBCService());
+            services.Add(queueService);
+            services.Add(new RoutedFSRService(Local(3, "/GaldaLorServices/FSRServices/FSR_Service")));
+            services.Add(bcService);
 
-            int failed = 0;
             List<SMFW.ISMService> started = new List<SMFW.ISMService>();
             foreach (SMFW.ISMService service in services)
             {
@@ -59,10 +71,41 @@ namespace SnapManagerService
                 }
                 catch (Exception ex)
                 {
-                    failed++;
                     Console.Error.WriteLine("Failed to start " + service.GetType().FullName + ": " + ex);
                 }
             }
+            return started;
+        }
+
+        static Uri Local(int offset, string path)
+        {
+            return new Uri("net.tcp://localhost:" + (InternalPortBase + offset) + path);
+        }
+
+        /// <summary>Stops the started plug-ins in reverse order, then the router.</summary>
+        public static void Stop(List<SMFW.ISMService> started, NetTcpRouter router)
+        {
+            started.Reverse();
+            foreach (SMFW.ISMService service in started)
+            {
+                try
+                {
+                    service.OnStop();
+                    Console.WriteLine("Stopped " + service.GetType().FullName);
+                }
+                catch (Exception ex)
+                {
+                    Console.Error.WriteLine("Failed to stop " + service.GetType().FullName + ": " + ex.Message);
+                }
+            }
+            router.Stop();
+        }
+
+        static int Main(string[] args)
+        {
+            NetTcpRouter router;
+            List<SMFW.ISMService> started = Start(out router);
+            string port = GaldaLor.SnapManager.SMEServices.SMEService.ReadPortValueFromRegistry();
             Console.WriteLine("SnapManagerService running on port " + port +
                               (Array.IndexOf(args, "--wait") >= 0 ? "; Ctrl+C stops it." : "; Ctrl+C or end of input stops it."));
 
@@ -86,21 +129,8 @@ namespace SnapManagerService
             }
             stop.WaitOne();
 
-            started.Reverse();
-            foreach (SMFW.ISMService service in started)
-            {
-                try
-                {
-                    service.OnStop();
-                    Console.WriteLine("Stopped " + service.GetType().FullName);
-                }
-                catch (Exception ex)
-                {
-                    Console.Error.WriteLine("Failed to stop " + service.GetType().FullName + ": " + ex.Message);
-                }
-            }
-            router.Stop();
-            return failed == 0 ? 0 : 1;
+            Stop(started, router);
+            return started.Count == 4 ? 0 : 1;
         }
     }
 }

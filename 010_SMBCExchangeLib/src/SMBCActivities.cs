@@ -78,6 +78,30 @@ namespace SMBCExchangeLib
             return SMBCOperationStatus.eError;
         }
 
+        internal delegate string PreviewText(SMSite siteFrom, SMSite siteTo);
+
+        /// <summary>
+        /// A preview: the text of what the task would do becomes its result; an error reading the
+        /// plan becomes an error result.
+        /// </summary>
+        internal static void Preview(ISMWorkFlowEngine context, SMBCPlan plan, SMBCOpResult res, ref SMBCOperationStatus status, PreviewText text)
+        {
+            try
+            {
+                SMSite siteFrom = null;
+                SMSite siteTo = null;
+                GetSites(context, plan, out siteFrom, out siteTo);
+                res.strMessage = text(siteFrom, siteTo);
+                res.eStatus = SMBCOperationStatus.eSuccess;
+                SMLogMgr.ReportandLog(res.strMessage, context.Events);
+                status = res.eStatus;
+            }
+            catch (Exception ex)
+            {
+                status = Fail(context, res, ex);
+            }
+        }
+
         internal static void AddResult(SMBCSiteValidationResults res, SMBCOperationStatus status, string strResult, string strDescription)
         {
             SMResultInfo info = new SMResultInfo();
@@ -114,6 +138,14 @@ namespace SMBCExchangeLib
 
     public partial class SMBCValidateHost
     {
+        /// <summary>
+        /// Validation only reads the plan, the storage and the mirrors, so the preview runs it.
+        /// </summary>
+        void PreviewTask(ISMWorkFlowEngine context)
+        {
+            Execute(context);
+        }
+
         public virtual void Initialize(ISMWorkFlowEngine context)
         {
             this.wkContext = context;
@@ -133,6 +165,7 @@ namespace SMBCExchangeLib
             using (SmLog log = new SmLog("SMBCExchangeLib::SMBCValidateHost::Execute"))
             {
                 this.status = SMBCOperationStatus.eExecutionOn;
+                resValidation.listResults.Clear();
                 try
                 {
                     SMSite siteFrom = null;
@@ -193,6 +226,22 @@ namespace SMBCExchangeLib
 
     public partial class SMBCConnectLuns
     {
+        /// <summary>
+        /// Tells which LUNs would be connected to which host; nothing is connected.
+        /// </summary>
+        void PreviewTask(ISMWorkFlowEngine context)
+        {
+            SMBCActivityHelper.Preview(context, plan, resLuns, ref status, delegate (SMSite siteFrom, SMSite siteTo)
+            {
+                string msg = "The following LUNs will be connected to [" + siteTo.host.strName + "]:\n";
+                foreach (SMLUNInitiators lun in siteTo.GetLuns() ?? new List<SMLUNInitiators>())
+                {
+                    msg += lun.Filer + ":" + lun.FilerPath + " at " + lun.MountPoint + "\n";
+                }
+                return msg;
+            });
+        }
+
         public virtual void Initialize(ISMWorkFlowEngine context)
         {
             this.wkContext = context;
@@ -248,6 +297,19 @@ namespace SMBCExchangeLib
 
     public partial class SMBCCleanup
     {
+        /// <summary>
+        /// Tells what would be cleaned up on the destination site; nothing is changed.
+        /// </summary>
+        void PreviewTask(ISMWorkFlowEngine context)
+        {
+            SMBCActivityHelper.Preview(context, plan, resultsCleanup, ref status, delegate (SMSite siteFrom, SMSite siteTo)
+            {
+                if (siteTo.host.eHostType == SMHostType.StandAlone)
+                    return "The destination host [" + siteTo.host.strName + "] is a standalone server. There are no cluster resources to clean up.";
+                return "The resource group [" + SMBCPlan.GetSiteExchangeName(siteTo, plan) + "] on [" + siteTo.host.strName + "] will be taken offline.";
+            });
+        }
+
         public virtual void Initialize(ISMWorkFlowEngine context)
         {
             this.wkContext = context;
@@ -304,6 +366,17 @@ namespace SMBCExchangeLib
 
     public partial class SMBCOfflineEx
     {
+        /// <summary>
+        /// Tells which Exchange would be taken offline; nothing is changed.
+        /// </summary>
+        void PreviewTask(ISMWorkFlowEngine context)
+        {
+            SMBCActivityHelper.Preview(context, plan, resultsOfflineEx, ref status, delegate (SMSite siteFrom, SMSite siteTo)
+            {
+                return "Exchange on [" + siteFrom.host.strName + "] will be taken offline.";
+            });
+        }
+
         public virtual void Initialize(ISMWorkFlowEngine context)
         {
             this.wkContext = context;
@@ -353,6 +426,19 @@ namespace SMBCExchangeLib
 
     partial class SMBCReInstateExchange
     {
+        /// <summary>
+        /// Tells how Exchange would be brought up on the destination; nothing is changed.
+        /// </summary>
+        void PreviewTask(ISMWorkFlowEngine context)
+        {
+            SMBCActivityHelper.Preview(context, plan, resEx, ref status, delegate (SMSite siteFrom, SMSite siteTo)
+            {
+                if (SMBCStrategyManager.GetExRecreationStrategy(plan) is SMEx03ReCreationStrategy && siteTo.host.eHostType != SMHostType.StandAlone)
+                    return "The Exchange 2003 cluster resources will be recreated on [" + siteTo.host.strName + "].";
+                return "The Exchange Information Store will be started on [" + siteTo.host.strName + "].";
+            });
+        }
+
         public virtual void Initialize(ISMWorkFlowEngine context)
         {
             this.wkContext = context;
@@ -404,6 +490,24 @@ namespace SMBCExchangeLib
 
     public partial class SMBCRestore
     {
+        /// <summary>
+        /// Tells which volumes would be restored from which snapshot; nothing is restored.
+        /// </summary>
+        void PreviewTask(ISMWorkFlowEngine context)
+        {
+            SMBCActivityHelper.Preview(context, plan, resRestore, ref status, delegate (SMSite siteFrom, SMSite siteTo)
+            {
+                List<SMSnapMirror> lstMirrors = null;
+                SMBCActivityHelper.GetReplicationMgr(context).GetSnapMirrorInfo(SMBCActivityHelper.GetMirrorIds(context, plan), out lstMirrors);
+                string msg = "The following volumes will be restored:\n";
+                foreach (SMSnapMirror mirror in lstMirrors ?? new List<SMSnapMirror>())
+                {
+                    msg += mirror.strDestinationLocation + " from " + (string.IsNullOrEmpty(mirror.strSourceSnapshot) ? "(no snapshot)" : mirror.strSourceSnapshot) + "\n";
+                }
+                return msg;
+            });
+        }
+
         public virtual void Initialize(ISMWorkFlowEngine context)
         {
             this.wkContext = context;

@@ -23,7 +23,8 @@ namespace SMBCExchangeLib
             this.plan = null;
         }
         public virtual void Preview(ISMWorkFlowEngine context)
-        {          
+        {
+            PreviewTask(context);
         }
         public virtual void Cancel(ISMWorkFlowEngine context)
         {          

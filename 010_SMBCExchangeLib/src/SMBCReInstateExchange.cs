@@ -21,7 +21,8 @@ namespace SMBCExchangeLib
         }
 
         public virtual void Preview(ISMWorkFlowEngine context)
-        {           
+        {
+            PreviewTask(context);
         }
 
 

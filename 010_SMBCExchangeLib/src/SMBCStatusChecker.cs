@@ -33,7 +33,8 @@ namespace SMBCExchangeLib
         /// Preview, Cancel and CleanUp do nothing, so cancelling this activity has no effect.
         /// </summary>
         public virtual void Preview(ISMWorkFlowEngine context)
-        {                       
+        {
+            PreviewTask(context);
         }
 
 
@@ -121,7 +122,8 @@ namespace SMBCExchangeLib
             this.plan = null;
         }
         public virtual void Preview(ISMWorkFlowEngine context)
-        {            
+        {
+            PreviewTask(context);
         }
         public virtual void Cancel(ISMWorkFlowEngine context)
         {            

@@ -204,6 +204,7 @@ namespace SMBCExchangeLib
 
         public virtual void Preview(ISMWorkFlowEngine context)
         {
+            PreviewTask(context);
         }
 
         public virtual void Cancel(ISMWorkFlowEngine context)

@@ -117,6 +117,11 @@ namespace SMBCCommonLib
 
         void RunActivities(bool bPreview, SMCompletionTracker tracker)
         {
+            // A run starts every activity afresh, so states left by an earlier preview do not show.
+            foreach (SMActivity act in m_smWflow.smActivityList.listActivities)
+            {
+                act.eState = SMBCOperationStatus.eInitialized;
+            }
             foreach (SMActivity act in m_smWflow.smActivityList.listActivities)
             {
                 if (bCancel)

@@ -817,16 +817,45 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
     // ---------------------------------------------------------------------------------------------
     // Reports
 
+    public const string ReportTimeFormat = "MM-dd-yyyy_HH.mm.ss";
+
     /// <summary>
-    /// Appends a line to the report of the current day in the report folder.
+    /// The report of an operation: &lt;report folder&gt;/&lt;category&gt;/&lt;time stamp&gt;.txt, the time stamp
+    /// in the form MM-dd-yyyy_HH.mm.ss (one that is not, or none: now).
     /// </summary>
-    public void WriteToReport(string strText)
+    public string ReportFile(string category, string timeStamp)
+    {
+        DateTime time;
+        if (String.IsNullOrEmpty(timeStamp) || !DateTime.TryParseExact(timeStamp, ReportTimeFormat, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out time))
+            timeStamp = DateTime.Now.ToString(ReportTimeFormat, System.Globalization.CultureInfo.InvariantCulture);
+        return Path.Combine(Path.Combine(Settings.ReportFolder, category), timeStamp + ".txt");
+    }
+
+    /// <summary>
+    /// The existing report of the time stamp in any category, or null.
+    /// </summary>
+    public string FindReport(string timeStamp)
     {
         string folder = Settings.ReportFolder;
+        if (String.IsNullOrEmpty(timeStamp) || !Directory.Exists(folder))
+            return null;
+        foreach (string dir in Directory.GetDirectories(folder))
+        {
+            string file = Path.Combine(dir, timeStamp + ".txt");
+            if (File.Exists(file))
+                return file;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Appends a line to a report.
+    /// </summary>
+    public void WriteToReport(string file, string strText)
+    {
         try
         {
-            Directory.CreateDirectory(folder);
-            string file = Path.Combine(folder, "SnapMgrReport_" + DateTime.Now.ToString("MM-dd-yyyy") + ".txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
             lock (_lock)
             {
                 File.AppendAllText(file, "[" + DateTime.Now.ToString("HH:mm:ss") + "] " + strText + Environment.NewLine);

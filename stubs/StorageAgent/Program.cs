@@ -1,5 +1,5 @@
 // Stand-in for the storage agent's web services (Windows service SWSvc): serves the SnapMirror,
-// provision and DR snapshot services at net.tcp://<host>:<sd_tcp_port, default 808>/SnapDrive/...,
+// provision and DR snapshot services at net.tcp://localhost:<sd_tcp_port, default 808>/SnapDrive/...,
 // the addresses 003's clients open, over the state read from the data file given as the first
 // argument (default StorageAgentData.xml next to this program).
 using System;
@@ -32,15 +32,19 @@ namespace StorageAgent
         /// </summary>
         public static ServiceHost Open(string dataFile)
         {
-            return Open(StorageAgentData.Load(dataFile), Environment.MachineName, URIConstant.portno());
+            return Open(StorageAgentData.Load(dataFile), URIConstant.portno());
         }
 
-        public static ServiceHost Open(StorageAgentData data, string hostName, string port)
+        /// <summary>
+        /// The endpoints are named with localhost; on that name Mono listens on every address of the
+        /// machine, so clients that name the machine (Environment.MachineName) reach them too.
+        /// </summary>
+        public static ServiceHost Open(StorageAgentData data, string port)
         {
             ServiceHost host = new ServiceHost(new StorageAgentService(data));
             NetTcpBinding binding = new NetTcpBinding();
             binding.MaxReceivedMessageSize = int.MaxValue;
-            string baseAddress = string.Format(URIConstant.ServiceBaseAddress, hostName, port);
+            string baseAddress = string.Format(URIConstant.ServiceBaseAddress, "localhost", port);
             host.AddServiceEndpoint(typeof(BralaDor.SDSnapRemote_10.SDSnapRemote_v10), binding, baseAddress + "SDSnapRemote/v_10");
             host.AddServiceEndpoint(typeof(SDDRInterfaces.SDProvision_Deprecated), binding, baseAddress + "SDProvision_DR");
             host.AddServiceEndpoint(typeof(SDDRInterfaces.SDSnapshot_Deprecated), binding, baseAddress + "SDSnapshot_DR");

@@ -34,7 +34,6 @@ namespace SME
             if (s_isMono)
             {
                 m_sessionChannel = FindSessionChannel(context.Channel, 0);
-                Console.WriteLine("DBG session channel " + (m_sessionChannel == null ? "null" : m_sessionChannel.GetType().FullName));
                 m_messageVersion = context.IncomingMessageVersion;
                 m_callbackRuntime = context.EndpointDispatcher.DispatchRuntime.CallbackClientRuntime;
             }
@@ -85,7 +84,6 @@ namespace SME
         {
             if (m_sessionChannel == null || m_callbackRuntime == null)
             {
-                Console.WriteLine("DBG no raw channel " + (m_sessionChannel == null) + " " + (m_callbackRuntime == null));
                 return false;
             }
             ClientOperation operation = null;
@@ -99,7 +97,6 @@ namespace SME
             }
             if (operation == null || operation.Formatter == null)
             {
-                Console.WriteLine("DBG no op/formatter " + operationName + " " + (operation == null));
                 return false;
             }
             Message message = operation.Formatter.SerializeRequest(m_messageVersion, parameters);

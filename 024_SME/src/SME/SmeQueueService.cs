@@ -29,6 +29,12 @@ namespace SME
 
         private ServiceHost m_serviceHost;
 
+        /// <summary>
+        /// Where the service listens when that is not its address (set by the host before OnStart,
+        /// e.g. when a router owns the service port); null: at its address.
+        /// </summary>
+        public Uri ListenUri;
+
         #region job notification
 
         private static readonly object s_subscriberLock = new object();
@@ -180,6 +186,16 @@ namespace SME
                     callback.OnUpdatedJob(copy);
                     callback.OnJobStatusChanged(copy.JobStatus);
                 });
+                // the job has ended: nothing more is sent about it
+                if (copy.JobStatus == SMJobStatus.Completed
+                    || copy.JobStatus == SMJobStatus.Failed
+                    || copy.JobStatus == SMJobStatus.Cancelled)
+                {
+                    foreach (SmeQueueCallback callback in callbacks)
+                    {
+                        Unsubscribe(job, callback);
+                    }
+                }
             }
         }
 
@@ -333,7 +349,20 @@ namespace SME
             }
             m_serviceHost = new ServiceHost(typeof(SmeQueueService));
             ServiceEndpoint endpoint = m_serviceHost.AddServiceEndpoint(typeof(ISMEQueueService), CreateBinding(), address);
-            if (Environment.GetEnvironmentVariable("DBG_NOSINK") == null) endpoint.Behaviors.Add(new CallbackReplySink());
+            endpoint.Behaviors.Add(new CallbackReplySink());
+            if (ListenUri != null)
+            {
+                endpoint.ListenUri = ListenUri;
+                endpoint.ListenUriMode = ListenUriMode.Explicit;
+            }
+            foreach (OperationDescription operation in endpoint.Contract.Operations)
+            {
+                DataContractSerializerOperationBehavior behavior = operation.Behaviors.Find<DataContractSerializerOperationBehavior>();
+                if (behavior != null)
+                {
+                    behavior.MaxItemsInObjectGraph = int.MaxValue;
+                }
+            }
             m_serviceHost.Open();
         }
 

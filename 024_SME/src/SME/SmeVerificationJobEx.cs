@@ -205,7 +205,10 @@ namespace SME
             if (hr == SMEVerificationEngine.E_ABORT || JobData.JobStatus == SMJobStatus.Canceling)
             {
                 JobData.HRResult = SMEVerificationEngine.E_ABORT;
-                SetJobStatus(SMJobStatus.Canceling);
+                if (JobData.JobStatus != SMJobStatus.Canceling)
+                {
+                    SetJobStatus(SMJobStatus.Canceling);
+                }
             }
             else if (hr != SMEVerificationEngine.S_OK)
             {

@@ -91,6 +91,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("BackupWithGroups");
 		TraceStart(strfunction);
+		BeginReport("Backup", null != bkInfo ? bkInfo.strTimeStamp : null);
 		bkAllResults = null;
 		try
 		{
@@ -107,6 +108,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("BackupWithOneServer");
 		TraceStart(strfunction);
+		BeginReport("Backup", null != bkInfo ? bkInfo.strTimeStamp : null);
 		bkAllResults = null;
 		try
 		{
@@ -127,6 +129,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("Backup");
 		TraceStart(strfunction);
+		BeginReport("Backup", null != bkInfo ? bkInfo.strTimeStamp : null);
 		bkResult = null;
 		try
 		{

@@ -160,6 +160,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("MoveExchangeDBToVLD");
 		TraceStart(strfunction);
+		BeginReport("Config", strRptTimeStamp);
 		try
 		{
 			CheckNewDisks(exInfo);
@@ -269,7 +270,16 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("SendTextToServer");
 		TraceStart(strfunction);
-		WriteToReport(strText);
+		// The text belongs to the report of the operation with that time stamp.
+		string file = smeSrvr.FindReport(strRptTimeStamp);
+		if (null != file)
+		{
+			smeSrvr.WriteToReport(file, strText);
+		}
+		else
+		{
+			WriteToReport(strText);
+		}
 		if (bEmail)
 		{
 			SendSmeEmail(smeSrvr.Settings.Notify, null, strText, bAllOK);
@@ -446,6 +456,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("MigrateOneDbOnActiveCopy");
 		TraceStart(strfunction);
+		BeginReport("Config", null);
 		bDisabledCirLog = false;
 		hrFatal = 0;
 		try

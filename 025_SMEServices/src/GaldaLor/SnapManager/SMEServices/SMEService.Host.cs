@@ -43,6 +43,10 @@ public partial class SMEService
 		Uri baseAddress = new Uri("net.tcp://" + GetListenHostName() + ":" + ReadPortValueFromRegistry() + "/GaldaLorServices/SMEServices/");
 		_serviceHost = new ServiceHost(typeof(SMEService), baseAddress);
 		ServiceEndpoint serviceEndpoint = _serviceHost.AddServiceEndpoint(typeof(ISMEService), CreateBinding(), "Service");
+		if (s_isMono)
+		{
+			serviceEndpoint.Behaviors.Add(new NotifyReplySink());
+		}
 		if (null != ListenUri)
 		{
 			serviceEndpoint.ListenUri = ListenUri;
@@ -154,7 +158,7 @@ public partial class SMEService
 				Unsubscribe();
 				return;
 			}
-			callback.NotifyClient(e.strText, e.hrResult, e.type);
+			SendNotifyClient(callback, e.strText, e.hrResult, e.type);
 		}
 		catch (Exception ex)
 		{
@@ -171,12 +175,31 @@ public partial class SMEService
 		smeSrvr.Fire(msg, hr, type);
 	}
 
+	[ThreadStatic]
+	private static string t_reportFile;
+	[ThreadStatic]
+	private static OperationContext t_reportContext;
+
 	/// <summary>
-	/// Writes a line to the server's report and tells the subscribed clients.
+	/// Starts the report of the running operation: &lt;report folder&gt;/&lt;category&gt;/&lt;time stamp&gt;.txt.
+	/// </summary>
+	private void BeginReport(string strCategory, string strTimeStamp)
+	{
+		t_reportFile = smeSrvr.ReportFile(strCategory, strTimeStamp);
+		t_reportContext = OperationContext.Current;
+	}
+
+	/// <summary>
+	/// Writes a line to the report of the running operation (without one: to the day's Debug report).
 	/// </summary>
 	public void WriteToReport(string strText)
 	{
-		smeSrvr.WriteToReport(strText);
+		string file = t_reportFile;
+		if (null == file || !object.ReferenceEquals(t_reportContext, OperationContext.Current))
+		{
+			file = smeSrvr.ReportFile("Debug", DateTime.Now.ToString("MM-dd-yyyy") + "_00.00.00");
+		}
+		smeSrvr.WriteToReport(file, strText);
 	}
 
 	/// <summary>

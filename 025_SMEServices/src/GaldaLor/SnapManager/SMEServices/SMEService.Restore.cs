@@ -17,6 +17,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("Restore");
 		TraceStart(strfunction);
+		BeginReport("Restore", null != restoreIn ? restoreIn.bstrTimeStamp : null);
 		try
 		{
 			if (null == restoreIn)
@@ -46,6 +47,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("RemoteMountRestore");
 		TraceStart(strfunction);
+		BeginReport("Restore", null != restoreIn ? restoreIn.bstrTimeStamp : null);
 		try
 		{
 			if (null != restoreIn && string.IsNullOrEmpty(restoreIn.strRstrSnapshotName))

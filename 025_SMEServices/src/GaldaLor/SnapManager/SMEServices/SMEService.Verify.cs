@@ -13,6 +13,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("VerifyEsefileSnapShot");
 		TraceStart(strfunction);
+		BeginReport("Verification", null);
 		try
 		{
 			smeSrvr.Verify(strSGName, strSnapshot, 1, EnumRetentionType.RetentAll, true);
@@ -33,6 +34,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("VerifyEsefileLastNSnapShot2");
 		TraceStart(strfunction);
+		BeginReport("Verification", null != deferVerifyIn ? deferVerifyIn.strRptTimeStamp : null);
 		eseFileSGInfoArray = null;
 		try
 		{
@@ -50,6 +52,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("VerifyLastNWithOneServer");
 		TraceStart(strfunction);
+		BeginReport("Verification", null != deferVerifyIn ? deferVerifyIn.strRptTimeStamp : null);
 		eseFileSGInfoArray = null;
 		try
 		{
@@ -90,6 +93,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("VerifyEsefileLastNSnapShot");
 		TraceStart(strfunction);
+		BeginReport("Verification", strRptTimeStamp);
 		eseFileSGInfo = null;
 		try
 		{
@@ -111,6 +115,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("VerifyRemoteEsefileSnapShot");
 		TraceStart(strfunction);
+		BeginReport("Verification", null);
 		bAllTested = false;
 		try
 		{
@@ -351,6 +356,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("DeleteBackup");
 		TraceStart(strfunction);
+		BeginReport("Delete Backup", strRptTimeStamp);
 		delPreviewSnapshotList = new SmeDeleteSnapshotsPreviewList();
 		delPreviewSnapshotList.delSnapShotPreview = new SmeDeleteSnapshotsPreview[0];
 		try
@@ -419,6 +425,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("DeleteSingleBackup");
 		TraceStart(strfunction);
+		BeginReport("Delete Backup", null);
 		try
 		{
 			if (null == dataInfo || string.IsNullOrEmpty(dataInfo.strSnapshot))
@@ -526,6 +533,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("DeleteSnapShot");
 		TraceStart(strfunction);
+		BeginReport("Delete Backup", strRptTimeStamp);
 		try
 		{
 			if (null == pSnapDirInfo || null == pSnapDirInfo.rgSGDir || ulSG >= pSnapDirInfo.rgSGDir.Length ||
@@ -560,6 +568,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("DeleteOldestSnapShot");
 		TraceStart(strfunction);
+		BeginReport("Delete Backup", null);
 		try
 		{
 			smeSrvr.DeleteExcess(strSG, EnumRetentionType.RetentAll, (int)ShotKeep, false, null);
@@ -588,6 +597,7 @@ public partial class SMEService
 	{
 		string strfunction = FunctionName("DeleteSGInSnapshot");
 		TraceStart(strfunction);
+		BeginReport("Delete Backup", null);
 		try
 		{
 			smeSrvr.DeleteExcess(bstrSGName, EnumRetentionType.RetentAll, 0, false, null);

@@ -45,6 +45,7 @@ public partial class SMEService : System.IDisposable, SMFW.ISMService, ISMEServi
 		// session.
 		_notifyCallback = OperationContext.Current.GetCallbackChannel<ISMENotifyCallback>();
 		_clientChannel = OperationContext.Current.GetCallbackChannel<IClientChannel>();
+		PrepareCallback(OperationContext.Current);
 		NotifyClientEventHandler p = new NotifyClientEventHandler(NotifyClientHandler);
 		_notifyClientHandler = p;
 		NotifyClientEvent += p;
