@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.ServiceModel;
+using GaldaLor.SnapManager.FSRServices;
+using GaldaLor.SnapManager.SMEServices;
+using Xunit;
+
+namespace SME.Tests
+{
+    // The SME service's jobs, called through 012's client as the snap-ins and cmdlets call them.
+    [Collection("Server")]
+    public class ServerTests
+    {
+        const string Server = "localhost";
+
+        static SmeExchangeInfo ExchangeInfo(SMEServiceProvider p)
+        {
+            SmeExchangeInfo ex; SmeLunList luns; string err;
+            Assert.Equal(0u, p.exchangeAdmin.GetExchangeInfo(Server, out ex, false, out luns, false, out err));
+            return ex;
+        }
+
+        static string Backup(SMEServiceProvider p, SmeExchangeInfo ex)
+        {
+            SmeBackupInfo bk = new SmeBackupInfo { strServer = Server, rgSgName = new[] { ex.rgSG[0].strSGName }, cSGs = 1, retentType = EnumRetentionType.RetentDaily };
+            SmeBackupAllResults all;
+            p.backup.BackupWithGroups(bk, ex, out all);
+            return all.rgBkResult[0].strSnapshotName;
+        }
+
+        static SmeStorageGroupSnapshotDirInfo Backups(SMEServiceProvider p, string sg)
+        {
+            SmeBackupSnapshotDirInfo dir = null;
+            p.restore.GetSnapInfoPathsForRestore(Server, ref dir, null, false, true, sg);
+            return dir.rgSGDir[0];
+        }
+
+        [Fact]
+        public void StorageGroupsComeFromTheEngine()
+        {
+            SmeExchangeInfo ex = ExchangeInfo(SMEServiceFactory.GetServiceProvider(Server));
+            Assert.Equal(2u, ex.cSG);
+            Assert.All(ex.rgSG, sg => Assert.True(sg.cDatabase > 0));
+        }
+
+        [Fact]
+        public void BackupIsListedThenDeleted()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
+            SmeExchangeInfo ex = ExchangeInfo(p);
+            string name = Backup(p, ex);
+            SmeStorageGroupSnapshotDirInfo sg = Backups(p, ex.rgSG[0].strSGName);
+            int index = Array.FindIndex(sg.rgSnapShot, s => s.strSnapShotName == name);
+            Assert.True(index >= 0);
+
+            SmeBackupDataInfo info;
+            p.backup.GetConcurrentBackupsInfo(sg, (uint)index, out info);
+            p.deletion.DeleteSingleBackup(info, Server, false);
+            Assert.DoesNotContain(Backups(p, ex.rgSG[0].strSGName).rgSnapShot ?? new SmeSnapshotDirInfo[0], s => s.strSnapShotName == name);
+        }
+
+        [Fact]
+        public void VerifyRecordsItsResultOnTheBackup()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
+            SmeExchangeInfo ex = ExchangeInfo(p);
+            string name = Backup(p, ex);
+            SmeDeferVerifyIn dv = new SmeDeferVerifyIn { strServer = Server, strSGNames = new[] { ex.rgSG[0].strSGName }, ulCount = 1, nRetentLevel = EnumRetentionType.RetentAll };
+            SmeEseFileStorageGroupInfo[] ese;
+            SmeSrcDestVolumeList volumes = new SmeSrcDestVolumeList();
+            p.verify.VerifyEsefileLastNSnapShot2(ex, dv, out ese, ref volumes);
+            Assert.Equal(0u, ese[0].rgSnapshot[0].hrEseResult);
+            SmeSnapshotDirInfo verified = Backups(p, ex.rgSG[0].strSGName).rgSnapShot.Single(s => s.strSnapShotName == name);
+            Assert.Equal(1, verified.nEsefiled);
+        }
+
+        [Fact]
+        public void RestoreReportsEachDatabaseToSubscribers()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
+            List<string> messages = new List<string>();
+            NotifyEventHandler handler = delegate(int type, SmeNotifyMessage msg) { lock (messages) messages.Add(msg.strText); };
+            p.OnNotifyEvent += handler;
+            SmeExchangeInfo ex = ExchangeInfo(p);
+            string name = Backup(p, ex);
+            SmeSnapshotDirInfo snap = Backups(p, ex.rgSG[0].strSGName).rgSnapShot.Single(s => s.strSnapShotName == name);
+            p.restore.Restore(new SmeRestoreStorageGroupInfo { bstrServer = Server, bstrInfoFilePath = snap.strSnapInfoPath, strRstrSnapshotName = name, bMount = true });
+            System.Threading.Thread.Sleep(500);
+            p.OnNotifyEvent -= handler;
+            lock (messages)
+                Assert.Contains(messages, m => m.Contains("restored from backup [" + name + "]"));
+        }
+
+        [Fact]
+        public void RestoreOfAMissingBackupIsRefused()
+        {
+            // Mono's duplex client cannot read faults, so the error path goes through a plain channel.
+            NetTcpBinding binding = new NetTcpBinding();
+            ChannelFactory<ISMERestore> factory = new ChannelFactory<ISMERestore>(binding, "net.tcp://localhost:" + SMEService.ReadPortValueFromRegistry() + "/GaldaLorServices/SMEServices/Service");
+            ISMERestore restore = factory.CreateChannel();
+            FaultException<SmException> fault = Assert.Throws<FaultException<SmException>>(() =>
+                restore.Restore(new SmeRestoreStorageGroupInfo { bstrServer = Server, bstrInfoFilePath = "nowhere", strRstrSnapshotName = "no-such-backup" }));
+            Assert.NotEqual(0, fault.Detail.ErrorCode);
+            factory.Abort();
+        }
+
+        [Fact]
+        public void FractionalSpacePoliciesSetAreReadBack()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
+            FractSpacePolicySettings policies;
+            Assert.Equal(0, p.fsr.GetFractSpacePolicies(out policies));
+            bool changed = !policies.DefaultPolicies.PolicyVolumeAutoGrow.Enabled;
+            policies.DefaultPolicies.PolicyVolumeAutoGrow.Enabled = changed;
+            Assert.Equal(0, p.fsr.SetFractSpacePolicies(policies));
+            Assert.Equal(0, p.fsr.GetFractSpacePolicies(out policies));
+            Assert.Equal(changed, policies.DefaultPolicies.PolicyVolumeAutoGrow.Enabled);
+        }
+    }
+}
