@@ -75,12 +75,12 @@ public partial class SMEService : System.IDisposable, SMFW.ISMService, ISMEServi
 		SmTrace.Trace(string.Format("{0}: START", strfunction));
 		string strMessage = null;
 		DirectorySearcher directorySearcher=null;
-		DirectoryEntry entTmp = new DirectoryEntry(@"LDAP://rootDSE");
+		DirectoryEntry entTmp = new DirectoryEntry(GetLdapPath("rootDSE"));
 		String configurationNamingContext = (string)entTmp.Properties["configurationNamingContext"].Value;
-		directorySearcher = new DirectorySearcher(new DirectoryEntry(@"LDAP://" + configurationNamingContext));
+		directorySearcher = new DirectorySearcher(new DirectoryEntry(GetLdapPath(configurationNamingContext)));
 		// The escaped name keeps a caller-supplied value from widening the search to other
 		// servers.
-		directorySearcher.Filter = "(&(objectCategory=msExchExchangeServer)cn=" + EscapeLdapFilterValue(strServerName) + ")";
+		directorySearcher.Filter = "(&(objectCategory=msExchExchangeServer)(cn=" + EscapeLdapFilterValue(strServerName) + "))";
 		SearchResultCollection directoryResults = directorySearcher.FindAll();
 		if (null==directoryResults)
 		{
@@ -110,6 +110,29 @@ public partial class SMEService : System.IDisposable, SMFW.ISMService, ISMEServi
 
 		}
 		SmTrace.Trace(string.Format("{0}: END hr={1:X}", strfunction, 0));
+	}
+
+	/// <summary>
+	/// The LDAP path of a directory object. Without the app setting "LdapServer" the path is
+	/// serverless (LDAP://rootDSE, LDAP://DN): the directory of this machine's domain. With it
+	/// ("host" or "host:port") the path names that server, and its root DSE is the entry with the
+	/// empty DN, as Mono's DirectoryEntry reads no "rootDSE" alias.
+	/// </summary>
+	private static string GetLdapPath(string strDN)
+	{
+		string strServer = null;
+		try
+		{
+			strServer = System.Configuration.ConfigurationManager.AppSettings["LdapServer"];
+		}
+		catch (System.Configuration.ConfigurationErrorsException)
+		{
+		}
+		if (string.IsNullOrEmpty(strServer))
+		{
+			return @"LDAP://" + strDN;
+		}
+		return @"LDAP://" + strServer + "/" + ("rootDSE" == strDN ? string.Empty : strDN);
 	}
 
 	/// <summary>
@@ -147,9 +170,9 @@ public partial class SMEService : System.IDisposable, SMFW.ISMService, ISMEServi
 		SmTrace.Trace(string.Format("{0}: START", strfunction));
 		int nRetCode = 0;
 		exDataList = new List<SmeExchangeData>();
-		DirectoryEntry entTmp = new DirectoryEntry(@"LDAP://rootDSE");
+		DirectoryEntry entTmp = new DirectoryEntry(GetLdapPath("rootDSE"));
 		String configurationNamingContext = (string)entTmp.Properties["configurationNamingContext"].Value;
-		DirectorySearcher directorySearcher = new DirectorySearcher(new DirectoryEntry(@"LDAP://" + configurationNamingContext));
+		DirectorySearcher directorySearcher = new DirectorySearcher(new DirectoryEntry(GetLdapPath(configurationNamingContext)));
 		directorySearcher.Filter = @"(objectCategory=msExchExchangeServer)";
 		SearchResultCollection _searchResults = directorySearcher.FindAll();
 		IEnumerator enumerator = _searchResults.GetEnumerator();
