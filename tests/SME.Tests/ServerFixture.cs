@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.ServiceModel;
 using SnapManagerService;
 using Xunit;
 
@@ -8,24 +9,49 @@ namespace SME.Tests
 {
     /// <summary>
     /// Starts the server's plug-ins in this process the way its start program does (port: registry
-    /// ServicePort, default 810), over fresh engine state.
+    /// ServicePort, default 810), over fresh engine state, and the storage-agent stand-in the BC
+    /// services call (port: appSetting sd_tcp_port) over its data file.
     /// </summary>
     public class ServerFixture : IDisposable
     {
         readonly NetTcpRouter m_router;
         readonly List<SMFW.ISMService> m_started;
+        readonly ServiceHost m_storageAgent;
+        static readonly string StorageDataFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StorageAgentData.xml");
 
         public ServerFixture()
         {
             foreach (string state in new[] { "SMEEngineState.xml", "VerificationResults.xml" })
                 File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, state));
+            // The BC plan store: the BC share of this machine (\\<host>\SMEBCFolder).
+            Directory.CreateDirectory(SMBCCommonLib.SMBCPlanHelper.GetBCShare());
+            m_storageAgent = StorageAgent.Program.Open(StorageDataFile);
             m_started = Program.Start(out m_router);
             Assert.Equal(4, m_started.Count);
+        }
+
+        /// <summary>The storage the stand-in keeps.</summary>
+        public StorageAgent.StorageAgentData Storage
+        {
+            get { return ((StorageAgent.StorageAgentService)m_storageAgent.SingletonInstance).Data; }
+        }
+
+        /// <summary>Puts the stand-in's storage back to its data file's state.</summary>
+        public void ResetStorage()
+        {
+            StorageAgent.StorageAgentData fresh = StorageAgent.StorageAgentData.Load(StorageDataFile);
+            lock (Storage)
+            {
+                Storage.Volumes = fresh.Volumes;
+                Storage.Mirrors = fresh.Mirrors;
+                Storage.Luns = fresh.Luns;
+            }
         }
 
         public void Dispose()
         {
             Program.Stop(m_started, m_router);
+            m_storageAgent.Abort();
         }
     }
 

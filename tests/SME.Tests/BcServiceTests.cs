@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.ServiceModel;
+using BralaDor;
+using SMBCInterfaces;
+using SMBCServiceProxy;
+using Xunit;
+
+namespace SME.Tests
+{
+    // The business continuance services of the started server, called through 018's proxies as the
+    // BC snap-in calls them; the storage they command is the storage-agent stand-in's.
+    [Collection("Server")]
+    public class BcServiceTests
+    {
+        const string Server = "localhost";
+        const string ProdHost = "prodhost";
+        readonly ServerFixture server;
+
+        public BcServiceTests(ServerFixture server)
+        {
+            this.server = server;
+            server.ResetStorage();
+        }
+
+        /// <summary>
+        /// Records what the server reports through the workflow callback, in order.
+        /// </summary>
+        class Sink : ISMBusinessContinuanceCallback
+        {
+            public readonly List<string> Started = new List<string>();
+            public readonly List<KeyValuePair<string, SMBCOperationStatus>> Completed = new List<KeyValuePair<string, SMBCOperationStatus>>();
+
+            void Done(string activity, SMBCOperationStatus status, out bool bAbort)
+            {
+                bAbort = false;
+                lock (Completed) Completed.Add(new KeyValuePair<string, SMBCOperationStatus>(activity, status));
+            }
+
+            public void BCSiteValidationCompleted(SMBCOperationStatus status, SMBCSiteValidationResults r, out bool bAbort) { Done("validate_site", status, out bAbort); }
+            public void BCSiteCleanupCompleted(SMBCOperationStatus status, SMBCCleanupResults r, out bool bAbort) { Done("cleanup_site", status, out bAbort); }
+            public void BCExOfflineCompleted(SMBCOperationStatus status, SMBCExOfflineResults r, out bool bAbort) { Done("offline_exchange", status, out bAbort); }
+            public void BreakMirrorsCompleted(SMBCOperationStatus status, SMBCBreakMirrorResults r, out bool bAbort) { Done("break_mirrors", status, out bAbort); }
+            public void LunConnectionsCompleted(SMBCOperationStatus status, SMBCLunConnectionResults r, out bool bAbort) { Done("connect_luns", status, out bAbort); }
+            public void SMBCExReInstationCompleted(SMBCOperationStatus status, SMBCExReInstationResults r, out bool bAbort) { Done("recreate_ex", status, out bAbort); }
+            public void RestoreCompleted(SMBCOperationStatus status, SMBCRestoreResults r, out bool bAbort) { Done("restore_bkup", status, out bAbort); }
+            public void BCActivityStarted(string strActivityName) { lock (Started) Started.Add(strActivityName); }
+            public void BCProgressNotificationEx(SMBCProgressInfo infoBCProgress) { }
+            public void BCProgressNotification(string strProgressInfo) { }
+            public void BCLunConnectProgressNotification(SMBCLunConnectProgressInfo infoBCProgress) { }
+        }
+
+        static void Abort(object channel)
+        {
+            ((ICommunicationObject)channel).Abort();
+        }
+
+        /// <summary>A LUN of the destination site, connected to this machine over iSCSI.</summary>
+        static SMLUNInitiators Lun(string path, string mountPoint)
+        {
+            SMLUNInitiators lun = new SMLUNInitiators { Filer = "filer2", FilerPath = path, MountPoint = mountPoint };
+            SMHostInitiator host = new SMHostInitiator { strHost = Environment.MachineName };
+            host.listInitiators.Add(new SMInitiator { Initiator = "iqn.1991-05.com.example:bchost", Type = SMInitiatorType.iSCSI });
+            lun.listInitiators.Add(host);
+            return lun;
+        }
+
+        /// <summary>
+        /// A plan that fails the mail server over from a production host on filer1 to this machine
+        /// on filer2, over the stand-in's two mirrors; created through the configuration proxy.
+        /// </summary>
+        static SMBCPlan CreatePlan(SMBCConfigSvcProxy config)
+        {
+            // The plan is stored on the BC share of each of its hosts.
+            Directory.CreateDirectory(@"\\" + ProdHost + @"\SMEBCFolder");
+            SMBCPlan plan = new SMBCPlan { strPlan = "plan" + Guid.NewGuid().ToString("N").Substring(0, 8), strAppName = "EXCH1", eAppType = SMAppType.Exchange2007 };
+            SMSite prod = new SMSite { strStorageSet = "filer1" };
+            prod.host.strName = ProdHost;
+            prod.host.eHostType = SMHostType.StandAlone;
+            SMSite bc = new SMSite { strStorageSet = "filer2" };
+            bc.host.strName = Environment.MachineName;
+            bc.host.eHostType = SMHostType.StandAlone;
+            bc.listLuns.Add(Lun("/vol/exchdata_mirror/data.lun", @"E:\"));
+            bc.listLuns.Add(Lun("/vol/exchlogs_mirror/logs.lun", @"L:\"));
+            plan.smSites.Add(prod);
+            plan.smSites.Add(bc);
+            plan.mirrors.strProdStorage = "filer1";
+            plan.mirrors.strDRStorage = "filer2";
+            plan.mirrors.listMirrors.Add(new SMSnapMirror { strSourceLocation = "filer1:exchdata", strDestinationLocation = "filer2:exchdata_mirror" });
+            plan.mirrors.listMirrors.Add(new SMSnapMirror { strSourceLocation = "filer1:exchlogs", strDestinationLocation = "filer2:exchlogs_mirror" });
+            config.channel.CreateBCPlan(plan, false);
+            List<SMBCPlan> plans;
+            config.channel.GetBCPlans(out plans);
+            return plans.Find(p => p.strPlan == plan.strPlan);
+        }
+
+        /// <summary>
+        /// Runs a plan's workflow through the workflow proxy; the sink gets the callbacks.
+        /// </summary>
+        static SMBCWorkflowResults Run(SMWkFlowType type, Sink sink)
+        {
+            SMBCConfigSvcProxy config = SMBCConfigProxyFactory.GetInstanceEx(Server);
+            SMBCMgmtSvcProxy mgmt = SMBCMgmtProxyFactory.GetInstanceEx(Server);
+            try
+            {
+                SMBCPlan plan = CreatePlan(config);
+                mgmt.eventSink = sink;
+                mgmt.channel.Initialize(new SMBCPlanContextInfo { eWkflowType = type, strPlanPath = plan.strPlanPath, strFrom = ProdHost, strTo = Environment.MachineName, strSource = "filer1", strDestination = "filer2" });
+                SMBCWorkflowResults results;
+                mgmt.channel.Execute(out results);
+                config.channel.DeleteBCPlan(plan.strPlanPath, true);
+                return results;
+            }
+            finally
+            {
+                Abort(mgmt.channel);
+                Abort(config.channel);
+            }
+        }
+
+        [Fact]
+        public void PlanIsCreatedListedAndReadBack()
+        {
+            SMBCConfigSvcProxy config = SMBCConfigProxyFactory.GetInstanceEx(Server);
+            try
+            {
+                SMBCPlan plan = CreatePlan(config);
+                Assert.NotNull(plan);
+                Assert.Equal(@"\\" + Environment.MachineName + @"\SMEBCFolder\EXCH1#" + ProdHost + "#" + Environment.MachineName + "#" + plan.strPlan + ".xml", plan.strPlanPath);
+                Assert.Equal(new[] { ProdHost, Environment.MachineName }, plan.smSites.ConvertAll(s => s.host.strName));
+                Assert.Equal(2, plan.mirrors.listMirrors.Count);
+            Assert.Equal("/vol/exchlogs_mirror/logs.lun", plan.smSites[1].listLuns[1].FilerPath);
+                Assert.Equal("filer2:exchlogs_mirror", plan.mirrors.listMirrors[1].strDestinationLocation);
+                config.channel.DeleteBCPlan(plan.strPlanPath, true);
+                List<SMBCPlan> plans;
+                config.channel.GetBCPlans(out plans);
+                Assert.DoesNotContain(plans, p => p.strPlan == plan.strPlan);
+            }
+            finally
+            {
+                Abort(config.channel);
+            }
+        }
+
+        [Fact]
+        public void MirrorStatusIsReadAndABreakChangesIt()
+        {
+            SMBCRepSvcProxy replication = SMBCRepProxyFactory.GetInstanceEx(Server);
+            try
+            {
+                List<SMMirrorId> mirrors = new List<SMMirrorId> { new SMMirrorId { source = "filer1:exchdata", destination = "filer2:exchdata_mirror" } };
+                List<SMSnapMirror> status;
+                replication.channel.GetSnapMirrorInfo(mirrors, out status);
+                Assert.Equal(SMMirrorState.SNAPMIRROR_STATESNAPMIRRORED, status[0].eSnapMirrorState);
+                replication.channel.BreakMirrors(mirrors, out status);
+                Assert.Equal(SMMirrorState.SNAPMIRROR_STATEBBROKENOFF, status[0].eSnapMirrorState);
+                replication.channel.GetSnapMirrorInfo(mirrors, out status);
+                Assert.Equal(SMMirrorState.SNAPMIRROR_STATEBBROKENOFF, status[0].eSnapMirrorState);
+                Assert.Equal(SnapMirrorState.brokenoff, server.Storage.Mirrors[0].State);
+                Assert.Equal(SnapMirrorState.snapmirrored, server.Storage.Mirrors[1].State);
+            }
+            finally
+            {
+                Abort(replication.channel);
+            }
+        }
+
+        [Fact]
+        public void ValidatingAPlanReportsEachActivityThroughTheCallback()
+        {
+            Sink sink = new Sink();
+            SMBCWorkflowResults results = Run(SMWkFlowType.validate, sink);
+            Assert.Equal(new[] { "validate_site" }, sink.Started);
+            Assert.Single(sink.Completed);
+            Assert.Equal("validate_site", sink.Completed[0].Key);
+            Assert.Equal(SMBCOperationStatus.eSuccess, sink.Completed[0].Value);
+            Assert.Equal(SMBCOperationStatus.eExecutionDone, results.eStatus);
+            Assert.Equal(SMBCOperationStatus.eSuccess, results.resSiteValidation.eStatus);
+            Assert.Equal(4, results.resSiteValidation.listResults.Count);
+            // Validation changes nothing on the storage.
+            Assert.All(server.Storage.Mirrors, m => Assert.Equal(SnapMirrorState.snapmirrored, m.State));
+            Assert.Equal(string.Empty, server.Storage.FindLun("filer2", "/vol/exchdata_mirror/data.lun").MountPoint);
+        }
+
+        [Fact]
+        public void FailoverRunsItsActivitiesInOrderAndStopsOnAFailingOne()
+        {
+            Sink sink = new Sink();
+            SMBCWorkflowResults results = Run(SMWkFlowType.failover, sink);
+            // Under Mono recreate_ex fails (it starts the mail server's services through the
+            // service controller), so restore_bkup never starts.
+            string[] ran = { "validate_site", "cleanup_site", "offline_exchange", "break_mirrors", "connect_luns", "recreate_ex" };
+            Assert.Equal(ran, sink.Started);
+            Assert.Equal(ran, sink.Completed.ConvertAll(c => c.Key));
+            Assert.All(sink.Completed.GetRange(0, 5), c => Assert.NotEqual(SMBCOperationStatus.eError, c.Value));
+            Assert.Equal(SMBCOperationStatus.eError, sink.Completed[5].Value);
+            Assert.Equal(SMBCOperationStatus.eExecutionError, results.eStatus);
+            // The activities before the failing one did their work on the storage.
+            Assert.All(server.Storage.Mirrors, m => Assert.Equal(SnapMirrorState.brokenoff, m.State));
+            Assert.Equal(@"E:\", server.Storage.FindLun("filer2", "/vol/exchdata_mirror/data.lun").MountPoint);
+            Assert.Equal(@"L:\", server.Storage.FindLun("filer2", "/vol/exchlogs_mirror/logs.lun").MountPoint);
+        }
+    }
+}
