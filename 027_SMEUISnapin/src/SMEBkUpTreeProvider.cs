@@ -730,7 +730,7 @@ namespace SMEUISnapin
             {
                 strSGType = SMEKeyStrings.BADSG;
             }
-            else if (pSG.volumeInfos.Length > 0)
+            else if (pSG.volumeInfos != null && pSG.volumeInfos.Length > 0)
             {
                 strSGType = SMEKeyStrings.SG;
             }

@@ -73,7 +73,15 @@ namespace SMEUISnapin
                 MessageBox.Show(StringTable.GetString("SMEPSSNAPIN_INVALIDSERVERN_451"), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
-            List<SMESvrData> lstSvrs = SMEScopeTreeDataProvider.GetRegisteredSMEServers() ?? new List<SMESvrData>();
+            List<SMESvrData> lstSvrs = null;
+            if (System.IO.File.Exists(SMEHelper.GetRegDataFile()))
+            {
+                lstSvrs = SMEScopeTreeDataProvider.GetRegisteredSMEServers();
+            }
+            if (lstSvrs == null)
+            {
+                lstSvrs = new List<SMESvrData>();
+            }
             foreach (SMESvrData s in lstSvrs)
             {
                 if (string.Equals(s.Server, strServer, StringComparison.OrdinalIgnoreCase))

@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using System.IO;
 using SMEUICommon;
@@ -14,15 +15,12 @@ namespace SMEUISnapin
         /// <returns>FQ File Name.</returns>
         public static string GetRegDataFile()
         {
-            // CodeBase is a URI, so after Combine the path still starts with the URI prefix.
             string assemblyFile = Assembly.GetCallingAssembly().CodeBase;
-            string fileDir = Path.GetDirectoryName(assemblyFile);
+            // The URI becomes a local path first (file:///c:/temp to c:\temp, file:///tmp to /tmp).
+            string fileDir = Path.GetDirectoryName(new Uri(assemblyFile).LocalPath);
             string pathToXMLFile = Path.Combine(
                 fileDir, SMEKeyStrings.REG_FILE);
 
-            // change the file path format from file://c:/temp to c:/temp
-            // remove file://
-            pathToXMLFile = pathToXMLFile.Substring(SMEKeyStrings.URI_FORMAT.Length);
             return pathToXMLFile;
         }
 

@@ -110,6 +110,8 @@ namespace SMEUISnapin
         /// </summary>
         private Control NextPage()
         {
+            // The move page loads the server's storage when it is entered.
+            m_Wizard.ctlMove.SetActive();
             return m_Wizard.ctlMove;
         }
 
