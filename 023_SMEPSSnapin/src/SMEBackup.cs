@@ -521,13 +521,11 @@ namespace SMEPSSnapin
                 bConnected = agent.ConnecttoExchangeServer(true, false, true);
             }
             agent.bDifThread = false;
+            if (!bConnected)
             {
-                if (!bConnected)
-                {
-                    cmd.WriteError(new ErrorRecord(new Exception(string.Format(StringTable.GetString("SMEPSSNAPIN_CONNECTIONTOTH_370"), strServer)),
-                        StringTable.GetString("SMEPSSNAPIN_CONNECTIONERRO_853"), ErrorCategory.ConnectionError, cmd));
-                    return false;
-                }
+                cmd.WriteError(new ErrorRecord(new Exception(string.Format(StringTable.GetString("SMEPSSNAPIN_CONNECTIONTOTH_370"), strServer)),
+                    StringTable.GetString("SMEPSSNAPIN_CONNECTIONERRO_853"), ErrorCategory.ConnectionError, cmd));
+                return false;
             }
             cmd.WriteVerbose(string.Format(StringTable.GetString("SMEPSSNAPIN_CONNECTIONTOEX_580"), strServer));
 

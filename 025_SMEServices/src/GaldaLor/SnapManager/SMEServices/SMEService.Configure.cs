@@ -371,13 +371,13 @@ public partial class SMEService
 	}
 
 	/// <summary>
-	/// 0 when the named mail server is the one this server manages.
+	/// The older launch check: E_NOTIMPL, which tells the clients to go on with VerifySmeLaunch2.
 	/// </summary>
 	public virtual uint VerifySmeLaunch(string strExchange)
 	{
 		string strfunction = FunctionName("VerifySmeLaunch");
 		TraceStart(strfunction);
-		uint hr = smeSrvr.IsThisServer(strExchange) ? 0u : 0x000006BAu;
+		uint hr = 0x80004001u;
 		TraceEnd(strfunction, hr);
 		return hr;
 	}
