@@ -1,3 +1,4 @@
+using System.Globalization;
 using SMEStrings;
 using SMEUICommon;
 using Xunit;
@@ -12,6 +13,22 @@ namespace SME.Tests
         {
             string text = string.Format(StringTable.GetString("CON_SMESERVICEPROXY_INITIALIZEFSRS_14"), "boom");
             Assert.Equal("Initialize FSR service channel failed: boom", text);
+        }
+
+        [Fact]
+        public void CultureWithoutItsOwnTableFallsBackToEnglish()
+        {
+            Assert.Equal("Initialize FSR service channel failed: {0}", StringTable.GetString("CON_SMESERVICEPROXY_INITIALIZEFSRS_14", new CultureInfo("fr-FR")));
+        }
+
+        [Fact]
+        public void HelperDescribesMappedCodesAndWrapsSystemTextForOthers()
+        {
+            Assert.Equal("SnapManager initialization failed. The specified server is not running, or the server name is incorrect.", SMHelper.SMErrorHandler.GetErrorDescription(1722));
+            string other = SMHelper.SMErrorHandler.GetErrorDescription(5);
+            Assert.StartsWith("\n\n", other);
+            Assert.EndsWith("\n", other);
+            Assert.True(other.Trim().Length > 0);
         }
 
         [Fact]
