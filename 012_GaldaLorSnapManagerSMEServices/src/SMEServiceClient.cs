@@ -524,7 +524,7 @@ namespace GaldaLor.SnapManager.SMEServices
                         {
                             QueueService.CloseJob(m_job.ProductionSnapManagerServer, m_job.JobID);
                         }
-                        clientChannel.Close();
+                        clientChannel.Abort(); // the client is discarded; under Mono a duplex channel's Close() always waits out its full timeout
                     }
                     catch (FaultException faultException)
                     {

@@ -257,7 +257,7 @@ namespace GaldaLor.SnapManager.SMEServices
 
                             if (clientChannel != null)
                             {
-                                clientChannel.Close();
+                                clientChannel.Abort(); // the provider is discarded; under Mono a duplex channel's Close() always waits out its full timeout
                             }
                         }
                       

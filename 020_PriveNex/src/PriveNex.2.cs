@@ -77,9 +77,9 @@ namespace PriveNex
         {
             exData = new SmExData();
 
-            DirectoryEntry entryrootDSE = new DirectoryEntry("LDAP://rootDSE");
+            DirectoryEntry entryrootDSE = new DirectoryEntry(SMEUICommon.SMECommonHelper.GetLdapPath("rootDSE"));
             string strConfigurationContext = (string)entryrootDSE.Properties["configurationNamingContext"].Value;
-            string strConfigurationLocation = "LDAP://" + strConfigurationContext;
+            string strConfigurationLocation = SMEUICommon.SMECommonHelper.GetLdapPath(strConfigurationContext);
 
             DirectoryEntry entry = new DirectoryEntry(strConfigurationLocation);
             DirectorySearcher search = new DirectorySearcher(entry);
@@ -161,9 +161,9 @@ namespace PriveNex
             try
             {
 
-                DirectoryEntry entryrootDSE = new DirectoryEntry("LDAP://rootDSE");
+                DirectoryEntry entryrootDSE = new DirectoryEntry(SMEUICommon.SMECommonHelper.GetLdapPath("rootDSE"));
                 string strConfigurationContext = (string)entryrootDSE.Properties["configurationNamingContext"].Value;
-                string strConfigurationLocation = "LDAP://" + strConfigurationContext;
+                string strConfigurationLocation = SMEUICommon.SMECommonHelper.GetLdapPath(strConfigurationContext);
 
                 DirectoryEntry entry = new DirectoryEntry(strConfigurationLocation);
                 DirectorySearcher search = new DirectorySearcher(entry);

@@ -70,9 +70,9 @@ namespace PriveNex
 
                 // The configuration naming context is read from rootDSE so the search works in
                 // whichever forest the console is joined to.
-                DirectoryEntry rootDSE = new DirectoryEntry("LDAP://rootDSE");
+                DirectoryEntry rootDSE = new DirectoryEntry(SMEUICommon.SMECommonHelper.GetLdapPath("rootDSE"));
                 string strConfigPath = (rootDSE.Properties["configurationNamingContext"].Value) as string;
-                string strLDAPConfigPath = "LDAP://" + strConfigPath;
+                string strLDAPConfigPath = SMEUICommon.SMECommonHelper.GetLdapPath(strConfigPath);
 
                 DirectoryEntry de = new DirectoryEntry(strLDAPConfigPath);
                 DirectorySearcher searcher = new DirectorySearcher(de);
@@ -226,9 +226,9 @@ namespace PriveNex
             sidInfo = null;
             try
             {
-                DirectoryEntry rootDSE = new DirectoryEntry("LDAP://rootDSE");
+                DirectoryEntry rootDSE = new DirectoryEntry(SMEUICommon.SMECommonHelper.GetLdapPath("rootDSE"));
                 string strDomainBase = (rootDSE.Properties["defaultNamingContext"].Value) as string;
-                string strLDAPDomainBase = "LDAP://" + strDomainBase;
+                string strLDAPDomainBase = SMEUICommon.SMECommonHelper.GetLdapPath(strDomainBase);
 
                 DirectoryEntry de = new DirectoryEntry(strLDAPDomainBase);
                 DirectorySearcher searcher = new DirectorySearcher(de);

@@ -941,7 +941,16 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 	public bool IsNonAAPDAG()
 	{
 		List<SmeExchangeData> exchngDataList = new List<SmeExchangeData>();
-		GetIPLessDAGList(out exchngDataList);
+		try
+		{
+			GetIPLessDAGList(out exchngDataList);
+		}
+		catch (Exception)
+		{
+			// Without a reachable directory no IP-less DAG is known; the server is connected by
+			// its own name.
+			return false;
+		}
 		if (exchngDataList.Count > 0)
 		{
 			foreach (SmeExchangeData item in exchngDataList)

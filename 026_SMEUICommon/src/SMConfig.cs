@@ -247,8 +247,8 @@ namespace SMEUICommon
 #region legacyFunctions
 		/// <summary>
 		/// Writes a DWORD under CLIENT_KEY on the local HKLM; strSvr is used only in the error
-		/// text. This needs write access to HKLM. If the key is missing, OpenSubKey returns null,
-		/// and the resulting exception is shown in a message.
+		/// text. This needs write access to HKLM. A missing key is created; a failure to open or
+		/// create it is shown in a message.
 		/// </summary>
 		public static void SetCfgSetting(string strSvr,string strValue,uint dataVal)
 		{ 
@@ -256,8 +256,8 @@ namespace SMEUICommon
 			{
                 RegistryKey ReadKey = Registry.LocalMachine;
 
-                // Open the client subkey 
-                RegistryKey settingsSubKey = ReadKey.OpenSubKey(CLIENT_KEY, true);
+                // Open the client subkey (created when missing)
+                RegistryKey settingsSubKey = ReadKey.CreateSubKey(CLIENT_KEY);
 
                 // Set the new value
                 settingsSubKey.SetValue(strValue, dataVal, RegistryValueKind.DWord);
@@ -288,8 +288,8 @@ namespace SMEUICommon
                 
 				RegistryKey ReadKey = Registry.LocalMachine;
 
-				// Open the client subkey 
-                RegistryKey settingsSubKey = ReadKey.OpenSubKey(CLIENT_KEY, true);
+				// Open the client subkey (created when missing)
+                RegistryKey settingsSubKey = ReadKey.CreateSubKey(CLIENT_KEY);
                 
 				// Set the new value
 				settingsSubKey.SetValue(strValue, dataVal, RegistryValueKind.String );

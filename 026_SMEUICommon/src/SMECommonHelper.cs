@@ -109,6 +109,29 @@ namespace SMEUICommon
             dbInfos.Add(sqldb);
             return IsSnapvaultEnableOnAnyVolumeofDB(dbInfos);
         }
+
+        /// <summary>
+        /// The LDAP path of a directory object. Without the app setting "LdapServer" the path is
+        /// serverless (LDAP://rootDSE, LDAP://DN): the directory of this machine's domain. With it
+        /// ("host" or "host:port") the path names that server, and its root DSE is the entry with the
+        /// empty DN, as Mono's DirectoryEntry reads no "rootDSE" alias.
+        /// </summary>
+        public static string GetLdapPath(string strDN)
+        {
+            string strServer = null;
+            try
+            {
+                strServer = System.Configuration.ConfigurationManager.AppSettings["LdapServer"];
+            }
+            catch (System.Configuration.ConfigurationErrorsException)
+            {
+            }
+            if (string.IsNullOrEmpty(strServer))
+            {
+                return @"LDAP://" + strDN;
+            }
+            return @"LDAP://" + strServer + "/" + ("rootDSE" == strDN ? string.Empty : strDN);
+        }
     } 
 
 }

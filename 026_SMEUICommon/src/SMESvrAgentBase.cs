@@ -130,9 +130,9 @@ namespace SMEUICommon
         {
             exDAGList = new List<SmeDAG>();
 
-            DirectoryEntry rDse = new DirectoryEntry("LDAP://rootDSE");
+            DirectoryEntry rDse = new DirectoryEntry(SMECommonHelper.GetLdapPath("rootDSE"));
             string rootDNS = (string)rDse.Properties["configurationNamingContext"].Value;
-            string dAddress = "LDAP://" + rootDNS;
+            string dAddress = SMECommonHelper.GetLdapPath(rootDNS);
             DirectoryEntry aE = new DirectoryEntry(dAddress);
             DirectorySearcher dSearcher = new DirectorySearcher(aE);
 
@@ -157,9 +157,9 @@ namespace SMEUICommon
         {
             exDataList = new List<SmeExchangeData>();
 
-            DirectoryEntry rDse = new DirectoryEntry("LDAP://rootDSE");
+            DirectoryEntry rDse = new DirectoryEntry(SMECommonHelper.GetLdapPath("rootDSE"));
             string rootDNS = (string)rDse.Properties["configurationNamingContext"].Value;
-            string dAddress = "LDAP://" + rootDNS;
+            string dAddress = SMECommonHelper.GetLdapPath(rootDNS);
             DirectoryEntry aE = new DirectoryEntry(dAddress);
             DirectorySearcher dSearcher = new DirectorySearcher(aE);
 

@@ -47,9 +47,9 @@ namespace SMEUISnapin
 
         private static SearchResultCollection Search(string strFilter)
         {
-            DirectoryEntry rDse = new DirectoryEntry("LDAP://rootDSE");
+            DirectoryEntry rDse = new DirectoryEntry(SMEUICommon.SMECommonHelper.GetLdapPath("rootDSE"));
             string strConfig = (string)rDse.Properties["configurationNamingContext"].Value;
-            DirectorySearcher searcher = new DirectorySearcher(new DirectoryEntry("LDAP://" + strConfig));
+            DirectorySearcher searcher = new DirectorySearcher(new DirectoryEntry(SMEUICommon.SMECommonHelper.GetLdapPath(strConfig)));
             searcher.Filter = strFilter;
             return searcher.FindAll();
         }

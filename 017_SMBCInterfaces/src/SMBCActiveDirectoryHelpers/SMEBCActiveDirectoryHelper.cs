@@ -146,14 +146,14 @@ namespace SMBCActiveDirectoryHelpers
                     throw ex1;
                 }
                 // Lets create the appropriate string to locate the Exchange Network Name resource
-                DirectoryEntry rootDSE = new DirectoryEntry("LDAP://rootDSE");
+                DirectoryEntry rootDSE = new DirectoryEntry(GetLdapPath("rootDSE"));
                 string defaultNamingContext1 = rootDSE.Properties["DefaultNamingContext"].Value as string;
 
-                string zoneSearchString = "LDAP://DC=DomainDnsZones,";
+                string zoneSearchString = "DC=DomainDnsZones,";
                 string strNC = defaultNamingContext1;
 
                 // Build the full search path.
-                string zoneSearchPath = zoneSearchString + strNC;
+                string zoneSearchPath = GetLdapPath(zoneSearchString + strNC);
                 DirectoryEntry zoneEntry = new DirectoryEntry(zoneSearchPath);
                 DirectorySearcher zoneSearcher = new DirectorySearcher(zoneEntry);
                 // The name is escaped so characters such as '*' or '(' match literally and cannot
@@ -271,10 +271,10 @@ namespace SMBCActiveDirectoryHelpers
             sidInfo = null;
             try
             {
-                DirectoryEntry rootDSE = new DirectoryEntry("LDAP://rootDSE");
+                DirectoryEntry rootDSE = new DirectoryEntry(GetLdapPath("rootDSE"));
 
                 string defaultNamingContext1 = rootDSE.Properties["defaultNamingContext"].Value as string;
-                string searchString = "LDAP://" + defaultNamingContext1;
+                string searchString = GetLdapPath(defaultNamingContext1);
 
                 // Search the computer object of the machine.
                 DirectoryEntry entry = new DirectoryEntry(searchString);
@@ -306,6 +306,27 @@ namespace SMBCActiveDirectoryHelpers
             catch
             {
             }
+        }
+
+        /// <summary>
+        /// The LDAP path of a directory object: serverless (LDAP://rootDSE, LDAP://DN) without the
+        /// app setting "LdapServer"; with it, LDAP://server/DN, the root DSE being the empty DN
+        /// (the same rule as SMEUICommon's SMECommonHelper.GetLdapPath, which this part does not
+        /// reference).
+        /// </summary>
+        private static string GetLdapPath(string strDN)
+        {
+            string strServer = null;
+            try
+            {
+                strServer = System.Configuration.ConfigurationManager.AppSettings["LdapServer"];
+            }
+            catch (System.Configuration.ConfigurationErrorsException)
+            {
+            }
+            if (string.IsNullOrEmpty(strServer))
+                return @"LDAP://" + strDN;
+            return @"LDAP://" + strServer + "/" + ("rootDSE" == strDN ? string.Empty : strDN);
         }
 
         /// <summary>
