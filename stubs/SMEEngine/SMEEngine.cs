@@ -38,6 +38,8 @@ public class SMEEngineBackup
     /// <summary>Management group (Standard, Daily, Weekly, Monthly).</summary>
     public EnumRetentionType Retention;
     public string[] Databases;
+    /// <summary>The backup's SnapInfo file: &lt;SnapInfo folder&gt;\&lt;snapshot name&gt;\SnapInfo__&lt;time stamp&gt;.sme
+    /// (the clients read the backup's date from the file name).</summary>
     public string SnapInfoPath;
     /// <summary>Database verification: 0 not verified, 1 succeeded, 2 failed.</summary>
     public int Esefiled;
@@ -46,6 +48,18 @@ public class SMEEngineBackup
     public DateTime VerificationTime;
     public bool FRPBackup;
     public EnumBackupType BackupType;
+
+    /// <summary>The backup's own folder (named after the snapshot) that holds the SnapInfo file.</summary>
+    [XmlIgnore]
+    public string SnapInfoFolder
+    {
+        get
+        {
+            if (SnapInfoPath == null || !SnapInfoPath.EndsWith(CElsatraSnapMgr.SIF_SNAPFILE_EXT, StringComparison.OrdinalIgnoreCase))
+                return SnapInfoPath;
+            return SnapInfoPath.Substring(0, Math.Max(SnapInfoPath.LastIndexOf('\\'), 0));
+        }
+    }
 }
 
 /// <summary>
@@ -183,6 +197,8 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
 
     public const string SIF_PREFIX_SNAPSHOT = "exchsnap__";
     public const string SIF_PREFIX_LOGSHOT = "eloginfo__";
+    public const string SIF_PREFIX_SNAPFILE = "SnapInfo__";
+    public const string SIF_SNAPFILE_EXT = ".sme";
 
     static readonly object s_instanceLock = new object();
     static CElsatraSnapMgr s_instance;
@@ -229,6 +245,12 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         _state = File.Exists(StateFilePath) ? SMEEngineData.LoadXml<SMEEngineState>(StateFilePath) : new SMEEngineState();
         if (_state.Settings == null)
             _state.Settings = new SMEEngineSettings();
+        // Backups kept before the SnapInfo path named the SnapInfo file get the file name added.
+        foreach (SMEEngineBackup backup in _state.Backups)
+        {
+            if (backup.SnapInfoPath != null && !backup.SnapInfoPath.EndsWith(SIF_SNAPFILE_EXT, StringComparison.OrdinalIgnoreCase))
+                backup.SnapInfoPath = backup.SnapInfoPath + "\\" + SIF_PREFIX_SNAPFILE + backup.TimeStamp + SIF_SNAPFILE_EXT;
+        }
         if (String.IsNullOrEmpty(_state.Settings.ReportFolder))
             _state.Settings.ReportFolder = Path.Combine(SMEEngineData.StateDirectory, "Report");
     }
@@ -331,6 +353,18 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         return null;
     }
 
+    /// <summary>
+    /// The disk (root, "E:\\") of a path as Path.GetPathRoot gives it on Windows; off Windows,
+    /// where GetPathRoot finds no root in "E:\\...", the drive letter is read off the path.
+    /// </summary>
+    public static string GetDiskOfPath(string path)
+    {
+        string root = Path.GetPathRoot(path);
+        if (String.IsNullOrEmpty(root) && path != null && path.Length >= 2 && path[1] == ':' && Char.IsLetter(path[0]))
+            root = path.Substring(0, 2) + "\\";
+        return root;
+    }
+
     public string GetSnapInfoPath(SmeStorageGroupInfo sg)
     {
         if (!String.IsNullOrEmpty(sg.strSGSnapInfo))
@@ -359,17 +393,17 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
                     if (!String.IsNullOrEmpty(newSG.strNewLOG))
                     {
                         sg.strLOG = newSG.strNewLOG;
-                        sg.strLOGDisk = Path.GetPathRoot(newSG.strNewLOG);
+                        sg.strLOGDisk = GetDiskOfPath(newSG.strNewLOG);
                     }
                     if (!String.IsNullOrEmpty(newSG.strSGNewSysPath))
                     {
                         sg.strSGSysPath = newSG.strSGNewSysPath;
-                        sg.strSGSysDisk = Path.GetPathRoot(newSG.strSGNewSysPath);
+                        sg.strSGSysDisk = GetDiskOfPath(newSG.strSGNewSysPath);
                     }
                     if (!String.IsNullOrEmpty(newSG.strSGNewSnapInfo))
                     {
                         sg.strSGSnapInfo = newSG.strSGNewSnapInfo;
-                        sg.strSGSnapInfoDisk = Path.GetPathRoot(newSG.strSGNewSnapInfo);
+                        sg.strSGSnapInfoDisk = GetDiskOfPath(newSG.strSGNewSnapInfo);
                     }
                     if (newSG.rgDatabase == null || sg.rgDatabase == null)
                         continue;
@@ -382,12 +416,12 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
                             if (!String.IsNullOrEmpty(newDb.strNewEDB))
                             {
                                 db.strEDB = newDb.strNewEDB;
-                                db.strEDBDisk = Path.GetPathRoot(newDb.strNewEDB);
+                                db.strEDBDisk = GetDiskOfPath(newDb.strNewEDB);
                             }
                             if (!String.IsNullOrEmpty(newDb.strNewSTM))
                             {
                                 db.strSTM = newDb.strNewSTM;
-                                db.strSTMDisk = Path.GetPathRoot(newDb.strNewSTM);
+                                db.strSTMDisk = GetDiskOfPath(newDb.strNewSTM);
                             }
                         }
                     }
@@ -396,7 +430,7 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             if (!String.IsNullOrEmpty(exInfo.strSnapInfoFolder))
             {
                 _data.Exchange.strSnapInfoFolder = exInfo.strSnapInfoFolder;
-                _data.Exchange.strSnapInfoDisk = Path.GetPathRoot(exInfo.strSnapInfoFolder);
+                _data.Exchange.strSnapInfoDisk = GetDiskOfPath(exInfo.strSnapInfoFolder);
             }
             if (!String.IsNullOrEmpty(exInfo.strNewMtaDbDir))
                 _data.Exchange.strMtaDbDir = exInfo.strNewMtaDbDir;
@@ -512,7 +546,7 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
                 }
             }
             backup.Databases = dbs.ToArray();
-            backup.SnapInfoPath = GetSnapInfoPath(sg) + "\\" + snapshotName;
+            backup.SnapInfoPath = GetSnapInfoPath(sg) + "\\" + snapshotName + "\\" + SIF_PREFIX_SNAPFILE + timeStamp + SIF_SNAPFILE_EXT;
             lock (_lock)
             {
                 _state.Backups.Add(backup);
@@ -521,7 +555,7 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             sgResult.hr = S_OK;
             sgResult.nResultType = (int)EnumResultType.RESULT_OK;
             sgResult.strSnapInfoPath = backup.SnapInfoPath;
-            sgResult.strSnapInfoName = "SnapInfo__" + timeStamp + ".sme";
+            sgResult.strSnapInfoName = SIF_PREFIX_SNAPFILE + timeStamp + SIF_SNAPFILE_EXT;
             Fire("Backup of storage group [" + sg.strSGName + "] completed: snapshot " + snapshotName + ".");
 
             if (bkInfo.bDelExcess || bkInfo.bDel)
@@ -668,7 +702,8 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
                 {
                     b.Retention = newRetention;
                     b.SnapshotName = newName;
-                    b.SnapInfoPath = b.SnapInfoPath.Substring(0, b.SnapInfoPath.Length - oldName.Length) + newName;
+                    string folder = b.SnapInfoFolder;
+                    b.SnapInfoPath = folder.Substring(0, folder.Length - oldName.Length) + newName + b.SnapInfoPath.Substring(folder.Length);
                 }
             }
             Save();

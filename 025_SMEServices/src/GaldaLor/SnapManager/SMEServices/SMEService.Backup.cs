@@ -256,7 +256,7 @@ public partial class SMEService
 				}
 				sgInfo.rgDatabase = dbs.ToArray();
 				sgInfo.cDatabase = dbs.Count;
-				sgInfo.strSGSnapInfo = backup.SnapInfoPath;
+				sgInfo.strSGSnapInfo = backup.SnapInfoFolder;
 			}
 		}
 		catch (Exception ex)
@@ -304,7 +304,7 @@ public partial class SMEService
 			bkDataInfo.pstrAllLogSIFDisk = null != sg ? new string[] { sg.strLOGDisk } : new string[0];
 			bkDataInfo.nLogSIFDiskCount = bkDataInfo.pstrAllLogSIFDisk.Length;
 			bkDataInfo.strLogSIFSnapShot = CElsatraSnapMgr.SIF_PREFIX_LOGSHOT + backup.SnapshotName.Substring(CElsatraSnapMgr.SIF_PREFIX_SNAPSHOT.Length);
-			bkDataInfo.strSIFDir = backup.SnapInfoPath;
+			bkDataInfo.strSIFDir = backup.SnapInfoFolder;
 			List<SmeCoBackupInfo> coBackups = new List<SmeCoBackupInfo>();
 			foreach (SMEEngineBackup other in smeSrvr.GetBackups(null))
 			{
@@ -315,7 +315,7 @@ public partial class SMEService
 					co.strSG = other.StorageGroup;
 					co.strVDisks = string.Join(",", BackupDisks(exInfo, other.StorageGroup).ToArray());
 					co.strSIFPath = other.SnapInfoPath;
-					co.strSIFDir = other.SnapInfoPath;
+					co.strSIFDir = other.SnapInfoFolder;
 					SmeStorageGroupInfo coSG = FindStorageGroup(exInfo, other.StorageGroup);
 					co.strLogDisk = null != coSG ? coSG.strLOGDisk : null;
 					co.bSIFExist = true;
@@ -446,8 +446,8 @@ public partial class SMEService
 	}
 
 	/// <summary>
-	/// The backup a SnapInfo path names (the backup's own folder, a file in it, or the storage
-	/// group's SnapInfo folder together with the snapshot name).
+	/// The backup a SnapInfo path names (the backup's own folder, its SnapInfo file or another file
+	/// in that folder, or the storage group's SnapInfo folder together with the snapshot name).
 	/// </summary>
 	private SMEEngineBackup FindBackupByInfoPath(string strInfoFilePath, string strSnapshot, string strSG)
 	{
@@ -455,7 +455,8 @@ public partial class SMEService
 		string path = null == strInfoFilePath ? string.Empty : strInfoFilePath.TrimEnd('\\');
 		foreach (SMEEngineBackup backup in backups)
 		{
-			if (path.Length > 0 && path.StartsWith(backup.SnapInfoPath, StringComparison.OrdinalIgnoreCase))
+			string folder = backup.SnapInfoFolder;
+			if (path.Length > 0 && (string.Equals(path, folder, StringComparison.OrdinalIgnoreCase) || path.StartsWith(folder + "\\", StringComparison.OrdinalIgnoreCase)))
 			{
 				return backup;
 			}
@@ -470,7 +471,7 @@ public partial class SMEService
 			{
 				return backup;
 			}
-			string sgFolder = backup.SnapInfoPath.Substring(0, backup.SnapInfoPath.Length - backup.SnapshotName.Length).TrimEnd('\\');
+			string sgFolder = backup.SnapInfoFolder.Substring(0, backup.SnapInfoFolder.Length - backup.SnapshotName.Length).TrimEnd('\\');
 			if (path.Length == 0 || string.Equals(sgFolder, path, StringComparison.OrdinalIgnoreCase))
 			{
 				return backup;

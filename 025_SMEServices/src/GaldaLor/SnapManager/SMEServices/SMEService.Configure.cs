@@ -13,8 +13,9 @@ namespace GaldaLor.SnapManager.SMEServices
 /// </summary>
 public partial class SMEService
 {
-	/// <summary>The server's version as GetSmeServerVersion reports it.</summary>
-	public const int SmeServerVersion = 0x00060000;
+	/// <summary>The server's version as GetSmeServerVersion reports it: the clients (SMEAgent in the
+	/// snap-ins) compare it with SMEKeyStrings.SME_VERSION_CURRENT (6) and refuse any other value.</summary>
+	public const int SmeServerVersion = 6;
 
 	/// <summary>
 	/// The key stored by SetServerSideLicense; no key is taken as valid here.

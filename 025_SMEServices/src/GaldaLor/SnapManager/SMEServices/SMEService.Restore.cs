@@ -71,8 +71,8 @@ public partial class SMEService
 		string strfunction = FunctionName("CheckRestoreFreeSpace");
 		TraceStart(strfunction);
 		SmeLunList lunList = smeSrvr.GetLunList();
-		string tempDisk = string.IsNullOrEmpty(strTemp) ? null : System.IO.Path.GetPathRoot(strTemp);
-		string logDisk = string.IsNullOrEmpty(strLogPath) ? null : System.IO.Path.GetPathRoot(strLogPath);
+		string tempDisk = string.IsNullOrEmpty(strTemp) ? null : CElsatraSnapMgr.GetDiskOfPath(strTemp);
+		string logDisk = string.IsNullOrEmpty(strLogPath) ? null : CElsatraSnapMgr.GetDiskOfPath(strLogPath);
 		lTempFree = DiskSize(lunList, tempDisk);
 		ulLogFree = DiskSize(lunList, logDisk);
 		bSameLog = null != tempDisk && string.Equals(tempDisk, logDisk, StringComparison.OrdinalIgnoreCase);
@@ -181,7 +181,7 @@ public partial class SMEService
 		snap.nRetentLevel = backup.Retention;
 		snap.strSnapShotName = backup.SnapshotName;
 		snap.strSnapInfoPath = backup.SnapInfoPath;
-		snap.strEDBHeaderPath = backup.SnapInfoPath + "\\EDBHeader";
+		snap.strEDBHeaderPath = backup.SnapInfoFolder + "\\EDBHeader";
 		snap.strBackupTimeStamp = backup.TimeStamp;
 		snap.strBackupServer = backup.Server;
 		snap.nSelRemoteBackup = -1;
@@ -283,7 +283,7 @@ public partial class SMEService
 				}
 				SmeLogRecoveryPointInfo point = new SmeLogRecoveryPointInfo();
 				point.strBackupTime = backup.TimeStamp;
-				point.strLogFile = backup.SnapInfoPath + "\\Logs";
+				point.strLogFile = backup.SnapInfoFolder + "\\Logs";
 				point.strCreateTime = backup.BackupTime.ToString("s");
 				point.strModifiedTime = point.strCreateTime;
 				points.Add(point);
