@@ -37,6 +37,15 @@ namespace SME.Tests
         }
 
         [Fact]
+        public void ClientAgentConnectsAtTheRegistrysPort()
+        {
+            SMEUICommon.SMESvrAgentBase agent = new SMEUICommon.SMESvrAgentBase(Server);
+            Assert.Equal(0u, agent.ConnecttoServer(Server));
+            Assert.Equal(SMEService.ReadPortValueFromRegistry(), agent.ServiceProvider.servicePort);
+            Assert.Equal(2u, ExchangeInfo(agent.ServiceProvider).cSG);
+        }
+
+        [Fact]
         public void StorageGroupsComeFromTheEngine()
         {
             SmeExchangeInfo ex = ExchangeInfo(SMEServiceFactory.GetServiceProvider(Server));
