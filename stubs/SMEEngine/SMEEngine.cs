@@ -718,6 +718,26 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
     /// Verifies the newest nCount not yet verified backups of a storage group (nCount 0: the newest
     /// one) through the verification engine and records the result on each backup.
     /// </summary>
+    /// <summary>
+    /// Marks a backup verified (or failed) by a verification's result; returns a copy of it, or null
+    /// when the backup is gone.
+    /// </summary>
+    public SMEEngineBackup RecordVerification(string strSG, string strSnapshot, uint hr, bool bVerifyLog)
+    {
+        lock (_lock)
+        {
+            SMEEngineBackup kept = FindBackup(strSG, strSnapshot);
+            if (kept == null)
+                return null;
+            kept.Esefiled = (hr == S_OK) ? 1 : 2;
+            if (bVerifyLog)
+                kept.LogEse = (hr == S_OK) ? 1 : 2;
+            kept.VerificationTime = DateTime.Now;
+            Save();
+            return SMEEngineData.Copy(kept);
+        }
+    }
+
     public List<SMEEngineBackup> Verify(string strSG, string strSnapshot, uint nCount, EnumRetentionType retention, bool bVerifyLog)
     {
         _cancelRequested = false;
@@ -756,19 +776,9 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             Fire("Verifying backup [" + backup.SnapshotName + "] of storage group [" + backup.StorageGroup + "].");
             SMEVerificationRecord record;
             uint hr = SMEVerificationEngine.GetInstance().VerifyStorageGroup(backup.Server, backup.StorageGroup, backup.SnapshotName, 0, null, out record);
-            lock (_lock)
-            {
-                SMEEngineBackup kept = FindBackup(backup.StorageGroup, backup.SnapshotName);
-                if (kept != null)
-                {
-                    kept.Esefiled = (hr == S_OK) ? 1 : 2;
-                    if (bVerifyLog)
-                        kept.LogEse = (hr == S_OK) ? 1 : 2;
-                    kept.VerificationTime = DateTime.Now;
-                    Save();
-                    done.Add(SMEEngineData.Copy(kept));
-                }
-            }
+            SMEEngineBackup kept = RecordVerification(backup.StorageGroup, backup.SnapshotName, hr, bVerifyLog);
+            if (kept != null)
+                done.Add(kept);
             if (backup.Databases != null)
             {
                 foreach (string db in backup.Databases)

@@ -137,6 +137,10 @@ namespace SME
                 {
                     break;
                 }
+                if (record != null)
+                {
+                    CElsatraSnapMgr.GetInstance().RecordVerification(storageGroup, record.SnapshotName, hr, deferVerifyIn.bVerifyLog);
+                }
                 sgInfo = new SmeEseFileStorageGroupInfo();
                 sgInfo.strExchServer = JobData.ProductionServer;
                 sgInfo.strStorageGroup = storageGroup;

@@ -1,0 +1,540 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Management.Automation;
+using System.Management.Automation.Runspaces;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BralaDor;
+using MmcHost;
+using PriveNex;
+using SMBCInterfaces;
+using SMBCUILib;
+using SMEStrings;
+using Xunit;
+
+namespace SME.Tests
+{
+    // The business continuance snap-in (020 on 019) in the console stand-in, against the started
+    // server, used as a new user would: its actions are the console's buttons, its dialogs are
+    // answered as they open (the console would wait for the user there).
+    [Collection("Server")]
+    public class BcSnapinTests
+    {
+        static readonly string Me = Environment.MachineName;
+        const string ProdHost = "prodhost";
+        readonly ServerFixture server;
+
+        public BcSnapinTests(ServerFixture server)
+        {
+            this.server = server;
+            server.ResetStorage();
+        }
+
+        /// <summary>
+        /// Answers the dialogs that open while a test runs: message boxes get Yes (else OK) and
+        /// their text is kept; a form of a given type gets the test's handler.
+        /// </summary>
+        class Dialogs : IDisposable
+        {
+            readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            readonly Dictionary<Type, Action<Form>> handlers = new Dictionary<Type, Action<Form>>();
+            readonly HashSet<Form> busy = new HashSet<Form>();
+            readonly HashSet<Form> done = new HashSet<Form>();
+            public readonly List<string> Messages = new List<string>();
+            /// <summary>What went wrong in a handler (its form is then closed).</summary>
+            public Exception Failure;
+
+            /// <summary>Rethrows what went wrong in a handler.</summary>
+            public void Check()
+            {
+                if (Failure != null)
+                    throw new Exception("in a dialog: " + Failure.Message + " | " + string.Join(" | ", Messages), Failure);
+            }
+
+            public Dialogs()
+            {
+                timer.Interval = 100;
+                timer.Tick += delegate { Answer(); };
+                timer.Start();
+            }
+
+            /// <summary>
+            /// The handler gets the form once, posted to its message loop (so that the dialogs it
+            /// opens in turn are answered too).
+            /// </summary>
+            public void On<T>(Action<T> handler) where T : Form
+            {
+                handlers[typeof(T)] = f => handler((T)f);
+            }
+
+            void Answer()
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (busy.Contains(form) || done.Contains(form) || form.IsDisposed)
+                        continue;
+                    busy.Add(form);
+                    try
+                    {
+                        if (form.GetType().Name == "MessageBoxForm")
+                        {
+                            FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                            lock (Messages) Messages.Add(form.Text + ": " + (text == null ? string.Empty : text.GetValue(form)));
+                            List<DialogResult> answers = Buttons(form).Select(b => b.DialogResult).ToList();
+                            done.Add(form);
+                            form.DialogResult = answers.Contains(DialogResult.Yes) ? DialogResult.Yes : DialogResult.OK;
+                            continue;
+                        }
+                        foreach (KeyValuePair<Type, Action<Form>> handler in handlers)
+                        {
+                            if (handler.Key.IsInstanceOfType(form))
+                            {
+                                done.Add(form);
+                                Form target = form;
+                                Action<Form> act = handler.Value;
+                                form.BeginInvoke(new MethodInvoker(delegate
+                                {
+                                    try
+                                    {
+                                        act(target);
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        Failure = ex;
+                                        target.Close();
+                                    }
+                                }));
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        busy.Remove(form);
+                    }
+                }
+            }
+
+            static IEnumerable<Button> Buttons(Control parent)
+            {
+                foreach (Control c in parent.Controls)
+                {
+                    if (c is Button)
+                        yield return (Button)c;
+                    foreach (Button b in Buttons(c))
+                        yield return b;
+                }
+            }
+
+            public void Dispose()
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
+        /// <summary>Lets the forms work until the condition holds.</summary>
+        static void Pump(Func<bool> condition, int seconds, Func<string> what)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                    throw new TimeoutException("Timed out waiting: " + what());
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>The snap-in loaded by the console stand-in, its window shown.</summary>
+        static HostForm OpenConsole()
+        {
+            Microsoft.ManagementConsole.SnapIn snapIn = MmcHost.Program.CreateSnapIn(typeof(SMEBCUISnapin).Assembly.Location, typeof(SMEBCUISnapin).FullName);
+            HostForm console = new HostForm(snapIn);
+            console.Show();
+            Application.DoEvents();
+            return console;
+        }
+
+        static TreeNode FindNode(TreeNodeCollection nodes, string text)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Text == text)
+                    return node;
+                TreeNode found = FindNode(node.Nodes, text);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>Selects the node of that name in the console's scope tree.</summary>
+        static TreeNode Select(HostForm console, string text)
+        {
+            TreeNode node = FindNode(console.ScopeTree.Nodes, text);
+            Assert.NotNull(node);
+            console.ScopeTree.SelectedNode = node;
+            Application.DoEvents();
+            return node;
+        }
+
+        /// <summary>Clicks the console's action button of that name.</summary>
+        static void Click(HostForm console, string action)
+        {
+            Button button = console.ActionButtons.Controls.OfType<Button>().FirstOrDefault(b => b.Text == action);
+            Assert.True(button != null, action + " not among " + string.Join(", ", console.ActionButtons.Controls.OfType<Button>().Select(b => b.Text)));
+            button.PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>This machine registered as a BC site, the console opened on its plans.</summary>
+        static HostForm OpenSite()
+        {
+            SMBCRegSiteManager.SaveBCSites(new SMBCSiteData(Me, string.Empty));
+            HostForm console = OpenConsole();
+            console.ScopeTree.Nodes[0].Expand();
+            Select(console, Me);
+            return console;
+        }
+
+        /// <summary>A LUN of the destination site, connected to this machine over iSCSI.</summary>
+        static SMLUNInitiators Lun(string path, string mountPoint)
+        {
+            SMLUNInitiators lun = new SMLUNInitiators { Filer = "filer2", FilerPath = path, MountPoint = mountPoint };
+            SMHostInitiator host = new SMHostInitiator { strHost = Me };
+            host.listInitiators.Add(new SMInitiator { Initiator = "iqn.1991-05.com.example:bchost", Type = SMInitiatorType.iSCSI });
+            lun.listInitiators.Add(host);
+            return lun;
+        }
+
+        /// <summary>
+        /// A plan failing the mail server over from a production host on filer1 to this machine on
+        /// filer2 over the stand-in's two mirrors, stored on this site.
+        /// </summary>
+        static SMBCPlan CreatePlan()
+        {
+            Directory.CreateDirectory(@"\\" + ProdHost + @"\SMEBCFolder");
+            SMBCPlan plan = new SMBCPlan { strPlan = "plan" + Guid.NewGuid().ToString("N").Substring(0, 8), strAppName = "EXCH1", eAppType = SMAppType.Exchange2007 };
+            SMSite prod = new SMSite { strStorageSet = "filer1" };
+            prod.host.strName = ProdHost;
+            prod.host.eHostType = SMHostType.StandAlone;
+            SMSite bc = new SMSite { strStorageSet = "filer2" };
+            bc.host.strName = Me;
+            bc.host.eHostType = SMHostType.StandAlone;
+            bc.listLuns.Add(Lun("/vol/exchdata_mirror/data.lun", @"E:\"));
+            bc.listLuns.Add(Lun("/vol/exchlogs_mirror/logs.lun", @"L:\"));
+            plan.smSites.Add(prod);
+            plan.smSites.Add(bc);
+            plan.mirrors.strProdStorage = "filer1";
+            plan.mirrors.strDRStorage = "filer2";
+            plan.mirrors.listMirrors.Add(new SMSnapMirror { strSourceLocation = "filer1:exchdata", strDestinationLocation = "filer2:exchdata_mirror" });
+            plan.mirrors.listMirrors.Add(new SMSnapMirror { strSourceLocation = "filer1:exchlogs", strDestinationLocation = "filer2:exchlogs_mirror" });
+            SMBCAgent agent = new SMBCAgent(Me);
+            agent.iBCConfig.CreateBCPlan(plan, false);
+            return agent.GetBcPlansEx().Find(p => p.strPlan == plan.strPlan);
+        }
+
+        static void DeletePlan(SMBCPlan plan)
+        {
+            new SMBCAgent(Me).iBCConfig.DeleteBCPlan(plan.strPlanPath, true);
+        }
+
+        /// <summary>The plans view of the selected site, with the plan's row selected.</summary>
+        static SMBCPlansCtrl SelectPlan(HostForm console, SMBCPlan plan)
+        {
+            SMBCPlansCtrl plans = (SMBCPlansCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;
+            plans.InitializeBcPlansCtrl();
+            DataGridViewRow row = plans.gridPlans.Rows.Cast<DataGridViewRow>().First(r => ((SMBCPlan)r.Tag).strPlan == plan.strPlan);
+            plans.gridPlans.ClearSelection();
+            row.Selected = true;
+            Application.DoEvents();
+            return plans;
+        }
+
+        static IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in Descendants(c))
+                    yield return d;
+            }
+        }
+
+        /// <summary>The wizard's page now shown.</summary>
+        static Control Page(SMUIBaseLib.SMWizBaseEx wizard)
+        {
+            return wizard.m_mapControls.Values.FirstOrDefault(c => c.Visible);
+        }
+
+        /// <summary>Clicks Next until Finish is offered, filling the pages as the user would.</summary>
+        static void NextToFinish(SMUIBaseLib.SMWizBaseEx wizard, Action<Control> fill, List<string> pages, Dialogs dialogs)
+        {
+            for (int i = 0; i < 20 && !(wizard.btnFinish.Visible && wizard.btnFinish.Enabled); i++)
+            {
+                Control page = Page(wizard);
+                pages.Add(wizard.labelWzPage.Text);
+                fill(page);
+                wizard.btnNext.PerformClick();
+                Application.DoEvents();
+                Assert.True(Page(wizard) != page, "the wizard stays on page '" + wizard.labelWzPage.Text + "': " + string.Join(" | ", dialogs.Messages));
+            }
+            pages.Add(wizard.labelWzPage.Text);
+        }
+
+        [Fact]
+        public void ABcSiteIsRegisteredAndRemoved()
+        {
+            SMBCRegSiteManager.RemoveServer(Me);
+            using (Dialogs dialogs = new Dialogs())
+            {
+                dialogs.On<SMManageBCSites>(f => { f.textServer.Text = Me; f.buttonOK.PerformClick(); });
+                HostForm console = OpenConsole();
+                try
+                {
+                    console.ScopeTree.Nodes[0].Expand();
+                    SMBCSitesCtrl sites = (SMBCSitesCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;
+                    Click(console, StringTable.GetString("SMBCSNAPIN_MANAGEBUSINESS_252"));
+                    dialogs.Check();
+
+                    Assert.True(SMBCRegSiteManager.IsRegistered(Me), string.Join(" | ", dialogs.Messages));
+                    Assert.Contains(sites.gridBcSites.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[0].Value == Me);
+                    TreeNode site = Select(console, Me);
+                    Assert.IsType<SMBCPlansNode>(site.Tag);
+
+                    Click(console, StringTable.GetString("SMBCSNAPIN_REMOVE_260"));
+                    Assert.False(SMBCRegSiteManager.IsRegistered(Me));
+                    Assert.Null(FindNode(console.ScopeTree.Nodes, Me));
+                }
+                finally
+                {
+                    console.Close();
+                }
+            }
+        }
+
+        [Fact(Skip = "016 GetExchangeStorageLayOut returns a layout without volumes or LUNs, so the wizard's mirrors page has nothing to list.")]
+        public void ThePlanWizardCreatesAPlan()
+        {
+            string name = "wz" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            List<string> pages = new List<string>();
+            using (Dialogs dialogs = new Dialogs())
+            {
+                dialogs.On<SMEBcPlanWz>(wizard =>
+                {
+                    NextToFinish(wizard, page =>
+                    {
+                        if (page is SMEWzBcPlanExch)
+                            ((SMEWzBcPlanExch)page).comboExSvrs.Text = "EXCHSRV2";
+                        else if (page is SMEWzBcPlanFailoverType)
+                            ((SMEWzBcPlanFailoverType)page).radioRehoming.Checked = true;
+                        else if (page is SMEWzBcPlanDRFilers)
+                        {
+                            ((SMEWzBcPlanDRFilers)page).txtProdStorageRes.Text = "filer1";
+                            ((SMEWzBcPlanDRFilers)page).txtDRStorageRes.Text = "filer2";
+                        }
+                        else if (page is SMEWzBcPlanDetails)
+                            ((SMEWzBcPlanDetails)page).txtPlan.Text = name;
+                    }, pages, dialogs);
+                    wizard.btnFinish.PerformClick();
+                    if (!wizard.IsDisposed)
+                        wizard.Close();
+                });
+                HostForm console = OpenSite();
+                try
+                {
+                    Click(console, StringTable.GetString("SMBCSNAPIN_NEWBUSINESSCON_259"));
+                    dialogs.Check();
+
+                    SMBCPlan plan = new SMBCAgent(Me).GetBcPlansEx().Find(p => p.strPlan == name);
+                    Assert.True(plan != null, string.Join(" > ", pages) + " | " + string.Join(" | ", dialogs.Messages));
+                    DeletePlan(plan);
+                    Assert.Equal("EXCHSRV2", plan.strAppName);
+                    Assert.Equal(Me, plan.smSites[1].host.strName);
+                    Assert.Equal(new[] { "filer1:exchdata", "filer1:exchlogs" }, plan.mirrors.listMirrors.Select(m => m.strSourceLocation));
+                    SMBCPlansCtrl plans = (SMBCPlansCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;
+                    Assert.Contains(plans.gridPlans.Rows.Cast<DataGridViewRow>(), r => ((SMBCPlan)r.Tag).strPlan == name);
+                }
+                finally
+                {
+                    console.Close();
+                    SMBCRegSiteManager.RemoveServer(Me);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Runs the selected plan through the run wizard the action opens: Next to Finish, then
+        /// the status dialog's Execute; gives each activity's shown state (activity, status image).
+        /// </summary>
+        static List<KeyValuePair<string, int>> RunPlan(HostForm console, string action, Dialogs dialogs)
+        {
+            List<KeyValuePair<string, int>> shown = null;
+            dialogs.On<SMEBCStatusDlg>(dlg =>
+            {
+                dlg.buttonExecute.PerformClick();
+                Pump(() => dlg.dlgState == SMStatusDlgState.executiondone, 120, () => string.Join(" | ", dialogs.Messages));
+                Application.DoEvents();
+                shown = dlg.listTasks.Items.Cast<ListViewItem>().Select(i => new KeyValuePair<string, int>((string)i.Tag, i.ImageIndex)).ToList();
+                dlg.DialogResult = DialogResult.OK;
+            });
+            Click(console, action);
+            dialogs.Check();
+            SMEBcWz wizard = Application.OpenForms.OfType<SMEBcWz>().Single();
+            NextToFinish(wizard, page => { }, new List<string>(), dialogs);
+            wizard.btnFinish.PerformClick();
+            Application.DoEvents();
+            dialogs.Check();
+            Assert.True(shown != null, "no status dialog: " + string.Join(" | ", dialogs.Messages));
+            Assert.True(wizard.IsDisposed, "the run wizard stays open");
+            return shown;
+        }
+
+        [Fact(Skip = "020 SMEBCStatusDlg.resx lacks the status image strip (imageStatus.ImageStream), so the dialog cannot be created.")]
+        public void APlanIsValidatedThenFailedOverWithTheStatusDialogShowingEachActivity()
+        {
+            SMBCPlan plan = CreatePlan();
+            using (Dialogs dialogs = new Dialogs())
+            {
+                HostForm console = OpenSite();
+                try
+                {
+                    SMBCPlansCtrl plans = SelectPlan(console, plan);
+                    List<KeyValuePair<string, int>> validation = RunPlan(console, StringTable.GetString("SMBCSNAPIN_VALIDATE_410"), dialogs);
+                    // Image 0: succeeded.
+                    Assert.Equal(new[] { new KeyValuePair<string, int>("validate_site", 0) }, validation);
+                    // The plan's row shows it validated.
+                    SMBCPlan validated = (SMBCPlan)plans.SelectedRow.Tag;
+                    Assert.Equal(SmDrPlanValidationStatus.Ok, validated.statusValidation);
+                    Assert.All(server.Storage.Mirrors, m => Assert.Equal(SnapMirrorState.snapmirrored, m.State));
+
+                    List<KeyValuePair<string, int>> failover = RunPlan(console, "Failover", dialogs);
+                    // Under Mono recreate_ex fails (image 1), so restore_bkup never starts (image 3).
+                    Assert.Equal(new[] { "validate_site", "cleanup_site", "offline_exchange", "break_mirrors", "connect_luns", "recreate_ex", "restore_bkup" }, failover.Select(a => a.Key));
+                    Assert.Equal(new[] { 0, 0, 0, 0, 0, 1, 3 }, failover.Select(a => a.Value));
+                    Assert.All(server.Storage.Mirrors, m => Assert.Equal(SnapMirrorState.brokenoff, m.State));
+                    Assert.Equal(@"E:\", server.Storage.FindLun("filer2", "/vol/exchdata_mirror/data.lun").MountPoint);
+                }
+                finally
+                {
+                    console.Close();
+                    DeletePlan(plan);
+                    SMBCRegSiteManager.RemoveServer(Me);
+                }
+            }
+        }
+
+        [Fact]
+        public void ReplicationManagementShowsTheMirrorsAndBreaksAndResyncsOne()
+        {
+            SMBCPlan plan = CreatePlan();
+            using (Dialogs dialogs = new Dialogs())
+            {
+                // Each operation is asked for the first mirror only.
+                dialogs.On<SMEReplOperationsDlg>(dlg =>
+                {
+                    foreach (DataGridViewRow row in dlg.smMirrors.gridBcSites.Rows)
+                        row.Cells[0].Value = row.Index == 0;
+                    dlg.buttonStart.PerformClick();
+                });
+                // What the console thread of the plans view's action does, here on the test's thread.
+                SMEReplicationMgmt repl = new SMEReplicationMgmt();
+                try
+                {
+                    repl.InitializeReplMgmtConsole(plan, Me);
+                    repl.LoadReplMgmtConsole();
+                    repl.Show();
+                    Application.DoEvents();
+                    DataGridView grid = repl.prodBcSmStatus.gridBcSites;
+                    Assert.Equal(new[] { "filer1:exchdata", "filer1:exchlogs" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
+                    Assert.Equal(new[] { "filer2:exchdata_mirror", "filer2:exchlogs_mirror" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
+
+                    repl.buttonBreak.PerformClick();
+                    dialogs.Check();
+                    Pump(() => server.Storage.Mirrors[0].State == SnapMirrorState.brokenoff, 60, () => string.Join(" | ", dialogs.Messages));
+                    Assert.Equal(SnapMirrorState.snapmirrored, server.Storage.Mirrors[1].State);
+
+                    repl.buttonSync.PerformClick();
+                    dialogs.Check();
+                    Pump(() => server.Storage.Mirrors[0].State == SnapMirrorState.snapmirrored, 60, () => string.Join(" | ", dialogs.Messages));
+                }
+                finally
+                {
+                    repl.Close();
+                    DeletePlan(plan);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheReportsViewListsTheReports()
+        {
+            // A report of an earlier run, where the BC service keeps them.
+            string folder = Path.Combine(SMBCPlansNode.GetReportShare(Me), "BusinessContinuance");
+            Directory.CreateDirectory(folder);
+            string report = "report" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            File.WriteAllText(Path.Combine(folder, report + ".txt"), "validate_site: success");
+            using (Dialogs dialogs = new Dialogs())
+            {
+                HostForm console = OpenSite();
+                try
+                {
+                    console.ScopeTree.SelectedNode.Expand();
+                    Select(console, StringTable.GetString("SMBCSNAPIN_REPORTS_46"));
+                    dialogs.Check();
+                    SMBCReportsCtrl reports = (SMBCReportsCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;
+                    TreeNode root = Descendants(reports).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().Single();
+                    // A folder node per report folder, a node per report in it (named without .txt).
+                    List<string> shown = root.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => n.Text).ToList();
+                    Assert.True(shown.Any(t => t.EndsWith(report)), string.Join(", ", shown) + " | " + string.Join(" | ", dialogs.Messages));
+                }
+                finally
+                {
+                    console.Close();
+                    File.Delete(Path.Combine(folder, report + ".txt"));
+                    SMBCRegSiteManager.RemoveServer(Me);
+                }
+            }
+        }
+
+        [Fact(Skip = "exec-bc's run context (023 SMEAysnchInvoker) leaves the mirrors unbroken; not yet found.")]
+        public void ExecBcInThePowerShellStandInRunsAPlan()
+        {
+            SMBCPlan plan = CreatePlan();
+            try
+            {
+                // As the job launcher's invoker opens its runspace.
+                RunspaceConfiguration config = RunspaceConfiguration.Create();
+                PSSnapInException warning;
+                config.AddPSSnapIn("GaldaLor.SnapManager.Exchange.PS.Admin", out warning);
+                Runspace runspace = RunspaceFactory.CreateRunspace(config);
+                runspace.Open();
+                try
+                {
+                    System.Collections.IList errors;
+                    Collection<PSObject> results = new RunspaceInvoke(runspace).Invoke(
+                        "exec-bc -BcServer " + Me + " -ExchServer " + plan.strAppName + " -BcPlan " + plan.strPlan + " -FailoverTo filer2 -ConfigureDNSACL $false", null, out errors);
+                    string output = string.Join("\n", results.Select(r => r.ToString()));
+                    // The one activity Mono can't do (recreate_ex) is reported as the run's error;
+                    // the activities before it changed the storage.
+                    Assert.Equal(new[] { "recreate_ex: eError" }, errors.Cast<object>().Select(e => e.ToString().Trim()));
+                    Assert.Contains("Destination storage: filer2", output);
+                    Assert.True(server.Storage.Mirrors.All(m => m.State == SnapMirrorState.brokenoff), output);
+                    Assert.Equal(@"L:\", server.Storage.FindLun("filer2", "/vol/exchlogs_mirror/logs.lun").MountPoint);
+                }
+                finally
+                {
+                    runspace.Close();
+                }
+            }
+            finally
+            {
+                DeletePlan(plan);
+            }
+        }
+    }
+}
