@@ -214,6 +214,11 @@ namespace SMBCExchangeLib
                     resValidation.eStatus = bErrors ? SMBCOperationStatus.eError : (bWarnings ? SMBCOperationStatus.eWarning : SMBCOperationStatus.eSuccess);
                     resValidation.strMessage = "The Task: [" + strTask + "] completed" + (bErrors ? " with errors." : (bWarnings ? " with warnings." : " successfully."));
                     resValidation.timeValidation = DateTime.Now;
+                    // The plan keeps the outcome of its last validation (the plans view shows it;
+                    // a failover of a plan not validated Ok asks first).
+                    plan.statusValidation = bErrors ? SmDrPlanValidationStatus.Error : (bWarnings ? SmDrPlanValidationStatus.Warning : SmDrPlanValidationStatus.Ok);
+                    plan.validationTime = resValidation.timeValidation;
+                    SMBCPlanManager.CreateBCPlan(plan, true);
                     this.status = resValidation.eStatus;
                 }
                 catch (Exception ex)

@@ -359,10 +359,10 @@ namespace SMBCCommonLib
         }
 
         /// <summary>
-        /// A non-empty lstActivities acts as an exclusion list: each defined activity whose name
-        /// matches an entry case-insensitively is skipped. With a null or empty list, every defined
-        /// activity is created, in definition order. For example, with definitions [A, B, C] and
-        /// lstActivities ["b"], the workflow gets A and C.
+        /// A non-empty lstActivities names the activities to create: only the defined activities
+        /// whose name matches an entry case-insensitively are created. With a null or empty list,
+        /// every defined activity is created, in definition order. For example, with definitions
+        /// [A, B, C] and lstActivities ["b"], the workflow gets B.
         /// </summary>
         public void CreateInstance(List<string> lstActivities, out SMWorkflow smWorkflow)
         {

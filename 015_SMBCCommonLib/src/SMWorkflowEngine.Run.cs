@@ -181,9 +181,11 @@ namespace SMBCCommonLib
                         tracker.ActivityCompletionEvent(act.strActivityName, act.eState, output, out bAbort);
                     }
                 }
-                if ((bFailed && (act.bAbortOnError || iAct.AbortOnError)) || bAbort)
+                // What the client answers to a completion does not stop the run (the activities
+                // read it as bSuccess; the console answers true from break_mirrors on); Cancel does.
+                if (bFailed && (act.bAbortOnError || iAct.AbortOnError))
                 {
-                    m_State = bFailed ? SMBCOperationStatus.eExecutionError : SMBCOperationStatus.eCancelled;
+                    m_State = SMBCOperationStatus.eExecutionError;
                     return;
                 }
             }
@@ -193,7 +195,7 @@ namespace SMBCCommonLib
 
     /// <summary>
     /// Passes every event on to the registered sink and remembers which activities have had their
-    /// completion delivered, and whether the sink asked for an abort.
+    /// completion delivered.
     /// </summary>
     class SMCompletionTracker : ISMWFEngineEvents
     {

@@ -50,19 +50,95 @@ namespace SMBCService
         }
 
         /// <summary>
-        /// The storage layout of the Exchange server as far as this service knows it: the server
-        /// name; the LUN list is not discovered here, so VBSR and the BC rules have nothing to fail.
+        /// The storage layout of the Exchange server, as the SME server on it reports it: its
+        /// disks that hold databases, logs or SnapInfo (SME's "storage system:/vol/volume/lun"
+        /// filer paths give each disk's storage system) and the storage system volumes that
+        /// hold them. The VBSR and BC rule results have no data members to send, so they keep
+        /// their defaults.
         /// </summary>
         public virtual void GetExchangeStorageLayOut(string strServer, bool bCheckVBSR, bool bCheckBCRules,
             out SMExchangeStorageLayOut infoExchangeLayOut, out SMVBSRFeasibilityResults resVbsr, out SMBCRuleChekResults resBCRulesValidation)
         {
             using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::GetExchangeStorageLayOut"))
             {
-                infoExchangeLayOut = new SMExchangeStorageLayOut();
-                infoExchangeLayOut.listLUNs.strHost = string.IsNullOrEmpty(strServer) ? Environment.MachineName : strServer;
-                resVbsr = new SMVBSRFeasibilityResults();
-                resBCRulesValidation = new SMBCRuleChekResults();
+                try
+                {
+                    string strEx = string.IsNullOrEmpty(strServer) ? Environment.MachineName : strServer;
+                    GaldaLor.SnapManager.SMEServices.SmeExchangeInfo exInfo;
+                    GaldaLor.SnapManager.SMEServices.SmeLunList lunList;
+                    string strError;
+                    using (GaldaLor.SnapManager.SMEServices.SMEServiceProvider provider = new GaldaLor.SnapManager.SMEServices.SMEServiceProvider(strEx, true))
+                    {
+                        if (provider.exchangeAdmin.GetExchangeInfo(strEx, out exInfo, false, out lunList, false, out strError) != 0)
+                            throw new SMException(strError);
+                    }
+                    infoExchangeLayOut = new SMExchangeStorageLayOut();
+                    infoExchangeLayOut.infoExchange = exInfo;
+                    infoExchangeLayOut.listLUNs = lunList;
+                    infoExchangeLayOut.exData.strSvr = exInfo.strServer;
+                    infoExchangeLayOut.exData.strHost = string.IsNullOrEmpty(lunList.strHost) ? exInfo.strServer : lunList.strHost;
+                    infoExchangeLayOut.exData.lSpecVersion = exInfo.ulExchangeVersionNum;
+                    infoExchangeLayOut.exData.bMSCS = exInfo.bMSCS;
+                    infoExchangeLayOut.exData.bCCR = exInfo.bCCR;
+                    resVbsr = new SMVBSRFeasibilityResults();
+                    resBCRulesValidation = new SMBCRuleChekResults();
+                    Dictionary<string, SMWAFLVolume> volumes = new Dictionary<string, SMWAFLVolume>(StringComparer.OrdinalIgnoreCase);
+                    for (int i = 0; lunList.rgVLDInfo != null && i < lunList.cwVLDs; i++)
+                    {
+                        SmLun lun = new SmLun();
+                        lun.lun = (GaldaLor.SnapManager.SMEServices.SmeLunInfo)lunList.rgVLDInfo[i].Clone();
+                        string[] filerPath = (lun.FilerPath ?? string.Empty).Split(new char[] { ':' }, 2);
+                        if (filerPath.Length == 2)
+                        {
+                            lun.Filer = filerPath[0];
+                            lun.FilerPath = filerPath[1];
+                        }
+                        string strVolume = lun.Filer + ":" + lun.Volume;
+                        lun.eExObjectType = DiskUse(exInfo, lun.MountPoint);
+                        if (lun.eExObjectType == 0)
+                            continue;
+                        infoExchangeLayOut.listExchangeBCLUNs.Add(lun);
+                        SMWAFLVolume wafl;
+                        if (!volumes.TryGetValue(strVolume, out wafl))
+                        {
+                            wafl = new SMWAFLVolume { strFiler = lun.Filer, strVolume = lun.Volume };
+                            volumes.Add(strVolume, wafl);
+                            infoExchangeLayOut.listWAFLVolumes.Add(wafl);
+                        }
+                        wafl.eExObjectType |= lun.eExObjectType;
+                        wafl.luns.Add(lun);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
             }
+        }
+
+        /// <summary>
+        /// What the Exchange server keeps on the disk (mount point): databases, logs and system
+        /// files, SnapInfo; 0 for none.
+        /// </summary>
+        static SMExObjectType DiskUse(GaldaLor.SnapManager.SMEServices.SmeExchangeInfo exInfo, string strDisk)
+        {
+            SMExObjectType eType = 0;
+            Func<string, bool> on = d => !string.IsNullOrEmpty(d) && string.Equals(d, strDisk, StringComparison.OrdinalIgnoreCase);
+            if (on(exInfo.strSnapInfoDisk))
+                eType |= SMExObjectType.snapinfo;
+            foreach (GaldaLor.SnapManager.SMEServices.SmeStorageGroupInfo sg in exInfo.rgSG ?? new GaldaLor.SnapManager.SMEServices.SmeStorageGroupInfo[0])
+            {
+                foreach (GaldaLor.SnapManager.SMEServices.SmeDatabaseInfo db in sg.rgDatabase ?? new GaldaLor.SnapManager.SMEServices.SmeDatabaseInfo[0])
+                {
+                    if (on(db.strEDBDisk) || on(db.strSTMDisk))
+                        eType |= SMExObjectType.db;
+                }
+                if (on(sg.strLOGDisk) || on(sg.strSGSysDisk))
+                    eType |= SMExObjectType.log;
+                if (on(sg.strSGSnapInfoDisk))
+                    eType |= SMExObjectType.snapinfo;
+            }
+            return eType;
         }
 
         /// <summary>

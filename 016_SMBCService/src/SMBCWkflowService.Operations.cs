@@ -36,19 +36,8 @@ namespace SMBCService
                         this.bcWflowDef = bValidate ? SMWkFlowMetadataStore.ValidationWorkFlow() : SMWkFlowMetadataStore.FailOverWorkFlow();
                     }
 
-                    // CreateInstance takes the activities to leave out: those the client did not choose.
-                    List<string> lstExcluded = new List<string>();
-                    if (contextInfo.lstActivities != null && contextInfo.lstActivities.Count > 0)
-                    {
-                        foreach (SMWorkflowActivity act in this.bcWflowDef.listWfActivityDefs.listActDefinitions)
-                        {
-                            if (!contextInfo.lstActivities.Exists(x => string.Compare(x, act.strActivityName, StringComparison.OrdinalIgnoreCase) == 0))
-                            {
-                                lstExcluded.Add(act.strActivityName);
-                            }
-                        }
-                    }
-                    this.bcWflowDef.CreateInstance(lstExcluded, out this.bcWkFlow);
+                    // CreateInstance takes the activities to run (all for an empty list).
+                    this.bcWflowDef.CreateInstance(contextInfo.lstActivities, out this.bcWkFlow);
 
                     SMWkFlowSink sink = new SMWkFlowSink(OperationContext.Current);
                     this.eventSink = sink;

@@ -106,7 +106,7 @@ namespace SMBCServiceProxy
 				}
 				if (null != this.channel)
 				{
-					((System.ServiceModel.ICommunicationObject)this.channel).Close();
+					((System.ServiceModel.ICommunicationObject)this.channel).Abort(); // the proxy is discarded; under Mono a duplex channel's Close() waits out its CloseTimeout (unbounded here)
 					this.channel = null;
 				}
 			}

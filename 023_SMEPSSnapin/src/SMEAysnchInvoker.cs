@@ -890,8 +890,8 @@ namespace SMEPSSnapin {
             }
             cmd.WriteObject(results.strSource);
             cmd.WriteObject(results.strMessage);
-            if (results.eStatus != SMBCInterfaces.SMBCOperationStatus.eSuccess &&
-                results.eStatus != SMBCInterfaces.SMBCOperationStatus.eWarning)
+            // A run ends eExecutionDone when no task failed (the task states are in the message).
+            if (results.eStatus != SMBCInterfaces.SMBCOperationStatus.eExecutionDone)
             {
                 cmd.WriteError(new ErrorRecord(new Exception(results.strMessage), SMEPSErrors.INVOKE_FAILED, ErrorCategory.InvalidResult, cmd));
             }

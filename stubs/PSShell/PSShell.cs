@@ -120,6 +120,14 @@ namespace PSShell
                 Console.WriteLine(result.ToString());
                 return;
             }
+            // As PowerShell's formatter does, a collection written as one object shows its items.
+            if (value is IEnumerable && !(value is IDictionary))
+            {
+                foreach (object item in (IEnumerable)value)
+                    if (item != null)
+                        Print(PSObject.AsPSObject(item));
+                return;
+            }
             bool any = false;
             int width = 0;
             foreach (PSPropertyInfo property in result.Properties)

@@ -229,6 +229,13 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         if (_data.Exchange.rgSG == null)
             _data.Exchange.rgSG = new SmeStorageGroupInfo[0];
         _data.Exchange.cSG = (uint)_data.Exchange.rgSG.Length;
+        // A storage group the data file gives no hosts is held by this server alone, as its active copy.
+        foreach (SmeStorageGroupInfo sg in _data.Exchange.rgSG)
+        {
+            if (sg.rgHost == null || sg.rgHost.Length == 0)
+                sg.rgHost = new SmeExchHost[] { new SmeExchHost { bActive = true, wszServer = _data.Exchange.strServer, nExchPreferenceNum = 1 } };
+            sg.cServer = (uint)sg.rgHost.Length;
+        }
         if (_data.Luns == null)
             _data.Luns = new SmeLunList();
         if (_data.Luns.rgVLDInfo == null)
@@ -715,10 +722,6 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
     // Verification
 
     /// <summary>
-    /// Verifies the newest nCount not yet verified backups of a storage group (nCount 0: the newest
-    /// one) through the verification engine and records the result on each backup.
-    /// </summary>
-    /// <summary>
     /// Marks a backup verified (or failed) by a verification's result; returns a copy of it, or null
     /// when the backup is gone.
     /// </summary>
@@ -738,17 +741,14 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         }
     }
 
-    public List<SMEEngineBackup> Verify(string strSG, string strSnapshot, uint nCount, EnumRetentionType retention, bool bVerifyLog)
+    /// <summary>
+    /// The backups a verification of a storage group takes: the named one (strSnapshot), or else
+    /// the newest nCount (0: one) not yet verified of the management group (RetentAll: of any).
+    /// </summary>
+    public List<SMEEngineBackup> BackupsToVerify(string strSG, string strSnapshot, uint nCount, EnumRetentionType retention)
     {
-        _cancelRequested = false;
         List<SMEEngineBackup> todo = new List<SMEEngineBackup>();
-        lock (_lock)
-        {
-            if (FindSG(strSG) == null)
-                throw new SMEEngineException(SMEERR_BACK_NOSG, "Storage group [" + strSG + "] is not found.");
-        }
-        List<SMEEngineBackup> all = GetBackups(FindSGName(strSG));
-        foreach (SMEEngineBackup backup in all)
+        foreach (SMEEngineBackup backup in GetBackups(FindSGName(strSG)))
         {
             if (!String.IsNullOrEmpty(strSnapshot))
             {
@@ -764,6 +764,22 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             if (todo.Count >= Math.Max(nCount, 1u))
                 break;
         }
+        return todo;
+    }
+
+    /// <summary>
+    /// Verifies the backups BackupsToVerify gives through the verification engine and records the
+    /// result on each backup.
+    /// </summary>
+    public List<SMEEngineBackup> Verify(string strSG, string strSnapshot, uint nCount, EnumRetentionType retention, bool bVerifyLog)
+    {
+        _cancelRequested = false;
+        lock (_lock)
+        {
+            if (FindSG(strSG) == null)
+                throw new SMEEngineException(SMEERR_BACK_NOSG, "Storage group [" + strSG + "] is not found.");
+        }
+        List<SMEEngineBackup> todo = BackupsToVerify(strSG, strSnapshot, nCount, retention);
         if (!String.IsNullOrEmpty(strSnapshot) && todo.Count == 0)
             throw new SMEEngineException(SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT, "Backup [" + strSnapshot + "] of storage group [" + strSG + "] is not found.");
         if (todo.Count == 0)

@@ -103,7 +103,13 @@ public class SMEVerificationEngine
         record = new SMEVerificationRecord();
         record.Server = server ?? String.Empty;
         record.StorageGroup = storageGroup;
-        record.SnapshotName = String.IsNullOrEmpty(snapshotName) ? "(most recent)" : snapshotName;
+        if (String.IsNullOrEmpty(snapshotName))
+        {
+            // The group's most recent backup (newest first); a group without one gives no name.
+            List<SMEEngineBackup> backups = CElsatraSnapMgr.GetInstance().GetBackups(storageGroup);
+            snapshotName = backups.Count > 0 ? backups[0].SnapshotName : String.Empty;
+        }
+        record.SnapshotName = snapshotName;
         record.JobID = jobID;
         record.HResult = S_OK;
         record.VerificationTime = DateTime.Now;

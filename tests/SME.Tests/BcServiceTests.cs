@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.ServiceModel;
 using BralaDor;
 using SMBCInterfaces;
@@ -68,7 +69,8 @@ namespace SME.Tests
 
         /// <summary>
         /// A plan that fails the mail server over from a production host on filer1 to this machine
-        /// on filer2, over the stand-in's two mirrors; created through the configuration proxy.
+        /// on filer2, over two of the stand-in's mirrors (data and logs); created through the
+        /// configuration proxy.
         /// </summary>
         static SMBCPlan CreatePlan(SMBCConfigSvcProxy config)
         {
@@ -81,8 +83,8 @@ namespace SME.Tests
             SMSite bc = new SMSite { strStorageSet = "filer2" };
             bc.host.strName = Environment.MachineName;
             bc.host.eHostType = SMHostType.StandAlone;
-            bc.listLuns.Add(Lun("/vol/exchdata_mirror/data.lun", @"E:\"));
-            bc.listLuns.Add(Lun("/vol/exchlogs_mirror/logs.lun", @"L:\"));
+            bc.listLuns.Add(Lun("/vol/exchdata_mirror/lun1", @"E:\"));
+            bc.listLuns.Add(Lun("/vol/exchlogs_mirror/lun1", @"L:\"));
             plan.smSites.Add(prod);
             plan.smSites.Add(bc);
             plan.mirrors.strProdStorage = "filer1";
@@ -130,12 +132,35 @@ namespace SME.Tests
                 Assert.Equal(@"\\" + Environment.MachineName + @"\SMEBCFolder\EXCH1#" + ProdHost + "#" + Environment.MachineName + "#" + plan.strPlan + ".xml", plan.strPlanPath);
                 Assert.Equal(new[] { ProdHost, Environment.MachineName }, plan.smSites.ConvertAll(s => s.host.strName));
                 Assert.Equal(2, plan.mirrors.listMirrors.Count);
-            Assert.Equal("/vol/exchlogs_mirror/logs.lun", plan.smSites[1].listLuns[1].FilerPath);
+            Assert.Equal("/vol/exchlogs_mirror/lun1", plan.smSites[1].listLuns[1].FilerPath);
                 Assert.Equal("filer2:exchlogs_mirror", plan.mirrors.listMirrors[1].strDestinationLocation);
                 config.channel.DeleteBCPlan(plan.strPlanPath, true);
                 List<SMBCPlan> plans;
                 config.channel.GetBCPlans(out plans);
                 Assert.DoesNotContain(plans, p => p.strPlan == plan.strPlan);
+            }
+            finally
+            {
+                Abort(config.channel);
+            }
+        }
+
+        [Fact]
+        public void TheExchangeLayoutIsWhatTheSmeServerOfThatExchangeServerReports()
+        {
+            SMBCConfigSvcProxy config = SMBCConfigProxyFactory.GetInstanceEx(Server);
+            try
+            {
+                SMExchangeStorageLayOut layout;
+                SMVBSRFeasibilityResults vbsr;
+                SMBCRuleChekResults rules;
+                config.channel.GetExchangeStorageLayOut(Environment.MachineName, true, true, out layout, out vbsr, out rules);
+                // A volume per disk the mail server keeps data on, typed by what it keeps there.
+                Assert.Equal(new[] { "filer1:exchdata", "filer1:exchlogs", "filer1:exchinfo" }, layout.GetExVolumes());
+                Assert.Equal(new[] { "db", "log", "snapinfo" }, layout.listWAFLVolumes.ConvertAll(v => v.eExObjectType.ToString()));
+                Assert.Equal("/vol/exchdata/lun1", layout.listExchangeBCLUNs[0].FilerPath);
+                // No SME server answers for another mail server here.
+                Assert.Throws<FaultException<SMErrorDetails>>(() => config.channel.GetExchangeStorageLayOut("EXCHSRV2", false, false, out layout, out vbsr, out rules));
             }
             finally
             {
@@ -179,8 +204,8 @@ namespace SME.Tests
             Assert.Equal(SMBCOperationStatus.eSuccess, results.resSiteValidation.eStatus);
             Assert.Equal(4, results.resSiteValidation.listResults.Count);
             // Validation changes nothing on the storage.
-            Assert.All(server.Storage.Mirrors, m => Assert.Equal(SnapMirrorState.snapmirrored, m.State));
-            Assert.Equal(string.Empty, server.Storage.FindLun("filer2", "/vol/exchdata_mirror/data.lun").MountPoint);
+            Assert.All(server.Storage.Mirrors.Take(2), m => Assert.Equal(SnapMirrorState.snapmirrored, m.State));
+            Assert.Equal(string.Empty, server.Storage.FindLun("filer2", "/vol/exchdata_mirror/lun1").MountPoint);
         }
 
         [Fact]
@@ -197,9 +222,9 @@ namespace SME.Tests
             Assert.Equal(SMBCOperationStatus.eError, sink.Completed[5].Value);
             Assert.Equal(SMBCOperationStatus.eExecutionError, results.eStatus);
             // The activities before the failing one did their work on the storage.
-            Assert.All(server.Storage.Mirrors, m => Assert.Equal(SnapMirrorState.brokenoff, m.State));
-            Assert.Equal(@"E:\", server.Storage.FindLun("filer2", "/vol/exchdata_mirror/data.lun").MountPoint);
-            Assert.Equal(@"L:\", server.Storage.FindLun("filer2", "/vol/exchlogs_mirror/logs.lun").MountPoint);
+            Assert.All(server.Storage.Mirrors.Take(2), m => Assert.Equal(SnapMirrorState.brokenoff, m.State));
+            Assert.Equal(@"E:\", server.Storage.FindLun("filer2", "/vol/exchdata_mirror/lun1").MountPoint);
+            Assert.Equal(@"L:\", server.Storage.FindLun("filer2", "/vol/exchlogs_mirror/lun1").MountPoint);
         }
     }
 }

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BralaDor;
@@ -35,8 +34,8 @@ namespace SME.Tests
         }
 
         /// <summary>
-        /// Answers the dialogs that open while a test runs: message boxes get Yes (else OK) and
-        /// their text is kept; a form of a given type gets the test's handler.
+        /// Answers the forms of given types that open while a test runs with the test's handler;
+        /// message boxes are the Ui's (answered Yes, else OK, their texts kept in its Messages).
         /// </summary>
         class Dialogs : IDisposable
         {
@@ -44,7 +43,7 @@ namespace SME.Tests
             readonly Dictionary<Type, Action<Form>> handlers = new Dictionary<Type, Action<Form>>();
             readonly HashSet<Form> busy = new HashSet<Form>();
             readonly HashSet<Form> done = new HashSet<Form>();
-            public readonly List<string> Messages = new List<string>();
+            public readonly List<string> Messages;
             /// <summary>What went wrong in a handler (its form is then closed).</summary>
             public Exception Failure;
 
@@ -55,8 +54,9 @@ namespace SME.Tests
                     throw new Exception("in a dialog: " + Failure.Message + " | " + string.Join(" | ", Messages), Failure);
             }
 
-            public Dialogs()
+            public Dialogs(Ui ui)
             {
+                Messages = ui.Messages;
                 timer.Interval = 100;
                 timer.Tick += delegate { Answer(); };
                 timer.Start();
@@ -80,15 +80,6 @@ namespace SME.Tests
                     busy.Add(form);
                     try
                     {
-                        if (form.GetType().Name == "MessageBoxForm")
-                        {
-                            FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                            lock (Messages) Messages.Add(form.Text + ": " + (text == null ? string.Empty : text.GetValue(form)));
-                            List<DialogResult> answers = Buttons(form).Select(b => b.DialogResult).ToList();
-                            done.Add(form);
-                            form.DialogResult = answers.Contains(DialogResult.Yes) ? DialogResult.Yes : DialogResult.OK;
-                            continue;
-                        }
                         foreach (KeyValuePair<Type, Action<Form>> handler in handlers)
                         {
                             if (handler.Key.IsInstanceOfType(form))
@@ -115,17 +106,6 @@ namespace SME.Tests
                     {
                         busy.Remove(form);
                     }
-                }
-            }
-
-            static IEnumerable<Button> Buttons(Control parent)
-            {
-                foreach (Control c in parent.Controls)
-                {
-                    if (c is Button)
-                        yield return (Button)c;
-                    foreach (Button b in Buttons(c))
-                        yield return b;
                 }
             }
 
@@ -213,7 +193,7 @@ namespace SME.Tests
 
         /// <summary>
         /// A plan failing the mail server over from a production host on filer1 to this machine on
-        /// filer2 over the stand-in's two mirrors, stored on this site.
+        /// filer2 over two of the stand-in's mirrors (data and logs), stored on this site.
         /// </summary>
         static SMBCPlan CreatePlan()
         {
@@ -225,8 +205,8 @@ namespace SME.Tests
             SMSite bc = new SMSite { strStorageSet = "filer2" };
             bc.host.strName = Me;
             bc.host.eHostType = SMHostType.StandAlone;
-            bc.listLuns.Add(Lun("/vol/exchdata_mirror/data.lun", @"E:\"));
-            bc.listLuns.Add(Lun("/vol/exchlogs_mirror/logs.lun", @"L:\"));
+            bc.listLuns.Add(Lun("/vol/exchdata_mirror/lun1", @"E:\"));
+            bc.listLuns.Add(Lun("/vol/exchlogs_mirror/lun1", @"L:\"));
             plan.smSites.Add(prod);
             plan.smSites.Add(bc);
             plan.mirrors.strProdStorage = "filer1";
@@ -289,82 +269,89 @@ namespace SME.Tests
         [Fact]
         public void ABcSiteIsRegisteredAndRemoved()
         {
-            SMBCRegSiteManager.RemoveServer(Me);
-            using (Dialogs dialogs = new Dialogs())
+            Ui.Run(ui =>
             {
-                dialogs.On<SMManageBCSites>(f => { f.textServer.Text = Me; f.buttonOK.PerformClick(); });
-                HostForm console = OpenConsole();
-                try
+                SMBCRegSiteManager.RemoveServer(Me);
+                using (Dialogs dialogs = new Dialogs(ui))
                 {
-                    console.ScopeTree.Nodes[0].Expand();
-                    SMBCSitesCtrl sites = (SMBCSitesCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;
-                    Click(console, StringTable.GetString("SMBCSNAPIN_MANAGEBUSINESS_252"));
-                    dialogs.Check();
+                    dialogs.On<SMManageBCSites>(f => { f.textServer.Text = Me; f.buttonOK.PerformClick(); });
+                    HostForm console = OpenConsole();
+                    try
+                    {
+                        console.ScopeTree.Nodes[0].Expand();
+                        SMBCSitesCtrl sites = (SMBCSitesCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;
+                        Click(console, StringTable.GetString("SMBCSNAPIN_MANAGEBUSINESS_252"));
+                        dialogs.Check();
 
-                    Assert.True(SMBCRegSiteManager.IsRegistered(Me), string.Join(" | ", dialogs.Messages));
-                    Assert.Contains(sites.gridBcSites.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[0].Value == Me);
-                    TreeNode site = Select(console, Me);
-                    Assert.IsType<SMBCPlansNode>(site.Tag);
+                        Assert.True(SMBCRegSiteManager.IsRegistered(Me), string.Join(" | ", dialogs.Messages));
+                        Assert.Contains(sites.gridBcSites.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[0].Value == Me);
+                        TreeNode site = Select(console, Me);
+                        Assert.IsType<SMBCPlansNode>(site.Tag);
 
-                    Click(console, StringTable.GetString("SMBCSNAPIN_REMOVE_260"));
-                    Assert.False(SMBCRegSiteManager.IsRegistered(Me));
-                    Assert.Null(FindNode(console.ScopeTree.Nodes, Me));
+                        Click(console, StringTable.GetString("SMBCSNAPIN_REMOVE_260"));
+                        Assert.False(SMBCRegSiteManager.IsRegistered(Me));
+                        Assert.Null(FindNode(console.ScopeTree.Nodes, Me));
+                    }
+                    finally
+                    {
+                        console.Close();
+                    }
                 }
-                finally
-                {
-                    console.Close();
-                }
-            }
+            });
         }
 
-        [Fact(Skip = "016 GetExchangeStorageLayOut returns a layout without volumes or LUNs, so the wizard's mirrors page has nothing to list.")]
+        [Fact]
         public void ThePlanWizardCreatesAPlan()
         {
-            string name = "wz" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            List<string> pages = new List<string>();
-            using (Dialogs dialogs = new Dialogs())
+            Ui.Run(ui =>
             {
-                dialogs.On<SMEBcPlanWz>(wizard =>
+                string name = "wz" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                List<string> pages = new List<string>();
+                using (Dialogs dialogs = new Dialogs(ui))
                 {
-                    NextToFinish(wizard, page =>
+                    dialogs.On<SMEBcPlanWz>(wizard =>
                     {
-                        if (page is SMEWzBcPlanExch)
-                            ((SMEWzBcPlanExch)page).comboExSvrs.Text = "EXCHSRV2";
-                        else if (page is SMEWzBcPlanFailoverType)
-                            ((SMEWzBcPlanFailoverType)page).radioRehoming.Checked = true;
-                        else if (page is SMEWzBcPlanDRFilers)
+                        NextToFinish(wizard, page =>
                         {
-                            ((SMEWzBcPlanDRFilers)page).txtProdStorageRes.Text = "filer1";
-                            ((SMEWzBcPlanDRFilers)page).txtDRStorageRes.Text = "filer2";
-                        }
-                        else if (page is SMEWzBcPlanDetails)
-                            ((SMEWzBcPlanDetails)page).txtPlan.Text = name;
-                    }, pages, dialogs);
-                    wizard.btnFinish.PerformClick();
-                    if (!wizard.IsDisposed)
-                        wizard.Close();
-                });
-                HostForm console = OpenSite();
-                try
-                {
-                    Click(console, StringTable.GetString("SMBCSNAPIN_NEWBUSINESSCON_259"));
-                    dialogs.Check();
+                            // The mail server of this machine: its SME server reports the layout.
+                            if (page is SMEWzBcPlanExch)
+                                ((SMEWzBcPlanExch)page).comboExSvrs.Text = Me;
+                            else if (page is SMEWzBcPlanFailoverType)
+                                ((SMEWzBcPlanFailoverType)page).radioRehoming.Checked = true;
+                            else if (page is SMEWzBcPlanDRFilers)
+                            {
+                                ((SMEWzBcPlanDRFilers)page).txtProdStorageRes.Text = "filer1";
+                                ((SMEWzBcPlanDRFilers)page).txtDRStorageRes.Text = "filer2";
+                            }
+                            else if (page is SMEWzBcPlanDetails)
+                                ((SMEWzBcPlanDetails)page).txtPlan.Text = name;
+                        }, pages, dialogs);
+                        wizard.btnFinish.PerformClick();
+                        if (!wizard.IsDisposed)
+                            wizard.Close();
+                    });
+                    HostForm console = OpenSite();
+                    try
+                    {
+                        Click(console, StringTable.GetString("SMBCSNAPIN_NEWBUSINESSCON_259"));
+                        dialogs.Check();
 
-                    SMBCPlan plan = new SMBCAgent(Me).GetBcPlansEx().Find(p => p.strPlan == name);
-                    Assert.True(plan != null, string.Join(" > ", pages) + " | " + string.Join(" | ", dialogs.Messages));
-                    DeletePlan(plan);
-                    Assert.Equal("EXCHSRV2", plan.strAppName);
-                    Assert.Equal(Me, plan.smSites[1].host.strName);
-                    Assert.Equal(new[] { "filer1:exchdata", "filer1:exchlogs" }, plan.mirrors.listMirrors.Select(m => m.strSourceLocation));
-                    SMBCPlansCtrl plans = (SMBCPlansCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;
-                    Assert.Contains(plans.gridPlans.Rows.Cast<DataGridViewRow>(), r => ((SMBCPlan)r.Tag).strPlan == name);
+                        SMBCPlan plan = new SMBCAgent(Me).GetBcPlansEx().Find(p => p.strPlan == name);
+                        Assert.True(plan != null, string.Join(" > ", pages) + " | " + string.Join(" | ", dialogs.Messages));
+                        DeletePlan(plan);
+                        Assert.Equal(Me, plan.strAppName);
+                        Assert.Equal(Me, plan.smSites[1].host.strName);
+                        Assert.Equal(new[] { "filer1:exchdata", "filer1:exchlogs", "filer1:exchinfo" }, plan.mirrors.listMirrors.Select(m => m.strSourceLocation));
+                        SMBCPlansCtrl plans = (SMBCPlansCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;
+                        Assert.Contains(plans.gridPlans.Rows.Cast<DataGridViewRow>(), r => ((SMBCPlan)r.Tag).strPlan == name);
+                    }
+                    finally
+                    {
+                        console.Close();
+                        SMBCRegSiteManager.RemoveServer(Me);
+                    }
                 }
-                finally
-                {
-                    console.Close();
-                    SMBCRegSiteManager.RemoveServer(Me);
-                }
-            }
+            });
         }
 
         /// <summary>
@@ -385,7 +372,13 @@ namespace SME.Tests
             Click(console, action);
             dialogs.Check();
             SMEBcWz wizard = Application.OpenForms.OfType<SMEBcWz>().Single();
-            NextToFinish(wizard, page => { }, new List<string>(), dialogs);
+            // Every activity is run (the page offers some unchecked).
+            NextToFinish(wizard, page =>
+            {
+                if (page is SMEWzBcActivities)
+                    foreach (DataGridViewRow row in ((SMEWzBcActivities)page).gridAct.Rows)
+                        row.Cells[0].Value = true;
+            }, new List<string>(), dialogs);
             wizard.btnFinish.PerformClick();
             Application.DoEvents();
             dialogs.Check();
@@ -394,147 +387,161 @@ namespace SME.Tests
             return shown;
         }
 
-        [Fact(Skip = "020 SMEBCStatusDlg.resx lacks the status image strip (imageStatus.ImageStream), so the dialog cannot be created.")]
+        [Fact]
         public void APlanIsValidatedThenFailedOverWithTheStatusDialogShowingEachActivity()
         {
-            SMBCPlan plan = CreatePlan();
-            using (Dialogs dialogs = new Dialogs())
+            Ui.Run(ui =>
             {
-                HostForm console = OpenSite();
-                try
+                SMBCPlan plan = CreatePlan();
+                using (Dialogs dialogs = new Dialogs(ui))
                 {
-                    SMBCPlansCtrl plans = SelectPlan(console, plan);
-                    List<KeyValuePair<string, int>> validation = RunPlan(console, StringTable.GetString("SMBCSNAPIN_VALIDATE_410"), dialogs);
-                    // Image 0: succeeded.
-                    Assert.Equal(new[] { new KeyValuePair<string, int>("validate_site", 0) }, validation);
-                    // The plan's row shows it validated.
-                    SMBCPlan validated = (SMBCPlan)plans.SelectedRow.Tag;
-                    Assert.Equal(SmDrPlanValidationStatus.Ok, validated.statusValidation);
-                    Assert.All(server.Storage.Mirrors, m => Assert.Equal(SnapMirrorState.snapmirrored, m.State));
+                    HostForm console = OpenSite();
+                    try
+                    {
+                        SMBCPlansCtrl plans = SelectPlan(console, plan);
+                        List<KeyValuePair<string, int>> validation = RunPlan(console, StringTable.GetString("SMBCSNAPIN_VALIDATE_410"), dialogs);
+                        // Image 0: succeeded.
+                        Assert.Equal(new[] { new KeyValuePair<string, int>("validate_site", 0) }, validation);
+                        // The plan's row shows it validated.
+                        SMBCPlan validated = (SMBCPlan)plans.SelectedRow.Tag;
+                        Assert.Equal(SmDrPlanValidationStatus.Ok, validated.statusValidation);
+                        Assert.All(server.Storage.Mirrors.Take(2), m => Assert.Equal(SnapMirrorState.snapmirrored, m.State));
 
-                    List<KeyValuePair<string, int>> failover = RunPlan(console, "Failover", dialogs);
-                    // Under Mono recreate_ex fails (image 1), so restore_bkup never starts (image 3).
-                    Assert.Equal(new[] { "validate_site", "cleanup_site", "offline_exchange", "break_mirrors", "connect_luns", "recreate_ex", "restore_bkup" }, failover.Select(a => a.Key));
-                    Assert.Equal(new[] { 0, 0, 0, 0, 0, 1, 3 }, failover.Select(a => a.Value));
-                    Assert.All(server.Storage.Mirrors, m => Assert.Equal(SnapMirrorState.brokenoff, m.State));
-                    Assert.Equal(@"E:\", server.Storage.FindLun("filer2", "/vol/exchdata_mirror/data.lun").MountPoint);
+                        List<KeyValuePair<string, int>> failover = RunPlan(console, "Failover", dialogs);
+                        // The plan of two standalone hosts rehomes the mailboxes: no recreate_ex.
+                        Assert.Equal(new[] { "validate_site", "cleanup_site", "offline_exchange", "break_mirrors", "connect_luns", "restore_bkup" }, failover.Select(a => a.Key));
+                        // Under Mono the production Exchange cannot be taken offline (image 1); the rest succeed.
+                        Assert.Equal(new[] { 0, 0, 1, 0, 0, 0 }, failover.Select(a => a.Value));
+                        Assert.All(server.Storage.Mirrors.Take(2), m => Assert.Equal(SnapMirrorState.brokenoff, m.State));
+                        Assert.Equal(@"E:\", server.Storage.FindLun("filer2", "/vol/exchdata_mirror/lun1").MountPoint);
+                    }
+                    finally
+                    {
+                        console.Close();
+                        DeletePlan(plan);
+                        SMBCRegSiteManager.RemoveServer(Me);
+                    }
                 }
-                finally
-                {
-                    console.Close();
-                    DeletePlan(plan);
-                    SMBCRegSiteManager.RemoveServer(Me);
-                }
-            }
+            });
         }
 
         [Fact]
         public void ReplicationManagementShowsTheMirrorsAndBreaksAndResyncsOne()
         {
-            SMBCPlan plan = CreatePlan();
-            using (Dialogs dialogs = new Dialogs())
+            Ui.Run(ui =>
             {
-                // Each operation is asked for the first mirror only.
-                dialogs.On<SMEReplOperationsDlg>(dlg =>
+                SMBCPlan plan = CreatePlan();
+                using (Dialogs dialogs = new Dialogs(ui))
                 {
-                    foreach (DataGridViewRow row in dlg.smMirrors.gridBcSites.Rows)
-                        row.Cells[0].Value = row.Index == 0;
-                    dlg.buttonStart.PerformClick();
-                });
-                // What the console thread of the plans view's action does, here on the test's thread.
-                SMEReplicationMgmt repl = new SMEReplicationMgmt();
-                try
-                {
-                    repl.InitializeReplMgmtConsole(plan, Me);
-                    repl.LoadReplMgmtConsole();
-                    repl.Show();
-                    Application.DoEvents();
-                    DataGridView grid = repl.prodBcSmStatus.gridBcSites;
-                    Assert.Equal(new[] { "filer1:exchdata", "filer1:exchlogs" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
-                    Assert.Equal(new[] { "filer2:exchdata_mirror", "filer2:exchlogs_mirror" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
+                    // Each operation is asked for the first mirror only.
+                    dialogs.On<SMEReplOperationsDlg>(dlg =>
+                    {
+                        foreach (DataGridViewRow row in dlg.smMirrors.gridBcSites.Rows)
+                            row.Cells[0].Value = row.Index == 0;
+                        dlg.buttonStart.PerformClick();
+                    });
+                    // What the console thread of the plans view's action does, here on the test's thread.
+                    SMEReplicationMgmt repl = new SMEReplicationMgmt();
+                    try
+                    {
+                        repl.InitializeReplMgmtConsole(plan, Me);
+                        repl.LoadReplMgmtConsole();
+                        repl.Show();
+                        Application.DoEvents();
+                        DataGridView grid = repl.prodBcSmStatus.gridBcSites;
+                        Assert.Equal(new[] { "filer1:exchdata", "filer1:exchlogs" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
+                        Assert.Equal(new[] { "filer2:exchdata_mirror", "filer2:exchlogs_mirror" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
 
-                    repl.buttonBreak.PerformClick();
-                    dialogs.Check();
-                    Pump(() => server.Storage.Mirrors[0].State == SnapMirrorState.brokenoff, 60, () => string.Join(" | ", dialogs.Messages));
-                    Assert.Equal(SnapMirrorState.snapmirrored, server.Storage.Mirrors[1].State);
+                        repl.buttonBreak.PerformClick();
+                        dialogs.Check();
+                        Pump(() => server.Storage.Mirrors[0].State == SnapMirrorState.brokenoff, 60, () => string.Join(" | ", dialogs.Messages));
+                        Assert.Equal(SnapMirrorState.snapmirrored, server.Storage.Mirrors[1].State);
 
-                    repl.buttonSync.PerformClick();
-                    dialogs.Check();
-                    Pump(() => server.Storage.Mirrors[0].State == SnapMirrorState.snapmirrored, 60, () => string.Join(" | ", dialogs.Messages));
+                        repl.buttonSync.PerformClick();
+                        dialogs.Check();
+                        Pump(() => server.Storage.Mirrors[0].State == SnapMirrorState.snapmirrored, 60, () => string.Join(" | ", dialogs.Messages));
+                    }
+                    finally
+                    {
+                        repl.Close();
+                        DeletePlan(plan);
+                    }
                 }
-                finally
-                {
-                    repl.Close();
-                    DeletePlan(plan);
-                }
-            }
+            });
         }
 
         [Fact]
         public void TheReportsViewListsTheReports()
         {
-            // A report of an earlier run, where the BC service keeps them.
-            string folder = Path.Combine(SMBCPlansNode.GetReportShare(Me), "BusinessContinuance");
-            Directory.CreateDirectory(folder);
-            string report = "report" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            File.WriteAllText(Path.Combine(folder, report + ".txt"), "validate_site: success");
-            using (Dialogs dialogs = new Dialogs())
+            Ui.Run(ui =>
             {
-                HostForm console = OpenSite();
-                try
+                // A report of an earlier run, where the BC service keeps them.
+                string folder = Path.Combine(SMBCPlansNode.GetReportShare(Me), "BusinessContinuance");
+                Directory.CreateDirectory(folder);
+                string report = "report" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                File.WriteAllText(Path.Combine(folder, report + ".txt"), "validate_site: success");
+                using (Dialogs dialogs = new Dialogs(ui))
                 {
-                    console.ScopeTree.SelectedNode.Expand();
-                    Select(console, StringTable.GetString("SMBCSNAPIN_REPORTS_46"));
-                    dialogs.Check();
-                    SMBCReportsCtrl reports = (SMBCReportsCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;
-                    TreeNode root = Descendants(reports).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().Single();
-                    // A folder node per report folder, a node per report in it (named without .txt).
-                    List<string> shown = root.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => n.Text).ToList();
-                    Assert.True(shown.Any(t => t.EndsWith(report)), string.Join(", ", shown) + " | " + string.Join(" | ", dialogs.Messages));
+                    HostForm console = OpenSite();
+                    try
+                    {
+                        console.ScopeTree.SelectedNode.Expand();
+                        Select(console, StringTable.GetString("SMBCSNAPIN_REPORTS_46"));
+                        dialogs.Check();
+                        SMBCReportsCtrl reports = (SMBCReportsCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;
+                        TreeNode root = Descendants(reports).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().Single();
+                        // A folder node per report folder, a node per report in it (named without .txt).
+                        List<string> shown = root.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => n.Text).ToList();
+                        Assert.True(shown.Any(t => t.EndsWith(report)), string.Join(", ", shown) + " | " + string.Join(" | ", dialogs.Messages));
+                    }
+                    finally
+                    {
+                        console.Close();
+                        File.Delete(Path.Combine(folder, report + ".txt"));
+                        SMBCRegSiteManager.RemoveServer(Me);
+                    }
                 }
-                finally
-                {
-                    console.Close();
-                    File.Delete(Path.Combine(folder, report + ".txt"));
-                    SMBCRegSiteManager.RemoveServer(Me);
-                }
-            }
+            });
         }
 
-        [Fact(Skip = "exec-bc's run context (023 SMEAysnchInvoker) leaves the mirrors unbroken; not yet found.")]
+        [Fact]
         public void ExecBcInThePowerShellStandInRunsAPlan()
         {
-            SMBCPlan plan = CreatePlan();
-            try
+            Ui.Run(ui =>
             {
-                // As the job launcher's invoker opens its runspace.
-                RunspaceConfiguration config = RunspaceConfiguration.Create();
-                PSSnapInException warning;
-                config.AddPSSnapIn("GaldaLor.SnapManager.Exchange.PS.Admin", out warning);
-                Runspace runspace = RunspaceFactory.CreateRunspace(config);
-                runspace.Open();
+                SMBCPlan plan = CreatePlan();
                 try
                 {
-                    System.Collections.IList errors;
-                    Collection<PSObject> results = new RunspaceInvoke(runspace).Invoke(
-                        "exec-bc -BcServer " + Me + " -ExchServer " + plan.strAppName + " -BcPlan " + plan.strPlan + " -FailoverTo filer2 -ConfigureDNSACL $false", null, out errors);
-                    string output = string.Join("\n", results.Select(r => r.ToString()));
-                    // The one activity Mono can't do (recreate_ex) is reported as the run's error;
-                    // the activities before it changed the storage.
-                    Assert.Equal(new[] { "recreate_ex: eError" }, errors.Cast<object>().Select(e => e.ToString().Trim()));
-                    Assert.Contains("Destination storage: filer2", output);
-                    Assert.True(server.Storage.Mirrors.All(m => m.State == SnapMirrorState.brokenoff), output);
-                    Assert.Equal(@"L:\", server.Storage.FindLun("filer2", "/vol/exchlogs_mirror/logs.lun").MountPoint);
+                    // As the job launcher's invoker opens its runspace.
+                    RunspaceConfiguration config = RunspaceConfiguration.Create();
+                    PSSnapInException warning;
+                    config.AddPSSnapIn("GaldaLor.SnapManager.Exchange.PS.Admin", out warning);
+                    Runspace runspace = RunspaceFactory.CreateRunspace(config);
+                    runspace.Open();
+                    try
+                    {
+                        System.Collections.IList errors;
+                        Collection<PSObject> results = new RunspaceInvoke(runspace).Invoke(
+                            "exec-bc -BcServer " + Me + " -ExchServer " + plan.strAppName + " -BcPlan " + plan.strPlan + " -FailoverTo filer2 -ConfigureDNSACL $false", null, out errors);
+                        string output = string.Join("\n", results.Select(r => r.ToString()));
+                        // The plan of standalone hosts skips recreate_ex; the production Exchange can't be
+                        // taken offline under Mono (a warning), the other activities changed the storage.
+                        Assert.Empty(errors);
+                        Assert.Contains("offline_exchange: eWarning\nbreak_mirrors: eSuccess\nconnect_luns: eSuccess\nrestore_bkup: eSuccess", output);
+                        Assert.Contains("Destination storage: filer2", output);
+                        Assert.True(server.Storage.Mirrors.Take(2).All(m => m.State == SnapMirrorState.brokenoff), output);
+                        Assert.Equal(@"L:\", server.Storage.FindLun("filer2", "/vol/exchlogs_mirror/lun1").MountPoint);
+                    }
+                    finally
+                    {
+                        runspace.Close();
+                    }
                 }
                 finally
                 {
-                    runspace.Close();
+                    DeletePlan(plan);
                 }
-            }
-            finally
-            {
-                DeletePlan(plan);
-            }
+            });
         }
     }
 }

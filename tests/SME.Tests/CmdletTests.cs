@@ -23,6 +23,7 @@ namespace SME.Tests
     {
         static readonly string Host = Dns.GetHostName();
         const string Group = "First Storage Group";
+        const string Database = "Mailbox Database 2";
 
         // SMEJobLauncher's SMEPSInvoker: the snap-in added to a configuration by its name, a runspace, RunspaceInvoke.
         internal static Collection<PSObject> Run(string line, out IList errors)
@@ -45,29 +46,30 @@ namespace SME.Tests
             return results;
         }
 
+        // The lines written; a list of lines written as one object counts line by line.
         static string[] Output(Collection<PSObject> results)
         {
-            return results.Select(o => o.BaseObject).OfType<string>().ToArray();
+            return results.Select(o => o.BaseObject).SelectMany(o => o as IEnumerable<string> ?? new[] { o as string }).Where(l => l != null).ToArray();
         }
 
-        // The backups of the first storage group, as the server lists them for restore.
-        internal static SmeSnapshotDirInfo[] Snapshots()
+        // The backups of a storage group (default the first), as the server lists them for restore.
+        internal static SmeSnapshotDirInfo[] Snapshots(string group = Group)
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
             SmeBackupSnapshotDirInfo dir = null;
-            p.restore.GetSnapInfoPathsForRestore(Host, ref dir, null, false, true, Group);
+            p.restore.GetSnapInfoPathsForRestore(Host, ref dir, null, false, true, group);
             return dir.rgSGDir[0].rgSnapShot ?? new SmeSnapshotDirInfo[0];
         }
 
-        // new-backup of the first storage group; the name of the snapshot it made.
-        static string NewBackup()
+        // new-backup of a storage group (default the first) in a management group; the name of the snapshot it made.
+        static string NewBackup(string group = Group, string managementGroup = "Daily")
         {
             // A snapshot's name carries its time to the second: one taken in the same second as the last would
             // take its name.
             Thread.Sleep(1000);
-            string[] before = Snapshots().Select(s => s.strSnapShotName).ToArray();
-            Run("new-backup -Server '" + Host + "' -Database '" + Group + "' -ManagementGroup Daily");
-            return Snapshots().Select(s => s.strSnapShotName).Except(before).Single();
+            string[] before = Snapshots(group).Select(s => s.strSnapShotName).ToArray();
+            Run("new-backup -Server '" + Host + "' -Database '" + group + "' -ManagementGroup " + managementGroup);
+            return Snapshots(group).Select(s => s.strSnapShotName).Except(before).Single();
         }
 
         [Fact]
@@ -84,21 +86,39 @@ namespace SME.Tests
             Assert.Contains(results.Select(o => o.BaseObject).OfType<SMEBackupInfo>(), b => b.Backup == name && b.StorageGroup == Group);
         }
 
-        [Fact(Skip = "verify-backup through the job queue still leaves the backup unverified in the engine; to be followed.")]
+        [Fact]
         public void VerifyBackupVerifiesIt()
         {
+            // The newest backup of the management group is verified; a newer one of another group is not.
             string name = NewBackup();
+            string standard = NewBackup(Group, "Standard");
             Run("verify-backup -Server '" + Host + "' -Database '" + Group + "' -ManagementGroup Daily -VerifyBackups 1");
-            Assert.Equal(1, Snapshots().Single(s => s.strSnapShotName == name).nEsefiled);
+            SMEBackupInfoDetail[] backups = Run("get-backup -Server '" + Host + "' -Database '" + Group + "' -Details").Select(o => o.BaseObject).OfType<SMEBackupInfoDetail>().ToArray();
+            Assert.Equal("Succeeded", backups.Single(b => b.Backup == name).DatabaseVerification);
+            Assert.Equal("Unverified", backups.Single(b => b.Backup == standard).DatabaseVerification);
         }
 
-        [Fact(Skip = "restore-backup takes -Database[0] as the storage group name and then validates it as a database (023 SMERestore.cs ValidateDatabases), so validation fails.")]
+        [Fact]
         public void RestoreBackupRestoresIt()
         {
-            // The backup is not verified: -OverrideVer restores it all the same.
-            string name = NewBackup();
-            Collection<PSObject> results = Run("restore-backup -Server '" + Host + "' -Backup '" + name + "' -Database '" + Group + "' -OverrideVer");
+            // Every -Database entry must be a database of the storage group its first entry names, so the
+            // cmdlet restores a database that is its own storage group. The backup is not verified:
+            // -OverrideVer restores it all the same.
+            string name = NewBackup(Database);
+            Collection<PSObject> results = Run("restore-backup -Server '" + Host + "' -Backup '" + name + "' -Database '" + Database + "' -OverrideVer");
             Assert.Contains(Output(results), line => line.Contains("restored from backup [" + name + "]"));
+        }
+
+        [Fact]
+        public void RestoreOfADatabaseOutsideTheGroupIsRefused()
+        {
+            // Validation fails before anything is restored, and what it found wrong stays in the output.
+            string name = NewBackup(Database);
+            IList errors;
+            Collection<PSObject> results = Run("restore-backup -Server '" + Host + "' -Backup '" + name + "' -Database '" + Database + "','Mailbox Database' -OverrideVer", out errors);
+            Assert.Equal(1, errors.Count);
+            Assert.Contains("Error: the database Mailbox Database does not exist.", Output(results));
+            Assert.DoesNotContain(Output(results), line => line.Contains("restored from backup"));
         }
 
         [Fact]

@@ -15,7 +15,7 @@ namespace SME.Tests
     [Collection("Server")]
     public class StorageAgentTests
     {
-        const string DataLun = "/vol/exchdata_mirror/data.lun";
+        const string DataLun = "/vol/exchdata_mirror/lun1";
         readonly ServerFixture server;
 
         public StorageAgentTests(ServerFixture server)

@@ -56,44 +56,50 @@ namespace SME.Tests
         [Fact]
         public void NextShowsTheFollowingPageAndBackReturns()
         {
-            SMWizBaseEx wz = new SMWizBaseEx();
-            wz.InitializeWizard("Test wizard", "Header");
-            Page one = new Page("One"), two = new Page("Two");
-            one.Next = two;
-            wz.InitializeControls(new Dictionary<string, Control> { { "one", one }, { "two", two } });
-            wz.StartPageMetadata = (SMWzPageMetadata)one.Tag;
-            wz.Show();
-            wz.ShowWizardPage(wz.StartPageMetadata);
-            Assert.True(wz.btnNext.Visible);
+            Ui.Run(ui =>
+            {
+                SMWizBaseEx wz = new SMWizBaseEx();
+                wz.InitializeWizard("Test wizard", "Header");
+                Page one = new Page("One"), two = new Page("Two");
+                one.Next = two;
+                wz.InitializeControls(new Dictionary<string, Control> { { "one", one }, { "two", two } });
+                wz.StartPageMetadata = (SMWzPageMetadata)one.Tag;
+                wz.Show();
+                wz.ShowWizardPage(wz.StartPageMetadata);
+                Assert.True(wz.btnNext.Visible);
 
-            wz.btnNext.PerformClick();
-            Assert.Equal("Two", wz.labelWzPage.Text);
-            Assert.True(two.Visible);
-            Assert.False(one.Visible);
+                wz.btnNext.PerformClick();
+                Assert.Equal("Two", wz.labelWzPage.Text);
+                Assert.True(two.Visible);
+                Assert.False(one.Visible);
 
-            wz.btnBack.PerformClick();
-            Assert.Equal("One", wz.labelWzPage.Text);
-            Assert.True(one.Visible);
-            wz.Close();
+                wz.btnBack.PerformClick();
+                Assert.Equal("One", wz.labelWzPage.Text);
+                Assert.True(one.Visible);
+                wz.Close();
+            });
         }
 
         [Fact]
         public void TreeLoadsFromMetadataAndCheckStatesFollowTheirDependencies()
         {
-            SMTree tree = new SMTree();
-            ISMTree itree = tree;
-            itree.TreeProvider = new Provider();
-            itree.InitializeCtrl();
-            Assert.Single(tree.Nodes);
-            Assert.Equal(2, tree.Nodes[0].Nodes.Count);
+            Ui.Run(ui =>
+            {
+                SMTree tree = new SMTree();
+                ISMTree itree = tree;
+                itree.TreeProvider = new Provider();
+                itree.InitializeCtrl();
+                Assert.Single(tree.Nodes);
+                Assert.Equal(2, tree.Nodes[0].Nodes.Count);
 
-            tree.SetCheckState(tree.Nodes[0].Nodes[0], true);
-            tree.SetCheckState(tree.Nodes[0].Nodes[1], true);
-            tree.UpdateParentTree(tree.Nodes[0].Nodes[1], true);
-            Assert.True(tree.IsChecked(tree.Nodes[0]));
+                tree.SetCheckState(tree.Nodes[0].Nodes[0], true);
+                tree.SetCheckState(tree.Nodes[0].Nodes[1], true);
+                tree.UpdateParentTree(tree.Nodes[0].Nodes[1], true);
+                Assert.True(tree.IsChecked(tree.Nodes[0]));
 
-            tree.UpdateContainment(tree.Nodes[0], false);
-            Assert.False(tree.IsChecked(tree.Nodes[0].Nodes[0]));
+                tree.UpdateContainment(tree.Nodes[0], false);
+                Assert.False(tree.IsChecked(tree.Nodes[0].Nodes[0]));
+            });
         }
     }
 }

@@ -111,8 +111,10 @@ namespace SME
         }
 
         /// <summary>
-        /// Verifies the most recent backup of each storage group named in the input and gives the
-        /// results back in the input's eseFileSGInfo.
+        /// Verifies the newest ulCount unverified backups of the input's management group
+        /// (nRetentLevel) of each storage group named in the input (a group with none: its most
+        /// recent backup), records each result on its backup and gives the results back in the
+        /// input's eseFileSGInfo.
         /// </summary>
         public override void ExecuteDeferredVerification()
         {
@@ -132,14 +134,36 @@ namespace SME
             foreach (string storageGroup in deferVerifyIn.strSGNames)
             {
                 NotifyClientEvent(String.Format("Verifying the backup of storage group {0}.", storageGroup), 0, 0);
-                hr = engine.VerifyStorageGroup(JobData.ProductionServer, storageGroup, null, JobData.JobID, m_cancelEvent, out record);
+                List<string> snapshotNames = CElsatraSnapMgr.GetInstance().BackupsToVerify(storageGroup, null, deferVerifyIn.ulCount, deferVerifyIn.nRetentLevel).ConvertAll(b => b.SnapshotName);
+                if (snapshotNames.Count == 0)
+                {
+                    snapshotNames.Add(null);
+                }
+                List<SmeEseFileSnapshotInfo> snapshots = new List<SmeEseFileSnapshotInfo>();
+                foreach (string snapshotName in snapshotNames)
+                {
+                    hr = engine.VerifyStorageGroup(JobData.ProductionServer, storageGroup, snapshotName, JobData.JobID, m_cancelEvent, out record);
+                    if (hr == SMEVerificationEngine.E_ABORT)
+                    {
+                        break;
+                    }
+                    if (record != null)
+                    {
+                        CElsatraSnapMgr.GetInstance().RecordVerification(storageGroup, record.SnapshotName, hr, deferVerifyIn.bVerifyLog);
+                    }
+                    SmeEseFileSnapshotInfo snapshot = new SmeEseFileSnapshotInfo();
+                    snapshot.hrEseResult = hr;
+                    snapshot.hrEseLogResult = hr;
+                    snapshot.strSnapShotName = (record != null) ? record.SnapshotName : String.Empty;
+                    snapshots.Add(snapshot);
+                    if (hr != SMEVerificationEngine.S_OK)
+                    {
+                        break;
+                    }
+                }
                 if (hr == SMEVerificationEngine.E_ABORT)
                 {
                     break;
-                }
-                if (record != null)
-                {
-                    CElsatraSnapMgr.GetInstance().RecordVerification(storageGroup, record.SnapshotName, hr, deferVerifyIn.bVerifyLog);
                 }
                 sgInfo = new SmeEseFileStorageGroupInfo();
                 sgInfo.strExchServer = JobData.ProductionServer;
@@ -150,12 +174,8 @@ namespace SME
                 sgInfo.bRunLog = deferVerifyIn.bVerifyLog;
                 sgInfo.bRunVerifOnDest = deferVerifyIn.bRunVerifOnDest;
                 sgInfo.dwIOPause = deferVerifyIn.dwIOPause;
-                sgInfo.cSnapshots = 1;
-                sgInfo.rgSnapshot = new SmeEseFileSnapshotInfo[1];
-                sgInfo.rgSnapshot[0] = new SmeEseFileSnapshotInfo();
-                sgInfo.rgSnapshot[0].hrEseResult = hr;
-                sgInfo.rgSnapshot[0].hrEseLogResult = hr;
-                sgInfo.rgSnapshot[0].strSnapShotName = (record != null) ? record.SnapshotName : String.Empty;
+                sgInfo.cSnapshots = (uint)snapshots.Count;
+                sgInfo.rgSnapshot = snapshots.ToArray();
                 results.Add(sgInfo);
                 NotifyClientEvent(String.Format("Verification of storage group {0} finished with 0x{1:X8}.", storageGroup, hr), hr, 0);
                 if (hr != SMEVerificationEngine.S_OK)

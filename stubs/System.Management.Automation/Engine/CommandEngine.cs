@@ -30,12 +30,16 @@ namespace System.Management.Automation
                 bool first = true;
                 foreach (List<CommandElement> statement in CommandLineParser.Parse(commands[0].CommandText))
                 {
+                    List<CommandProcessor> processors = new List<CommandProcessor>();
                     try
                     {
-                        AddResults(results, RunPipeline(statement, first ? input : null));
+                        AddResults(results, RunPipeline(statement, first ? input : null, processors));
                     }
                     catch (RuntimeException e)
                     {
+                        // What the statement's last command wrote before its error stays in the output.
+                        if (processors.Count == statement.Count)
+                            AddResults(results, processors[processors.Count - 1].Output);
                         if (context.Stopping)
                             throw new PipelineStoppedException();
                         if (e is PipelineStoppedException)
@@ -75,7 +79,7 @@ namespace System.Management.Automation
             }
             try
             {
-                AddResults(results, RunPipeline(elements, input));
+                AddResults(results, RunPipeline(elements, input, new List<CommandProcessor>()));
             }
             catch (PipelineStoppedException)
             {
@@ -97,10 +101,9 @@ namespace System.Management.Automation
                     results.Add(PSObject.AsPSObject(value));
         }
 
-        private List<object> RunPipeline(List<CommandElement> elements, IEnumerable input)
+        private List<object> RunPipeline(List<CommandElement> elements, IEnumerable input, List<CommandProcessor> processors)
         {
             // As in PowerShell, every command of the pipeline is bound before any of them runs.
-            List<CommandProcessor> processors = new List<CommandProcessor>();
             for (int i = 0; i < elements.Count; i++)
             {
                 CommandElement element = elements[i];
@@ -133,6 +136,8 @@ namespace System.Management.Automation
         private readonly PipelineContext context;
         private readonly HashSet<ParameterMetadata> bound = new HashSet<ParameterMetadata>();
         private readonly bool expectsInput;
+
+        internal List<object> Output { get { return runtime.Output; } }
 
         internal CommandProcessor(Type type, CommandElement element, PipelineContext context, bool expectsInput)
         {
