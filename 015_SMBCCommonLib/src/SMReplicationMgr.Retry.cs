@@ -7,10 +7,11 @@ using BralaDor.SDSnapRemote_10;
 namespace SMBCCommonLib {
     public partial class SMReplicationMgr {
         /// <summary>
-        /// The operation status of a storage-agent message: no error code is OK, any other is ERR.
+        /// The operation status of a storage-agent message: its SdStatus code (NOP 0, OK 1, Pending 2,
+        /// Error -1) is the SmSdOpStatus of the same value, as SMBCStorageManager reads it.
         /// </summary>
         public static SmSdOpStatus OpStatus(int nSDError) {
-            return nSDError == 0 ? SmSdOpStatus.OK : SmSdOpStatus.ERR;
+            return (SmSdOpStatus)nSDError;
         }
 
         /// <summary>

@@ -91,8 +91,9 @@ namespace SMEUISnapin
             {
                 for (int i = 0; i < m_exInfo.rgSG.Length; i++)
                 {
+                    // A chosen group is in the job when the tree shows it (m_includedTreeSG: shown, not chosen).
                     bool bSel = (m_pCheck != null && i < m_pCheck.Length && m_pCheck[i])
-                        || (m_includedTreeSG != null && i < m_includedTreeSG.Length && m_includedTreeSG[i]);
+                        && (m_includedTreeSG == null || i >= m_includedTreeSG.Length || m_includedTreeSG[i]);
                     if (bSel && m_exInfo.rgSG[i] != null)
                     {
                         lstSGs.Add(m_exInfo.rgSG[i].strSGName);

@@ -114,6 +114,9 @@ namespace SMEUISnapin
 
         public void OnActivatePage()
         {
+            // The name comes from the page that asked for a new storage group.
+            bool bRSG = (SMERestoreType)m_smWz.Context[SMEKeyStrings.RESTORE_DEST] == SMERestoreType.RSG;
+            textSGName.Text = bRSG ? m_Wizard.ctlRstRecSG.textNewRSG.Text : m_Wizard.ctlRstSG.textNewSG.Text;
         }
 
         public void ActionNext()
@@ -161,6 +164,10 @@ namespace SMEUISnapin
                 MessageBox.Show(StringTable.GetString("SMEUISNAPIN_PLEASESELECTTH_1466"), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
+            if ((SMERestoreType)m_smWz.Context[SMEKeyStrings.RESTORE_DEST] == SMERestoreType.RSG)
+                m_Wizard.ctlRstRecSG.WzPageData.m_rsgNew = m_pageData;
+            else
+                m_Wizard.ctlRstSG.WzPageData.m_rsgNew = m_pageData;
             return true;
         }
 

@@ -29,6 +29,7 @@ namespace SMEUISnapin
         public TextBox txtDestServer;
         public Label labelNewRSG;
         public TextBox textNewRSG;
+        public CheckBox checkNewRSG;
         public uint m_nTargetVersion;
 
         public SMEWzRstRecSG()
@@ -62,6 +63,12 @@ namespace SMEUISnapin
             this.Controls.Add(this.txtDestServer);
             this.Controls.Add(this.labelNewRSG);
             this.Controls.Add(this.textNewRSG);
+            this.checkNewRSG = new CheckBox();
+            this.checkNewRSG.Location = new Point(16, 144);
+            this.checkNewRSG.Name = "checkNewRSG";
+            this.checkNewRSG.Size = new Size(420, 24);
+            this.checkNewRSG.Text = "Create this recovery storage group";
+            this.Controls.Add(this.checkNewRSG);
             this.BackColor = SystemColors.ControlLightLight;
             this.Name = "SMEWzRstRecSG";
             this.Size = new Size(480, 360);
@@ -137,7 +144,9 @@ namespace SMEUISnapin
         /// </summary>
         private Control NextPage()
         {
-            return m_Wizard.ctlRstTemp;
+            // A new recovery storage group is described on the new storage group page first.
+            m_pageData.m_rsgOption = checkNewRSG.Checked ? SMERtSGOption.NewRSG : SMERtSGOption.ExRSG;
+            return checkNewRSG.Checked ? (Control)m_Wizard.ctlRstNewSG : m_Wizard.ctlRstTemp;
         }
 
         /// <summary>

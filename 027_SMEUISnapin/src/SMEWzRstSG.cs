@@ -29,6 +29,7 @@ namespace SMEUISnapin
         public TextBox txtDestServer;
         public Label labelNewSG;
         public TextBox textNewSG;
+        public CheckBox checkNewSG;
         public uint m_nTargetVersion;
 
         public SMEWzRstSG()
@@ -62,6 +63,12 @@ namespace SMEUISnapin
             this.Controls.Add(this.txtDestServer);
             this.Controls.Add(this.labelNewSG);
             this.Controls.Add(this.textNewSG);
+            this.checkNewSG = new CheckBox();
+            this.checkNewSG.Location = new Point(16, 144);
+            this.checkNewSG.Name = "checkNewSG";
+            this.checkNewSG.Size = new Size(420, 24);
+            this.checkNewSG.Text = "Create this storage group";
+            this.Controls.Add(this.checkNewSG);
             this.BackColor = SystemColors.ControlLightLight;
             this.Name = "SMEWzRstSG";
             this.Size = new Size(480, 360);
@@ -137,7 +144,9 @@ namespace SMEUISnapin
         /// </summary>
         private Control NextPage()
         {
-            return m_Wizard.ctlRstTemp;
+            // A new storage group is described on the new storage group page first.
+            m_pageData.m_sgOption = checkNewSG.Checked ? SMERtSGOption.NewRSG : SMERtSGOption.ExRSG;
+            return checkNewSG.Checked ? (Control)m_Wizard.ctlRstNewSG : m_Wizard.ctlRstTemp;
         }
 
         /// <summary>

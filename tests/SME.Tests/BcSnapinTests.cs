@@ -452,14 +452,15 @@ namespace SME.Tests
                         Assert.Equal(new[] { "filer1:exchdata", "filer1:exchlogs" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
                         Assert.Equal(new[] { "filer2:exchdata_mirror", "filer2:exchlogs_mirror" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
 
+                        // Each operation's worker ends with its result box, which tells each mirror's outcome.
                         repl.buttonBreak.PerformClick();
                         dialogs.Check();
-                        Pump(() => server.Storage.Mirrors[0].State == SnapMirrorState.brokenoff, 60, () => string.Join(" | ", dialogs.Messages));
+                        AssertDone(ui, SnapMirrorState.brokenoff);
                         Assert.Equal(SnapMirrorState.snapmirrored, server.Storage.Mirrors[1].State);
 
                         repl.buttonSync.PerformClick();
                         dialogs.Check();
-                        Pump(() => server.Storage.Mirrors[0].State == SnapMirrorState.snapmirrored, 60, () => string.Join(" | ", dialogs.Messages));
+                        AssertDone(ui, SnapMirrorState.snapmirrored);
                     }
                     finally
                     {
@@ -468,6 +469,14 @@ namespace SME.Tests
                     }
                 }
             });
+        }
+
+        void AssertDone(Ui ui, SnapMirrorState state)
+        {
+            string ok = StringTable.GetString("SMBCINTERFACES_THEOPERATIONCO_60");
+            Pump(() => ui.Messages.Count > 0 && ui.Messages.Last().StartsWith(StringTable.GetString("SMBCINTERFACES_OPERATION_33") + " ["), 60, () => string.Join(" | ", ui.Messages));
+            Assert.True(ui.Messages.Last().Contains(ok) && server.Storage.Mirrors[0].State == state, string.Join(" | ", ui.Messages));
+            ui.Messages.Clear();
         }
 
         [Fact]

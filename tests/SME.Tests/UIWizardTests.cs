@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -7,6 +8,7 @@ using GaldaLor.SnapManager.SMEServices;
 using MmcHost;
 using SMEStrings;
 using SMEUISnapin;
+using SMUIBaseLib;
 using Xunit;
 
 namespace SME.Tests
@@ -43,21 +45,77 @@ namespace SME.Tests
             return wz;
         }
 
-        /// <summary>Clicks Next until the page is shown, ticking the first storage group on the way.</summary>
-        static void NextUntil(SMEBackupWz wz, Control page)
+        /// <summary>
+        /// Clicks Next until the page is shown; each page on the way is first handed to fill, as a user fills it.
+        /// </summary>
+        static void NextUntil(Ui ui, SMWizBase wz, Control page, Action<Control> fill = null)
         {
-            for (int step = 0; step < 25 && !page.Visible; step++)
+            List<string> walked = new List<string>();
+            for (int step = 0; step < 25 && !page.Visible && !wz.IsDisposed; step++)
             {
-                if (wz.ctlBkSGs.Visible)
-                {
-                    TreeNode sg = wz.ctlBkSGs.treeBackup.Nodes[0].Nodes[0];
-                    wz.ctlBkSGs.treeBackup.SetCheckState(sg, true);
-                    wz.ctlBkSGs.treeBackup.UpdateContainment(sg, true);
-                }
+                Control shown = wz.m_mapControls.Values.FirstOrDefault(c => c.Visible);
+                if (walked.Count > 0 && walked[walked.Count - 1] == (shown == null ? "-" : shown.Name))
+                    break;
+                walked.Add(shown == null ? "-" : shown.Name);
+                if (fill != null && shown != null)
+                    fill(shown);
                 wz.btnNext.PerformClick();
                 Application.DoEvents();
             }
-            Assert.True(page.Visible, page.Name + " not reached");
+            Assert.True(page.Visible, page.Name + " not reached: " + string.Join(" > ", walked) + "; said: " + string.Join(" | ", ui.Messages));
+        }
+
+        /// <summary>Ticks the first storage group on the backup wizard's tree page.</summary>
+        static Action<Control> FirstGroup(SMEBackupWz wz)
+        {
+            return page =>
+            {
+                if (page != wz.ctlBkSGs)
+                    return;
+                TreeNode sg = wz.ctlBkSGs.treeBackup.Nodes[0].Nodes[0];
+                wz.ctlBkSGs.treeBackup.SetCheckState(sg, true);
+                wz.ctlBkSGs.treeBackup.UpdateContainment(sg, true);
+            };
+        }
+
+        /// <summary>Starts the run of a wizard's status dialog and waits for the end of its report.</summary>
+        static string Run(Ui ui, SMEStatusDlg status)
+        {
+            Assert.True(status != null, "no status dialog: " + string.Join(" | ", ui.Messages));
+            Button start = Ui.Named<Button>(status, "buttonStart");
+            Assert.True(Ui.Until(() => start.Visible && start.Enabled, 30));
+            start.PerformClick();
+            // The run ends when its report says so; the dialog must outlive the run's notifications.
+            RichTextBox report = Ui.Named<RichTextBox>(status, "textReport");
+            Assert.True(Ui.Until(() => report.Text.IndexOf("complet", StringComparison.OrdinalIgnoreCase) >= 0 || report.Text.IndexOf("fail", StringComparison.OrdinalIgnoreCase) >= 0, 120), "the run did not end: " + report.Text);
+            // The run's thread still writes to the dialog until the server's operation is over.
+            Assert.True(Ui.Until(() => !SMEActiveOperations.IsActive(status.m_Agent.m_strServer), 120), "the run did not end: " + report.Text);
+            return report.Text;
+        }
+
+        /// <summary>Chooses the backup of the group on the restore wizard's backup page as a double-click does.</summary>
+        static Action<Control> Chosen(SMERestoreWz wz, string sg, string name)
+        {
+            return page =>
+            {
+                if (page != wz.ctlRstBackup)
+                    return;
+                SMERestoreTree tree = wz.ctlRstBackup.treeRestore;
+                Assert.True(Ui.Until(() => tree.Nodes.Count > 0, 30), "no backups listed");
+                tree.ProcessExpand(Ui.Nodes(tree.Nodes).First(n => n.Text.StartsWith(sg)));
+                tree.SelectedNode = Ui.Nodes(tree.Nodes).First(n => n.Text.Contains(name));
+                tree.HandleBackupSelection();
+            };
+        }
+
+        static string Backup(SMEServiceProvider p, string sg)
+        {
+            SmeExchangeInfo ex; SmeLunList luns; string err;
+            p.exchangeAdmin.GetExchangeInfo(Host, out ex, false, out luns, false, out err);
+            SmeBackupInfo bk = new SmeBackupInfo { strServer = Host, rgSgName = new[] { sg }, cSGs = 1, retentType = EnumRetentionType.RetentDaily };
+            SmeBackupAllResults all;
+            p.backup.BackupWithGroups(bk, ex, out all);
+            return all.rgBkResult[0].strSnapshotName;
         }
 
         static string[] Backups(SMEServiceProvider p, string sg)
@@ -80,18 +138,54 @@ namespace SME.Tests
                 SMEExchNode server;
                 Connected(ui, out server);
                 SMEBackupWz wz = OpenBackupWizard(server);
-                NextUntil(wz, wz.ctlBkEnd);
+                NextUntil(ui, wz, wz.ctlBkEnd, FirstGroup(wz));
                 wz.btnFinish.PerformClick();
-                SMEStatusDlg status = wz.m_pDlg;
-                Assert.True(status != null, "no status dialog: " + string.Join(" | ", ui.Messages));
-                Button start = Ui.Named<Button>(status, "buttonStart");
-                Assert.True(Ui.Until(() => start.Visible && start.Enabled, 30));
-                start.PerformClick();
-                // The run ends when its report says so; the dialog must outlive the run's notifications.
-                RichTextBox report = Ui.Named<RichTextBox>(status, "textReport");
-                Assert.True(Ui.Until(() => report.Text.IndexOf("complet", StringComparison.OrdinalIgnoreCase) >= 0 || report.Text.IndexOf("fail", StringComparison.OrdinalIgnoreCase) >= 0, 120), "the run did not end: " + report.Text);
-                Assert.True(Backups(p, sg).Length > before, "no backup made: " + report.Text + string.Join(" | ", ui.Messages));
+                string report = Run(ui, wz.m_pDlg);
+                Assert.True(Backups(p, sg).Length > before, "no backup made: " + report + string.Join(" | ", ui.Messages));
             });
+        }
+
+        [Fact]
+        public void BackupWizardScheduleSavesATaskWhoseLauncherLineMakesABackup()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            const string sg = "First Storage Group";
+            string job = "wizard job " + Guid.NewGuid().ToString("N");
+            Environment.SetEnvironmentVariable(TaskScheduler.ScheduledTasks.RootVariable, Path.Combine(Path.GetTempPath(), "tasks-" + Guid.NewGuid().ToString("N")));
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                Connected(ui, out server);
+                SMEBackupWz wz = OpenBackupWizard(server);
+                NextUntil(ui, wz, wz.ctlBkEnd, FirstGroup(wz));
+                ui.OnDialog = dlg =>
+                {
+                    SMEScheduleDlg schedule = (SMEScheduleDlg)dlg;
+                    schedule.textJobName.Text = job;
+                    schedule.txtPassword.Text = "secret";
+                    schedule.buttonOK.PerformClick();
+                    return true;
+                };
+                wz.ctlBkEnd.buttonSchedule.PerformClick();
+                Assert.True(wz.IsDisposed || !wz.Visible, "not scheduled: " + string.Join(" | ", ui.Messages));
+            });
+            string file = Directory.GetFiles(TaskScheduler.ScheduledTasks.RootFolder, job + ".job", SearchOption.AllDirectories).Single();
+            TaskScheduler.TaskFile task;
+            using (StreamReader reader = new StreamReader(file))
+                task = (TaskScheduler.TaskFile)new System.Xml.Serialization.XmlSerializer(typeof(TaskScheduler.TaskFile)).Deserialize(reader);
+            Assert.StartsWith("new-backup ", task.Parameters);
+            // What the scheduler runs at the task's time; a snapshot's name carries its time to the second.
+            System.Threading.Thread.Sleep(1000);
+            int before = Backups(p, sg).Length;
+            System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo("mono", "\"" + task.ApplicationName + "\" " + task.Parameters);
+            start.WorkingDirectory = task.WorkingDirectory;
+            start.UseShellExecute = false;
+            using (System.Diagnostics.Process launcher = System.Diagnostics.Process.Start(start))
+            {
+                Assert.True(launcher.WaitForExit(120000), "the launcher did not end: " + task.Parameters);
+                Assert.True(launcher.ExitCode == 0, "the launcher failed on: " + task.Parameters);
+            }
+            Assert.True(Backups(p, sg).Length > before, "no backup made by: " + task.Parameters);
         }
 
         [Fact]
@@ -102,13 +196,153 @@ namespace SME.Tests
                 SMEExchNode server;
                 Connected(ui, out server);
                 SMEBackupWz wz = OpenBackupWizard(server);
-                NextUntil(wz, wz.ctlBkRunCommand);
+                NextUntil(ui, wz, wz.ctlBkRunCommand, FirstGroup(wz));
                 int said = ui.Messages.Count;
                 wz.ctlBkRunCommand.radioYes.Checked = true;
                 wz.btnNext.PerformClick();
                 Assert.True(Ui.Until(() => ui.Messages.Count > said, 10));
                 Assert.Equal(StringTable.GetString("SMEUISNAPIN_PLEASEENTERAQU_319"), ui.Messages[said]);
                 Assert.True(wz.ctlBkRunCommand.Visible);
+            });
+        }
+
+        [Fact]
+        public void RestoreWizardWalksToItsLastPageAndFinishRestoresTheChosenBackup()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            const string sg = "First Storage Group";
+            string name = Backup(p, sg);
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                Connected(ui, out server);
+                SMERestoreWz wz = new SMERestoreWz(server);
+                wz.Show();
+                NextUntil(ui, wz, wz.ctlRstConfirm, Chosen(wz, sg, name));
+                wz.btnFinish.PerformClick();
+                string report = Run(ui, wz.m_pDlg);
+                Assert.True(report.Contains("restored from backup [" + name + "]"), "not restored: " + report + string.Join(" | ", ui.Messages));
+            });
+        }
+
+        [Fact]
+        public void RestoreWizardLeadsToTheNewStorageGroupAndPathsPagesFromTheirChoices()
+        {
+            const string sg = "First Storage Group";
+            string name = Backup(SMEServiceFactory.GetServiceProvider(Host), sg);
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                Connected(ui, out server);
+                foreach (bool files in new[] { false, true })
+                {
+                    SMERestoreWz wz = new SMERestoreWz(server);
+                    wz.Show();
+                    List<Control> shown = new List<Control>();
+                    NextUntil(ui, wz, wz.ctlRstConfirm, page =>
+                    {
+                        shown.Add(page);
+                        Chosen(wz, sg, name)(page);
+                        if (page == wz.ctlRstOptions)
+                            (files ? wz.ctlRstOptions.radioFileRestore : wz.ctlRstOptions.radioDiffSG).Checked = true;
+                        if (page == wz.ctlRstSG)
+                        {
+                            wz.ctlRstSG.textNewSG.Text = "Restored Storage Group";
+                            wz.ctlRstSG.checkNewSG.Checked = true;
+                        }
+                        if (page == wz.ctlRstPaths)
+                            wz.ctlRstPaths.textPath.Text = Path.GetTempPath();
+                    });
+                    Assert.Contains(files ? (Control)wz.ctlRstPaths : wz.ctlRstNewSG, shown);
+                    wz.Close();
+                }
+            });
+        }
+
+        [Fact]
+        public void ConfigureWizardWalksToItsLastPageAndFinishAppliesItsSettings()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                Connected(ui, out server);
+                SMEConfigureWz wz = new SMEConfigureWz(server.m_svrSME);
+                wz.Show();
+                NextUntil(ui, wz, wz.ctlEnd, page =>
+                {
+                    if (page != wz.ctlMonitor)
+                        return;
+                    wz.ctlMonitor.BackupcheckBox.Checked = true;
+                    wz.ctlMonitor.numUpDownDay.Value = 1;
+                    wz.ctlMonitor.numUpDownHour.Value = 7;
+                });
+                wz.btnFinish.PerformClick();
+                SMEStatusDlg status = Application.OpenForms.OfType<SMEStatusDlg>().FirstOrDefault();
+                string report = Run(ui, status);
+                SmeMonitorOption monitor;
+                p.configure.GetSmeMonitorSettings(out monitor);
+                Assert.True(monitor.bRptBackup && monitor.nIntervalHours == 31, "monitoring not applied: " + report + string.Join(" | ", ui.Messages));
+            });
+        }
+
+        [Fact]
+        public void ConfigureWizardExportsTheControlFileAndItsImportAppliesIt()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            string file = Path.Combine(Path.GetTempPath(), "SMEConfig_" + Guid.NewGuid().ToString("N") + ".xml");
+            p.configure.SetSmeMonitorSettings(new SmeMonitorOption { bRptBackup = true, nIntervalHours = 50, strRptOClock = "05:00:00" });
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                Connected(ui, out server);
+                // Export: the start page's control file choice, then the control file page.
+                SMEConfigureWz wz = new SMEConfigureWz(server.m_svrSME);
+                wz.Show();
+                wz.ctlStart.checkUseCtrlFile.Checked = true;
+                NextUntil(ui, wz, wz.ctlImpExp);
+                Ui.Named<RadioButton>(wz.ctlImpExp, "radioExport").Checked = true;
+                Ui.Named<TextBox>(wz.ctlImpExp, "textFilePath").Text = file;
+                wz.btnNext.PerformClick();
+                Assert.True(File.Exists(file), "not exported: " + string.Join(" | ", ui.Messages));
+            });
+            p.configure.SetSmeMonitorSettings(new SmeMonitorOption { bRptVerify = true, nIntervalHours = 3, strRptOClock = "06:00:00" });
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                Connected(ui, out server);
+                // Import without review goes to the last page; Finish applies what was imported.
+                SMEConfigureWz wz = new SMEConfigureWz(server.m_svrSME);
+                wz.Show();
+                wz.ctlStart.checkUseCtrlFile.Checked = true;
+                NextUntil(ui, wz, wz.ctlImpExp);
+                Ui.Named<TextBox>(wz.ctlImpExp, "textFilePath").Text = file;
+                Ui.Named<CheckBox>(wz.ctlImpExp, "checkReviewConfig").Checked = false;
+                NextUntil(ui, wz, wz.ctlEnd);
+                wz.btnFinish.PerformClick();
+                SmeMonitorOption monitor;
+                p.configure.GetSmeMonitorSettings(out monitor);
+                Assert.True(monitor.bRptBackup && !monitor.bRptVerify && monitor.nIntervalHours == 50, "import not applied: " + string.Join(" | ", ui.Messages));
+            });
+        }
+
+        [Fact(Skip = "025 SMEService.GetDBsforReseed lists no database copy (the engine stand-in keeps no copy state), so the wizard's database page says there is none and closes.")]
+        public void ReseedWizardWalksToItsLastPageAndFinishReseedsTheChosenDatabase()
+        {
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                Connected(ui, out server);
+                SMEReseedWz wz = new SMEReseedWz(server);
+                wz.Show();
+                NextUntil(ui, wz, wz.ctrlRsdCnfm, page =>
+                {
+                    if (page == wz.ctrlRsdDbs)
+                        wz.ctrlRsdDbs.gridDatabase.Rows[0].Selected = true;
+                });
+                wz.btnFinish.PerformClick();
+                string report = Run(ui, wz.m_pDlg);
+                Assert.True(report.Contains("Database [" + wz.ctrlRsdDbs.strDB + "] restored"), "not reseeded: " + report + string.Join(" | ", ui.Messages));
             });
         }
     }
