@@ -25,9 +25,9 @@ namespace SME.Tests
             SMEScopeTreeDataProvider.SetRegisteredSMEServers(new[] { new SMESvrData { Server = Host, Registered = true } }.ToList());
             HostForm host = new HostForm(MmcHost.Program.CreateSnapIn(typeof(SMESnapIn).Assembly.Location, typeof(SMESnapIn).FullName));
             host.Show();
-            UISnapinTests.Expand(host.ScopeTree.Nodes[0]);
+            Ui.Expand(host.ScopeTree.Nodes[0]);
             TreeNode node = Ui.Nodes(host.ScopeTree.Nodes).First(n => n.Tag is SMEExchNode);
-            UISnapinTests.Expand(node);
+            Ui.Expand(node);
             server = (SMEExchNode)node.Tag;
             Assert.True(server.IsConnected, "not connected: " + string.Join(" | ", ui.Messages));
             return host;

@@ -133,6 +133,19 @@ namespace SME.Tests
             return Controls<T>(root).Single(c => c.Name == name);
         }
 
+        /// <summary>
+        /// Expands a node (in the console's scope tree its BeforeExpand runs the node's OnExpand). Inside
+        /// Begin/EndUpdate, since Mono's TreeView scrolls the nodes below through XplatUIX11.ScrollWindow,
+        /// which can wait forever for an X event under Xvfb.
+        /// </summary>
+        public static void Expand(TreeNode node)
+        {
+            node.TreeView.BeginUpdate();
+            node.Expand();
+            node.TreeView.EndUpdate();
+            Application.DoEvents();
+        }
+
         public static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
         {
             foreach (TreeNode n in nodes)
