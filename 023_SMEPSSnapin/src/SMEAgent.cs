@@ -112,7 +112,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			{
 				// These messages go straight to cmd rather than through WriteObject, so cmd must
 				// be set before this method runs.
-				cmd.WriteObject(StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERSER_56"));
+				WriteToCmd(StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERSER_56"));
 				result = false;
 			}
 			else
@@ -161,7 +161,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					{
 						text = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETRUN_57"), m_strServer);
 						text += SmeErrors.GetErrorDescription((int)num);
-						cmd.WriteObject(text);
+						WriteToCmd(text);
 						result = false;
 					}
 				}
@@ -188,7 +188,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				// E_FAIL gets the connection-error wording. Every other code gets the message plus
 				// its error description on a new line.
 				text = ((num != SMEHResults.E_FAIL) ? (text + "\n" + SmeErrors.GetErrorDescription((int)num)) : SMEErrorHandler.FormatConnectionError(num, text));
-				cmd.WriteObject(text);
+				WriteToCmd(text);
 				result = false;
 			}
 			else
@@ -230,13 +230,13 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					if (sVersion > SMEKeyStrings.SME_VERSION_CURRENT)
 					{
 						text = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_61"), strServer);
-						cmd.WriteObject(text);
+						WriteToCmd(text);
 						result = false;
 					}
 					else if (sVersion < SMEKeyStrings.SME_VERSION_CURRENT)
 					{
 						text = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_62"), strServer);
-						cmd.WriteObject(text);
+						WriteToCmd(text);
 						result = false;
 					}
 					else
@@ -278,7 +278,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 							else
 							{
 								text = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETRUN_63"), strServer);
-								cmd.WriteObject(SMEErrorHandler.FormatError(num, text));
+								WriteToCmd(SMEErrorHandler.FormatError(num, text));
 								result = false;
 							}
 						}
@@ -287,7 +287,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				else
 				{
 					text = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_64"), strServer);
-					cmd.WriteObject(text);
+					WriteToCmd(text);
 					result = false;
 				}
 			}
@@ -395,12 +395,12 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				// server.
 				if (sVersion > SMEKeyStrings.SME_VERSION_CURRENT)
 				{
-					this.cmd.WriteObject(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_69") + strServer);
+					WriteToCmd(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_69") + strServer);
 					return false;
 				}
 				if (sVersion < SMEKeyStrings.SME_VERSION_CURRENT)
 				{
-					this.cmd.WriteObject(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_70") + strServer);
+					WriteToCmd(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_70") + strServer);
 					return false;
 				}
 				num = 0u;
@@ -439,7 +439,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				}
 				if (sMEAgent.m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_EXCHANGE55)
 				{
-					this.cmd.WriteObject(StringTable.GetString("SMEPSSNAPIN_THISVERSIONOFS_71"));
+					WriteToCmd(StringTable.GetString("SMEPSSNAPIN_THISVERSIONOFS_71"));
 					return false;
 				}
 				// A nonzero launch result is not fatal if SwitchLaunchResult accepts it. Here that
@@ -449,19 +449,19 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					msg = null;
 					if (!SMEErrorHandler.SwitchLaunchResult(num, strServer, m_Data.strExchHost, out msg))
 					{
-						cmd.WriteObject(msg);
+						WriteToCmd(msg);
 						return false;
 					}
 					return true;
 				}
 				return true;
 			}
-			this.cmd.WriteObject(string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_72"), strServer));
+			WriteToCmd(string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_72"), strServer));
 			return false;
 		}
 		catch (Exception ex13)
 		{
-			this.cmd.WriteObject(string.Format(StringTable.GetString("SMEPSSNAPIN_ANERROROCCURRE_73"), strServer, ex13.Message));
+			WriteToCmd(string.Format(StringTable.GetString("SMEPSSNAPIN_ANERROROCCURRE_73"), strServer, ex13.Message));
 			return false;
 		}
 		finally
@@ -659,7 +659,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		{
 			string arg = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERHAS_798");
 			string text2 = string.Format(arg, m_strServer, m_Data.strMSCSNode, text, m_strServer);
-			if (cmd.ShouldProcess(text2))
+			if (ShouldProcess(text2))
 			{
 				bool result = ConnecttoExchangeServer(bFirstTime: true, bInteractive: false, bCheckCCR: false);
 				if (m_Provider != null)
@@ -677,7 +677,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		}
 		// Any other error from the failover check leaves the decision to the user. Declining
 		// returns false.
-		if (cmd.ShouldProcess(StringTable.GetString("SMEPSSNAPIN_UNABLETODETERM_78")))
+		if (ShouldProcess(StringTable.GetString("SMEPSSNAPIN_UNABLETODETERM_78")))
 		{
 			return true;
 		}
@@ -854,7 +854,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 	/// server. For a host "EXCH01", strReportFolder becomes "\\EXCH01\" +
 	/// SERVER_REPORT_FOLDER_SHARE + "\".
 	/// </summary>
-	private void SetServerReportFolderOption(out string strReportFolder)
+	public void SetServerReportFolderOption(out string strReportFolder)
 	{
 		strReportFolder = string.Empty;
 		try
@@ -920,7 +920,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 	/// With bDifThread false, the message is queued and evtSync is signalled for whatever drains
 	/// SMEMsgQueue. With bDifThread true, it goes straight to cmd, which must then be set.
 	/// </summary>
-	public void WriteObject(string strMsg)
+	public virtual void WriteObject(string strMsg)
 	{
 		if (!bDifThread)
 		{
@@ -931,6 +931,24 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		{
 			cmd.WriteObject(strMsg);
 		}
+	}
+
+	/// <summary>
+	/// The messages and questions that go straight to cmd. The UI snap-in's agent overrides these.
+	/// </summary>
+	protected virtual void WriteToCmd(string strMsg)
+	{
+		cmd.WriteObject(strMsg);
+	}
+
+	protected virtual bool ShouldProcess(string strTarget)
+	{
+		return cmd.ShouldProcess(strTarget);
+	}
+
+	protected virtual bool ShouldProcess(string strTarget, string strAction)
+	{
+		return cmd.ShouldProcess(strTarget, strAction);
 	}
 
 	/// <summary>
@@ -1037,7 +1055,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				// continue.
 				if (!bFirstTime)
 				{
-					if (cmd.ShouldProcess(string.Format(StringTable.GetString("SMEPSSNAPIN_DOYOUWANTTOREC_826"), m_strServer), StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERFOR_827")))
+					if (ShouldProcess(string.Format(StringTable.GetString("SMEPSSNAPIN_DOYOUWANTTOREC_826"), m_strServer), StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERFOR_827")))
 					{
 						hr = GetINtapSnapMgrInterface(m_strServer, bCheckCCR: false);
 						if (SMEHResults.FAILED(hr))

@@ -25,6 +25,7 @@ namespace SMEUISnapin
 
         public SMESvrData m_svrData;
         public SMEAgent m_svrSME;
+        public SMERestoreNode m_nodeRestore;
 
         public SMEExchNode(SMESvrData svrData)
         {
@@ -96,6 +97,8 @@ namespace SMEUISnapin
                 if (bConnected)
                 {
                     LoadExchangeInfo(agent);
+                    // The Reports view reads the server's reports through the report folder's share.
+                    agent.SetServerReportFolderOption(out agent.m_Data.strReportFolder);
                 }
             }
             catch (Exception ex)
@@ -116,7 +119,8 @@ namespace SMEUISnapin
             DisplayName = m_svrData.Server;
             Children.Clear();
             Children.Add(new SMEBackupNode(m_svrData));
-            Children.Add(new SMERestoreNode(m_svrData));
+            m_nodeRestore = new SMERestoreNode(m_svrData);
+            Children.Add(m_nodeRestore);
             Children.Add(new SMEReportsNode(m_svrData));
 
             ActionsPaneItems.Clear();
@@ -168,8 +172,14 @@ namespace SMEUISnapin
         {
             if (!CanRun())
                 return;
-            SMEDelBkup dlg = new SMEDelBkup(m_svrSME);
-            dlg.ShowDialog();
+            // The backup to delete is the one chosen in this server's Restore view.
+            SMERestoreCtrl ctrl = m_nodeRestore == null ? null : m_nodeRestore.m_ctrlRst;
+            if (ctrl == null)
+            {
+                MessageBox.Show(StringTable.GetString("SMEUISNAPIN_PLEASESELECTAB_764"));
+                return;
+            }
+            ctrl.Delete_handler(sender, e);
         }
 
         public void VerificationSettings_handler(object sender, ActionEventArgs e)

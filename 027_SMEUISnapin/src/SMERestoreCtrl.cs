@@ -49,6 +49,7 @@ namespace SMEUISnapin
         void IFormViewControl.Initialize(FormView parentSelectionFormView)
         {
             m_parentView = (SMERestoreView)parentSelectionFormView;
+            ((SMERestoreNode)((Microsoft.ManagementConsole.View)m_parentView).ScopeNode).m_ctrlRst = this;
         }
 
         private SMEAgent Agent
@@ -106,16 +107,51 @@ namespace SMEUISnapin
 
         public void Delete_handler(object sender, ActionEventArgs e)
         {
+            // The dialog deletes the backup chosen in the tree (with its co-backups) on this view's server.
+            SnapTag snap = ChosenBackup();
+            if (snap == null)
+                return;
             SMEDelBkup dlg = new SMEDelBkup(Agent);
             dlg.m_ctrlRst = this;
+            Agent.ServiceProvider.backup.GetConcurrentBackupsInfo(m_Provider.m_pSnapInfo.rgSGDir[snap.sgIdx], snap.snapIdx, out dlg.m_pDataInfo);
+            dlg.m_wszServer = Agent.m_strServer;
+            dlg.m_bRemoteBackup = treeRestore.IsRemoteBackupToBeRestored();
+            dlg.txtSGName.Text = dlg.m_pDataInfo.strSGName;
+            dlg.txtSnapShotName.Text = dlg.m_pDataInfo.strSnapshot;
             dlg.ShowDialog();
         }
 
         public void SingleMailbox_handler(object sender, ActionEventArgs e)
         {
+            // The dialog mounts the backup chosen in the tree.
+            SnapTag snap = ChosenBackup();
+            if (snap == null)
+                return;
             SMESingleMailboxRecoveryDlg dlg = new SMESingleMailboxRecoveryDlg(Agent);
             dlg.m_ctrlRst = this;
+            GaldaLor.SnapManager.SMEServices.SmeSnapshotDirInfo chosen = m_Provider.m_pSnapInfo.rgSGDir[snap.sgIdx].rgSnapShot[snap.snapIdx];
+            dlg.txtSGName.Text = m_Provider.m_pSnapInfo.rgSGDir[snap.sgIdx].strSG;
+            dlg.txtSnapShotName.Text = chosen.strSnapShotName;
+            dlg.m_backupServer = chosen.strBackupServer;
+            dlg.m_strSnapInfoPath = chosen.strSnapInfoPath;
+            dlg.m_tagSnap = snap;
+            dlg.m_bRemoteBackup = treeRestore.IsRemoteBackupToBeRestored();
             dlg.ShowDialog();
+        }
+
+        /// <summary>
+        /// The tag of the backup chosen in the tree; null, after asking the user to choose one, when none is.
+        /// </summary>
+        private SnapTag ChosenBackup()
+        {
+            SMNode node = treeRestore.SelectedNode == null ? null : treeRestore.SelectedNode.Tag as SMNode;
+            object tag = null;
+            if (node == null || !node.m_Data.TryGetValue("DATA", out tag) || !SnapTag.IsValid(tag as SnapTag))
+            {
+                MessageBox.Show(StringTable.GetString("SMEUISNAPIN_PLEASESELECTAB_764"));
+                return null;
+            }
+            return (SnapTag)tag;
         }
     }
 }

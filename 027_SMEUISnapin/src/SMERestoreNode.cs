@@ -13,6 +13,10 @@ namespace SMEUISnapin
         public event RestoreRefreshDelegate eventRestoreRefresh;
 
         public SMESvrData m_svrData;
+        /// <summary>
+        /// The node's form view control once shown; the server's Delete Backup action works on its chosen backup.
+        /// </summary>
+        public SMERestoreCtrl m_ctrlRst;
 
         public SMERestoreNode(SMESvrData svrData)
         {
@@ -36,6 +40,13 @@ namespace SMEUISnapin
         {
             if (string.Equals(strServer, m_svrData.Server, StringComparison.OrdinalIgnoreCase))
             {
+                // The notice comes on the notifying thread; the view is refreshed on its own (UI) thread.
+                if (m_ctrlRst != null && m_ctrlRst.InvokeRequired)
+                {
+                    if (!m_ctrlRst.IsDisposed)
+                        m_ctrlRst.BeginInvoke(new RestoreRefreshDelegate(Refresh));
+                    return;
+                }
                 Refresh();
             }
         }

@@ -1,7 +1,7 @@
 // Stand-in for the native server engine (CElsatraSnapMgr, CSnapMgrServerBase2/CNtapSnapMgr, SMEEventForwarder):
 // a plain engine that keeps the server's state and does what each called operation says on it.
 // The storage layout (storage groups, databases, paths, LUNs) comes from the data file (SMEEngineData);
-// backups and settings are kept in SMEEngineState.xml in the engine's state folder.
+// backups, settings and reseeded database copies are kept in SMEEngineState.xml in the engine's state folder.
 // Written by helper H9 (025 SMEServices).
 using System;
 using System.Collections.Generic;
@@ -94,6 +94,8 @@ public class SMEEngineState
     public List<SMEEngineBackup> Backups = new List<SMEEngineBackup>();
     public SMEEngineSettings Settings = new SMEEngineSettings();
     public int LastJobID;
+    /// <summary>Storage groups (databases) whose copy on this server was reseeded: healthy since.</summary>
+    public List<string> ReseededCopies = new List<string>();
 }
 
 /// <summary>
@@ -229,11 +231,17 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         if (_data.Exchange.rgSG == null)
             _data.Exchange.rgSG = new SmeStorageGroupInfo[0];
         _data.Exchange.cSG = (uint)_data.Exchange.rgSG.Length;
-        // A storage group the data file gives no hosts is held by this server alone, as its active copy.
+        // A storage group the data file gives no hosts is held by this server alone, as its active copy;
+        // a host with no server name is this server.
         foreach (SmeStorageGroupInfo sg in _data.Exchange.rgSG)
         {
             if (sg.rgHost == null || sg.rgHost.Length == 0)
                 sg.rgHost = new SmeExchHost[] { new SmeExchHost { bActive = true, wszServer = _data.Exchange.strServer, nExchPreferenceNum = 1 } };
+            foreach (SmeExchHost host in sg.rgHost)
+            {
+                if (String.IsNullOrEmpty(host.wszServer))
+                    host.wszServer = _data.Exchange.strServer;
+            }
             sg.cServer = (uint)sg.rgHost.Length;
         }
         if (_data.Luns == null)
@@ -252,6 +260,12 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         _state = File.Exists(StateFilePath) ? SMEEngineData.LoadXml<SMEEngineState>(StateFilePath) : new SMEEngineState();
         if (_state.Settings == null)
             _state.Settings = new SMEEngineSettings();
+        foreach (string reseeded in _state.ReseededCopies)
+        {
+            SmeStorageGroupInfo sg = FindSG(reseeded);
+            if (sg != null)
+                sg.eReplicaStatus = EnumE12SgReplicaStatus.COPYSTATUS_HEALTHY;
+        }
         // Backups kept before the SnapInfo path named the SnapInfo file get the file name added.
         foreach (SMEEngineBackup backup in _state.Backups)
         {
@@ -809,9 +823,10 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
 
     /// <summary>
     /// Restores the named databases (none named: all of the backup) of a storage group from a
-    /// backup; reports each database. Returns the names of the restored databases.
+    /// backup; reports each database. A reseed (bReseed) restores this server's passive copy of the
+    /// storage group, which is healthy afterwards. Returns the names of the restored databases.
     /// </summary>
-    public List<string> Restore(string strSG, string strSnapshot, string[] databases, bool bMount)
+    public List<string> Restore(string strSG, string strSnapshot, string[] databases, bool bMount, bool bReseed)
     {
         SMEEngineBackup backup;
         lock (_lock)
@@ -820,6 +835,8 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         }
         if (backup == null)
             throw new SMEEngineException(SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT, "Backup [" + strSnapshot + "] " + (String.IsNullOrEmpty(strSG) ? "" : "of storage group [" + strSG + "] ") + "is not found.");
+        if (bReseed && !Array.Exists(FindSG(backup.StorageGroup).rgHost, delegate(SmeExchHost h) { return !h.bActive && IsThisServer(h.wszServer); }))
+            throw new SMEEngineException(E_INVALIDARG, "Server " + ServerName + " holds no passive copy of [" + backup.StorageGroup + "] to reseed.");
         List<string> restored = new List<string>();
         string[] wanted = (databases == null || databases.Length == 0) ? backup.Databases : databases;
         Fire("Restore of storage group [" + backup.StorageGroup + "] from backup [" + backup.SnapshotName + "] started.");
@@ -835,6 +852,17 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
                 throw new SMEEngineException(SMEERR_RESTORE_NEWDB_NOFOUND, "Database [" + db + "] is not in backup [" + backup.SnapshotName + "].");
             Fire("Database [" + found + "] restored from backup [" + backup.SnapshotName + "]" + (bMount ? " and mounted." : "."));
             restored.Add(found);
+        }
+        if (bReseed)
+        {
+            lock (_lock)
+            {
+                FindSG(backup.StorageGroup).eReplicaStatus = EnumE12SgReplicaStatus.COPYSTATUS_HEALTHY;
+                if (!_state.ReseededCopies.Contains(backup.StorageGroup))
+                    _state.ReseededCopies.Add(backup.StorageGroup);
+                Save();
+            }
+            Fire("Copy of [" + backup.StorageGroup + "] on server " + ServerName + " reseeded: healthy.");
         }
         Fire("Restore of storage group [" + backup.StorageGroup + "] completed.");
         return restored;

@@ -18,7 +18,8 @@ public class SMEEngineData
 
     /// <summary>
     /// The mail server's layout the engine reports: storage groups, their databases, log and
-    /// SnapInfo paths (an empty server name means this machine).
+    /// SnapInfo paths, the servers holding a copy of each (rgHost) and the state of this server's
+    /// passive copy (eReplicaStatus) (an empty server name means this machine).
     /// </summary>
     public GaldaLor.SnapManager.SMEServices.SmeExchangeInfo Exchange;
 

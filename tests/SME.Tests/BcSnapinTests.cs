@@ -176,7 +176,7 @@ namespace SME.Tests
         {
             SMBCRegSiteManager.SaveBCSites(new SMBCSiteData(Me, string.Empty));
             HostForm console = OpenConsole();
-            console.ScopeTree.Nodes[0].Expand();
+            Ui.Expand(console.ScopeTree.Nodes[0]);
             Select(console, Me);
             return console;
         }
@@ -278,7 +278,7 @@ namespace SME.Tests
                     HostForm console = OpenConsole();
                     try
                     {
-                        console.ScopeTree.Nodes[0].Expand();
+                        Ui.Expand(console.ScopeTree.Nodes[0]);
                         SMBCSitesCtrl sites = (SMBCSitesCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;
                         Click(console, StringTable.GetString("SMBCSNAPIN_MANAGEBUSINESS_252"));
                         dialogs.Check();
@@ -494,7 +494,7 @@ namespace SME.Tests
                     HostForm console = OpenSite();
                     try
                     {
-                        console.ScopeTree.SelectedNode.Expand();
+                        Ui.Expand(console.ScopeTree.SelectedNode);
                         Select(console, StringTable.GetString("SMBCSNAPIN_REPORTS_46"));
                         dialogs.Check();
                         SMBCReportsCtrl reports = (SMBCReportsCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;

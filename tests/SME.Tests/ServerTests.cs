@@ -62,6 +62,13 @@ namespace SME.Tests
             SmeStorageGroupSnapshotDirInfo sg = Backups(p, ex.rgSG[0].strSGName);
             int index = Array.FindIndex(sg.rgSnapShot, s => s.strSnapShotName == name);
             Assert.True(index >= 0);
+            // A detail load of another group into the whole list replaces only that group's entry
+            // (the restore tree keeps indexes into the list).
+            SmeBackupSnapshotDirInfo all = null;
+            p.restore.GetSnapInfoPathsForRestore(Server, ref all, null, false, false, null);
+            p.restore.GetSnapInfoPathsForRestore(Server, ref all, null, false, true, ex.rgSG[1].strSGName);
+            Assert.Equal(ex.rgSG.Select(g => g.strSGName), all.rgSGDir.Select(d => d.strSG));
+            Assert.Contains(all.rgSGDir[0].rgSnapShot, s => s.strSnapShotName == name);
 
             SmeBackupDataInfo info;
             p.backup.GetConcurrentBackupsInfo(sg, (uint)index, out info);

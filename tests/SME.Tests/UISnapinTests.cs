@@ -16,149 +16,6 @@ using Xunit;
 
 namespace SME.Tests
 {
-    /// <summary>
-    /// Runs a test body on its own STA thread, as the console's UI thread, and answers the modal
-    /// boxes the snap-in opens: message boxes are recorded and answered Yes/OK, other modal forms
-    /// go to the test's handler.
-    /// </summary>
-    sealed class Ui : IDisposable
-    {
-        public readonly List<string> Messages = new List<string>();
-        public Func<Form, bool> OnDialog;
-        readonly System.Windows.Forms.Timer m_timer = new System.Windows.Forms.Timer();
-        readonly HashSet<Form> m_answered = new HashSet<Form>();
-
-        Ui()
-        {
-            m_timer.Interval = 50;
-            m_timer.Tick += delegate { Answer(); };
-            m_timer.Start();
-        }
-
-        // Mono's X11 driver wants one UI thread for the whole run, so every test body runs on this one.
-        static readonly System.Collections.Concurrent.BlockingCollection<System.Action> Work = new System.Collections.Concurrent.BlockingCollection<System.Action>();
-        static readonly Thread UiThread = StartUiThread();
-
-        static Thread StartUiThread()
-        {
-            Thread thread = new Thread(() => { foreach (System.Action work in Work.GetConsumingEnumerable()) work(); });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
-            return thread;
-        }
-
-        public static void Run(Action<Ui> body)
-        {
-            Exception error = null;
-            Ui shown = null;
-            ManualResetEvent done = new ManualResetEvent(false);
-            Work.Add(() =>
-            {
-                try
-                {
-                    using (Ui ui = new Ui())
-                    {
-                        shown = ui;
-                        body(ui);
-                    }
-                }
-                catch (Exception ex) { error = ex; }
-                finally { done.Set(); }
-            });
-            Assert.True(done.WaitOne(TimeSpan.FromMinutes(2)), "the UI test did not finish; open: "
-                + string.Join(" | ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " '" + f.Text + "' modal=" + f.Modal + " visible=" + f.Visible + " answered=" + (shown != null && shown.m_answered.Contains(f))))
-                + "; said: " + (shown == null ? "" : string.Join(" | ", shown.Messages.ToArray())));
-            if (error != null)
-                ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        /// <summary>Pumps the message loop until the condition holds; false when the time is up.</summary>
-        public static bool Until(Func<bool> done, int seconds = 60)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done())
-            {
-                if (watch.Elapsed.TotalSeconds > seconds)
-                    return false;
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            return true;
-        }
-
-        // Each answer is posted to the form, so the timer is free again inside nested modal loops.
-        void Answer()
-        {
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-            {
-                if (!form.Modal || !form.Visible || m_answered.Contains(form))
-                    continue;
-                Form f = form;
-                if (f.GetType().FullName.StartsWith("System.Windows.Forms.MessageBox"))
-                {
-                    m_answered.Add(f);
-                    Messages.Add(MessageText(f));
-                    // The box's first button is its Yes or OK.
-                    Button first = Controls<Button>(f).FirstOrDefault(b => b.Text.Replace("&", "") == "Yes") ?? Controls<Button>(f).FirstOrDefault();
-                    f.BeginInvoke((MethodInvoker)delegate { if (first != null) first.PerformClick(); else f.DialogResult = DialogResult.OK; });
-                }
-                else if (OnDialog != null)
-                {
-                    m_answered.Add(f);
-                    f.BeginInvoke((MethodInvoker)delegate
-                    {
-                        bool answered = false;
-                        try { answered = OnDialog(f); }
-                        catch (Exception ex) { Messages.Add(f.GetType().Name + ": " + ex); }
-                        if (!answered && !f.IsDisposed && f.Visible)
-                            f.DialogResult = DialogResult.Cancel;
-                    });
-                }
-            }
-        }
-
-        static string MessageText(Form box)
-        {
-            System.Reflection.FieldInfo text = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            return text == null ? box.Text : (string)text.GetValue(box);
-        }
-
-        public static IEnumerable<T> Controls<T>(Control root) where T : Control
-        {
-            foreach (Control c in root.Controls)
-            {
-                if (c is T)
-                    yield return (T)c;
-                foreach (T inner in Controls<T>(c))
-                    yield return inner;
-            }
-        }
-
-        public static T Named<T>(Control root, string name) where T : Control
-        {
-            return Controls<T>(root).Single(c => c.Name == name);
-        }
-
-        public static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
-        {
-            foreach (TreeNode n in nodes)
-            {
-                yield return n;
-                foreach (TreeNode inner in Nodes(n.Nodes))
-                    yield return inner;
-            }
-        }
-
-        public void Dispose()
-        {
-            m_timer.Stop();
-            m_timer.Dispose();
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                form.Dispose();
-        }
-    }
-
     // 027's snap-in in the MMC stand-in host, against the started server, tried as a user would.
     [Collection("Server")]
     public class UISnapinTests
@@ -185,13 +42,6 @@ namespace SME.Tests
             return Ui.Nodes(host.ScopeTree.Nodes).FirstOrDefault(n => n.Tag is ScopeNode && match((ScopeNode)n.Tag));
         }
 
-        /// <summary>Expands a scope node in the host's tree (its BeforeExpand runs the node's OnExpand).</summary>
-        public static void Expand(TreeNode node)
-        {
-            node.Expand();
-            Application.DoEvents();
-        }
-
         static void Click(HostForm host, string action)
         {
             Button button = host.ActionButtons.Controls.OfType<Button>().FirstOrDefault(b => b.Text == action);
@@ -204,13 +54,69 @@ namespace SME.Tests
         {
             RegisterServers(Host);
             HostForm host = OpenHost();
-            Expand(host.ScopeTree.Nodes[0]);
+            Ui.Expand(host.ScopeTree.Nodes[0]);
             TreeNode node = Find(host, n => n is SMEExchNode);
-            Expand(node);
+            Ui.Expand(node);
             host.ScopeTree.SelectedNode = node;
             server = (SMEExchNode)node.Tag;
             Assert.True(server.IsConnected, "not connected: " + string.Join(" | ", ui.Messages));
             return host;
+        }
+
+        /// <summary>
+        /// Answers a dialog once its Load is over: under Mono a modal form is visible while Load runs, and Load
+        /// may still wait in a message box of its own.
+        /// </summary>
+        static bool WhenLoaded(Form dlg, System.Action answer)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                if (Application.OpenForms.Cast<Form>().Any(f => f.GetType().FullName.StartsWith("System.Windows.Forms.MessageBox")))
+                    return;
+                timer.Dispose();
+                answer();
+            };
+            timer.Start();
+            return true;
+        }
+
+        /// <summary>The modeless form of this type the last action opened.</summary>
+        static T Opened<T>() where T : Form
+        {
+            T form = null;
+            Ui.Until(() => (form = Application.OpenForms.OfType<T>().LastOrDefault()) != null, 30);
+            return form;
+        }
+
+        /// <summary>Starts the run of a status dialog and waits for the end of its report.</summary>
+        static string Run(Ui ui, SMEStatusDlg status, System.Action whileRunning = null)
+        {
+            Assert.True(status != null, "no status dialog: " + string.Join(" | ", ui.Messages));
+            Button start = Ui.Named<Button>(status, "buttonStart");
+            Assert.True(Ui.Until(() => start.Visible && start.Enabled, 30));
+            start.PerformClick();
+            if (whileRunning != null)
+                whileRunning();
+            RichTextBox report = Ui.Named<RichTextBox>(status, "textReport");
+            Assert.True(Ui.Until(() => Ui.Named<Button>(status, "buttonCancel").Text == StringTable.GetString("SMEUISNAPIN_CLOSE_3168"), 120), "the run did not end: " + report.Text + "; said: " + string.Join(" | ", ui.Messages));
+            return report.Text;
+        }
+
+        /// <summary>Ticks the backup view's first storage group and starts Backup and Verify on it.</summary>
+        static SMEStatusDlg BackupAndVerify(HostForm host)
+        {
+            Show(host, n => n is SMEBackupNode);
+            SMEBackupCtrl ctrl = (SMEBackupCtrl)((FormView)host.CurrentView).Control;
+            Assert.True(Ui.Until(() => !ctrl.treeBkUp.bLoadOn && ctrl.treeBkUp.Nodes.Count > 0), "backup view not loaded");
+            TreeNode sg = ctrl.treeBkUp.Nodes[0].Nodes[0];
+            ctrl.treeBkUp.SetCheckState(sg, true);
+            ctrl.treeBkUp.UpdateContainment(sg, true);
+            Click(host, StringTable.GetString("SMEUISNAPIN_BACKUPANDVERIF_3156"));
+            SMEBkupDlg dlg = Opened<SMEBkupDlg>();
+            Assert.NotNull(dlg);
+            Ui.Named<Button>(dlg, "buttonBkup").PerformClick();
+            return dlg.m_pDlg;
         }
 
         static void Show(HostForm host, Func<ScopeNode, bool> match)
@@ -253,14 +159,14 @@ namespace SME.Tests
             });
         }
 
-        [Fact(Skip = "Mono's WinForms on Xvfb can hang in TreeNode.Expand (XplatUIX11.ScrollWindow), which this path takes.")]
+        [Fact]
         public void AddedServerIsListedAndRemovedServerIsGone()
         {
             Ui.Run(ui =>
             {
                 RegisterServers("other");
                 HostForm host = OpenHost();
-                Expand(host.ScopeTree.Nodes[0]);
+                Ui.Expand(host.ScopeTree.Nodes[0]);
                 ui.OnDialog = dlg => { ((SMEInputDlg)dlg).textValue.Text = Host; dlg.DialogResult = DialogResult.OK; return true; };
                 Click(host, "Add servers to be managed...");
                 Assert.NotNull(Find(host, n => n.DisplayName == Host));
@@ -280,7 +186,7 @@ namespace SME.Tests
             {
                 RegisterServers("other");
                 HostForm host = OpenHost();
-                Expand(host.ScopeTree.Nodes[0]);
+                Ui.Expand(host.ScopeTree.Nodes[0]);
                 ui.OnDialog = dlg => { ((SMEInputDlg)dlg).textValue.Text = " "; dlg.DialogResult = DialogResult.OK; return true; };
                 Click(host, "Add servers to be managed...");
                 Assert.True(Ui.Until(() => ui.Messages.Count > 0, 10));
@@ -289,7 +195,7 @@ namespace SME.Tests
             });
         }
 
-        [Fact(Skip = "Mono's WinForms on Xvfb can hang in TreeNode.Expand (XplatUIX11.ScrollWindow), which this path takes.")]
+        [Fact]
         public void ConnectedBackupViewListsTheServersStorageGroups()
         {
             string[] groups = ExchangeInfo(SMEServiceFactory.GetServiceProvider(Host)).rgSG.Select(sg => sg.strSGName).ToArray();
@@ -305,7 +211,68 @@ namespace SME.Tests
             });
         }
 
-        [Fact(Skip = "027 SMERestoreCtrl.Delete_handler / SMEExchNode.DeleteBackup_handler never hand SMEDelBkup the chosen backup (m_pDataInfo).")]
+        [Fact(Skip = "Mono's ListBox throws on DataSource with SelectionMode.None (SMEBkupDlg ctor, listSGs), so the dialog opens half made; .NET skips the selection there.")]
+        public void BackupAndVerifyRunsToTheEndInItsStatusDialog()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            string sg = ExchangeInfo(p).rgSG[0].strSGName;
+            int before = Backups(p, sg).Length;
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                HostForm host = Connected(ui, out server);
+                string report = Run(ui, BackupAndVerify(host));
+                Assert.Equal(before + 1, Backups(p, sg).Length);
+                Assert.Contains("Verif", report);
+            });
+        }
+
+        [Fact(Skip = "Mono's ListBox throws on DataSource with SelectionMode.None (SMEBkupDlg ctor, listSGs), so the dialog opens half made; .NET skips the selection there.")]
+        public void ARunningBackupAndVerifyIsCancelled()
+        {
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                HostForm host = Connected(ui, out server);
+                SMEStatusDlg status = BackupAndVerify(host);
+                string report = Run(ui, status, () =>
+                {
+                    Button cancel = Ui.Named<Button>(status, "buttonCancel");
+                    Assert.True(Ui.Until(() => cancel.Text == StringTable.GetString("SMEUISNAPIN_CANCEL_3167"), 30));
+                    cancel.PerformClick();
+                });
+                Assert.Contains(StringTable.GetString("SMEUISNAPIN_OPERATIONISCAN_191"), report);
+            });
+        }
+
+        [Fact]
+        public void RestoreViewListsTheBackupsAndRestoresTheChosenOne()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            SmeExchangeInfo ex = ExchangeInfo(p);
+            string name = Backup(p, ex);
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                HostForm host = Connected(ui, out server);
+                Show(host, n => n is SMERestoreNode);
+                SMERestoreCtrl ctrl = (SMERestoreCtrl)((FormView)host.CurrentView).Control;
+                Ui.Quiet(ctrl.treeRestore, () => ctrl.treeRestore.ProcessExpand(Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text == ex.rgSG[0].strSGName)));
+                ctrl.treeRestore.SelectedNode = Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text.Contains(name));
+                ctrl.treeRestore.HandleBackupSelection();
+                string report = null;
+                // The restore dialog is modal: its run's status dialog is driven from inside it.
+                ui.OnDialog = form => form is SMERstDlg && WhenLoaded(form, () =>
+                {
+                    Ui.Named<Button>(form, "buttonRestore").PerformClick();
+                    report = Run(ui, ((SMERstDlg)form).m_pDlg);
+                });
+                Click(host, "Restore...");
+                Assert.True(report != null && report.Contains(name), report + "; said: " + string.Join(" | ", ui.Messages));
+            });
+        }
+
+        [Fact]
         public void DeleteBackupRemovesTheChosenOne()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
@@ -317,8 +284,7 @@ namespace SME.Tests
                 HostForm host = Connected(ui, out server);
                 Show(host, n => n is SMERestoreNode);
                 SMERestoreCtrl ctrl = Assert.IsType<SMERestoreCtrl>(((FormView)host.CurrentView).Control);
-                foreach (TreeNode n in Ui.Nodes(ctrl.treeRestore.Nodes).ToList())
-                    ctrl.treeRestore.ProcessExpand(n);
+                Ui.Quiet(ctrl.treeRestore, () => ctrl.treeRestore.ProcessExpand(Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text == ex.rgSG[0].strSGName)));
                 TreeNode chosen = Ui.Nodes(ctrl.treeRestore.Nodes).FirstOrDefault(n => n.Text.Contains(name));
                 Assert.True(chosen != null, "backup not listed: " + name);
                 ctrl.treeRestore.SelectedNode = chosen;
@@ -334,7 +300,36 @@ namespace SME.Tests
             });
         }
 
-        [Fact(Skip = "SMEDBVerSettingsDlg does not close after OK under Mono; not yet found.")]
+        [Fact(Skip = "SMESingleMailboxRecoveryDlg's BackgroundWorker shows its boxes (tool error, cleanup question) and closes the form from the worker thread, which can hang Mono's X11 driver; SMBR.exe (m_smbrWorkingDirectory) is not there.")]
+        public void SingleMailboxRecoveryMountsTheChosenBackupAndDismountsIt()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            SmeExchangeInfo ex = ExchangeInfo(p);
+            string name = Backup(p, ex);
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                HostForm host = Connected(ui, out server);
+                Show(host, n => n is SMERestoreNode);
+                SMERestoreCtrl ctrl = (SMERestoreCtrl)((FormView)host.CurrentView).Control;
+                Ui.Quiet(ctrl.treeRestore, () => ctrl.treeRestore.ProcessExpand(Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text == ex.rgSG[0].strSGName)));
+                ctrl.treeRestore.SelectedNode = Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text.Contains(name));
+                bool mounted = false;
+                ui.OnDialog = form => form is SMESingleMailboxRecoveryDlg && WhenLoaded(form, () =>
+                {
+                    Ui.Named<Button>(form, "btnStartSMBR").PerformClick();
+                    // The mount is recorded while the cleanup (dismount) question is open.
+                    Ui.Until(() => mounted = ctrl.m_SMBRMount.m_SmbrMountMap.Values.Contains(name), 30);
+                });
+                Click(host, "Single Mailbox Recovery...");
+                Assert.True(Ui.Until(() => Application.OpenForms.OfType<SMESingleMailboxRecoveryDlg>().Count() == 0, 30));
+                Assert.True(mounted, "not mounted: " + string.Join(" | ", ui.Messages));
+                Assert.Contains(StringTable.GetString("SMEUISNAPIN_DOYOUWANTTO_4173"), ui.Messages);
+                Assert.DoesNotContain(name, ctrl.m_SMBRMount.m_SmbrMountMap.Values);
+            });
+        }
+
+        [Fact]
         public void VerificationSettingsAreSavedAndReadBack()
         {
             Ui.Run(ui =>
@@ -342,7 +337,7 @@ namespace SME.Tests
                 SMEExchNode server;
                 HostForm host = Connected(ui, out server);
                 decimal saved = -1;
-                ui.OnDialog = dlg =>
+                ui.OnDialog = dlg => WhenLoaded(dlg, () =>
                 {
                     SMEDBVerSettingsDlg settings = (SMEDBVerSettingsDlg)dlg;
                     settings.ctrlAccessLUN.radioAuto.Checked = true;
@@ -350,36 +345,39 @@ namespace SME.Tests
                     NumericUpDown n = settings.ctrlESEThrottle.nESE;
                     saved = n.Value == n.Maximum ? n.Maximum - 1 : n.Value + 1;
                     n.Value = saved;
-                    ui.Messages.Add("saving " + saved);
                     Ui.Named<Button>(dlg, "buttonOK").PerformClick();
-                    return true;
-                };
+                });
                 Click(host, SMEExchNode.Backup_Verification_Settings);
                 Assert.True(saved > 0);
 
                 decimal read = -1; bool throttled = false;
-                ui.OnDialog = dlg =>
+                ui.OnDialog = dlg => WhenLoaded(dlg, () =>
                 {
                     SMEDBVerSettingsDlg settings = (SMEDBVerSettingsDlg)dlg;
-                    ui.Messages.Add("reading");
                     read = settings.ctrlESEThrottle.nESE.Value;
                     throttled = settings.ctrlESEThrottle.checkThrottle.Checked;
-                    return false;
-                };
+                    dlg.DialogResult = DialogResult.Cancel;
+                });
                 Click(host, SMEExchNode.Backup_Verification_Settings);
                 Assert.True(saved == read && throttled, "read " + read + " " + throttled + ": " + string.Join(" | ", ui.Messages));
             });
         }
 
-        [Fact(Skip = "the reports view reads the report folder through a \\\\host\\share path (SMEAgent.SetServerReportFolderOption) that does not lead to the engine's report folder under Mono.")]
+        [Fact]
         public void ReportsViewListsTheReportOfARun()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
             Backup(p, ExchangeInfo(p));
+            // The view reads the reports through the report folder's share \\host\SMEReportFolder, which Windows
+            // file sharing makes; here (MONO_IOMAP) it is a link at /host/SMEReportFolder to the server's report folder.
+            string folder, server;
+            p.configure.GetReportFolderPath(out folder, out server);
+            Directory.CreateDirectory("/" + server);
+            Process.Start("ln", "-sfn \"" + Path.GetFullPath(folder) + "\" \"/" + server + "/SMEReportFolder\"").WaitForExit();
             Ui.Run(ui =>
             {
-                SMEExchNode server;
-                HostForm host = Connected(ui, out server);
+                SMEExchNode node;
+                HostForm host = Connected(ui, out node);
                 Show(host, n => n is SMEReportsNode);
                 Control ctrl = ((FormView)host.CurrentView).Control;
                 Assert.IsType<SMEReportsCtrl>(ctrl);

@@ -102,7 +102,7 @@ namespace SME.Tests
                     return;
                 SMERestoreTree tree = wz.ctlRstBackup.treeRestore;
                 Assert.True(Ui.Until(() => tree.Nodes.Count > 0, 30), "no backups listed");
-                tree.ProcessExpand(Ui.Nodes(tree.Nodes).First(n => n.Text.StartsWith(sg)));
+                Ui.Quiet(tree, () => tree.ProcessExpand(Ui.Nodes(tree.Nodes).First(n => n.Text.StartsWith(sg))));
                 tree.SelectedNode = Ui.Nodes(tree.Nodes).First(n => n.Text.Contains(name));
                 tree.HandleBackupSelection();
             };
@@ -263,6 +263,8 @@ namespace SME.Tests
         public void ConfigureWizardWalksToItsLastPageAndFinishAppliesItsSettings()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            // No report time on the server: the monitor page shows its default time.
+            p.configure.SetSmeMonitorSettings(new SmeMonitorOption());
             Ui.Run(ui =>
             {
                 SMEExchNode server;
@@ -282,7 +284,7 @@ namespace SME.Tests
                 string report = Run(ui, status);
                 SmeMonitorOption monitor;
                 p.configure.GetSmeMonitorSettings(out monitor);
-                Assert.True(monitor.bRptBackup && monitor.nIntervalHours == 31, "monitoring not applied: " + report + string.Join(" | ", ui.Messages));
+                Assert.True(monitor.bRptBackup && monitor.nIntervalHours == 31 && monitor.strRptOClock == "04:00:00", "monitoring not applied: " + monitor.strRptOClock + " " + report + string.Join(" | ", ui.Messages));
             });
         }
 
@@ -326,9 +328,13 @@ namespace SME.Tests
             });
         }
 
-        [Fact(Skip = "025 SMEService.GetDBsforReseed lists no database copy (the engine stand-in keeps no copy state), so the wizard's database page says there is none and closes.")]
+        [Fact]
         public void ReseedWizardWalksToItsLastPageAndFinishReseedsTheChosenDatabase()
         {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            // The engine's data holds this server's failed passive copy of a database of a DAG.
+            const string db = "Mailbox Database 2";
+            Backup(p, db);
             Ui.Run(ui =>
             {
                 SMEExchNode server;
@@ -340,10 +346,16 @@ namespace SME.Tests
                     if (page == wz.ctrlRsdDbs)
                         wz.ctrlRsdDbs.gridDatabase.Rows[0].Selected = true;
                 });
+                Assert.Equal(db, wz.ctrlRsdDbs.strDB);
                 wz.btnFinish.PerformClick();
                 string report = Run(ui, wz.m_pDlg);
-                Assert.True(report.Contains("Database [" + wz.ctrlRsdDbs.strDB + "] restored"), "not reseeded: " + report + string.Join(" | ", ui.Messages));
+                Assert.True(report.Contains("Database [" + db + "] restored"), "not reseeded: " + report + string.Join(" | ", ui.Messages));
+                // The run's thread ends with the reseed's message box.
+                Assert.True(Ui.Until(() => ui.Messages.Contains(StringTable.GetString("SMEUISNAPIN_RESEEDDBCOPY_4188")), 60), "no reseed message: " + string.Join(" | ", ui.Messages));
             });
+            SmeExchangeInfo ex; SmeLunList luns; string err;
+            p.exchangeAdmin.GetExchangeInfo(Host, out ex, false, out luns, false, out err);
+            Assert.Equal(EnumE12SgReplicaStatus.COPYSTATUS_HEALTHY, ex.rgSG.Single(g => g.strSGName == db).eReplicaStatus);
         }
     }
 }

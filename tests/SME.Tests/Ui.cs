@@ -133,16 +133,21 @@ namespace SME.Tests
             return Controls<T>(root).Single(c => c.Name == name);
         }
 
-        /// <summary>
-        /// Expands a node (in the console's scope tree its BeforeExpand runs the node's OnExpand). Inside
-        /// Begin/EndUpdate, since Mono's TreeView scrolls the nodes below through XplatUIX11.ScrollWindow,
-        /// which can wait forever for an X event under Xvfb.
-        /// </summary>
+        /// <summary>Expands a node (in the console's scope tree its BeforeExpand runs the node's OnExpand).</summary>
         public static void Expand(TreeNode node)
         {
-            node.TreeView.BeginUpdate();
-            node.Expand();
-            node.TreeView.EndUpdate();
+            Quiet(node.TreeView, node.Expand);
+        }
+
+        /// <summary>
+        /// Changes a tree inside Begin/EndUpdate: Mono's TreeView scrolls the nodes below an expanded one
+        /// through XplatUIX11.ScrollWindow, which can wait forever for an X event under Xvfb.
+        /// </summary>
+        public static void Quiet(TreeView tree, System.Action change)
+        {
+            tree.BeginUpdate();
+            change();
+            tree.EndUpdate();
             Application.DoEvents();
         }
 

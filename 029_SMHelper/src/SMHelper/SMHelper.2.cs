@@ -48,7 +48,8 @@ namespace SMHelper
 			}
 			catch (Exception)
 			{
-				return 0;
+				// Without WMI (or without rights to it) a share already reachable counts as made.
+				return Directory.Exists(@"\\" + host + @"\" + shareName) ? 1 : 0;
 			}
 		}
 

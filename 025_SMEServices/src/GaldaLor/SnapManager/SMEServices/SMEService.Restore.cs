@@ -12,6 +12,7 @@ public partial class SMEService
 	/// <summary>
 	/// Restores the databases of restoreIn.strDatabaseNameList (none: all of the backup) from the
 	/// backup named by the SnapInfo path / snapshot name; each database is reported to the clients.
+	/// A reseed (bReseed) restores this server's failed database copy, which is healthy afterwards.
 	/// </summary>
 	public virtual void Restore(SmeRestoreStorageGroupInfo restoreIn)
 	{
@@ -29,7 +30,7 @@ public partial class SMEService
 				throw new SMEEngineException(0x000006BA, "The server " + restoreIn.bstrServer + " is not served here; this server is " + smeSrvr.ServerName + ".");
 			}
 			SMEEngineBackup backup = FindBackupByInfoPath(restoreIn.bstrInfoFilePath, restoreIn.strRstrSnapshotName, restoreIn.strTargetSGName);
-			List<string> restored = smeSrvr.Restore(backup.StorageGroup, backup.SnapshotName, restoreIn.strDatabaseNameList, restoreIn.bMount);
+			List<string> restored = smeSrvr.Restore(backup.StorageGroup, backup.SnapshotName, restoreIn.strDatabaseNameList, restoreIn.bMount, restoreIn.bReseed);
 			foreach (string db in restored)
 			{
 				WriteToReport(string.Format("Restore of database [{0}] of storage group [{1}] from backup {2}: succeeded", db, backup.StorageGroup, backup.SnapshotName));
@@ -80,7 +81,9 @@ public partial class SMEService
 	}
 
 	/// <summary>
-	/// The backups of the server, per storage group (strSgName: only that one), newest first.
+	/// The backups of the server, per storage group (strSgName: only that one), newest first. A
+	/// list passed in with strSgName gets only that group's entry replaced (the client keeps
+	/// indexes into the whole list).
 	/// </summary>
 	public virtual void GetSnapInfoPathsForRestore(string strServer, ref SmeBackupSnapshotDirInfo snapDirInfo, string strSIFDir, bool bArcMode,
 	                                               bool bDetailedLoad, string strSgName)
@@ -89,7 +92,22 @@ public partial class SMEService
 		TraceStart(strfunction);
 		try
 		{
-			snapDirInfo = BuildSnapDirInfo(strServer, strSgName, bArcMode);
+			SmeBackupSnapshotDirInfo built = BuildSnapDirInfo(strServer, strSgName, bArcMode);
+			if (null == snapDirInfo || null == snapDirInfo.rgSGDir || string.IsNullOrEmpty(strSgName))
+			{
+				snapDirInfo = built;
+			}
+			else
+			{
+				foreach (SmeStorageGroupSnapshotDirInfo sgDir in built.rgSGDir)
+				{
+					int i = Array.FindIndex(snapDirInfo.rgSGDir, delegate(SmeStorageGroupSnapshotDirInfo d) { return string.Equals(d.strSG, sgDir.strSG, StringComparison.OrdinalIgnoreCase); });
+					if (i >= 0)
+					{
+						snapDirInfo.rgSGDir[i] = sgDir;
+					}
+				}
+			}
 		}
 		catch (Exception ex)
 		{
@@ -299,7 +317,7 @@ public partial class SMEService
 	}
 
 	// ---------------------------------------------------------------------------------------------
-	// Reseed (database copies): this server keeps no database copies.
+	// Reseed (database copies): this server's failed passive copies are restored from their newest backup.
 
 	public virtual void Reseed(SmeReseedDatabaseInfo pRsdInfo)
 	{
@@ -307,9 +325,11 @@ public partial class SMEService
 		TraceStart(strfunction);
 		try
 		{
-			if (null != pRsdInfo && pRsdInfo.nDBs > 0)
+			for (int i = 0; null != pRsdInfo && i < pRsdInfo.nDBs; i++)
 			{
-				throw new SMEEngineException(CElsatraSnapMgr.E_INVALIDARG, "Server " + smeSrvr.ServerName + " holds no database copy to reseed.");
+				SmeSnapshotDirInfo snapshot;
+				GetLatestSnapshot(pRsdInfo.strDBName[i], pRsdInfo.strServer[i], pRsdInfo.strSIFDir[i], out snapshot);
+				Restore(new SmeRestoreStorageGroupInfo { bstrServer = pRsdInfo.strServer[i], bstrInfoFilePath = snapshot.strSnapInfoPath, strRstrSnapshotName = snapshot.strSnapShotName, strDatabaseNameList = new string[] { pRsdInfo.strDBName[i] }, bReseed = true });
 			}
 		}
 		catch (Exception ex)
@@ -354,10 +374,40 @@ public partial class SMEService
 		string strfunction = FunctionName("GetDBsforReseed");
 		TraceStart(strfunction);
 		pRsdInfo = new SmeReseedDatabaseInfo();
-		pRsdInfo.nDBs = 0;
-		pRsdInfo.strDBName = new string[0];
-		pRsdInfo.strServer = new string[0];
-		pRsdInfo.strSIFDir = new string[0];
+		List<string> names = new List<string>();
+		List<string> servers = new List<string>();
+		List<string> sifDirs = new List<string>();
+		try
+		{
+			// The failed copies: a passive copy on this server (on a DAG: of the group's servers
+			// served here) whose replica status is broken.
+			SmeLunList lunList;
+			SmeExchangeInfo exInfo = smeSrvr.GetExchangeInfo(bDAG ? null : strServer, out lunList);
+			foreach (SmeStorageGroupInfo sg in exInfo.rgSG)
+			{
+				foreach (SmeExchHost host in sg.rgHost)
+				{
+					if (host.bActive || !smeSrvr.IsThisServer(host.wszServer) || sg.eReplicaStatus != EnumE12SgReplicaStatus.COPYSTATUS_BROKEN || null == sg.rgDatabase)
+					{
+						continue;
+					}
+					foreach (SmeDatabaseInfo db in sg.rgDatabase)
+					{
+						names.Add(db.strDatabaseDisplayName);
+						servers.Add(host.wszServer);
+						sifDirs.Add(smeSrvr.GetSnapInfoPath(sg));
+					}
+				}
+			}
+		}
+		catch (Exception ex)
+		{
+			ThrowFault(strfunction, ex);
+		}
+		pRsdInfo.nDBs = names.Count;
+		pRsdInfo.strDBName = names.ToArray();
+		pRsdInfo.strServer = servers.ToArray();
+		pRsdInfo.strSIFDir = sifDirs.ToArray();
 		TraceEnd(strfunction, 0);
 	}
 }
