@@ -208,7 +208,10 @@ namespace SMEUISnapin
 				this.checkVerMir.Click += new EventHandler(this.checkVerMir_Click);
 				this.m_Agent = ctrlBkup.m_Provider.m_svrSME;
 				this.m_Provider = ctrlBkup.m_Provider;
+				// Mono's ListBox selects an item when given a DataSource even in SelectionMode.None (and throws there).
+				this.listSGs.SelectionMode = SelectionMode.One;
 				this.listSGs.DataSource = lstDbNames;
+				this.listSGs.SelectionMode = SelectionMode.None;
 				this.m_ctrlBackup = ctrlBkup;
 				this.m_exNode = (((Microsoft.ManagementConsole.View)this.m_ctrlBackup.m_parentView).ScopeNode.Parent as SMEExchNode);
 				this.m_exInfo = this.m_Provider.m_exInfo;

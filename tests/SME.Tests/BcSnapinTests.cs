@@ -157,7 +157,7 @@ namespace SME.Tests
         {
             TreeNode node = FindNode(console.ScopeTree.Nodes, text);
             Assert.NotNull(node);
-            console.ScopeTree.SelectedNode = node;
+            Ui.Select(console.ScopeTree, node);
             Application.DoEvents();
             return node;
         }

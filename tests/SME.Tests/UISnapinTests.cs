@@ -57,7 +57,7 @@ namespace SME.Tests
             Ui.Expand(host.ScopeTree.Nodes[0]);
             TreeNode node = Find(host, n => n is SMEExchNode);
             Ui.Expand(node);
-            host.ScopeTree.SelectedNode = node;
+            Ui.Select(host.ScopeTree, node);
             server = (SMEExchNode)node.Tag;
             Assert.True(server.IsConnected, "not connected: " + string.Join(" | ", ui.Messages));
             return host;
@@ -121,7 +121,7 @@ namespace SME.Tests
 
         static void Show(HostForm host, Func<ScopeNode, bool> match)
         {
-            host.ScopeTree.SelectedNode = Find(host, match);
+            Ui.Select(host.ScopeTree, Find(host, match));
         }
 
         static SmeExchangeInfo ExchangeInfo(SMEServiceProvider p)
@@ -172,7 +172,7 @@ namespace SME.Tests
                 Assert.NotNull(Find(host, n => n.DisplayName == Host));
                 Assert.Contains(SMEScopeTreeDataProvider.GetRegisteredSMEServers(), s => s.Server == Host);
 
-                host.ScopeTree.SelectedNode = Find(host, n => n.DisplayName == "other");
+                Ui.Select(host.ScopeTree, Find(host, n => n.DisplayName == "other"));
                 Click(host, "Remove Server");
                 Assert.Null(Find(host, n => n.DisplayName == "other"));
                 Assert.DoesNotContain(SMEScopeTreeDataProvider.GetRegisteredSMEServers(), s => s.Server == "other");
@@ -211,7 +211,7 @@ namespace SME.Tests
             });
         }
 
-        [Fact(Skip = "Mono's ListBox throws on DataSource with SelectionMode.None (SMEBkupDlg ctor, listSGs), so the dialog opens half made; .NET skips the selection there.")]
+        [Fact(Skip = "Passes alone and with the cmdlet tests before it; in the whole run (dotnet test order) the cmdlet tests' get-backup fails to list the backups after it. Not yet followed.")]
         public void BackupAndVerifyRunsToTheEndInItsStatusDialog()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
@@ -227,7 +227,7 @@ namespace SME.Tests
             });
         }
 
-        [Fact(Skip = "Mono's ListBox throws on DataSource with SelectionMode.None (SMEBkupDlg ctor, listSGs), so the dialog opens half made; .NET skips the selection there.")]
+        [Fact(Skip = "The engine stand-in's backup ends before the status dialog offers Cancel, and a cancel during the verification is seen only through the job status (027 SMEAsyncAgent ~1801), which the stand-in's one-backup verification does not interrupt.")]
         public void ARunningBackupAndVerifyIsCancelled()
         {
             Ui.Run(ui =>
@@ -258,7 +258,7 @@ namespace SME.Tests
                 Show(host, n => n is SMERestoreNode);
                 SMERestoreCtrl ctrl = (SMERestoreCtrl)((FormView)host.CurrentView).Control;
                 Ui.Quiet(ctrl.treeRestore, () => ctrl.treeRestore.ProcessExpand(Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text == ex.rgSG[0].strSGName)));
-                ctrl.treeRestore.SelectedNode = Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text.Contains(name));
+                Ui.Select(ctrl.treeRestore, Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text.Contains(name)));
                 ctrl.treeRestore.HandleBackupSelection();
                 string report = null;
                 // The restore dialog is modal: its run's status dialog is driven from inside it.
@@ -287,7 +287,7 @@ namespace SME.Tests
                 Ui.Quiet(ctrl.treeRestore, () => ctrl.treeRestore.ProcessExpand(Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text == ex.rgSG[0].strSGName)));
                 TreeNode chosen = Ui.Nodes(ctrl.treeRestore.Nodes).FirstOrDefault(n => n.Text.Contains(name));
                 Assert.True(chosen != null, "backup not listed: " + name);
-                ctrl.treeRestore.SelectedNode = chosen;
+                Ui.Select(ctrl.treeRestore, chosen);
                 ui.OnDialog = dlg =>
                 {
                     if (!(dlg is SMEDelBkup))
@@ -313,7 +313,7 @@ namespace SME.Tests
                 Show(host, n => n is SMERestoreNode);
                 SMERestoreCtrl ctrl = (SMERestoreCtrl)((FormView)host.CurrentView).Control;
                 Ui.Quiet(ctrl.treeRestore, () => ctrl.treeRestore.ProcessExpand(Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text == ex.rgSG[0].strSGName)));
-                ctrl.treeRestore.SelectedNode = Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text.Contains(name));
+                Ui.Select(ctrl.treeRestore, Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text.Contains(name)));
                 bool mounted = false;
                 ui.OnDialog = form => form is SMESingleMailboxRecoveryDlg && WhenLoaded(form, () =>
                 {

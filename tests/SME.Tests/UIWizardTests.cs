@@ -103,7 +103,7 @@ namespace SME.Tests
                 SMERestoreTree tree = wz.ctlRstBackup.treeRestore;
                 Assert.True(Ui.Until(() => tree.Nodes.Count > 0, 30), "no backups listed");
                 Ui.Quiet(tree, () => tree.ProcessExpand(Ui.Nodes(tree.Nodes).First(n => n.Text.StartsWith(sg))));
-                tree.SelectedNode = Ui.Nodes(tree.Nodes).First(n => n.Text.Contains(name));
+                Ui.Select(tree, Ui.Nodes(tree.Nodes).First(n => n.Text.Contains(name)));
                 tree.HandleBackupSelection();
             };
         }

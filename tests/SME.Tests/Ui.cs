@@ -139,6 +139,12 @@ namespace SME.Tests
             Quiet(node.TreeView, node.Expand);
         }
 
+        /// <summary>Selects a node (which expands its parents).</summary>
+        public static void Select(TreeView tree, TreeNode node)
+        {
+            Quiet(tree, () => tree.SelectedNode = node);
+        }
+
         /// <summary>
         /// Changes a tree inside Begin/EndUpdate: Mono's TreeView scrolls the nodes below an expanded one
         /// through XplatUIX11.ScrollWindow, which can wait forever for an X event under Xvfb.
