@@ -119,6 +119,20 @@ namespace SME.Tests
             return dlg.m_pDlg;
         }
 
+        /// <summary>Opens the connected server's Restore view and chooses the backup there, its group expanded.</summary>
+        static SMERestoreCtrl ChooseInRestoreView(Ui ui, out HostForm host, SmeExchangeInfo ex, string name)
+        {
+            SMEExchNode server;
+            host = Connected(ui, out server);
+            Show(host, n => n is SMERestoreNode);
+            SMERestoreCtrl ctrl = Assert.IsType<SMERestoreCtrl>(((FormView)host.CurrentView).Control);
+            Ui.Quiet(ctrl.treeRestore, () => ctrl.treeRestore.ProcessExpand(Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text == ex.rgSG[0].strSGName)));
+            TreeNode chosen = Ui.Nodes(ctrl.treeRestore.Nodes).FirstOrDefault(n => n.Text.Contains(name));
+            Assert.True(chosen != null, "backup not listed: " + name);
+            Ui.Select(ctrl.treeRestore, chosen);
+            return ctrl;
+        }
+
         static void Show(HostForm host, Func<ScopeNode, bool> match)
         {
             Ui.Select(host.ScopeTree, Find(host, match));
@@ -253,12 +267,8 @@ namespace SME.Tests
             string name = Backup(p, ex);
             Ui.Run(ui =>
             {
-                SMEExchNode server;
-                HostForm host = Connected(ui, out server);
-                Show(host, n => n is SMERestoreNode);
-                SMERestoreCtrl ctrl = (SMERestoreCtrl)((FormView)host.CurrentView).Control;
-                Ui.Quiet(ctrl.treeRestore, () => ctrl.treeRestore.ProcessExpand(Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text == ex.rgSG[0].strSGName)));
-                Ui.Select(ctrl.treeRestore, Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text.Contains(name)));
+                HostForm host;
+                SMERestoreCtrl ctrl = ChooseInRestoreView(ui, out host, ex, name);
                 ctrl.treeRestore.HandleBackupSelection();
                 string report = null;
                 // The restore dialog is modal: its run's status dialog is driven from inside it.
@@ -280,14 +290,8 @@ namespace SME.Tests
             string name = Backup(p, ex);
             Ui.Run(ui =>
             {
-                SMEExchNode server;
-                HostForm host = Connected(ui, out server);
-                Show(host, n => n is SMERestoreNode);
-                SMERestoreCtrl ctrl = Assert.IsType<SMERestoreCtrl>(((FormView)host.CurrentView).Control);
-                Ui.Quiet(ctrl.treeRestore, () => ctrl.treeRestore.ProcessExpand(Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text == ex.rgSG[0].strSGName)));
-                TreeNode chosen = Ui.Nodes(ctrl.treeRestore.Nodes).FirstOrDefault(n => n.Text.Contains(name));
-                Assert.True(chosen != null, "backup not listed: " + name);
-                Ui.Select(ctrl.treeRestore, chosen);
+                HostForm host;
+                SMERestoreCtrl ctrl = ChooseInRestoreView(ui, out host, ex, name);
                 ui.OnDialog = dlg =>
                 {
                     if (!(dlg is SMEDelBkup))
@@ -308,12 +312,8 @@ namespace SME.Tests
             string name = Backup(p, ex);
             Ui.Run(ui =>
             {
-                SMEExchNode server;
-                HostForm host = Connected(ui, out server);
-                Show(host, n => n is SMERestoreNode);
-                SMERestoreCtrl ctrl = (SMERestoreCtrl)((FormView)host.CurrentView).Control;
-                Ui.Quiet(ctrl.treeRestore, () => ctrl.treeRestore.ProcessExpand(Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text == ex.rgSG[0].strSGName)));
-                Ui.Select(ctrl.treeRestore, Ui.Nodes(ctrl.treeRestore.Nodes).First(n => n.Text.Contains(name)));
+                HostForm host;
+                SMERestoreCtrl ctrl = ChooseInRestoreView(ui, out host, ex, name);
                 bool mounted = false;
                 ui.OnDialog = form => form is SMESingleMailboxRecoveryDlg && WhenLoaded(form, () =>
                 {
