@@ -83,10 +83,10 @@ namespace SMEUISnapin
 		/// </summary>
 		private EnumRetentionType[] m_retentionTypes = new EnumRetentionType[]
 		{
-			EnumRetentionType.RetentAll,
+			EnumRetentionType.RetentNormal,
 			EnumRetentionType.RetentDaily,
 			EnumRetentionType.RetentWeekly,
-			EnumRetentionType.RetentNormal
+			EnumRetentionType.RetentAll
 		};
 
 		/// <summary>

@@ -10,19 +10,67 @@ using Xunit;
 
 namespace SME.Tests
 {
-    // The business continuance services of the started server, called through 018's proxies as the
-    // BC snap-in calls them; the storage they command is the storage-agent stand-in's.
-    [Collection("Server")]
-    public class BcServiceTests
+    /// <summary>
+    /// What the business continuance tests share: the started server, its storage stand-in reset
+    /// for each test, and the plan they fail over.
+    /// </summary>
+    public abstract class BcTestBase
     {
-        const string Server = "localhost";
-        const string ProdHost = "prodhost";
-        readonly ServerFixture server;
+        protected const string ProdHost = "prodhost";
+        protected readonly ServerFixture server;
 
-        public BcServiceTests(ServerFixture server)
+        protected BcTestBase(ServerFixture server)
         {
             this.server = server;
             server.ResetStorage();
+        }
+
+        /// <summary>A LUN of the destination site, connected to this machine over iSCSI.</summary>
+        static SMLUNInitiators Lun(string path, string mountPoint)
+        {
+            SMLUNInitiators lun = new SMLUNInitiators { Filer = "filer2", FilerPath = path, MountPoint = mountPoint };
+            SMHostInitiator host = new SMHostInitiator { strHost = Environment.MachineName };
+            host.listInitiators.Add(new SMInitiator { Initiator = "iqn.1991-05.com.example:bchost", Type = SMInitiatorType.iSCSI });
+            lun.listInitiators.Add(host);
+            return lun;
+        }
+
+        /// <summary>
+        /// A plan that fails the mail server over from a production host on filer1 to this machine
+        /// on filer2, over two of the stand-in's mirrors (data and logs); not stored yet.
+        /// </summary>
+        protected static SMBCPlan NewPlan()
+        {
+            // The plan is stored on the BC share of each of its hosts.
+            Directory.CreateDirectory(@"\\" + ProdHost + @"\SMEBCFolder");
+            SMBCPlan plan = new SMBCPlan { strPlan = "plan" + Guid.NewGuid().ToString("N").Substring(0, 8), strAppName = "EXCH1", eAppType = SMAppType.Exchange2007 };
+            SMSite prod = new SMSite { strStorageSet = "filer1" };
+            prod.host.strName = ProdHost;
+            prod.host.eHostType = SMHostType.StandAlone;
+            SMSite bc = new SMSite { strStorageSet = "filer2" };
+            bc.host.strName = Environment.MachineName;
+            bc.host.eHostType = SMHostType.StandAlone;
+            bc.listLuns.Add(Lun("/vol/exchdata_mirror/lun1", @"E:\"));
+            bc.listLuns.Add(Lun("/vol/exchlogs_mirror/lun1", @"L:\"));
+            plan.smSites.Add(prod);
+            plan.smSites.Add(bc);
+            plan.mirrors.strProdStorage = "filer1";
+            plan.mirrors.strDRStorage = "filer2";
+            plan.mirrors.listMirrors.Add(new SMSnapMirror { strSourceLocation = "filer1:exchdata", strDestinationLocation = "filer2:exchdata_mirror" });
+            plan.mirrors.listMirrors.Add(new SMSnapMirror { strSourceLocation = "filer1:exchlogs", strDestinationLocation = "filer2:exchlogs_mirror" });
+            return plan;
+        }
+    }
+
+    // The business continuance services of the started server, called through 018's proxies as the
+    // BC snap-in calls them; the storage they command is the storage-agent stand-in's.
+    [Collection("Server")]
+    public class BcServiceTests : BcTestBase
+    {
+        const string Server = "localhost";
+
+        public BcServiceTests(ServerFixture server) : base(server)
+        {
         }
 
         /// <summary>
@@ -57,40 +105,10 @@ namespace SME.Tests
             ((ICommunicationObject)channel).Abort();
         }
 
-        /// <summary>A LUN of the destination site, connected to this machine over iSCSI.</summary>
-        static SMLUNInitiators Lun(string path, string mountPoint)
-        {
-            SMLUNInitiators lun = new SMLUNInitiators { Filer = "filer2", FilerPath = path, MountPoint = mountPoint };
-            SMHostInitiator host = new SMHostInitiator { strHost = Environment.MachineName };
-            host.listInitiators.Add(new SMInitiator { Initiator = "iqn.1991-05.com.example:bchost", Type = SMInitiatorType.iSCSI });
-            lun.listInitiators.Add(host);
-            return lun;
-        }
-
-        /// <summary>
-        /// A plan that fails the mail server over from a production host on filer1 to this machine
-        /// on filer2, over two of the stand-in's mirrors (data and logs); created through the
-        /// configuration proxy.
-        /// </summary>
+        /// <summary>The plan, created through the configuration proxy.</summary>
         static SMBCPlan CreatePlan(SMBCConfigSvcProxy config)
         {
-            // The plan is stored on the BC share of each of its hosts.
-            Directory.CreateDirectory(@"\\" + ProdHost + @"\SMEBCFolder");
-            SMBCPlan plan = new SMBCPlan { strPlan = "plan" + Guid.NewGuid().ToString("N").Substring(0, 8), strAppName = "EXCH1", eAppType = SMAppType.Exchange2007 };
-            SMSite prod = new SMSite { strStorageSet = "filer1" };
-            prod.host.strName = ProdHost;
-            prod.host.eHostType = SMHostType.StandAlone;
-            SMSite bc = new SMSite { strStorageSet = "filer2" };
-            bc.host.strName = Environment.MachineName;
-            bc.host.eHostType = SMHostType.StandAlone;
-            bc.listLuns.Add(Lun("/vol/exchdata_mirror/lun1", @"E:\"));
-            bc.listLuns.Add(Lun("/vol/exchlogs_mirror/lun1", @"L:\"));
-            plan.smSites.Add(prod);
-            plan.smSites.Add(bc);
-            plan.mirrors.strProdStorage = "filer1";
-            plan.mirrors.strDRStorage = "filer2";
-            plan.mirrors.listMirrors.Add(new SMSnapMirror { strSourceLocation = "filer1:exchdata", strDestinationLocation = "filer2:exchdata_mirror" });
-            plan.mirrors.listMirrors.Add(new SMSnapMirror { strSourceLocation = "filer1:exchlogs", strDestinationLocation = "filer2:exchlogs_mirror" });
+            SMBCPlan plan = NewPlan();
             config.channel.CreateBCPlan(plan, false);
             List<SMBCPlan> plans;
             config.channel.GetBCPlans(out plans);

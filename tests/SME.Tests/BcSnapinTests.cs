@@ -21,16 +21,12 @@ namespace SME.Tests
     // server, used as a new user would: its actions are the console's buttons, its dialogs are
     // answered as they open (the console would wait for the user there).
     [Collection("Server")]
-    public class BcSnapinTests
+    public class BcSnapinTests : BcTestBase
     {
         static readonly string Me = Environment.MachineName;
-        const string ProdHost = "prodhost";
-        readonly ServerFixture server;
 
-        public BcSnapinTests(ServerFixture server)
+        public BcSnapinTests(ServerFixture server) : base(server)
         {
-            this.server = server;
-            server.ResetStorage();
         }
 
         /// <summary>
@@ -181,38 +177,10 @@ namespace SME.Tests
             return console;
         }
 
-        /// <summary>A LUN of the destination site, connected to this machine over iSCSI.</summary>
-        static SMLUNInitiators Lun(string path, string mountPoint)
-        {
-            SMLUNInitiators lun = new SMLUNInitiators { Filer = "filer2", FilerPath = path, MountPoint = mountPoint };
-            SMHostInitiator host = new SMHostInitiator { strHost = Me };
-            host.listInitiators.Add(new SMInitiator { Initiator = "iqn.1991-05.com.example:bchost", Type = SMInitiatorType.iSCSI });
-            lun.listInitiators.Add(host);
-            return lun;
-        }
-
-        /// <summary>
-        /// A plan failing the mail server over from a production host on filer1 to this machine on
-        /// filer2 over two of the stand-in's mirrors (data and logs), stored on this site.
-        /// </summary>
+        /// <summary>The plan, stored on this site.</summary>
         static SMBCPlan CreatePlan()
         {
-            Directory.CreateDirectory(@"\\" + ProdHost + @"\SMEBCFolder");
-            SMBCPlan plan = new SMBCPlan { strPlan = "plan" + Guid.NewGuid().ToString("N").Substring(0, 8), strAppName = "EXCH1", eAppType = SMAppType.Exchange2007 };
-            SMSite prod = new SMSite { strStorageSet = "filer1" };
-            prod.host.strName = ProdHost;
-            prod.host.eHostType = SMHostType.StandAlone;
-            SMSite bc = new SMSite { strStorageSet = "filer2" };
-            bc.host.strName = Me;
-            bc.host.eHostType = SMHostType.StandAlone;
-            bc.listLuns.Add(Lun("/vol/exchdata_mirror/lun1", @"E:\"));
-            bc.listLuns.Add(Lun("/vol/exchlogs_mirror/lun1", @"L:\"));
-            plan.smSites.Add(prod);
-            plan.smSites.Add(bc);
-            plan.mirrors.strProdStorage = "filer1";
-            plan.mirrors.strDRStorage = "filer2";
-            plan.mirrors.listMirrors.Add(new SMSnapMirror { strSourceLocation = "filer1:exchdata", strDestinationLocation = "filer2:exchdata_mirror" });
-            plan.mirrors.listMirrors.Add(new SMSnapMirror { strSourceLocation = "filer1:exchlogs", strDestinationLocation = "filer2:exchlogs_mirror" });
+            SMBCPlan plan = NewPlan();
             SMBCAgent agent = new SMBCAgent(Me);
             agent.iBCConfig.CreateBCPlan(plan, false);
             return agent.GetBcPlansEx().Find(p => p.strPlan == plan.strPlan);

@@ -259,6 +259,21 @@ namespace SME.Tests
             });
         }
 
+        /// <summary>
+        /// The Configure Wizard of the connected server, walked by the start page's control file
+        /// choice to the control file page.
+        /// </summary>
+        static SMEConfigureWz OpenControlFilePage(Ui ui)
+        {
+            SMEExchNode server;
+            Connected(ui, out server);
+            SMEConfigureWz wz = new SMEConfigureWz(server.m_svrSME);
+            wz.Show();
+            wz.ctlStart.checkUseCtrlFile.Checked = true;
+            NextUntil(ui, wz, wz.ctlImpExp);
+            return wz;
+        }
+
         [Fact]
         public void ConfigureWizardWalksToItsLastPageAndFinishAppliesItsSettings()
         {
@@ -296,13 +311,8 @@ namespace SME.Tests
             p.configure.SetSmeMonitorSettings(new SmeMonitorOption { bRptBackup = true, nIntervalHours = 50, strRptOClock = "05:00:00" });
             Ui.Run(ui =>
             {
-                SMEExchNode server;
-                Connected(ui, out server);
-                // Export: the start page's control file choice, then the control file page.
-                SMEConfigureWz wz = new SMEConfigureWz(server.m_svrSME);
-                wz.Show();
-                wz.ctlStart.checkUseCtrlFile.Checked = true;
-                NextUntil(ui, wz, wz.ctlImpExp);
+                // Export on the control file page.
+                SMEConfigureWz wz = OpenControlFilePage(ui);
                 Ui.Named<RadioButton>(wz.ctlImpExp, "radioExport").Checked = true;
                 Ui.Named<TextBox>(wz.ctlImpExp, "textFilePath").Text = file;
                 wz.btnNext.PerformClick();
@@ -311,13 +321,8 @@ namespace SME.Tests
             p.configure.SetSmeMonitorSettings(new SmeMonitorOption { bRptVerify = true, nIntervalHours = 3, strRptOClock = "06:00:00" });
             Ui.Run(ui =>
             {
-                SMEExchNode server;
-                Connected(ui, out server);
                 // Import without review goes to the last page; Finish applies what was imported.
-                SMEConfigureWz wz = new SMEConfigureWz(server.m_svrSME);
-                wz.Show();
-                wz.ctlStart.checkUseCtrlFile.Checked = true;
-                NextUntil(ui, wz, wz.ctlImpExp);
+                SMEConfigureWz wz = OpenControlFilePage(ui);
                 Ui.Named<TextBox>(wz.ctlImpExp, "textFilePath").Text = file;
                 Ui.Named<CheckBox>(wz.ctlImpExp, "checkReviewConfig").Checked = false;
                 NextUntil(ui, wz, wz.ctlEnd);
