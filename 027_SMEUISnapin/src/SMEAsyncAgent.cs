@@ -80,7 +80,10 @@ namespace SMEUISnapin
                 // message.
                 if (m_svrAgent != null)
                 {
-                    m_svrAgent.ServiceProvider.configure.CancelOperation();
+                    // The running operation holds the agent's channel (its session answers one call at a
+                    // time), so the cancel goes on a channel of its own.
+                    using (SMEServiceProvider provider = SMEServiceFactory.GetServiceProviderEx(m_svrAgent.ServiceProvider.serverName))
+                        provider.configure.CancelOperation();
                 }
             }
             catch (ProtocolException protocolException)

@@ -208,7 +208,7 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
     readonly object _lock = new object();
     SMEEngineData _data;
     SMEEngineState _state;
-    bool _cancelRequested;
+    readonly System.Threading.ManualResetEvent _cancelRequested = new System.Threading.ManualResetEvent(false);
     readonly List<string> _mounted = new List<string>();
 
     public static CElsatraSnapMgr GetInstance()
@@ -477,9 +477,17 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         }
     }
 
+    /// <summary>
+    /// An operation starts: a cancel asked for an earlier one lapses.
+    /// </summary>
+    public void BeginOperation()
+    {
+        _cancelRequested.Reset();
+    }
+
     public void CancelOperation()
     {
-        _cancelRequested = true;
+        _cancelRequested.Set();
     }
 
     public int NextJobID()
@@ -501,7 +509,7 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
     {
         if (bkInfo == null)
             throw new SMEEngineException(E_INVALIDARG, "No backup information.");
-        _cancelRequested = false;
+        _cancelRequested.Reset();
         List<SmeStorageGroupInfo> groups = new List<SmeStorageGroupInfo>();
         lock (_lock)
         {
@@ -540,7 +548,7 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             SmeBackupStorageGroupResult sgResult = new SmeBackupStorageGroupResult();
             sgResult.strSGName = sg.strSGName;
             result.rgSgResult[i] = sgResult;
-            if (_cancelRequested)
+            if (_cancelRequested.WaitOne(0))
             {
                 sgResult.hr = SMEERR_OP_USERCANCEL;
                 sgResult.nResultType = (int)EnumResultType.RESULT_ERROR;
@@ -787,7 +795,6 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
     /// </summary>
     public List<SMEEngineBackup> Verify(string strSG, string strSnapshot, uint nCount, EnumRetentionType retention, bool bVerifyLog)
     {
-        _cancelRequested = false;
         lock (_lock)
         {
             if (FindSG(strSG) == null)
@@ -801,11 +808,11 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         List<SMEEngineBackup> done = new List<SMEEngineBackup>();
         foreach (SMEEngineBackup backup in todo)
         {
-            if (_cancelRequested)
-                throw new SMEEngineException(SMEERR_OP_USERCANCEL, "The verification was cancelled by the user.");
             Fire("Verifying backup [" + backup.SnapshotName + "] of storage group [" + backup.StorageGroup + "].");
             SMEVerificationRecord record;
-            uint hr = SMEVerificationEngine.GetInstance().VerifyStorageGroup(backup.Server, backup.StorageGroup, backup.SnapshotName, 0, null, out record);
+            uint hr = SMEVerificationEngine.GetInstance().VerifyStorageGroup(backup.Server, backup.StorageGroup, backup.SnapshotName, 0, _cancelRequested, out record);
+            if (hr == SMEVerificationEngine.E_ABORT)
+                throw new SMEEngineException(SMEERR_OP_USERCANCEL, "The verification was cancelled by the user.");
             SMEEngineBackup kept = RecordVerification(backup.StorageGroup, backup.SnapshotName, hr, bVerifyLog);
             if (kept != null)
                 done.Add(kept);

@@ -225,23 +225,25 @@ namespace SME.Tests
             });
         }
 
-        [Fact(Skip = "Passes alone and with the cmdlet tests before it; in the whole run (dotnet test order) the cmdlet tests' get-backup fails to list the backups after it. Not yet followed.")]
+        [Fact]
         public void BackupAndVerifyRunsToTheEndInItsStatusDialog()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
             string sg = ExchangeInfo(p).rgSG[0].strSGName;
-            int before = Backups(p, sg).Length;
+            string[] before = Backups(p, sg);
             Ui.Run(ui =>
             {
                 SMEExchNode server;
                 HostForm host = Connected(ui, out server);
                 string report = Run(ui, BackupAndVerify(host));
-                Assert.Equal(before + 1, Backups(p, sg).Length);
+                // The dialog's first management group, Standard, tags the backup.
+                SmeSnapshotDirInfo made = CmdletTests.Snapshots(sg).Single(s => !before.Contains(s.strSnapShotName));
+                Assert.Equal(EnumRetentionType.RetentNormal, made.nRetentLevel);
                 Assert.Contains("Verif", report);
             });
         }
 
-        [Fact(Skip = "The engine stand-in's backup ends before the status dialog offers Cancel, and a cancel during the verification is seen only through the job status (027 SMEAsyncAgent ~1801), which the stand-in's one-backup verification does not interrupt.")]
+        [Fact]
         public void ARunningBackupAndVerifyIsCancelled()
         {
             Ui.Run(ui =>
@@ -249,13 +251,14 @@ namespace SME.Tests
                 SMEExchNode server;
                 HostForm host = Connected(ui, out server);
                 SMEStatusDlg status = BackupAndVerify(host);
-                string report = Run(ui, status, () =>
+                Run(ui, status, () =>
                 {
                     Button cancel = Ui.Named<Button>(status, "buttonCancel");
                     Assert.True(Ui.Until(() => cancel.Text == StringTable.GetString("SMEUISNAPIN_CANCEL_3167"), 30));
                     cancel.PerformClick();
                 });
-                Assert.Contains(StringTable.GetString("SMEUISNAPIN_OPERATIONISCAN_191"), report);
+                // The cancel stopped the run: its storage group's result tells of it.
+                Assert.Contains(StringTable.GetString("SMEUISNAPIN_FAILEDTOBACKUP_151"), ui.Messages);
             });
         }
 

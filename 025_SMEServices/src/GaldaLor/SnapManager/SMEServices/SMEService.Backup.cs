@@ -157,7 +157,15 @@ public partial class SMEService
 			{
 				if (0 == sgResult.hr)
 				{
-					smeSrvr.Verify(sgResult.strSGName, result.strSnapshotName, 1, EnumRetentionType.RetentAll, bkInfo.bRunLogEse);
+					// A verification the user cancels is told in its storage group's result, as a cancelled backup is.
+					try
+					{
+						smeSrvr.Verify(sgResult.strSGName, result.strSnapshotName, 1, EnumRetentionType.RetentAll, bkInfo.bRunLogEse);
+					}
+					catch (SMEEngineException ex) when (unchecked((uint)ex.ErrorCode) == CElsatraSnapMgr.SMEERR_OP_USERCANCEL)
+					{
+						sgResult.hr = CElsatraSnapMgr.SMEERR_OP_USERCANCEL;
+					}
 				}
 			}
 		}

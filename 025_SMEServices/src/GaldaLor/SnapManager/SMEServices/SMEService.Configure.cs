@@ -645,7 +645,7 @@ public partial class SMEService
 	}
 
 	/// <summary>
-	/// Asks the running backup or verification to stop at its next storage group.
+	/// Asks the running backup or verification to stop: a verification at once, a backup at its next storage group.
 	/// </summary>
 	public virtual void CancelOperation()
 	{

@@ -187,6 +187,7 @@ public partial class SMEService
 	{
 		t_reportFile = smeSrvr.ReportFile(strCategory, strTimeStamp);
 		t_reportContext = OperationContext.Current;
+		smeSrvr.BeginOperation();
 	}
 
 	/// <summary>
