@@ -327,7 +327,7 @@ namespace SMEUISnapin
 					StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"),
 					MessageBoxButtons.OK,
 					MessageBoxIcon.Hand);
-				Close();
+				Invoke((MethodInvoker)Close); // on the dialog's own thread: this runs on the worker
 				return;
 			}
 		}	//RunSMBRProcess
@@ -602,7 +602,7 @@ namespace SMEUISnapin
 					StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"),
 					MessageBoxButtons.OK,
 					MessageBoxIcon.Hand);
-				Close();
+				Invoke((MethodInvoker)Close); // on the dialog's own thread: this runs on the worker
 				return;
 			}		
 			finally

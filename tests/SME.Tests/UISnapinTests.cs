@@ -307,7 +307,7 @@ namespace SME.Tests
             });
         }
 
-        [Fact(Skip = "SMESingleMailboxRecoveryDlg's BackgroundWorker shows its boxes (tool error, cleanup question) and closes the form from the worker thread, which can hang Mono's X11 driver; SMBR.exe (m_smbrWorkingDirectory) is not there.")]
+        [Fact]
         public void SingleMailboxRecoveryMountsTheChosenBackupAndDismountsIt()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
@@ -318,15 +318,20 @@ namespace SME.Tests
                 HostForm host;
                 SMERestoreCtrl ctrl = ChooseInRestoreView(ui, out host, ex, name);
                 bool mounted = false;
+                ProgressBar running = null;
                 ui.OnDialog = form => form is SMESingleMailboxRecoveryDlg && WhenLoaded(form, () =>
                 {
+                    running = Ui.Named<ProgressBar>(form, "progressBar1");
                     Ui.Named<Button>(form, "btnStartSMBR").PerformClick();
-                    // The mount is recorded while the cleanup (dismount) question is open.
+                    // The mount is recorded before the recovery tool is started.
                     Ui.Until(() => mounted = ctrl.m_SMBRMount.m_SmbrMountMap.Values.Contains(name), 30);
                 });
                 Click(host, "Single Mailbox Recovery...");
-                Assert.True(Ui.Until(() => Application.OpenForms.OfType<SMESingleMailboxRecoveryDlg>().Count() == 0, 30));
+                // The recovery tool is not installed here: the dialog says so and closes, and its worker goes on to
+                // ask the cleanup (dismount) question on its own thread; the worker's end stops the marquee.
+                Assert.True(running != null && Ui.Until(() => running.MarqueeAnimationSpeed == 0, 30), "still running: " + string.Join(" | ", ui.Messages));
                 Assert.True(mounted, "not mounted: " + string.Join(" | ", ui.Messages));
+                Assert.StartsWith(StringTable.GetString("SMEUISNAPIN_SMBR_ERROR_INVOKE_3041"), ui.Messages[0]);
                 Assert.Contains(StringTable.GetString("SMEUISNAPIN_DOYOUWANTTO_4173"), ui.Messages);
                 Assert.DoesNotContain(name, ctrl.m_SMBRMount.m_SmbrMountMap.Values);
             });
