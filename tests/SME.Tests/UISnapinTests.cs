@@ -99,7 +99,8 @@ namespace SME.Tests
             if (whileRunning != null)
                 whileRunning();
             RichTextBox report = Ui.Named<RichTextBox>(status, "textReport");
-            Assert.True(Ui.Until(() => Ui.Named<Button>(status, "buttonCancel").Text == StringTable.GetString("SMEUISNAPIN_CLOSE_3168"), 120), "the run did not end: " + report.Text + "; said: " + string.Join(" | ", ui.Messages));
+            // The run's thread tells its result in a box after the dialog offers Close, and ends after it.
+            Assert.True(Ui.Until(() => Ui.Named<Button>(status, "buttonCancel").Text == StringTable.GetString("SMEUISNAPIN_CLOSE_3168") && !SMEActiveOperations.IsActive(Host), 120), "the run did not end: " + report.Text + "; said: " + string.Join(" | ", ui.Messages));
             return report.Text;
         }
 
@@ -251,14 +252,14 @@ namespace SME.Tests
                 SMEExchNode server;
                 HostForm host = Connected(ui, out server);
                 SMEStatusDlg status = BackupAndVerify(host);
-                Run(ui, status, () =>
+                string report = Run(ui, status, () =>
                 {
                     Button cancel = Ui.Named<Button>(status, "buttonCancel");
                     Assert.True(Ui.Until(() => cancel.Text == StringTable.GetString("SMEUISNAPIN_CANCEL_3167"), 30));
                     cancel.PerformClick();
                 });
                 // The cancel stopped the run: its storage group's result tells of it.
-                Assert.Contains(StringTable.GetString("SMEUISNAPIN_FAILEDTOBACKUP_151"), ui.Messages);
+                Assert.True(ui.Messages.Contains(StringTable.GetString("SMEUISNAPIN_FAILEDTOBACKUP_151")), report + "; said: " + string.Join(" | ", ui.Messages));
             });
         }
 
@@ -331,7 +332,7 @@ namespace SME.Tests
                 // ask the cleanup (dismount) question on its own thread; the worker's end stops the marquee.
                 Assert.True(running != null && Ui.Until(() => running.MarqueeAnimationSpeed == 0, 30), "still running: " + string.Join(" | ", ui.Messages));
                 Assert.True(mounted, "not mounted: " + string.Join(" | ", ui.Messages));
-                Assert.StartsWith(StringTable.GetString("SMEUISNAPIN_SMBR_ERROR_INVOKE_3041"), ui.Messages[0]);
+                Assert.Contains(ui.Messages, m => m.StartsWith(StringTable.GetString("SMEUISNAPIN_SMBR_ERROR_INVOKE_3041")));
                 Assert.Contains(StringTable.GetString("SMEUISNAPIN_DOYOUWANTTO_4173"), ui.Messages);
                 Assert.DoesNotContain(name, ctrl.m_SMBRMount.m_SmbrMountMap.Values);
             });
