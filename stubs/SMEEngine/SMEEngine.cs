@@ -509,7 +509,6 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
     {
         if (bkInfo == null)
             throw new SMEEngineException(E_INVALIDARG, "No backup information.");
-        _cancelRequested.Reset();
         List<SmeStorageGroupInfo> groups = new List<SmeStorageGroupInfo>();
         lock (_lock)
         {
