@@ -65,8 +65,8 @@ namespace BralaDor
 
                 this.channel = duplexChannelFactory.CreateChannel();
 
-                // No client-side time limit; a call returns only when the service answers or the
-                // connection fails.
+                // A call waits about 24 days (the longest wait the runtime takes) for the service's
+                // answer or a failed connection.
                 this.channel.OperationTimeout = TimeSpan.FromMilliseconds(int.MaxValue); // the longest wait the runtime takes; Mono rejects TimeSpan.MaxValue
 
                 this.channel.Open();

@@ -39,11 +39,6 @@ namespace SMFW
             get { return m_isInitialized; }
         }
 
-        public string RegistryKeyPath
-        {
-            get { return m_concurrentVerifnRegKeyPath; }
-        }
-
         #region registry access
 
         private object ReadValue(string valueName)
@@ -148,21 +143,6 @@ namespace SMFW
         }
 
         /// <summary>
-        /// Seconds to wait for a frequent recovery point backup.
-        /// </summary>
-        public int MaxFRPWaitTime
-        {
-            get
-            {
-                if (UndefinedValue == m_maxFRPWaitTime)
-                {
-                    m_maxFRPWaitTime = ReadInt(MaxFRPWaitTimeRegValueName, DefaultMaxFRPWaitTime);
-                }
-                return m_maxFRPWaitTime;
-            }
-        }
-
-        /// <summary>
         /// Seconds to wait for a full backup.
         /// </summary>
         public int MaxFullBackupWaitTime
@@ -175,11 +155,6 @@ namespace SMFW
                 }
                 return m_maxFullBackupWaitTime;
             }
-        }
-
-        public int SnapDriveCacheDuration
-        {
-            get { return ReadInt(SnapDriveCacheDurationRegValueName, DefaultSnapDriveCacheDuration); }
         }
 
         /// <summary>
@@ -264,15 +239,6 @@ namespace SMFW
                 }
                 return jobID;
             }
-        }
-
-        /// <summary>
-        /// Names of the scheduled jobs disabled by the job manager.
-        /// </summary>
-        public string[] GetDisabledScheduledJobs()
-        {
-            string[] value = ReadValue(DisabledScheduledJobsRegValueName) as string[];
-            return (null == value) ? new string[0] : value;
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace SMBCExchangeLib
         }
 
         /// <summary>
-        /// Preview, Cancel and CleanUp do nothing, so cancelling this activity has no effect.
+        /// Preview runs the check as a preview (PreviewTask); Cancel and CleanUp do nothing, so cancelling this activity has no effect.
         /// </summary>
         public virtual void Preview(ISMWorkFlowEngine context)
         {

@@ -68,7 +68,7 @@ namespace SMBCServiceProxy
                 // Create Client Channel 
                 //
                 this.channel = channelFactory.CreateChannel();
-                // Per-operation timeout is also unbounded.
+                // Per-operation timeout: 24 days (Mono rejects TimeSpan.MaxValue).
                 this.channel.OperationTimeout = System.TimeSpan.FromDays(24);
                 this.channel.Open();
             }

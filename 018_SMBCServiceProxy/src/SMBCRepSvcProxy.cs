@@ -71,7 +71,7 @@ namespace SMBCServiceProxy
                 // Create Client Channel 
                 //
                 this.channel = channelFactory.CreateChannel();
-                // Per-call timeout is unbounded as well.
+                // Per-call timeout: 24 days (Mono rejects TimeSpan.MaxValue).
                 this.channel.OperationTimeout = System.TimeSpan.FromDays(24);
                 this.channel.Open();
             }

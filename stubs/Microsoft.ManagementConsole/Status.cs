@@ -36,8 +36,6 @@ namespace Microsoft.ManagementConsole
         {
         }
 
-        public bool IsComplete { get; private set; }
-
         /// <summary>The host runs every operation to its end, so manual completion only marks the status.</summary>
         public void EnableManualCompletion()
         {
@@ -45,7 +43,6 @@ namespace Microsoft.ManagementConsole
 
         public void Complete(string statusText, bool succeeded)
         {
-            IsComplete = true;
             Report(statusText);
         }
     }

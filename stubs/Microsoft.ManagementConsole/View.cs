@@ -26,7 +26,6 @@ namespace Microsoft.ManagementConsole
         public string DisplayName { get; set; }
         public string Description { get; set; }
         public StandardVerbs EnabledStandardVerbs { get; set; }
-        public object SelectionObject { get; private set; }
 
         public ActionsPaneItemCollection ActionsPaneItems
         {
@@ -38,16 +37,14 @@ namespace Microsoft.ManagementConsole
             get { return m_actionsPaneHelpItems; }
         }
 
-        /// <summary>nodeTypes and sharedData are not kept by the stand-in; the snap-ins pass null.</summary>
+        /// <summary>The selection itself, nodeTypes and sharedData are not kept by the stand-in.</summary>
         public void Update(object selectionObject, bool multiSelection, object nodeTypes, object sharedData)
         {
-            SelectionObject = selectionObject;
             RaiseChanged();
         }
 
         public void Clear()
         {
-            SelectionObject = null;
             DisplayName = null;
             EnabledStandardVerbs = StandardVerbs.None;
             m_actionsPaneItems.Clear();

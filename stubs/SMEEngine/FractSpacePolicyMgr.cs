@@ -25,7 +25,6 @@ public class FractSpacePolicyMgr
     readonly object stateLock = new object();
     FractSpacePolicySettings settings;
     bool initialized;
-    bool monitoringEnabled;
 
     /// <summary>
     /// The one policy manager of the server process.
@@ -69,7 +68,6 @@ public class FractSpacePolicyMgr
         lock (stateLock)
         {
             settings = layout;
-            monitoringEnabled = ReadMonitoringSwitch();
             initialized = true;
         }
         return S_OK;
@@ -80,14 +78,6 @@ public class FractSpacePolicyMgr
         lock (stateLock)
         {
             return initialized;
-        }
-    }
-
-    public bool IsMonitoringEnabled()
-    {
-        lock (stateLock)
-        {
-            return monitoringEnabled;
         }
     }
 
@@ -141,7 +131,6 @@ public class FractSpacePolicyMgr
     {
         lock (stateLock)
         {
-            monitoringEnabled = enable;
             try
             {
                 using (RegistryKey key = Registry.LocalMachine.CreateSubKey(SettingsKey))
@@ -151,26 +140,9 @@ public class FractSpacePolicyMgr
             }
             catch (Exception)
             {
-                // The switch still holds for this process.
             }
         }
         return S_OK;
-    }
-
-    static bool ReadMonitoringSwitch()
-    {
-        try
-        {
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(SettingsKey))
-            {
-                if (key != null)
-                    return Convert.ToInt32(key.GetValue(MonitoringValue, 0)) != 0;
-            }
-        }
-        catch (Exception)
-        {
-        }
-        return false;
     }
 
     static FractSpacePolicies NewDefaultPolicies()

@@ -874,18 +874,6 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         return restored;
     }
 
-    /// <summary>
-    /// Finds the storage group of a backup by its snapshot name (the first one holding it), or null.
-    /// </summary>
-    public string FindStorageGroupOfSnapshot(string strSnapshot)
-    {
-        lock (_lock)
-        {
-            SMEEngineBackup backup = FindBackup(null, strSnapshot);
-            return backup != null ? backup.StorageGroup : null;
-        }
-    }
-
     public string Mount(string strSnapshot, string strMountPointDir)
     {
         string mount;

@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Xml.Serialization;
 
@@ -122,14 +121,6 @@ public class SMEVerificationEngine
         return S_OK;
     }
 
-    public SMEVerificationRecord[] GetResults()
-    {
-        lock (stateLock)
-        {
-            return LoadResults().Records.ToArray();
-        }
-    }
-
     SMEVerificationResults LoadResults()
     {
         string path = ResultsFilePath;
@@ -183,27 +174,15 @@ public static class SnapMgrInstances
 }
 
 /// <summary>
-/// CNtapSnapMgr::SmeUserCancel: marks the instance's running operation as cancelled by the user;
-/// the operation polls IsUserCancelled.
+/// CNtapSnapMgr::SmeUserCancel: cancels the instance's running operation.
 /// </summary>
 public static class SnapMgrUserCancel
 {
-    class CancelState
-    {
-        public bool Cancelled;
-    }
-
-    static readonly ConditionalWeakTable<CNtapSnapMgr, CancelState> states = new ConditionalWeakTable<CNtapSnapMgr, CancelState>();
-
     public static void SmeUserCancel(this CNtapSnapMgr snapMgr)
     {
-        states.GetOrCreateValue(snapMgr).Cancelled = true;
-    }
-
-    public static bool IsUserCancelled(this CNtapSnapMgr snapMgr)
-    {
-        CancelState state;
-        return states.TryGetValue(snapMgr, out state) && state.Cancelled;
+        CElsatraSnapMgr engine = snapMgr as CElsatraSnapMgr;
+        if (engine != null)
+            engine.CancelOperation();
     }
 }
 

@@ -32,7 +32,6 @@ namespace System.Management.Automation
         }
 
         public object BaseObject { get { return baseObject; } }
-        public object ImmediateBaseObject { get { return baseObject; } }
 
         public PSMemberInfoCollection<PSPropertyInfo> Properties
         {

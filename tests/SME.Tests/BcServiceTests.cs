@@ -191,25 +191,24 @@ namespace SME.Tests
         }
 
         [Fact]
-        public void MirrorStatusIsReadAndABreakChangesIt()
+        public void MirrorCmdletsLeaveTheMirrorInTheirState()
         {
-            SMBCRepSvcProxy replication = SMBCRepProxyFactory.GetInstanceEx(Server);
+            // get-, break-, resync- and release-mirrors of one mirror, typed into the shell's runspace.
+            Func<string, SMMirrorState> run = verb => CmdletTests.Run(verb + "-mirrors -BcServer '" + Server + "' -Mirrors 'filer1:exchdata:filer2:exchdata_mirror'")
+                .Select(o => o.BaseObject).OfType<List<SMMirrorInfo>>().Single().Single().SnapMirrorState;
             try
             {
-                List<SMMirrorId> mirrors = new List<SMMirrorId> { new SMMirrorId { source = "filer1:exchdata", destination = "filer2:exchdata_mirror" } };
-                List<SMSnapMirror> status;
-                replication.channel.GetSnapMirrorInfo(mirrors, out status);
-                Assert.Equal(SMMirrorState.SNAPMIRROR_STATESNAPMIRRORED, status[0].eSnapMirrorState);
-                replication.channel.BreakMirrors(mirrors, out status);
-                Assert.Equal(SMMirrorState.SNAPMIRROR_STATEBBROKENOFF, status[0].eSnapMirrorState);
-                replication.channel.GetSnapMirrorInfo(mirrors, out status);
-                Assert.Equal(SMMirrorState.SNAPMIRROR_STATEBBROKENOFF, status[0].eSnapMirrorState);
+                Assert.Equal(SMMirrorState.SNAPMIRROR_STATESNAPMIRRORED, run("get"));
+                Assert.Equal(SMMirrorState.SNAPMIRROR_STATEBBROKENOFF, run("break"));
                 Assert.Equal(SnapMirrorState.brokenoff, server.Storage.Mirrors[0].State);
-                Assert.Equal(SnapMirrorState.snapmirrored, server.Storage.Mirrors[1].State);
+                Assert.Equal(SMMirrorState.SNAPMIRROR_STATESNAPMIRRORED, run("resync"));
+                Assert.Equal(SnapMirrorState.snapmirrored, server.Storage.Mirrors[0].State);
+                run("release");
+                Assert.DoesNotContain(server.Storage.Mirrors, m => m.Destination == "filer2:exchdata_mirror");
             }
             finally
             {
-                Abort(replication.channel);
+                server.ResetStorage();
             }
         }
 

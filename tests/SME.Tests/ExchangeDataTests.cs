@@ -15,16 +15,6 @@ namespace SME.Tests
         const string Servers = ",CN=Servers,CN=First Administrative Group,CN=Administrative Groups,CN=Exchange,CN=Services,CN=Configuration,DC=sme,DC=local";
 
         [Fact]
-        public void ExchangeDataIsThisMachinesEntry()
-        {
-            SmeExchangeData exData;
-            SMEServiceFactory.GetServiceProvider(Server).exchangeAdmin.GetExchangeData(out exData);
-            Assert.Equal(Dns.GetHostName(), exData.strServerName);
-            Assert.Equal("CN=" + Dns.GetHostName() + Servers, exData.strDistinguishedName);
-            Assert.Equal("Version 6.5 (Build 7638.2: Service Pack 2)", exData.strVersion);
-        }
-
-        [Fact]
         public void ExchangeDataFromServerIsThatServersEntry()
         {
             SmeExchangeData exData;

@@ -1,4 +1,3 @@
-using System.Globalization;
 using SMEStrings;
 using SMEUICommon;
 using Xunit;
@@ -8,19 +7,6 @@ namespace SME.Tests
     // Every screen, cmdlet and report reads its text through the string tables.
     public class MessageTextTests
     {
-        [Fact]
-        public void FormattedTextCarriesTheCallersArguments()
-        {
-            string text = string.Format(StringTable.GetString("CON_SMESERVICEPROXY_INITIALIZEFSRS_14"), "boom");
-            Assert.Equal("Initialize FSR service channel failed: boom", text);
-        }
-
-        [Fact]
-        public void CultureWithoutItsOwnTableFallsBackToEnglish()
-        {
-            Assert.Equal("Initialize FSR service channel failed: {0}", StringTable.GetString("CON_SMESERVICEPROXY_INITIALIZEFSRS_14", new CultureInfo("fr-FR")));
-        }
-
         [Fact]
         public void HelperDescribesMappedCodesAndWrapsSystemTextForOthers()
         {

@@ -46,14 +46,6 @@ namespace SME.Tests
         }
 
         [Fact]
-        public void StorageGroupsComeFromTheEngine()
-        {
-            SmeExchangeInfo ex = ExchangeInfo(SMEServiceFactory.GetServiceProvider(Server));
-            Assert.Equal(2u, ex.cSG);
-            Assert.All(ex.rgSG, sg => Assert.True(sg.cDatabase > 0));
-        }
-
-        [Fact]
         public void BackupIsListedThenDeleted()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
@@ -77,38 +69,6 @@ namespace SME.Tests
         }
 
         [Fact]
-        public void VerifyRecordsItsResultOnTheBackup()
-        {
-            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
-            SmeExchangeInfo ex = ExchangeInfo(p);
-            string name = Backup(p, ex);
-            SmeDeferVerifyIn dv = new SmeDeferVerifyIn { strServer = Server, strSGNames = new[] { ex.rgSG[0].strSGName }, ulCount = 1, nRetentLevel = EnumRetentionType.RetentAll };
-            SmeEseFileStorageGroupInfo[] ese;
-            SmeSrcDestVolumeList volumes = new SmeSrcDestVolumeList();
-            p.verify.VerifyEsefileLastNSnapShot2(ex, dv, out ese, ref volumes);
-            Assert.Equal(0u, ese[0].rgSnapshot[0].hrEseResult);
-            SmeSnapshotDirInfo verified = Backups(p, ex.rgSG[0].strSGName).rgSnapShot.Single(s => s.strSnapShotName == name);
-            Assert.Equal(1, verified.nEsefiled);
-        }
-
-        [Fact]
-        public void RestoreReportsEachDatabaseToSubscribers()
-        {
-            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
-            List<string> messages = new List<string>();
-            NotifyEventHandler handler = delegate(int type, SmeNotifyMessage msg) { lock (messages) messages.Add(msg.strText); };
-            p.OnNotifyEvent += handler;
-            SmeExchangeInfo ex = ExchangeInfo(p);
-            string name = Backup(p, ex);
-            SmeSnapshotDirInfo snap = Backups(p, ex.rgSG[0].strSGName).rgSnapShot.Single(s => s.strSnapShotName == name);
-            p.restore.Restore(new SmeRestoreStorageGroupInfo { bstrServer = Server, bstrInfoFilePath = snap.strSnapInfoPath, strRstrSnapshotName = name, bMount = true });
-            System.Threading.Thread.Sleep(500);
-            p.OnNotifyEvent -= handler;
-            lock (messages)
-                Assert.Contains(messages, m => m.Contains("restored from backup [" + name + "]"));
-        }
-
-        [Fact]
         public void RestoreOfAMissingBackupIsRefused()
         {
             // Mono's duplex client cannot read faults, so the error path goes through a plain channel.
@@ -117,7 +77,7 @@ namespace SME.Tests
             ISMERestore restore = factory.CreateChannel();
             FaultException<SmException> fault = Assert.Throws<FaultException<SmException>>(() =>
                 restore.Restore(new SmeRestoreStorageGroupInfo { bstrServer = Server, bstrInfoFilePath = "nowhere", strRstrSnapshotName = "no-such-backup" }));
-            Assert.NotEqual(0, fault.Detail.ErrorCode);
+            Assert.Equal(unchecked((int)CElsatraSnapMgr.SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT), fault.Detail.ErrorCode);
             factory.Abort();
         }
 

@@ -1,7 +1,7 @@
 namespace SMHelper
 {
 	/// <summary>
-	/// This class declares no members.
+	/// Win32 path helpers (SMWin32Adapter.2.cs).
 	/// </summary>
 	public partial class SMWin32Adapter
 	{}

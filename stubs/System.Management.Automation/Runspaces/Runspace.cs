@@ -174,11 +174,6 @@ namespace System.Management.Automation.Runspaces
                 all.Add(items.Dequeue());
             return all;
         }
-
-        public Collection<T> NonBlockingRead()
-        {
-            return ReadToEnd();
-        }
     }
 
     public sealed class CommandCollection : Collection<Command>
