@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using GaldaLor.SnapManager.SMEServices;
@@ -23,10 +24,19 @@ public class SMEAgent : SMEPSSnapin.SMEAgent
 	}
 
 	/// <summary>
-	/// The snap-in shows the agent's messages in a message box.
+	/// The progress lines the shared agent writes (the shell's output) stop no one here.
+	/// </summary>
+	static readonly string[] s_rgProgress = { "SMEPSSNAPIN_VALIDATINGDEST_65", "SMEPSSNAPIN_CONNECTINGTOEX_74", "SMEPSSNAPIN_CONNECTINGTOEX_75", "SMEPSSNAPIN_CONNECTING_1338", "SMEPSSNAPIN_SNAPMANAGERSER_799", "SMEPSSNAPIN_YOUARECONNECTI_72", "SMEPSSNAPIN_CURRENT_1339", "SMEPSSNAPIN_LOCAL_1340", "SMEPSSNAPIN_REMOTE_1341" };
+
+	/// <summary>
+	/// The snap-in shows the agent's other messages (errors, warnings) in a message box.
 	/// </summary>
 	public override void WriteObject(string strMsg)
 	{
+		if (strMsg.StartsWith("Non - AAP DAG [") || Array.Exists(s_rgProgress, strKey => strMsg.StartsWith(StringTable.GetString(strKey).Split('{')[0])))
+		{
+			return;
+		}
 		MessageBox.Show(strMsg, StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 	}
 
