@@ -49,13 +49,13 @@ namespace SMEUISnapin
 			dataGridViewCellStyle1.WrapMode = System.Windows.Forms.DataGridViewTriState.False;
 			this.gridDatabase.DefaultCellStyle = dataGridViewCellStyle1;
 			this.gridDatabase.EditMode = System.Windows.Forms.DataGridViewEditMode.EditOnF2;
-			this.gridDatabase.Location = new System.Drawing.Point(29, 99);
+			this.gridDatabase.Location = new System.Drawing.Point(12, 64);
 			this.gridDatabase.MultiSelect = false;
 			this.gridDatabase.Name = "gridDatabase";
 			this.gridDatabase.RowHeadersVisible = false;
 			this.gridDatabase.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
 			this.gridDatabase.ShowEditingIcon = false;
-			this.gridDatabase.Size = new System.Drawing.Size(483, 168);
+			this.gridDatabase.Size = new System.Drawing.Size(446, 196);
 			this.gridDatabase.TabIndex = 78;
 			// 
 			// DBName
