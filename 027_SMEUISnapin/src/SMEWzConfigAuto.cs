@@ -73,7 +73,34 @@ namespace SMEUISnapin
             this.BackColor = SystemColors.ControlLightLight;
             this.Name = "SMEWzConfigAuto";
             this.Size = new Size(480, 360);
+            this.Load += new EventHandler(this.SMEWzConfigAuto_Load);
             this.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// Shows the server's notification settings, unless an imported control file gave them.
+        /// </summary>
+        private void SMEWzConfigAuto_Load(object sender, EventArgs e)
+        {
+            if (m_bFromCtrlFile || !m_Agent.ValidateISnapMgr())
+            {
+                return;
+            }
+            SmeNotifyInfo notify;
+            m_Agent.ServiceProvider.configure.GetSmeNotificationSettings(out notify);
+            SMAutoNoticationCtrl ctrl = ctrlAutoNitification;
+            ctrl.textSMTP.Text = notify.strSmtpServer;
+            ctrl.textFrom.Text = notify.strFrom;
+            ctrl.textTo.Text = notify.strTo;
+            ctrl.textSubject.Text = notify.strSubject;
+            ctrl.checkEmail.Checked = notify.bNotifyAuto;
+            ctrl.EnableEmail();
+            ctrl.m_bLongMsg = notify.bLongMsg;
+            ctrl.m_bAttachReport = notify.bAttachment;
+            ctrl.m_bFailReport = notify.bFailedReport;
+            ctrl.checkLog.Checked = notify.bEnableEMS;
+            ctrl.checkAutoSupport.Checked = notify.bEnableAsup;
+            ctrl.checkOnFailureOnly.Checked = notify.bEnableAsupOnFail;
         }
 
         public SMWizBase WzBase

@@ -288,6 +288,8 @@ namespace SME.Tests
                 wz.Show();
                 NextUntil(ui, wz, wz.ctlEnd, page =>
                 {
+                    if (page == wz.ctlAuto)
+                        wz.ctlAuto.ctrlAutoNitification.textTo.Text = "a@vm;b@vm";
                     if (page != wz.ctlMonitor)
                         return;
                     wz.ctlMonitor.BackupcheckBox.Checked = true;
@@ -300,6 +302,9 @@ namespace SME.Tests
                 SmeMonitorOption monitor;
                 p.configure.GetSmeMonitorSettings(out monitor);
                 Assert.True(monitor.bRptBackup && monitor.nIntervalHours == 31 && monitor.strRptOClock == "04:00:00", "monitoring not applied: " + monitor.strRptOClock + " " + report + string.Join(" | ", ui.Messages));
+                SmeNotifyInfo notify;
+                p.configure.GetSmeNotificationSettings(out notify);
+                Assert.Equal("a@vm;b@vm", notify.strTo);
             });
         }
 

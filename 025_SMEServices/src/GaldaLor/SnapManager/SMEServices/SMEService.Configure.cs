@@ -155,7 +155,8 @@ public partial class SMEService
 	}
 
 	/// <summary>
-	/// Takes the new paths of the configuration (strNew* of exInfo) into the layout.
+	/// Takes the new paths of the configuration (strNew* of exInfo) into the layout and keeps its
+	/// notification settings.
 	/// </summary>
 	public virtual void MoveExchangeDBToVLD(SmeExchangeInfo exInfo, SmeNotifyInfo notifyInfo, string strRptTimeStamp, bool bInternalCallFromPassive)
 	{
@@ -164,6 +165,10 @@ public partial class SMEService
 		BeginReport("Config", strRptTimeStamp);
 		try
 		{
+			if (null != notifyInfo)
+			{
+				SetSmeNotificationSettings(notifyInfo);
+			}
 			CheckNewDisks(exInfo);
 			smeSrvr.ApplyNewPaths(exInfo);
 			smeSrvr.Fire("Configuration of server " + smeSrvr.ServerName + " completed.");
@@ -283,13 +288,15 @@ public partial class SMEService
 		}
 		if (bEmail)
 		{
-			SendSmeEmail(smeSrvr.Settings.Notify, null, strText, bAllOK);
+			SendSmeEmail(smeSrvr.Settings.Notify, file, strText, bAllOK);
 		}
 		TraceEnd(strfunction, 0);
 	}
 
 	/// <summary>
-	/// Mail is not sent from here: the message is kept in the report folder's outbox.
+	/// Sends the message by mail through the settings' SMTP server (port 25 unless the server's
+	/// .config sets system.net/mailSettings/smtp/network's port), with the report attached when the
+	/// settings ask for it.
 	/// </summary>
 	public virtual void SendSmeEmail(SmeNotifyInfo notifyInfo, string strRptFile, string strMsg, bool bAllOK)
 	{
@@ -297,14 +304,24 @@ public partial class SMEService
 		TraceStart(strfunction);
 		try
 		{
-			if (null != notifyInfo && !string.IsNullOrEmpty(notifyInfo.strTo) && (bAllOK == false || notifyInfo.bFailedReport == false))
+			if (null != notifyInfo && notifyInfo.bNotifyAuto && !string.IsNullOrEmpty(notifyInfo.strTo) && (bAllOK == false || notifyInfo.bFailedReport == false))
 			{
-				string outbox = Path.Combine(smeSrvr.Settings.ReportFolder, "Outbox");
-				Directory.CreateDirectory(outbox);
-				File.WriteAllText(Path.Combine(outbox, DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + ".txt"),
-					"To: " + notifyInfo.strTo + Environment.NewLine + "From: " + notifyInfo.strFrom + Environment.NewLine +
-					"Subject: " + notifyInfo.strSubject + Environment.NewLine + Environment.NewLine + strMsg + Environment.NewLine +
-					(string.IsNullOrEmpty(strRptFile) ? string.Empty : "Report: " + strRptFile + Environment.NewLine));
+				using (System.Net.Mail.MailMessage message = new System.Net.Mail.MailMessage())
+				using (System.Net.Mail.SmtpClient client = new System.Net.Mail.SmtpClient(notifyInfo.strSmtpServer))
+				{
+					message.From = new System.Net.Mail.MailAddress(notifyInfo.strFrom);
+					foreach (string to in notifyInfo.strTo.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+					{
+						message.To.Add(to.Trim());
+					}
+					message.Subject = notifyInfo.strSubject;
+					message.Body = strMsg;
+					if (notifyInfo.bAttachment && !string.IsNullOrEmpty(strRptFile))
+					{
+						message.Attachments.Add(new System.Net.Mail.Attachment(strRptFile));
+					}
+					client.Send(message);
+				}
 			}
 		}
 		catch (Exception ex)
