@@ -66,9 +66,9 @@ namespace SMEUISnapin
         {
             this.SuspendLayout();
             this.ctrlAutoNitification = new SMAutoNoticationCtrl();
-            this.ctrlAutoNitification.Location = new Point(16, 16);
+            this.ctrlAutoNitification.Dock = DockStyle.Fill;
+            this.ctrlAutoNitification.AutoScroll = true;
             this.ctrlAutoNitification.Name = "ctrlAutoNitification";
-            this.ctrlAutoNitification.Size = new Size(420, 160);
             this.Controls.Add(this.ctrlAutoNitification);
             this.BackColor = SystemColors.ControlLightLight;
             this.Name = "SMEWzConfigAuto";
