@@ -23,8 +23,6 @@ namespace SME.Tests
         {
             foreach (string state in new[] { "SMEEngineState.xml", "VerificationResults.xml" })
                 File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, state));
-            // The BC plan store: the BC share of this machine (\\<host>\SMEBCFolder).
-            Directory.CreateDirectory(SMBCCommonLib.SMBCPlanHelper.GetBCShare());
             m_storageAgent = StorageAgent.Program.Open(StorageDataFile);
             m_started = Program.Start(out m_router);
             Assert.Equal(4, m_started.Count);

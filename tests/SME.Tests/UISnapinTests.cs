@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -257,6 +256,9 @@ namespace SME.Tests
                     Button cancel = Ui.Named<Button>(status, "buttonCancel");
                     Assert.True(Ui.Until(() => cancel.Text == StringTable.GetString("SMEUISNAPIN_CANCEL_3167"), 30));
                     cancel.PerformClick();
+                    // The run's thread tells its result in a box on that thread and ends: this one waits unpumped.
+                    int said = ui.Messages.Count;
+                    Assert.True(ui.Unpumped(() => ui.Messages.Count > said && !SMEActiveOperations.IsActive(Host), 120));
                 });
                 // The cancel stopped the run: its storage group's result tells of it.
                 Assert.True(ui.Messages.Contains(StringTable.GetString("SMEUISNAPIN_FAILEDTOBACKUP_151")), report + "; said: " + string.Join(" | ", ui.Messages));
@@ -377,12 +379,7 @@ namespace SME.Tests
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
             Backup(p, ExchangeInfo(p));
-            // The view reads the reports through the report folder's share \\host\SMEReportFolder, which Windows
-            // file sharing makes; here (MONO_IOMAP) it is a link at /host/SMEReportFolder to the server's report folder.
-            string folder, server;
-            p.configure.GetReportFolderPath(out folder, out server);
-            Directory.CreateDirectory("/" + server);
-            Process.Start("ln", "-sfn \"" + Path.GetFullPath(folder) + "\" \"/" + server + "/SMEReportFolder\"").WaitForExit();
+            // The view reads the reports through the report folder's share \\host\SMEReportFolder, which the connect makes.
             Ui.Run(ui =>
             {
                 SMEExchNode node;

@@ -80,6 +80,23 @@ namespace SME.Tests
             return true;
         }
 
+        /// <summary>
+        /// Waits without pumping this thread's messages, answering the boxes another thread shows meanwhile (Mono's
+        /// X11 driver shares its timers between the threads that pump); false when the time is up.
+        /// </summary>
+        public bool Unpumped(Func<bool> done, int seconds = 60)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (watch.Elapsed.TotalSeconds > seconds)
+                    return false;
+                Answer();
+                Thread.Sleep(50);
+            }
+            return true;
+        }
+
         // Each answer is posted to the form, so the timer is free again inside nested modal loops.
         void Answer()
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Management;
 
@@ -48,7 +49,19 @@ namespace SMHelper
 			}
 			catch (Exception)
 			{
-				// Without WMI (or without rights to it) a share already reachable counts as made.
+				// Without WMI (as under Mono, where MONO_IOMAP reads \\host\shareName as /host/shareName) the share
+				// is made as a link /host/shareName to the folder.
+				try
+				{
+					if (bReplace || !Directory.Exists(@"\\" + host + @"\" + shareName))
+					{
+						Directory.CreateDirectory("/" + host);
+						Process.Start("ln", "-sfn \"" + folderPath + "\" \"/" + host + "/" + shareName + "\"").WaitForExit();
+					}
+				}
+				catch (Exception)
+				{
+				}
 				return Directory.Exists(@"\\" + host + @"\" + shareName) ? 1 : 0;
 			}
 		}
