@@ -122,6 +122,48 @@ namespace TaskScheduler
             return new Task(name);
         }
 
+        /// <summary>
+        /// The names of the host's tasks, as the library gives them ("name.job").
+        /// </summary>
+        public string[] GetTaskNames()
+        {
+            if (!Directory.Exists(m_folder))
+            {
+                return new string[0];
+            }
+            return Array.ConvertAll(Directory.GetFiles(m_folder, "*" + TaskFileExtension), Path.GetFileName);
+        }
+
+        /// <summary>
+        /// The saved task of that name (the ".job" extension is optional), or null when there is none.
+        /// </summary>
+        public Task OpenTask(string name)
+        {
+            if (null != name && name.EndsWith(TaskFileExtension, StringComparison.OrdinalIgnoreCase))
+            {
+                name = name.Substring(0, name.Length - TaskFileExtension.Length);
+            }
+            if (!File.Exists(TaskPath(name)))
+            {
+                return null;
+            }
+            TaskFile taskFile;
+            using (StreamReader reader = new StreamReader(TaskPath(name)))
+            {
+                taskFile = (TaskFile)new XmlSerializer(typeof(TaskFile)).Deserialize(reader);
+            }
+            Task task = new Task(name);
+            task.ApplicationName = taskFile.ApplicationName;
+            task.Parameters = taskFile.Parameters;
+            task.WorkingDirectory = taskFile.WorkingDirectory;
+            task.SetAccountInformation(taskFile.AccountName, null);
+            foreach (SMTaskTrigger taskTrigger in taskFile.Triggers)
+            {
+                task.Triggers.Add(new SavedTrigger(taskTrigger));
+            }
+            return task;
+        }
+
         public void SaveTask(Task task)
         {
             if (null == task)

@@ -93,6 +93,18 @@ namespace TaskScheduler
     }
 
     /// <summary>
+    /// A trigger read back from a saved task, of the type it was saved with.
+    /// </summary>
+    internal sealed class SavedTrigger : Trigger
+    {
+        internal SavedTrigger(SMTaskTrigger taskTrigger) : base(taskTrigger.Type)
+        {
+            smTaskTrigger = taskTrigger;
+            SetTaskTrigger();
+        }
+    }
+
+    /// <summary>
     /// The triggers of a task.
     /// </summary>
     public class TriggerList : IEnumerable<Trigger>

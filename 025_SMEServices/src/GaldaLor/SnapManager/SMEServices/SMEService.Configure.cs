@@ -1,8 +1,11 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.ServiceModel;
 using System.Xml.Serialization;
+using TaskScheduler;
+using TaskSchedulerInterop;
 
 namespace GaldaLor.SnapManager.SMEServices
 {
@@ -745,6 +748,11 @@ public partial class SMEService
 		{
 			config.verifyInfo = new SmwVerifyInfo();
 			config.verifyInfo.verifyInfoClient = verifyInfoClient;
+			// The importers read VERIFICATION_SERVER whether or not one is set: none is written empty.
+			if (null != verifyInfoClient && null == verifyInfoClient.strVerServer)
+			{
+				verifyInfoClient.strVerServer = string.Empty;
+			}
 			config.verifyInfo.verifyInfoSrvr = new SmwVerifyInfoOnSrvr();
 			config.verifyInfo.verifyInfoSrvr.bUseDrvLetterIfAvail = settings.UseDrvLetterIfAvail;
 			config.verifyInfo.verifyInfoSrvr.strMountPointDir = settings.MountPointDir;
@@ -773,6 +781,49 @@ public partial class SMEService
 			config.backupSettings.bkupSettingsSrvr.strRunCmdPath = settings.RunCmdPath;
 			config.backupSettings.bkupSettingsSrvr.strRunCmdArgs = settings.RunCmdArgs;
 		}
+		if (0 != (eSection & (uint)CONTROL_FILE_SECTION.CONTROL_FILE_DEST_VOL))
+		{
+			// The destination volumes chosen for verification; the server's volumes are not mirrored, so no other is available.
+			config.snapMirrorList = new SmwVerificationOnDestination();
+			config.snapMirrorList.pSelectedSrcDestVols = new ArrayList();
+			config.snapMirrorList.pAvailSrcDestVols = new ArrayList();
+			foreach (SmeSrcDestVolume vol in settings.SelectedDestVolumes.pListSrcDestVolumes ?? new SmeSrcDestVolume[0])
+			{
+				SmwSrcDestVolume item = new SmwSrcDestVolume();
+				item.strSrcFiler = vol.strSrcFiler;
+				item.strSrcVolume = vol.strSrcVolume;
+				item.strDestFiler = vol.strDestFiler;
+				item.strDestVolume = vol.strDestVolume;
+				config.snapMirrorList.pSelectedSrcDestVols.Add(item);
+			}
+		}
+		if (0 != (eSection & (uint)CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS))
+		{
+			// The scheduled jobs of this server: its Task Scheduler's tasks that run the job launcher.
+			config.smScheduledJobList = new SmwScheduledJobList();
+			config.smScheduledJobList.scheduledJobList = new List<SmwScheduledJob>();
+			ScheduledTasks tasks = new ScheduledTasks(smeSrvr.ServerName);
+			foreach (string name in tasks.GetTaskNames())
+			{
+				Task task = tasks.OpenTask(name);
+				if (null == task || !task.ApplicationName.EndsWith("SMEJobLauncher.exe", StringComparison.OrdinalIgnoreCase))
+				{
+					continue;
+				}
+				SmwScheduledJob job = new SmwScheduledJob();
+				job.jobName = task.Name;
+				job.hostName = smeSrvr.ServerName;
+				job.startDir = task.WorkingDirectory;
+				job.applicationName = task.ApplicationName;
+				job.parameters = task.Parameters;
+				job.smTriggerList = new SmwTriggerList();
+				foreach (Trigger trigger in task.Triggers)
+				{
+					AddTrigger(job.smTriggerList, trigger);
+				}
+				config.smScheduledJobList.scheduledJobList.Add(job);
+			}
+		}
 		XmlSerializer serializer = new XmlSerializer(typeof(SmwCommonConfigure));
 		using (StringWriter writer = new StringWriter())
 		{
@@ -782,8 +833,35 @@ public partial class SMEService
 	}
 
 	/// <summary>
-	/// Reads a control file and returns its settings with the server's layout; the settings of the
-	/// sections read are taken over by the server.
+	/// Adds a task's trigger to the list of its kind, as the importers read them back.
+	/// </summary>
+	private static void AddTrigger(SmwTriggerList list, Trigger trigger)
+	{
+		SMTrigger smTrigger = new SMTrigger(trigger);
+		switch (trigger.TaskTrigger.Type)
+		{
+			case TaskTriggerType.TIME_TRIGGER_ONCE:
+				(list.runOnceTriggers = list.runOnceTriggers ?? new SmwRunOnceTriggers { runOnceList = new List<SMTrigger>() }).runOnceList.Add(smTrigger); break;
+			case TaskTriggerType.TIME_TRIGGER_DAILY:
+				(list.dailyTriggers = list.dailyTriggers ?? new SmwDailyTriggers { dailyList = new List<SMTrigger>() }).dailyList.Add(smTrigger); break;
+			case TaskTriggerType.TIME_TRIGGER_WEEKLY:
+				(list.weeklyTriggers = list.weeklyTriggers ?? new SmwWeeklyTriggers { weeklyList = new List<SMTrigger>() }).weeklyList.Add(smTrigger); break;
+			case TaskTriggerType.TIME_TRIGGER_MONTHLYDATE:
+				(list.monthlyTriggers = list.monthlyTriggers ?? new SmwMonthlyTriggers { monthlyList = new List<SMTrigger>() }).monthlyList.Add(smTrigger); break;
+			case TaskTriggerType.TIME_TRIGGER_MONTHLYDOW:
+				(list.monthlyDOWTriggers = list.monthlyDOWTriggers ?? new SmwMonthlyDOWTriggers { monthlyDOWList = new List<SMTrigger>() }).monthlyDOWList.Add(smTrigger); break;
+			case TaskTriggerType.EVENT_TRIGGER_ON_IDLE:
+				(list.onIdleTriggers = list.onIdleTriggers ?? new SmwOnIdleTriggers { onIdleList = new List<SMTrigger>() }).onIdleList.Add(smTrigger); break;
+			case TaskTriggerType.EVENT_TRIGGER_AT_SYSTEMSTART:
+				(list.onSysStartTriggers = list.onSysStartTriggers ?? new SmwOnSystemStartTriggers { onSystemStartList = new List<SMTrigger>() }).onSystemStartList.Add(smTrigger); break;
+			case TaskTriggerType.EVENT_TRIGGER_AT_LOGON:
+				(list.onLogonTriggers = list.onLogonTriggers ?? new SmwOnLogonTriggers { onLogonList = new List<SMTrigger>() }).onLogonList.Add(smTrigger); break;
+		}
+	}
+
+	/// <summary>
+	/// Reads a control file and returns its settings with the server's layout; it changes nothing
+	/// (the importers apply the sections themselves).
 	/// </summary>
 	public virtual void ValidateConfigure(string strServer, string strHost, uint eSection, string strXmlConfig, SmwVerifyInfoOnClient verifyInfoClient,
 	                                      SmwBackupSettingsOnClient bkupSettingsClient, bool bAllowLocal, out SmwCommonConfigure commConfig,
@@ -805,52 +883,6 @@ public partial class SMEService
 				commConfig = (SmwCommonConfigure)serializer.Deserialize(reader);
 			}
 			exchInfo = smeSrvr.GetExchangeInfo(strServer, out vldList);
-			SmwCommonConfigure config = commConfig;
-			smeSrvr.UpdateSettings(delegate(SMEEngineSettings settings)
-			{
-				if (0 != (eSection & (uint)CONTROL_FILE_SECTION.CONTROL_FILE_NOTIFY) && null != config.notifyInfo)
-				{
-					settings.EnableEMS = config.notifyInfo.bEnableEMS;
-					settings.EnableAsup = config.notifyInfo.bEnableAsup;
-					settings.EnableAsupOnFail = config.notifyInfo.bEnableAsupOnFail;
-					SmwEmailNotifyInfo email = config.notifyInfo.emailNotifyInfo;
-					if (null != email)
-					{
-						settings.Notify.strSmtpServer = email.strSmtpServer;
-						settings.Notify.strFrom = email.strFrom;
-						settings.Notify.strTo = email.strTo;
-						settings.Notify.strSubject = email.strSubject;
-						settings.Notify.bNotifyAuto = email.bNotifyAuto;
-						settings.Notify.bLongMsg = email.bLongMsg;
-						settings.Notify.bAttachment = email.bAttachment;
-						settings.Notify.bFailedReport = email.bFailedReport;
-					}
-				}
-				if (0 != (eSection & (uint)CONTROL_FILE_SECTION.CONTROL_FILE_VERIFY) && null != config.verifyInfo && null != config.verifyInfo.verifyInfoSrvr)
-				{
-					settings.UseDrvLetterIfAvail = config.verifyInfo.verifyInfoSrvr.bUseDrvLetterIfAvail;
-					settings.MountPointDir = config.verifyInfo.verifyInfoSrvr.strMountPointDir;
-					settings.EsefilePath = config.verifyInfo.verifyInfoSrvr.strEseUtilPath;
-					settings.ThrottlingEnabled = config.verifyInfo.verifyInfoSrvr.bEseUtilThrottlingEnabled;
-					settings.ThrottlingValue = (int)config.verifyInfo.verifyInfoSrvr.uEseUtilThrottlingValue;
-				}
-				if (0 != (eSection & (uint)CONTROL_FILE_SECTION.CONTROL_FILE_REPORT) && !string.IsNullOrEmpty(config.reportFolder))
-				{
-					settings.ReportFolder = config.reportFolder;
-				}
-				if (0 != (eSection & (uint)CONTROL_FILE_SECTION.CONTROL_FILE_MONITOR) && null != config.monitorSettings)
-				{
-					settings.Monitor.bRptBackup = config.monitorSettings.bRptBackup;
-					settings.Monitor.bRptVerify = config.monitorSettings.bRptVerify;
-					settings.Monitor.nIntervalHours = config.monitorSettings.nIntervalHours;
-					settings.Monitor.strRptOClock = config.monitorSettings.strRptOClock;
-				}
-				if (0 != (eSection & (uint)CONTROL_FILE_SECTION.CONTROL_FILE_BACKUP) && null != config.backupSettings && null != config.backupSettings.bkupSettingsSrvr)
-				{
-					settings.RunCmdPath = config.backupSettings.bkupSettingsSrvr.strRunCmdPath;
-					settings.RunCmdArgs = config.backupSettings.bkupSettingsSrvr.strRunCmdArgs;
-				}
-			});
 		}
 		catch (InvalidOperationException ex)
 		{
