@@ -502,8 +502,8 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
 
     /// <summary>
     /// Backs up the named storage groups (bkInfo.rgSgName; none named: all) in one snapshot named
-    /// exchsnap__&lt;server&gt;_&lt;time stamp&gt;[__&lt;management group&gt;], then deletes the
-    /// backups beyond bkInfo.fKeep of that management group when bkInfo.bDelExcess is set.
+    /// exchsnap__&lt;server&gt;_&lt;time stamp&gt;[__&lt;management group&gt;], then, when bkInfo.bDel is
+    /// set, deletes the backups of that management group beyond bkInfo.fKeep (bDelExcess) or older than fKeep days.
     /// </summary>
     public SmeBackupResult Backup(SmeBackupInfo bkInfo)
     {
@@ -527,6 +527,9 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
                 }
             }
         }
+        // Asked for active databases only: the storage groups whose copy on this server is passive are skipped.
+        if (bkInfo.bActiveDBOnly)
+            groups.RemoveAll(delegate(SmeStorageGroupInfo sg) { return Array.Exists(sg.rgHost, delegate(SmeExchHost h) { return !h.bActive && IsThisServer(h.wszServer); }); });
         if (groups.Count == 0)
             throw new SMEEngineException(SMEERR_BACK_NOSG, "No storage group to back up on server " + ServerName + ".");
 
@@ -586,11 +589,13 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             sgResult.strSnapInfoName = SIF_PREFIX_SNAPFILE + timeStamp + SIF_SNAPFILE_EXT;
             Fire("Backup of storage group [" + sg.strSGName + "] completed: snapshot " + snapshotName + ".");
 
-            if (bkInfo.bDelExcess || bkInfo.bDel)
+            // bDel turns deletion on: bDelExcess keeps the newest fKeep backups of the management group,
+            // else those of the last fKeep days are kept.
+            if (bkInfo.bDel && bkInfo.fKeep > 0)
             {
-                int keep = (int)Math.Ceiling(bkInfo.fKeep);
-                if (keep > 0)
-                    DeleteExcess(sg.strSGName, bkInfo.retentType, keep, false, null);
+                int keep = bkInfo.bDelExcess ? (int)Math.Ceiling(bkInfo.fKeep) : GetBackups(sg.strSGName).FindAll(delegate(SMEEngineBackup b)
+                    { return (bkInfo.retentType == EnumRetentionType.RetentAll || b.Retention == bkInfo.retentType) && b.BackupTime > now.AddDays(-bkInfo.fKeep); }).Count;
+                DeleteExcess(sg.strSGName, bkInfo.retentType, keep, false, null);
             }
         }
         Fire("Backup of server " + ServerName + " completed.");
