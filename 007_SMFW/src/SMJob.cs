@@ -205,7 +205,10 @@ namespace SMFW
 
         public int JobID { get { return m_data.JobID; } }
         public SMJobType JobType { get { return m_data.JobType; } }
-        public SMJobStatus JobStatus { get { return m_data.JobStatus; } }
+        /// <summary>The job's state by its own name: SMJobStatus gives several names one value, and the
+        /// runtime prints any one of them.</summary>
+        public string JobStatus { get { return s_statusNames[(int)m_data.JobStatus + 1]; } }
+        private static readonly string[] s_statusNames = { "SMJOB_INVALID", "NotStarted", "Queued", "Running", "Canceling", "Completed", "Failed", "Canceled" };
         public int QueuePosition { get { return m_data.Priority; } }
         public string Server { get { return m_data.Server; } }
         public string ParentServer { get { return m_data.ParentServer; } }

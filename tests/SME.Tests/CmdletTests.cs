@@ -169,7 +169,7 @@ namespace SME.Tests
                 }
                 int last = clients[5].Job.JobID;
                 Func<SMJobDetailedStatus> status = () => Run("Get-JobStatus -Server '" + Host + "'").Select(o => o.BaseObject).OfType<SMJobDetailedStatus>().Single(j => j.JobID == last);
-                Assert.Equal(SMJobStatus.Queued, status().JobStatus);
+                Assert.Equal("Queued", status().JobStatus);
 
                 Run("Change-JobPriority -Server '" + Host + "' -JobID " + last + " -Priority 0");
                 Assert.Equal(0, status().QueuePosition);
@@ -182,7 +182,7 @@ namespace SME.Tests
                 Assert.Matches(@"Number of jobs in worker job queue\s*: [1-9]", info.ToString());
 
                 Run("Cancel-Job -Server '" + Host + "' -JobID " + last);
-                Assert.Equal(SMJobStatus.Cancelled, status().JobStatus);
+                Assert.Equal("Canceled", status().JobStatus);
             }
             finally
             {
