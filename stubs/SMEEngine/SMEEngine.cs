@@ -231,6 +231,8 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         if (_data.Exchange.rgSG == null)
             _data.Exchange.rgSG = new SmeStorageGroupInfo[0];
         _data.Exchange.cSG = (uint)_data.Exchange.rgSG.Length;
+        // The mail server's information store runs.
+        _data.Exchange.bRunningIS = true;
         // A storage group the data file gives no hosts is held by this server alone, as its active copy;
         // a host with no server name is this server.
         foreach (SmeStorageGroupInfo sg in _data.Exchange.rgSG)
@@ -254,8 +256,9 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         {
             // The storage licence bits stay unset: no licence is reported by the stand-in.
             lun.dwOnTapLicense = 0;
+            // A LUN's server is the storage system holding it ("filer1" of "filer1:/vol/exchdata/lun1").
             if (String.IsNullOrEmpty(lun.strServer))
-                lun.strServer = _data.Exchange.strServer;
+                lun.strServer = (lun.strFilerPath ?? _data.Exchange.strServer).Split(':')[0];
         }
         _state = File.Exists(StateFilePath) ? SMEEngineData.LoadXml<SMEEngineState>(StateFilePath) : new SMEEngineState();
         if (_state.Settings == null)
@@ -274,6 +277,12 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         }
         if (String.IsNullOrEmpty(_state.Settings.ReportFolder))
             _state.Settings.ReportFolder = Path.Combine(SMEEngineData.StateDirectory, "Report");
+        // The mail server's eseutil and the folder backups are mounted under, as the engine finds them
+        // before the verification settings name others.
+        if (String.IsNullOrEmpty(_state.Settings.EsefilePath))
+            _state.Settings.EsefilePath = "C:\\Program Files\\Microsoft\\Exchange Server\\Bin\\eseutil.exe";
+        if (String.IsNullOrEmpty(_state.Settings.MountPointDir))
+            _state.Settings.MountPointDir = DefaultMountPointDir;
     }
 
     public static string StateFilePath
@@ -343,8 +352,43 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             if (!IsThisServer(strServer))
                 throw new SMEEngineException(0x000006BA, "The server " + strServer + " is not served here; this server is " + ServerName + ".");
             lunList = SMEEngineData.Copy(_data.Luns);
-            return SMEEngineData.Copy(_data.Exchange);
+            SmeExchangeInfo exInfo = SMEEngineData.Copy(_data.Exchange);
+            // The disks of the layout as the LUNs give them: each database's LUN, and the LUN (and its
+            // type) of the SnapInfo folder and of each storage group's SnapInfo, log and system folders;
+            // -1 where no LUN holds it.
+            SmeLunInfo lun = FindLun(exInfo.strSnapInfoDisk);
+            exInfo.bVLDed_Info = lun != null;
+            exInfo.eInfoVDType = lun != null ? lun.eVDType : exInfo.eInfoVDType;
+            foreach (SmeStorageGroupInfo sg in exInfo.rgSG)
+            {
+                lun = FindLun(sg.strSGSnapInfoDisk);
+                sg.bVLDed_SIF = lun != null;
+                sg.nSIFLUN = lun != null ? lun.nUniqueDiskID : -1;
+                sg.eSIFVDType = lun != null ? lun.eVDType : sg.eSIFVDType;
+                lun = FindLun(sg.strLOGDisk);
+                sg.bVLDed_LOG = lun != null;
+                sg.nLogLUN = lun != null ? lun.nUniqueDiskID : -1;
+                sg.eLogVDType = lun != null ? lun.eVDType : sg.eLogVDType;
+                lun = FindLun(sg.strSGSysDisk);
+                sg.bVLDed_Sys = lun != null;
+                sg.nSysLUN = lun != null ? lun.nUniqueDiskID : -1;
+                sg.eSysVDType = lun != null ? lun.eVDType : sg.eSysVDType;
+                foreach (SmeDatabaseInfo db in sg.rgDatabase ?? new SmeDatabaseInfo[0])
+                {
+                    lun = FindLun(db.strEDBDisk);
+                    db.nLUN = lun != null ? lun.nUniqueDiskID : -1;
+                }
+            }
+            return exInfo;
         }
+    }
+
+    /// <summary>
+    /// The LUN mounted at a disk ("E:\\"), or null.
+    /// </summary>
+    SmeLunInfo FindLun(string strDisk)
+    {
+        return Array.Find(_data.Luns.rgVLDInfo, delegate(SmeLunInfo lun) { return String.Equals(lun.strVLD, strDisk, StringComparison.OrdinalIgnoreCase); });
     }
 
     public SmeLunList GetLunList()
@@ -891,6 +935,8 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         }
     }
 
+    public const string DefaultMountPointDir = "C:\\SnapMgrMountPoint";
+
     public string Mount(string strSnapshot, string strMountPointDir)
     {
         string mount;
@@ -898,7 +944,7 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         {
             if (FindBackup(null, strSnapshot) == null)
                 throw new SMEEngineException(SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT, "Backup [" + strSnapshot + "] is not found.");
-            mount = (String.IsNullOrEmpty(strMountPointDir) ? "C:\\SnapMgrMountPoint" : strMountPointDir.TrimEnd('\\')) + "\\" + strSnapshot;
+            mount = (String.IsNullOrEmpty(strMountPointDir) ? DefaultMountPointDir : strMountPointDir.TrimEnd('\\')) + "\\" + strSnapshot;
             _mounted.Add(mount);
         }
         Fire("Backup [" + strSnapshot + "] mounted at " + mount + ".");
