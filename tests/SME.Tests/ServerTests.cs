@@ -77,6 +77,49 @@ namespace SME.Tests
         }
 
         [Fact]
+        public void RetentionDeletesOnlyWhenAskedAndKeepsTheLastDays()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
+            SmeExchangeInfo ex = ExchangeInfo(p);
+            Func<bool, bool, int> backup = (del, excess) =>
+            {
+                SmeBackupAllResults all;
+                p.backup.BackupWithGroups(new SmeBackupInfo { strServer = Server, rgSgName = new[] { ex.rgSG[0].strSGName }, retentType = EnumRetentionType.RetentWeekly, bDel = del, bDelExcess = excess, fKeep = 1 }, ex, out all);
+                System.Threading.Thread.Sleep(1000);
+                return Backups(p, ex.rgSG[0].strSGName).rgSnapShot.Count(s => s.strSnapShotName.EndsWith("__Weekly"));
+            };
+            int first = backup(false, true);
+            Assert.Equal(first + 1, backup(false, true));
+            Assert.Equal(first + 2, backup(true, false));
+            Assert.Equal(1, backup(true, true));
+        }
+
+        [Fact]
+        public void ActiveDatabaseOnlyBackupSkipsThePassiveCopy()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
+            SmeExchangeInfo ex = ExchangeInfo(p);
+            SmeBackupAllResults all;
+            p.backup.BackupWithGroups(new SmeBackupInfo { strServer = Server, bActiveDBOnly = true }, ex, out all);
+            Assert.Equal(new[] { "First Storage Group" }, all.rgBkResult[0].rgSgResult.Select(r => r.strSGName));
+        }
+
+        [Fact]
+        public void ControlFileExportHasEveryImportedSectionAndValidationChangesNothing()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
+            string xml, folder, host;
+            p.configure.ExportConfigureToString(Server, Server, (uint)CONTROL_FILE_SECTION.CONTROL_FILE_ALL, new SmwVerifyInfoOnClient(), new SmwBackupSettingsOnClient(), out xml);
+            Assert.All(new[] { "<VERIFICATION_SERVER />", "<VERIFICATION_ON_DESTINATION>", "<SCHEDULE_JOBS" }, e => Assert.Contains(e, xml));
+            p.configure.GetReportFolderPath(out folder, out host);
+            SmwCommonConfigure config; SmeExchangeInfo ex; SmeLunList luns; SmeSnapMirrorVolumeList mirrors; uint hr;
+            p.configure.ValidateConfigure(Server, Server, (uint)CONTROL_FILE_SECTION.CONTROL_FILE_ALL, xml.Replace(folder, folder + "2"), new SmwVerifyInfoOnClient(), new SmwBackupSettingsOnClient(), false, out config, out ex, out luns, out mirrors, out hr);
+            Assert.Equal(folder + "2", config.reportFolder);
+            p.configure.GetReportFolderPath(out xml, out host);
+            Assert.Equal(folder, xml);
+        }
+
+        [Fact]
         public void VerifyRecordsItsResultOnTheBackup()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
