@@ -108,9 +108,15 @@ namespace SME.Tests
         public void ControlFileExportHasEveryImportedSectionAndValidationChangesNothing()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
-            string xml, folder, host;
+            string xml, folder, host, root = Environment.GetEnvironmentVariable(TaskScheduler.ScheduledTasks.RootVariable);
+            Environment.SetEnvironmentVariable(TaskScheduler.ScheduledTasks.RootVariable, System.IO.Path.Combine(System.IO.Path.GetTempPath(), "tasks-" + Guid.NewGuid().ToString("N")));
+            TaskScheduler.ScheduledTasks tasks = new TaskScheduler.ScheduledTasks(System.Net.Dns.GetHostName());
+            TaskScheduler.Task job = tasks.CreateTask("job");
+            job.ApplicationName = "SMEJobLauncher.exe";
+            tasks.SaveTask(job);
             p.configure.ExportConfigureToString(Server, Server, (uint)CONTROL_FILE_SECTION.CONTROL_FILE_ALL, new SmwVerifyInfoOnClient(), new SmwBackupSettingsOnClient(), out xml);
-            Assert.All(new[] { "<VERIFICATION_SERVER />", "<VERIFICATION_ON_DESTINATION>", "<SCHEDULE_JOBS" }, e => Assert.Contains(e, xml));
+            Environment.SetEnvironmentVariable(TaskScheduler.ScheduledTasks.RootVariable, root);
+            Assert.All(new[] { "<VERIFICATION_SERVER />", "<VERIFICATION_ON_DESTINATION>", "<JOB_NAME>job<" }, e => Assert.Contains(e, xml));
             p.configure.GetReportFolderPath(out folder, out host);
             SmwCommonConfigure config; SmeExchangeInfo ex; SmeLunList luns; SmeSnapMirrorVolumeList mirrors; uint hr;
             p.configure.ValidateConfigure(Server, Server, (uint)CONTROL_FILE_SECTION.CONTROL_FILE_ALL, xml.Replace(folder, folder + "2"), new SmwVerifyInfoOnClient(), new SmwBackupSettingsOnClient(), false, out config, out ex, out luns, out mirrors, out hr);

@@ -308,6 +308,8 @@ namespace SME.Tests
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
             string file = Path.Combine(Path.GetTempPath(), "SMEConfig_" + Guid.NewGuid().ToString("N") + ".xml");
+            // No scheduled job to export (whose import would ask for an account).
+            Environment.SetEnvironmentVariable(TaskScheduler.ScheduledTasks.RootVariable, file + ".tasks");
             p.configure.SetSmeMonitorSettings(new SmeMonitorOption { bRptBackup = true, nIntervalHours = 50, strRptOClock = "05:00:00" });
             Ui.Run(ui =>
             {

@@ -799,9 +799,10 @@ public partial class SMEService
 		}
 		if (0 != (eSection & (uint)CONTROL_FILE_SECTION.CONTROL_FILE_SCHE_JOBS))
 		{
-			// The scheduled jobs of this server: its Task Scheduler's tasks that run the job launcher.
-			config.smScheduledJobList = new SmwScheduledJobList();
-			config.smScheduledJobList.scheduledJobList = new List<SmwScheduledJob>();
+			// The scheduled jobs of this server: its Task Scheduler's tasks that run the job launcher (none: no section,
+			// so that an import asks for no account to create them with).
+			SmwScheduledJobList jobs = new SmwScheduledJobList();
+			jobs.scheduledJobList = new List<SmwScheduledJob>();
 			ScheduledTasks tasks = new ScheduledTasks(smeSrvr.ServerName);
 			foreach (string name in tasks.GetTaskNames())
 			{
@@ -821,8 +822,9 @@ public partial class SMEService
 				{
 					AddTrigger(job.smTriggerList, trigger);
 				}
-				config.smScheduledJobList.scheduledJobList.Add(job);
+				jobs.scheduledJobList.Add(job);
 			}
+			config.smScheduledJobList = jobs.scheduledJobList.Count > 0 ? jobs : null;
 		}
 		XmlSerializer serializer = new XmlSerializer(typeof(SmwCommonConfigure));
 		using (StringWriter writer = new StringWriter())
