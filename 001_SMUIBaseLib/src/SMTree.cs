@@ -133,7 +133,7 @@ namespace SMUIBaseLib
             base.OnClick(e);
             TV_HITTESTINFO info = new TV_HITTESTINFO();
             info.pt = PointToClient(Control.MousePosition);
-            SendMessage(Handle, TreeViewMessages.TVM_HITTEST, 0, ref info);
+            info.flags = (TVHit)HitTest(info.pt).Location;
             if ((info.flags & TVHit.OnItemStateIcon) == TVHit.OnItemStateIcon)
             {
                 TreeNode treeSelected = GetNodeAt(info.pt);
