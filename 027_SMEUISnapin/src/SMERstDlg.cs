@@ -107,14 +107,14 @@ namespace SMEUISnapin
 
         /// <summary>
         /// Rows that share an nSelectIndex are checked or cleared together. The clicked row matches
-        /// itself and is set to its own value. Every row is given a SmeDatabaseInfo Tag in Load, so
-        /// rcInfo and info are expected to be non-null here.
+        /// itself and is set to its own value. Every row is given a SmeDatabaseInfo Tag in Load; a
+        /// row being added (Mono raises this from Rows.Add) has none yet and is skipped.
         /// </summary>
         public void gridDatabase_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             try
             {
-                if (e.ColumnIndex == 0) // get the values of the checkbox bool value
+                if (e.ColumnIndex == 0 && gridDatabase.Rows[e.RowIndex].Tag != null) // get the values of the checkbox bool value
                 {
                     object val = gridDatabase[e.ColumnIndex, e.RowIndex].Value;
                     Boolean strVal = (Boolean)val;
