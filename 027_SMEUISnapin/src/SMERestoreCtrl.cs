@@ -101,6 +101,10 @@ namespace SMEUISnapin
 
         public void Restore_handler(object sender, ActionEventArgs e)
         {
+            // The dialog restores the backup chosen in the tree, applied as a double-click applies it.
+            if (ChosenBackup() == null)
+                return;
+            treeRestore.HandleBackupSelection();
             SMERstDlg dlg = new SMERstDlg(this);
             dlg.ShowDialog();
         }
