@@ -136,14 +136,14 @@ namespace SME.Tests
             try
             {
                 Run("export-config -Server '" + Host + "' -ControlFilePath '" + file + "'");
-                Assert.True(new FileInfo(file).Length > 0);
-                // Without -ValidateAndApply the server only validates the file's sections; a file it cannot
-                // read ends the cmdlet with an error.
-                Run("Import-config -Server '" + Host + "' -ControlFilePath '" + file + "'");
+                Run("Import-config -Server '" + Host + "' -ControlFilePath '" + file + "' -ValidateAndApply");
+                Run("export-config -Server '" + Host + "' -ControlFilePath '" + file + "2'");
+                Assert.Equal(File.ReadAllText(file), File.ReadAllText(file + "2"));
             }
             finally
             {
                 File.Delete(file);
+                File.Delete(file + "2");
             }
         }
 
