@@ -671,6 +671,11 @@ namespace BralaDor.SDDiscovery_10 {
         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
         public SDMessage Message;
         
+        /// <summary>The initiator ports of each host the agent serves.</summary>
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.galdalor.com/SnapDrive/Discovery/v_1.0", Order=1)]
+        [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
+        public SDDRInterfaces.HostInitiatorPorts[] HostInitiators;
+        
         public SDDiscoveryInitiatorListInfoResponse() {
         }
         

@@ -9,6 +9,8 @@ using System.ServiceProcess;
 
 namespace SMBCService
 {
+    using BralaDor;
+    using BralaDor.SDDiscovery_10;
     using SMBCCommonLib;
     using SMBCInterfaces;
 
@@ -200,13 +202,36 @@ namespace SMBCService
         }
 
         /// <summary>
-        /// The host's initiators are not discovered here; the list is empty.
+        /// The host's initiators, as the storage agent's discovery service reports them.
         /// </summary>
         public virtual void GetInitiators(out List<SMHostInitiator> listHostInitiators)
         {
             using (SmLog log = new SmLog("SMBCService::SMBCConfigurationService::GetInitiators"))
             {
                 listHostInitiators = new List<SMHostInitiator>();
+                try
+                {
+                    SDDiscovery_v10ServiceClient proxy = new SDDiscovery_v10ServiceClient(Environment.MachineName);
+                    SDDiscoveryInitiatorListInfoResponse response = proxy.channel.SDDiscoveryInitiatorListInfo(new SDDiscoveryInitiatorListInfoRequest());
+                    proxy.CloseServiceChannel();
+                    foreach (SDDRInterfaces.HostInitiatorPorts host in response.HostInitiators ?? new SDDRInterfaces.HostInitiatorPorts[0])
+                    {
+                        SMHostInitiator hostInit = new SMHostInitiator();
+                        hostInit.strHost = host.HostName;
+                        foreach (SDDRInterfaces.SDInitiatorPort port in host.InitiatorPorts ?? new SDDRInterfaces.SDInitiatorPort[0])
+                        {
+                            SMInitiator init = new SMInitiator();
+                            init.Initiator = port.InitiatorInfo.MappingName;
+                            init.Type = port.InitiatorInfo.InitiatorType == BralaDor.InitiatorType.iscsi ? SMInitiatorType.iSCSI : SMInitiatorType.FCP;
+                            hostInit.listInitiators.Add(init);
+                        }
+                        listHostInitiators.Add(hostInit);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    throw SMBCService.Fault(ex);
+                }
             }
         }
 

@@ -32,6 +32,12 @@ namespace PriveNex
             // items then share one mirror object.
             set { this.mirrorInfo = value.mirrorInfo; }
         }
+
+        /// <summary>Mono's combo cell shows an item's text, not its DisplayMember.</summary>
+        public override string ToString()
+        {
+            return DisplayMember;
+        }
     }
 
     public partial class SMEReplicationMgmt : SMReplicationMgmt

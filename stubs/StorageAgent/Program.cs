@@ -1,5 +1,5 @@
 // Stand-in for the storage agent's web services (Windows service SWSvc): serves the SnapMirror,
-// provision and DR snapshot services at net.tcp://localhost:<sd_tcp_port, default 808>/SnapDrive/...,
+// provision, DR snapshot and discovery services at net.tcp://localhost:<sd_tcp_port, default 808>/SnapDrive/...,
 // the addresses 003's clients open, over the state read from the data file given as the first
 // argument (default StorageAgentData.xml next to this program).
 using System;
@@ -48,6 +48,7 @@ namespace StorageAgent
             host.AddServiceEndpoint(typeof(BralaDor.SDSnapRemote_10.SDSnapRemote_v10), binding, baseAddress + "SDSnapRemote/v_10");
             host.AddServiceEndpoint(typeof(SDDRInterfaces.SDProvision_Deprecated), binding, baseAddress + "SDProvision_DR");
             host.AddServiceEndpoint(typeof(SDDRInterfaces.SDSnapshot_Deprecated), binding, baseAddress + "SDSnapshot_DR");
+            host.AddServiceEndpoint(typeof(BralaDor.SDDiscovery_10.SDDiscovery_v10), binding, baseAddress + "SDDiscovery/v_10");
             host.Open();
             return host;
         }

@@ -1,5 +1,6 @@
 // Stand-in for the storage agent's web services: the storage state the agent keeps (volumes and
-// their snapshots, SnapMirror relationships and their states, LUNs and where they are connected),
+// their snapshots, SnapMirror relationships and their states, LUNs and where they are connected,
+// the hosts and their initiators),
 // read at start from a small XML data file (StorageAgentData.xml).
 using System;
 using System.Collections.Generic;
@@ -20,6 +21,9 @@ namespace StorageAgent
 
         [XmlElement("Lun")]
         public List<AgentLun> Luns = new List<AgentLun>();
+
+        [XmlElement("Host")]
+        public List<AgentHost> Hosts = new List<AgentHost>();
 
         public static StorageAgentData Load(string path)
         {
@@ -101,5 +105,15 @@ namespace StorageAgent
         /// <summary>Mount point on the host it is connected to; empty when not connected.</summary>
         [XmlAttribute] public string MountPoint = string.Empty;
         [XmlAttribute] public string Host = string.Empty;
+        /// <summary>Initiators it is connected to (mapping names, separated by spaces).</summary>
+        [XmlAttribute] public string Initiator = string.Empty;
+    }
+
+    public class AgentHost
+    {
+        /// <summary>Host name; localhost is the machine the agent runs on.</summary>
+        [XmlAttribute] public string Name;
+        [XmlAttribute] public string Initiator;
+        [XmlAttribute] public InitiatorType Type = InitiatorType.iscsi;
     }
 }

@@ -1,18 +1,20 @@
 // Stand-in for the storage agent's web services: one service object that answers the operations
 // of 003's contracts that the code calls (SnapMirror get-status/break/resync/release with the
 // SnapMirror notification; provision validate-connect/connect/disconnect storage with the
-// provision notification; DR snapshot restore) on the state in StorageAgentData.
+// provision notification; DR snapshot restore; discovery of the hosts' initiators) on the state
+// in StorageAgentData.
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using BralaDor;
+using BralaDor.SDDiscovery_10;
 using BralaDor.SDSnapRemote_10;
 using SDDRInterfaces;
 
 namespace StorageAgent
 {
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    public class StorageAgentService : SDSnapRemote_v10, SDProvision_Deprecated, SDSnapshot_Deprecated
+    public class StorageAgentService : SDSnapRemote_v10, SDProvision_Deprecated, SDSnapshot_Deprecated, SDDiscovery_v10
     {
         static readonly SdStatus status = new SdStatus();
         uint lastOperationTag;
@@ -238,6 +240,7 @@ namespace StorageAgent
                     {
                         lun.MountPoint = param.FileSystemParams.MountPaths[0];
                         lun.Host = HostOf(param);
+                        lun.Initiator = string.Join(" ", Array.ConvertAll(param.InitiatorInfo[0].InitiatorPorts ?? new SDInitiatorPort[0], p => p.InitiatorInfo.MappingName));
                         Notify(callback, tag, status.Pending, "Connected " + lun.System + ":" + lun.Path + " at " + lun.MountPoint + ".");
                     }
                     aborted |= request.bAbortOnError && error != null;
@@ -268,6 +271,7 @@ namespace StorageAgent
                         mounted.MountPaths = new string[] { lun.MountPoint };
                         lun.MountPoint = string.Empty;
                         lun.Host = string.Empty;
+                        lun.Initiator = string.Empty;
                         Notify(callback, tag, status.Pending, "Disconnected " + lun.System + ":" + lun.Path + ".");
                     }
                     result.Add(Connected(param.StorageSystem, param.LunPath, mounted, error == null ? status.OK : status.Error, error ?? "LUN disconnected."));
@@ -398,6 +402,51 @@ namespace StorageAgent
         {
             throw new NotSupportedException();
         }
+
+        #endregion
+
+        #region Discovery (SDDiscovery_v10)
+
+        /// <summary>
+        /// The initiator of each host in the data file (localhost is the machine the agent runs on).
+        /// </summary>
+        public SDDiscoveryInitiatorListInfoResponse SDDiscoveryInitiatorListInfo(SDDiscoveryInitiatorListInfoRequest request)
+        {
+            List<HostInitiatorPorts> result = new List<HostInitiatorPorts>();
+            lock (Data)
+            {
+                foreach (AgentHost agentHost in Data.Hosts)
+                {
+                    SDInitiatorPort port = new SDInitiatorPort();
+                    port.InitiatorInfo = new InitiatorInformation();
+                    port.InitiatorInfo.InitiatorType = agentHost.Type;
+                    port.InitiatorInfo.MappingName = agentHost.Initiator;
+                    HostInitiatorPorts host = new HostInitiatorPorts();
+                    host.HostName = StorageAgentData.Same(agentHost.Name, "localhost") ? Environment.MachineName : agentHost.Name;
+                    host.InitiatorPorts = new SDInitiatorPort[] { port };
+                    result.Add(host);
+                }
+            }
+            SDDiscoveryInitiatorListInfoResponse response = new SDDiscoveryInitiatorListInfoResponse(RemoteMessage(status.OK, "Initiators of " + result.Count + " host(s)."));
+            response.HostInitiators = result.ToArray();
+            return response;
+        }
+
+        public SDDiscoveryBaseDeviceListInfoResponse SDDiscoveryBaseDeviceListInfo(SDDiscoveryBaseDeviceListInfoRequest request) { throw new NotSupportedException(); }
+
+        public SDDiscoveryDiskGroupListInfoResponse SDDiscoveryDiskGroupListInfo(SDDiscoveryDiskGroupListInfoRequest request) { throw new NotSupportedException(); }
+
+        public SDDiscoveryFileSystemListInfoResponse SDDiscoveryFileSystemListInfo(SDDiscoveryFileSystemListInfoRequest request) { throw new NotSupportedException(); }
+
+        public SDDiscoveryGetInfoResponse SDDiscoveryGetInfo(SDDiscoveryGetInfoRequest request) { throw new NotSupportedException(); }
+
+        public SDDiscoveryInitiatorTargetListInfoResponse SDDiscoveryInitiatorTargetListInfo(SDDiscoveryInitiatorTargetListInfoRequest request) { throw new NotSupportedException(); }
+
+        public SDDiscoverySnapshotListInfoResponse SDDiscoverySnapshotListInfo(SDDiscoverySnapshotListInfoRequest request) { throw new NotSupportedException(); }
+
+        public SDDiscoveryStorageResourceListInfoResponse SDDiscoveryStorageResourceListInfo(SDDiscoveryStorageResourceListInfoRequest request) { throw new NotSupportedException(); }
+
+        public SDDiscoveryVolumeListInfoResponse SDDiscoveryVolumeListInfo(SDDiscoveryVolumeListInfoRequest request) { throw new NotSupportedException(); }
 
         #endregion
     }
