@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.ServiceModel;
 using SMBCCommonLib;
 using System.Diagnostics.CodeAnalysis;
@@ -8,8 +9,12 @@ namespace SMBCExchangeLib
 {
     // Each shell get its own WkFlowSink.Sinks can have states which only concern themselves.
     // Singleton semantics are assumed by the Callback channel.
+    // Each message the client is sent is also written to the report named by listenerInfo, as the
+    // client's status dialog shows it in its Report tab.
     public class SMWkFlowSink : ISMWFEngineEvents, IDisposable
     {
+        static readonly object reportLock = new object();
+
         /// <summary>
         /// Returned unchanged by EventListenerInfo, whatever context is passed in.
         /// </summary>
@@ -45,6 +50,7 @@ namespace SMBCExchangeLib
                     if (!string.IsNullOrEmpty(strActivity))
                     {
                         SMLogMgr.Log("SMWkFlowSink::ActivityStartEvent-Start: " + strActivity);
+                        Report("SMBCSNAPIN_TASK0STARTEDN_357", strActivity);
                         ISMBusinessContinuanceCallback callBack =
                             this.opContext.GetCallbackChannel<ISMBusinessContinuanceCallback>();
                         if (callBack != null)
@@ -83,6 +89,7 @@ namespace SMBCExchangeLib
                     if (strInfo != null)
                     {
                         SMLogMgr.Log(strInfo);
+                        Report(strInfo);
                         ISMBusinessContinuanceCallback callBack =
                             this.opContext.GetCallbackChannel<ISMBusinessContinuanceCallback>();
                         if (callBack != null)
@@ -134,6 +141,14 @@ namespace SMBCExchangeLib
                     if (!string.IsNullOrEmpty(strActivity))
                     {
                         SMLogMgr.Log("SMWkFlowSink::ActivityCompletionEvent-Start: " + strActivity);
+                        if (state == SMBCOperationStatus.eSuccess)
+                            Report("SMBCSNAPIN_TASK0COMPLETED_88", strActivity);
+                        else if (state == SMBCOperationStatus.eCancelled)
+                            Report("SMBCSNAPIN_TASK0WASCANCEL_87", strActivity);
+                        else if (state == SMBCOperationStatus.eWarning)
+                            Report("SMBCSNAPIN_TASK0COMPLETED_355", strActivity);
+                        else if (state == SMBCOperationStatus.eError)
+                            Report("SMBCSNAPIN_TASK0COMPLETED_356", strActivity);
                         callBack = this.opContext.GetCallbackChannel<ISMBusinessContinuanceCallback>();
                         if (callBack != null)
                         {
@@ -202,6 +217,31 @@ namespace SMBCExchangeLib
         #endregion
 
         #region Misc
+
+        void Report(string strKey, string strActivity)
+        {
+            Report(string.Format(SMEStrings.StringTable.GetString(strKey), SMBCHelper.GetTaskDescription(strActivity)));
+        }
+
+        /// <summary>
+        /// Appends the message to the report; a report that cannot be written is only logged.
+        /// </summary>
+        void Report(string strInfo)
+        {
+            lock (reportLock)
+            {
+                try
+                {
+                    // Reading DrReportsDir creates the report folder when it is missing.
+                    string strDir = SMBCConfigData.DrReportsDir;
+                    File.AppendAllText(this.listenerInfo.Report, strInfo + Environment.NewLine);
+                }
+                catch (Exception ex)
+                {
+                    SMLogMgr.Log(ex);
+                }
+            }
+        }
 
         /// <summary>
         /// Public, so the sink can be pointed at a new operation context. A null argument keeps the

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using SMBCInterfaces;
 
 namespace SMBCCommonLib
@@ -196,12 +195,10 @@ namespace SMBCCommonLib
 
     /// <summary>
     /// Passes every event on to the registered sink and remembers which activities have had their
-    /// completion delivered; writes each activity's messages, as the status dialog's Report tab
-    /// shows them, to the report file of the sink's listener info.
+    /// completion delivered.
     /// </summary>
     class SMCompletionTracker : ISMWFEngineEvents
     {
-        static readonly object reportLock = new object();
         readonly ISMWFEngineEvents sink;
         readonly Dictionary<string, bool> completed = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
 
@@ -219,13 +216,11 @@ namespace SMBCCommonLib
         {
             completed.Remove(strActivity);
             sink.ActivityStartEvent(strActivity);
-            Report("SMBCSNAPIN_TASK0STARTEDN_357", strActivity);
         }
 
         public void ActivityProgress(string strInfo)
         {
             sink.ActivityProgress(strInfo);
-            Report(strInfo ?? string.Empty);
         }
 
         public object EventListenerInfo(object context)
@@ -237,42 +232,6 @@ namespace SMBCCommonLib
         {
             sink.ActivityCompletionEvent(strActivity, state, smActivityOut, out bAbortWkFlow);
             completed[strActivity] = bAbortWkFlow;
-            if (state == SMBCOperationStatus.eSuccess)
-                Report("SMBCSNAPIN_TASK0COMPLETED_88", strActivity);
-            else if (state == SMBCOperationStatus.eCancelled)
-                Report("SMBCSNAPIN_TASK0WASCANCEL_87", strActivity);
-            else if (state == SMBCOperationStatus.eWarning)
-                Report("SMBCSNAPIN_TASK0COMPLETED_355", strActivity);
-            else if (state == SMBCOperationStatus.eError)
-                Report("SMBCSNAPIN_TASK0COMPLETED_356", strActivity);
-        }
-
-        void Report(string strKey, string strActivity)
-        {
-            if (!string.IsNullOrEmpty(strActivity))
-                Report(string.Format(SMEStrings.StringTable.GetString(strKey), SMBCHelper.GetTaskDescription(strActivity)));
-        }
-
-        /// <summary>
-        /// Appends the message to the report; a report that cannot be written is only logged.
-        /// </summary>
-        void Report(string strInfo)
-        {
-            SMBCListenerInfo info = sink.EventListenerInfo(null) as SMBCListenerInfo;
-            if (info == null)
-                return;
-            lock (reportLock)
-            {
-                try
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(info.Report));
-                    File.AppendAllText(info.Report, strInfo + Environment.NewLine);
-                }
-                catch (Exception ex)
-                {
-                    SMLogMgr.Log(ex);
-                }
-            }
         }
     }
 

@@ -48,6 +48,7 @@ namespace SMBCService
                     data["source"] = contextInfo.strSource;
                     data["destination"] = contextInfo.strDestination;
                     data["context"] = contextInfo;
+                    data["replmgr"] = new SMReplicationMgr(this.eventSink);
 
                     SMWorkflowEngine engine = new SMWorkflowEngine();
                     engine.RegisterEventSink(this.eventSink);

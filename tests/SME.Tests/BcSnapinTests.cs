@@ -177,10 +177,11 @@ namespace SME.Tests
             return console;
         }
 
-        /// <summary>The plan, stored on this site.</summary>
-        static SMBCPlan CreatePlan()
+        /// <summary>The plan (changed as given), stored on this site.</summary>
+        static SMBCPlan CreatePlan(Action<SMBCPlan> change = null)
         {
             SMBCPlan plan = NewPlan();
+            change?.Invoke(plan);
             SMBCAgent agent = new SMBCAgent(Me);
             agent.iBCConfig.CreateBCPlan(plan, false);
             return agent.GetBcPlansEx().Find(p => p.strPlan == plan.strPlan);
@@ -360,7 +361,13 @@ namespace SME.Tests
         {
             Ui.Run(ui =>
             {
-                SMBCPlan plan = CreatePlan();
+                // The BC site's LUNs go to the initiators the site's storage agent discovers, as the
+                // plan wizard's initiator page gives them.
+                List<SMHostInitiator> initiators;
+                new SMBCAgent(Me).iBCConfig.GetInitiators(out initiators);
+                SMBCPlan plan = CreatePlan(p => p.smSites[1].listLuns.ForEach(l => l.listInitiators = initiators));
+                string report = new SMBCCommonLib.SMBCListenerInfo().Report;
+                long reported = File.Exists(report) ? new FileInfo(report).Length : 0;
                 using (Dialogs dialogs = new Dialogs(ui))
                 {
                     HostForm console = OpenSite();
@@ -381,7 +388,19 @@ namespace SME.Tests
                         // Under Mono the production Exchange cannot be taken offline (image 1); the rest succeed.
                         Assert.Equal(new[] { 0, 0, 1, 0, 0, 0 }, failover.Select(a => a.Value));
                         Assert.All(server.Storage.Mirrors.Take(2), m => Assert.Equal(SnapMirrorState.brokenoff, m.State));
-                        Assert.Equal(@"E:\", server.Storage.FindLun("filer2", "/vol/exchdata_mirror/lun1").MountPoint);
+                        // Each LUN is connected on this machine to the discovered initiator.
+                        foreach (string mounted in new[] { @"exchdata_mirror/lun1 E:\", @"exchlogs_mirror/lun1 L:\" })
+                        {
+                            StorageAgent.AgentLun lun = server.Storage.FindLun("filer2", "/vol/" + mounted.Split(' ')[0]);
+                            Assert.Equal(new[] { mounted.Split(' ')[1], Me, initiators.Single().listInitiators.Single().Initiator }, new[] { lun.MountPoint, lun.Host, lun.Initiator });
+                        }
+                        // The run's report has each activity's messages (as the Report tab shows them).
+                        using (FileStream stream = new FileStream(report, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                        {
+                            stream.Seek(reported, SeekOrigin.Begin);
+                            string text = new StreamReader(stream).ReadToEnd();
+                            Assert.All(new[] { "validate_site", "connect_luns", "restore_bkup" }, a => Assert.Contains(string.Format(StringTable.GetString("SMBCSNAPIN_TASK0COMPLETED_88"), SMBCHelper.GetTaskDescription(a)), text));
+                        }
                     }
                     finally
                     {
