@@ -1,5 +1,6 @@
 // Stand-in for MMC 3.0 (Microsoft.ManagementConsole.Advanced.WaitDialog): a modal progress window that stays
-// open until CompleteDialog is called.
+// open until CompleteDialog is called; CompleteDialog returns once the window is closed (a modal window the
+// caller opens next would otherwise disable it before it closes, and Mono closes no disabled window).
 using System;
 using System.Drawing;
 using System.Threading;
@@ -11,6 +12,8 @@ namespace Microsoft.ManagementConsole.Advanced
     {
         private readonly object m_lock = new object();
         private readonly ManualResetEvent m_completed = new ManualResetEvent(false);
+        private readonly ManualResetEvent m_closed = new ManualResetEvent(true);
+        private Thread m_thread;
         private Form m_form;
         private Label m_label;
         private ProgressBar m_progress;
@@ -53,10 +56,17 @@ namespace Microsoft.ManagementConsole.Advanced
                     form.Close();
             };
             lock (m_lock)
+            {
+                if (m_completed.WaitOne(0))
+                    return;
                 m_form = form;
+                m_thread = Thread.CurrentThread;
+                m_closed.Reset();
+            }
             form.ShowDialog();
             lock (m_lock)
                 m_form = null;
+            m_closed.Set();
             form.Dispose();
         }
 
@@ -72,6 +82,8 @@ namespace Microsoft.ManagementConsole.Advanced
         {
             m_completed.Set();
             OnForm(delegate { if (m_form != null) m_form.Close(); });
+            if (Thread.CurrentThread != m_thread)
+                m_closed.WaitOne();
         }
 
         public void Dispose()
