@@ -194,12 +194,13 @@ namespace PriveNex
           }
 
         /// <summary>
-        /// Builds the reports share path, e.g. server "host1" gives \\host1\SMEBCFolder\reports.
-        /// The name is not validated, so an empty name gives "\\\SMEBCFolder\reports".
+        /// Builds the reports share path, e.g. server "host1" gives \\host1\SMEBCFolder\Reports (the
+        /// folder the BC service writes its reports in; the case matters off Windows).
+        /// The name is not validated, so an empty name gives "\\\SMEBCFolder\Reports".
         /// </summary>
         public static string GetReportShare(string strServer)
         {
-            string strReports   = @"\\" + strServer + @"\SMEBCFolder\reports";
+            string strReports   = @"\\" + strServer + @"\SMEBCFolder\Reports";
 
             return strReports;
         }
