@@ -30,12 +30,16 @@ namespace SMBCExchangeLib
 
         /// <summary>
         /// The site failed over from and the site failed over to ("to" in the workflow data names
-        /// the destination host).
+        /// the destination host; when both sites have the same host, "destination" names the
+        /// storage set failed over to, as the client's status dialog reads them).
         /// </summary>
         internal static void GetSites(ISMWorkFlowEngine context, SMBCPlan plan, out SMSite siteFrom, out SMSite siteTo)
         {
             string strTo = SMWkFlowDataHelper.GetData(context, "to") as string;
-            plan.GetSites(strTo, out siteTo, out siteFrom);
+            if (SMBCPlan.IsStorageOnlyFailover(plan))
+                plan.GetStorageSites(SMWkFlowDataHelper.GetData(context, "destination") as string, out siteTo, out siteFrom);
+            else
+                plan.GetSites(strTo, out siteTo, out siteFrom);
             if (siteTo == null || siteFrom == null)
             {
                 string strFrom = SMWkFlowDataHelper.GetData(context, "from") as string;
