@@ -66,15 +66,15 @@ namespace SME.Tests
                 ExceptionDispatchInfo.Capture(error).Throw();
         }
 
-        /// <summary>Pumps the message loop until the condition holds; false when the time is up.</summary>
-        public static bool Until(Func<bool> done, int seconds = 60)
+        /// <summary>Pumps the message loop (or takes the given step instead) until the condition holds; false when the time is up.</summary>
+        public static bool Until(Func<bool> done, int seconds = 60, Action step = null)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!done())
             {
                 if (watch.Elapsed.TotalSeconds > seconds)
                     return false;
-                Application.DoEvents();
+                (step ?? Application.DoEvents)();
                 Thread.Sleep(10);
             }
             return true;
@@ -86,15 +86,7 @@ namespace SME.Tests
         /// </summary>
         public bool Unpumped(Func<bool> done, int seconds = 60)
         {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done())
-            {
-                if (watch.Elapsed.TotalSeconds > seconds)
-                    return false;
-                Answer();
-                Thread.Sleep(50);
-            }
-            return true;
+            return Until(done, seconds, Answer);
         }
 
         // Each answer is posted to the form, so the timer is free again inside nested modal loops.
