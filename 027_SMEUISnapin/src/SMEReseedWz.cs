@@ -171,6 +171,13 @@ namespace SMEUISnapin
          */
         void btnFinish_Click(object sender, EventArgs e)
         {
+            // The confirm page found no backup to reseed from (its error box was shown): the wizard
+            // ends, as it does when the server has no snapshot of the copy.
+            if (null == ctrlRsdCnfm.lastSnapshot)
+            {
+                this.Close();
+                return;
+            }
             //do all the stuff you're supposed to
             m_pDlg = new SMEStatusDlg(m_Agent);
             SmeRestoreStorageGroupInfo rstrGrpInfo = null;

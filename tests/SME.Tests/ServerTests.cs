@@ -120,14 +120,14 @@ namespace SME.Tests
         [Fact]
         public void RestoreOfAMissingBackupIsRefused()
         {
-            // Mono's duplex client cannot read faults, so the error path goes through a plain channel.
-            NetTcpBinding binding = new NetTcpBinding();
-            ChannelFactory<ISMERestore> factory = new ChannelFactory<ISMERestore>(binding, "net.tcp://localhost:" + SMEService.ReadPortValueFromRegistry() + "/GaldaLorServices/SMEServices/Service");
-            ISMERestore restore = factory.CreateChannel();
-            FaultException<SmException> fault = Assert.Throws<FaultException<SmException>>(() =>
-                restore.Restore(new SmeRestoreStorageGroupInfo { bstrServer = Server, bstrInfoFilePath = "nowhere", strRstrSnapshotName = "no-such-backup" }));
-            Assert.Equal(unchecked((int)CElsatraSnapMgr.SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT), fault.Detail.ErrorCode);
-            factory.Abort();
+            // The declared fault reaches 012's duplex channel as the reply of its call, and the next
+            // call on the channel gets its own reply.
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Server);
+            System.Threading.Tasks.Task<FaultException<SmException>> call = System.Threading.Tasks.Task.Run(() => Assert.Throws<FaultException<SmException>>(() =>
+                p.restore.Restore(new SmeRestoreStorageGroupInfo { bstrServer = Server, bstrInfoFilePath = "nowhere", strRstrSnapshotName = "no-such-backup" })));
+            Assert.True(call.Wait(60000), "The fault did not reach the client.");
+            Assert.Equal(unchecked((int)CElsatraSnapMgr.SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT), call.Result.Detail.ErrorCode);
+            Assert.Equal(2u, ExchangeInfo(p).cSG);
         }
 
         [Fact]

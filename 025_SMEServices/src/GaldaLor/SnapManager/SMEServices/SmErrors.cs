@@ -33,7 +33,10 @@ public class SmErrors
 			return;
 		}
 
-		SmTrace.Trace(string.Format("{0}: FaultException hr={1:X} {2}", src, Marshal.GetHRForException(ex), ex.Message));
+		// The code sent is the failure's HRESULT (a Win32 error as HRESULT_FROM_WIN32).
+		System.ComponentModel.Win32Exception win32Ex = ex as System.ComponentModel.Win32Exception;
+		int hr = null != win32Ex ? unchecked((int)0x80070000) | (win32Ex.NativeErrorCode & 0xFFFF) : Marshal.GetHRForException(ex);
+		SmTrace.Trace(string.Format("{0}: FaultException hr={1:X} {2}", src, hr, ex.Message));
 
 		Type exType = ex.GetType();
 		// Exact type checks: a subclass of COMException or CommunicationException falls to the
@@ -41,6 +44,7 @@ public class SmErrors
 		if(exType == typeof (Exception))
 		{
 			SmException exSm = new SmException((Exception)ex);
+			exSm.ErrorCode = hr;
 			throw CreateFault(exSm);
 		}
 		else if (exType == typeof(System.Runtime.InteropServices.COMException))
@@ -51,6 +55,7 @@ public class SmErrors
 		else if(exType==typeof(System.ServiceModel.CommunicationException))
 		{
 			SmException exSm = new SmException((System.ServiceModel.CommunicationException)ex);
+			exSm.ErrorCode = hr;
 			throw CreateFault(exSm);
 		}
 		else if(exType == typeof(FaultException))
@@ -60,6 +65,7 @@ public class SmErrors
 		else
 		{
 			SmException exSm = new SmException((ex));
+			exSm.ErrorCode = hr;
 			throw CreateFault(exSm);
 		}
 	}
