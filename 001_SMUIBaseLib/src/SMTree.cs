@@ -248,9 +248,19 @@ namespace SMUIBaseLib
                 nIndex = (type.CheckBoxEnabled == true) ? m_Metadata.ChIndex : m_Metadata.ChDisIndex;
             else
                 nIndex = (type.CheckBoxEnabled == true) ? m_Metadata.UnChIndex : m_Metadata.UnChDisIndex;
+            // Mono draws the state image of a check box tree by the node's Checked, so Checked is set
+            // too, first (the image set after it wins where Checked sets one), raising no check events.
+            m_bDrawCheck = true;
+            nodeSM.Checked = bChecked;
+            m_bDrawCheck = false;
             nodeSM.StateImageIndex = nIndex;
             OnAfterCheck(new TreeViewEventArgs(nodeSM, TreeViewAction.Unknown));
         }
+
+        // Set while SetCheckState sets a node's Checked only to draw it: no check events are raised for that.
+        private bool m_bDrawCheck;
+        protected override void OnBeforeCheck(TreeViewCancelEventArgs e) { if (!m_bDrawCheck) base.OnBeforeCheck(e); }
+        protected override void OnAfterCheck(TreeViewEventArgs e) { if (!m_bDrawCheck) base.OnAfterCheck(e); }
 
         /// <summary>
         /// function to be called for updating the hierarchy for containment.

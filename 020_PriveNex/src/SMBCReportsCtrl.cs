@@ -696,7 +696,7 @@ namespace PriveNex
                     // "Backup" node whose SMReportDirectoryInfo holds both paths.
                     foreach (string strDir in strDirs)
                     {
-                        string[] strDirNames = strDir.Split("\\".ToCharArray());
+                        string[] strDirNames = strDir.Split("\\/".ToCharArray());
                         if (strDirNames == null || strDirNames.Length <= 0)
                         {
                             continue;
@@ -723,7 +723,7 @@ namespace PriveNex
                             string[] strFiles = Directory.GetFiles(strDir);
                             foreach (string strFile in strFiles)
                             {
-                                string[] strFieldNames = strFile.Split("\\".ToCharArray());
+                                string[] strFieldNames = strFile.Split("\\/".ToCharArray());
                                 if (strFieldNames == null || strFieldNames.Length <= 0)
                                 {
                                     continue;

@@ -574,9 +574,9 @@ namespace SMEUISnapin
                 String[] strDirs = Directory.GetDirectories(strDir);
                 foreach (String strPath in strDirs)
                 {
-                    // The last segment after a backslash is the bare folder name used as the node
-                    // text.
-                    String[] strArray = strPath.Split("\\".ToCharArray());
+                    // The last segment after a backslash (or a slash, as Mono gives paths) is the
+                    // bare folder name used as the node text.
+                    String[] strArray = strPath.Split("\\/".ToCharArray());
                     if (strArray != null && strArray.Length > 0)
                     {
                         TreeNode tn2 = tn.Nodes.Add(strArray[strArray.Length - 1]);
@@ -585,7 +585,7 @@ namespace SMEUISnapin
                         String[] strFiles = Directory.GetFiles(strPath);
                         foreach (String strFile in strFiles)
                         {
-                            String[] strFileName = strFile.Split("\\".ToCharArray());
+                            String[] strFileName = strFile.Split("\\/".ToCharArray());
                             if (strFileName != null && strFileName.Length > 0)
                             {
                                 String strFileEx = strFileName[strFileName.Length - 1];

@@ -140,6 +140,10 @@ namespace SMEUISnapin
             dlg.m_strSnapInfoPath = chosen.strSnapInfoPath;
             dlg.m_tagSnap = snap;
             dlg.m_bRemoteBackup = treeRestore.IsRemoteBackupToBeRestored();
+            // The recovery tool's folder (ending in a separator): app setting SMBRFolder of the console's .config,
+            // from the console's own folder.
+            string smbrFolder = System.Configuration.ConfigurationManager.AppSettings["SMBRFolder"];
+            dlg.m_smbrWorkingDirectory = smbrFolder == null ? null : System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, smbrFolder);
             dlg.ShowDialog();
         }
 

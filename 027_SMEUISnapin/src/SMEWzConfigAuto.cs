@@ -69,6 +69,7 @@ namespace SMEUISnapin
             this.ctrlAutoNitification.Dock = DockStyle.Fill;
             this.ctrlAutoNitification.AutoScroll = true;
             this.ctrlAutoNitification.Name = "ctrlAutoNitification";
+            this.ctrlAutoNitification.buttonTestEmail.Click += new EventHandler(this.buttonTestEmail_Click);
             this.Controls.Add(this.ctrlAutoNitification);
             this.BackColor = SystemColors.ControlLightLight;
             this.Name = "SMEWzConfigAuto";
@@ -101,6 +102,24 @@ namespace SMEUISnapin
             ctrl.checkLog.Checked = notify.bEnableEMS;
             ctrl.checkAutoSupport.Checked = notify.bEnableAsup;
             ctrl.checkOnFailureOnly.Checked = notify.bEnableAsupOnFail;
+        }
+
+        /// <summary>
+        /// Sends a test mail through the server with the settings on this page; the server's error is shown.
+        /// </summary>
+        private void buttonTestEmail_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                SmeNotifyInfo notify = null;
+                SaveSettingToRegistry(ref notify, false);
+                // The subject is the text too; sent as not all OK, so that a page set to report failures only sends it.
+                m_Agent.ServiceProvider.configure.SendSmeEmail(notify, null, notify.strSubject, false);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         public SMWizBase WzBase

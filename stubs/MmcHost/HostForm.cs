@@ -98,6 +98,7 @@ namespace MmcHost
             TreeNode treeNode = m_treeNodes[node];
             treeNode.Text = node.DisplayName ?? string.Empty;
             List<ScopeNode> children = new List<ScopeNode>(node.Children);
+            bool removed = false;
             for (int i = treeNode.Nodes.Count - 1; i >= 0; i--)
             {
                 ScopeNode shown = treeNode.Nodes[i].Tag as ScopeNode;
@@ -105,9 +106,13 @@ namespace MmcHost
                 {
                     if (shown != null)
                         Forget(shown);
+                    removed |= shown != null;
                     treeNode.Nodes.RemoveAt(i);
                 }
             }
+            // The tree drops the selection with a removed node: its parent is selected, with its view and actions.
+            if (removed && m_tree.SelectedNode == null)
+                m_tree.SelectedNode = treeNode;
             foreach (ScopeNode child in children)
             {
                 if (!m_treeNodes.ContainsKey(child))
@@ -143,16 +148,23 @@ namespace MmcHost
 
         private void OnBeforeExpand(object sender, TreeViewCancelEventArgs e)
         {
-            ScopeNode node = e.Node.Tag as ScopeNode;
+            ExpandOnce(e.Node.Tag as ScopeNode);
+        }
+
+        /// <summary>Calls the node's OnExpand the first time it is expanded or selected.</summary>
+        private void ExpandOnce(ScopeNode node)
+        {
             if (node == null || node.Expanded)
                 return;
             Run(delegate { node.HostExpand(new AsyncStatus()); });
             SyncChildren(node);
         }
 
+        /// <summary>The console enumerates a node's children before its first selection shows its view.</summary>
         private void OnAfterSelect(object sender, TreeViewEventArgs e)
         {
             ScopeNode node = e.Node.Tag as ScopeNode;
+            ExpandOnce(node);
             if (node != null)
                 ShowView(node);
         }
@@ -251,6 +263,7 @@ namespace MmcHost
             label.Text = text ?? string.Empty;
             label.Font = new Font(Font, FontStyle.Bold);
             label.Width = m_actions.Width - 24;
+            FitHeight(label, 0);
             m_actions.Controls.Add(label);
         }
 
@@ -260,8 +273,15 @@ namespace MmcHost
             button.Text = text ?? string.Empty;
             button.Enabled = enabled;
             button.Width = m_actions.Width - 24;
+            FitHeight(button, 8);
             button.Click += delegate { Run(click); };
             m_actions.Controls.Add(button);
+        }
+
+        /// <summary>Makes the control as tall as its text wrapped to its width, so a long name is read whole.</summary>
+        private static void FitHeight(Control control, int padding)
+        {
+            control.Height = TextRenderer.MeasureText(control.Text, control.Font, new Size(control.Width - padding, 0), TextFormatFlags.WordBreak).Height + padding;
         }
 
         /// <summary>Runs snap-in code; an exception it lets out is shown, as the console would.</summary>

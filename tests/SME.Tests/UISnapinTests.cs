@@ -310,8 +310,32 @@ namespace SME.Tests
             });
         }
 
+        /// <summary>The command line (arguments joined by '|') of the running process this process started on the program; null when none is.</summary>
+        static string Child(string program, out int pid)
+        {
+            string me = System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
+            foreach (string dir in Directory.GetDirectories("/proc"))
+            {
+                try
+                {
+                    if (!int.TryParse(Path.GetFileName(dir), out pid))
+                        continue;
+                    string stat = File.ReadAllText(dir + "/stat");
+                    string line = File.ReadAllText(dir + "/cmdline").Replace('\0', '|');
+                    if (stat.Substring(stat.LastIndexOf(')') + 2).Split(' ')[1] == me && line.Contains(program))
+                        return line;
+                }
+                catch (IOException)
+                {
+                    // The process ended meanwhile.
+                }
+            }
+            pid = 0;
+            return null;
+        }
+
         [Fact]
-        public void SingleMailboxRecoveryMountsTheChosenBackupAndDismountsIt()
+        public void SingleMailboxRecoveryStartsTheToolOnTheMountedBackupAndDismountsItAfter()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
             SmeExchangeInfo ex = ExchangeInfo(p);
@@ -320,22 +344,25 @@ namespace SME.Tests
             {
                 HostForm host;
                 SMERestoreCtrl ctrl = ChooseInRestoreView(ui, out host, ex, name);
-                bool mounted = false;
-                ProgressBar running = null;
+                string mount = null, tool = null, cleanup = StringTable.GetString("SMEUISNAPIN_DOYOUWANTTO_4173");
+                bool waited = false;
                 ui.OnDialog = form => form is SMESingleMailboxRecoveryDlg && WhenLoaded(form, () =>
                 {
-                    running = Ui.Named<ProgressBar>(form, "progressBar1");
                     Ui.Named<Button>(form, "btnStartSMBR").PerformClick();
-                    // The mount is recorded before the recovery tool is started.
-                    Ui.Until(() => mounted = ctrl.m_SMBRMount.m_SmbrMountMap.Values.Contains(name), 30);
+                    // The mount is recorded before the recovery tool is started; the run waits for the tool to end.
+                    Ui.Until(() => (mount = ctrl.m_SMBRMount.m_SmbrMountMap.Where(m => m.Value == name).Select(m => m.Key).FirstOrDefault()) != null, 30);
+                    int pid = 0;
+                    Ui.Until(() => (tool = Child("SMBR.exe", out pid)) != null, 30);
+                    Thread.Sleep(1000);
+                    waited = pid != 0 && !form.IsDisposed && ctrl.m_SMBRMount.m_SmbrMountMap.ContainsKey(mount) && !ui.Messages.Contains(cleanup);
+                    if (pid != 0)
+                        System.Diagnostics.Process.GetProcessById(pid).Kill();
                 });
                 Click(host, "Single Mailbox Recovery...");
-                // The recovery tool is not installed here: the dialog says so and closes, and its worker goes on to
-                // ask the cleanup (dismount) question on its own thread; the worker's end stops the marquee.
-                Assert.True(running != null && Ui.Until(() => running.MarqueeAnimationSpeed == 0, 30), "still running: " + string.Join(" | ", ui.Messages));
-                Assert.True(mounted, "not mounted: " + string.Join(" | ", ui.Messages));
-                Assert.Contains(ui.Messages, m => m.StartsWith(StringTable.GetString("SMEUISNAPIN_SMBR_ERROR_INVOKE_3041")));
-                Assert.Contains(StringTable.GetString("SMEUISNAPIN_DOYOUWANTTO_4173"), ui.Messages);
+                // After the tool, the run asks the cleanup question (answered Yes) and dismounts the backup.
+                Assert.True(tool != null && tool.Contains("|" + mount), "tool not started on the mount " + mount + ": " + tool + "; said: " + string.Join(" | ", ui.Messages));
+                Assert.True(waited, "the run did not wait for the tool: " + string.Join(" | ", ui.Messages));
+                Assert.Contains(cleanup, ui.Messages);
                 Assert.DoesNotContain(name, ctrl.m_SMBRMount.m_SmbrMountMap.Values);
             });
         }

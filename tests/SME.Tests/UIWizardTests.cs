@@ -340,6 +340,64 @@ namespace SME.Tests
             });
         }
 
+        /// <summary>
+        /// Serves one SMTP session, as a mail server would, on the port of the server's mail settings (this process's
+        /// .config) and gives the lines it was sent.
+        /// </summary>
+        static System.Threading.Tasks.Task<string> ReceiveOneMail()
+        {
+            int port = ((System.Net.Configuration.SmtpSection)System.Configuration.ConfigurationManager.GetSection("system.net/mailSettings/smtp")).Network.Port;
+            System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            return System.Threading.Tasks.Task.Run(() =>
+            {
+                using (System.Net.Sockets.TcpClient client = listener.AcceptTcpClient())
+                using (StreamReader reader = new StreamReader(client.GetStream()))
+                using (StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+                {
+                    listener.Stop();
+                    System.Text.StringBuilder got = new System.Text.StringBuilder();
+                    bool data = false;
+                    writer.WriteLine("220 ready");
+                    for (string line; (line = reader.ReadLine()) != null && !line.StartsWith("QUIT"); got.AppendLine(line))
+                    {
+                        if (data && line != ".")
+                            continue;
+                        writer.WriteLine(line.StartsWith("DATA") ? "354 go on" : "250 OK");
+                        data = line.StartsWith("DATA");
+                    }
+                    writer.WriteLine("221 bye");
+                    return got.ToString();
+                }
+            });
+        }
+
+        [Fact]
+        public void NotificationPageSendsATestMailWithItsSettings()
+        {
+            System.Threading.Tasks.Task<string> mail = ReceiveOneMail();
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                Connected(ui, out server);
+                SMEConfigureWz wz = new SMEConfigureWz(server.m_svrSME);
+                wz.Show();
+                NextUntil(ui, wz, wz.ctlAuto);
+                SMAutoNoticationCtrl page = wz.ctlAuto.ctrlAutoNitification;
+                page.checkEmail.Checked = true;
+                page.textSMTP.Text = "localhost";
+                page.textFrom.Text = "sme@vm";
+                page.textTo.Text = "a@vm;b@vm";
+                page.textSubject.Text = "Test from the page";
+                page.buttonTestEmail.PerformClick();
+                Assert.True(mail.Wait(TimeSpan.FromSeconds(30)), "no mail: " + string.Join(" | ", ui.Messages));
+            });
+            Assert.Contains("MAIL FROM:<sme@vm>", mail.Result);
+            Assert.Contains("RCPT TO:<a@vm>", mail.Result);
+            Assert.Contains("RCPT TO:<b@vm>", mail.Result);
+            Assert.Contains("Subject: Test from the page", mail.Result);
+        }
+
         [Fact]
         public void ReseedWizardWalksToItsLastPageAndFinishReseedsTheChosenDatabase()
         {
