@@ -271,7 +271,7 @@ namespace SMFW
                 objArray[1] = functionName;
                 objArray[2] = job.JobType;
                 objArray[3] = job.JobID;
-                objArray[4] = job.JobStatus;
+                objArray[4] = SMJobDetailedStatus.StatusName(job.JobStatus);
                 objArray[5] = job.BackupName;
                 objArray[6] = msg;
                 // {2:G} applies to JobType, which prints its general (name) form.
@@ -309,7 +309,7 @@ namespace SMFW
                 objArray[1] = functionName;
                 objArray[2] = job.JobType;
                 objArray[3] = job.JobID;
-                objArray[4] = job.JobStatus;
+                objArray[4] = SMJobDetailedStatus.StatusName(job.JobStatus);
                 objArray[5] = job.BackupName;
                 logMsg = string.Format("{0}\t{1} : {2:G} Job Object JobID={3} JobStatus={4} Backup={5}", objArray);
                 m_trace.TraceInformation(logMsg);
@@ -397,7 +397,7 @@ namespace SMFW
                 RenewLog();
 
                 logMsg = string.Format("{0}\t{1} : {2:G} Job Object JobID={3} JobStatus={4} Backup={5}, Message={6}",
-                    DateTime.Now, functionName, job.JobType, job.JobID, job.JobStatus, job.BackupName, msg);
+                    DateTime.Now, functionName, job.JobType, job.JobID, SMJobDetailedStatus.StatusName(job.JobStatus), job.BackupName, msg);
                 m_trace.TraceEvent(TraceEventType.Warning, 0, logMsg);
             }
             catch (Exception ex)
@@ -432,7 +432,7 @@ namespace SMFW
                 objArray[1] = functionName;
                 objArray[2] = job.JobType;
                 objArray[3] = job.JobID;
-                objArray[4] = job.JobStatus;
+                objArray[4] = SMJobDetailedStatus.StatusName(job.JobStatus);
                 objArray[5] = job.BackupName;
                 objArray[6] = msg;
                 logMsg = string.Format("{0}\t{1} : {2:G} Job Object JobID={3} JobStatus={4} Backup={5}, Message={6}", objArray);
@@ -498,7 +498,7 @@ namespace SMFW
                 objArray[1] = functionName;
                 objArray[2] = job.JobType;
                 objArray[3] = job.JobID;
-                objArray[4] = job.JobStatus;
+                objArray[4] = SMJobDetailedStatus.StatusName(job.JobStatus);
                 objArray[5] = job.BackupName;
                 objArray[6] = message;
                 logMsg = string.Format("{0}\t{1} : {2:G} Job Object JobID={3} JobStatus={4} Backup={5}, Message={6}", objArray);
@@ -533,7 +533,7 @@ namespace SMFW
                 objArray[1] = functionName;
                 objArray[2] = job.JobType;
                 objArray[3] = job.JobID;
-                objArray[4] = job.JobStatus;
+                objArray[4] = SMJobDetailedStatus.StatusName(job.JobStatus);
                 objArray[5] = job.BackupName;
                 // e.ToString() already holds the type, message and stack trace, so the message
                 // appears twice in the line.

@@ -50,7 +50,7 @@ namespace SMFW
                 {
                     foreach (KeyValuePair<string, SMJobStatus> childJobStatus in job.ChildJobStatusDictionary)
                     {
-                        s_trace.WriteInfo(FUNC_NAME, job.JobData, string.Format("child job {0} status={1:G}", childJobStatus.Key, childJobStatus.Value));
+                        s_trace.WriteInfo(FUNC_NAME, job.JobData, string.Format("child job {0} status={1}", childJobStatus.Key, SMJobDetailedStatus.StatusName(childJobStatus.Value)));
                     }
                 }
             }

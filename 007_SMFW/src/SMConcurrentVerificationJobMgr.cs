@@ -1875,7 +1875,7 @@ namespace SMFW
 					args[0] = jobEx.JobData.ProductionSnapManagerServer;
 					args[1] = jobEx.JobData.JobID;
 					args[2] = jobEx.JobData.JobType;
-					args[3] = jobEx.JobData.JobStatus;
+					args[3] = SMJobDetailedStatus.StatusName(jobEx.JobData.JobStatus);
 					info = string.Format("                              Source Server={0}, JobID={1}, JobType={2}, JobState={3}", args);
 					infoList.Add(info);
 				}
@@ -1886,7 +1886,7 @@ namespace SMFW
 					args2[0] = jobEx.JobData.ProductionSnapManagerServer;
 					args2[1] = jobEx.JobData.JobID;
 					args2[2] = jobEx.JobData.JobType;
-					args2[3] = jobEx.JobData.JobStatus;
+					args2[3] = SMJobDetailedStatus.StatusName(jobEx.JobData.JobStatus);
 					info = string.Format("                              Source Server={0}, JobID={1}, JobType={2}, JobState={3}", args2);
 					infoList.Add(info);
 				}
@@ -1900,7 +1900,7 @@ namespace SMFW
 					args3 = new object[6];
 					args3[0] = job.JobData.JobType;
 					args3[1] = job.JobData.JobID;
-					args3[2] = job.JobData.JobStatus;
+					args3[2] = SMJobDetailedStatus.StatusName(job.JobData.JobStatus);
 					// RunningThread is dereferenced without a check, so a running job that has no
 					// thread ends the report at this line.
 					args3[3] = job.RunningThread.ManagedThreadId;

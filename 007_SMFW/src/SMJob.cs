@@ -207,7 +207,9 @@ namespace SMFW
         public SMJobType JobType { get { return m_data.JobType; } }
         /// <summary>The job's state by its own name: SMJobStatus gives several names one value, and the
         /// runtime prints any one of them.</summary>
-        public string JobStatus { get { return s_statusNames[(int)m_data.JobStatus + 1]; } }
+        public string JobStatus { get { return StatusName(m_data.JobStatus); } }
+        /// <summary>The state's own name, for every place that prints a job's state.</summary>
+        public static string StatusName(SMJobStatus status) { return s_statusNames[(int)status + 1]; }
         private static readonly string[] s_statusNames = { "SMJOB_INVALID", "NotStarted", "Queued", "Running", "Canceling", "Completed", "Failed", "Canceled" };
         public int QueuePosition { get { return m_data.Priority; } }
         public string Server { get { return m_data.Server; } }

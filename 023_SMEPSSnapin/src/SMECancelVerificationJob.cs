@@ -196,7 +196,7 @@ namespace SMEPSSnapin
                         }
 
                         rowFormat = "{0,5} {1,28} {2,13} {3,12} {4,32}";
-                        errorMessage = string.Format(rowFormat, ((SMFW.SMJob)verifyJob).JobID, ((SMFW.SMJob)verifyJob).JobType, ((SMFW.SMJob)verifyJob).JobStatus, parentJobID, ((SMFW.SMJob)verifyJob).ProductionSnapManagerServer);
+                        errorMessage = string.Format(rowFormat, ((SMFW.SMJob)verifyJob).JobID, ((SMFW.SMJob)verifyJob).JobType, SMFW.SMJobDetailedStatus.StatusName(((SMFW.SMJob)verifyJob).JobStatus), parentJobID, ((SMFW.SMJob)verifyJob).ProductionSnapManagerServer);
                         System.Console.WriteLine(errorMessage);
                     }
 
@@ -241,7 +241,7 @@ namespace SMEPSSnapin
                         }
 
                         rowFormat = "{0,5} {1,28} {2,13} {3,12} {4,32}";
-                        errorMessage = string.Format(rowFormat, ((SMFW.SMJob)verifyJob).JobID, ((SMFW.SMJob)verifyJob).JobType, ((SMFW.SMJob)verifyJob).JobStatus, parentJobID, ((SMFW.SMJob)verifyJob).ProductionSnapManagerServer);
+                        errorMessage = string.Format(rowFormat, ((SMFW.SMJob)verifyJob).JobID, ((SMFW.SMJob)verifyJob).JobType, SMFW.SMJobDetailedStatus.StatusName(((SMFW.SMJob)verifyJob).JobStatus), parentJobID, ((SMFW.SMJob)verifyJob).ProductionSnapManagerServer);
                         System.Console.WriteLine(errorMessage);
                     }//end job is not null
                     else

@@ -240,7 +240,7 @@ namespace SMEPSSnapin
                     {
                         WriteDebug(String.Format(
                             StringTable.GetString("SMEPSSNAPIN_FOREACH0JOBID1_934"),
-                            job.JobType, job.JobID, job.JobStatus));
+                            job.JobType, job.JobID, SMJobDetailedStatus.StatusName(job.JobStatus)));
 
                         // Job types not listed in this switch fall through without a default and
                         // are silently left out of all three groups.
@@ -267,7 +267,7 @@ namespace SMEPSSnapin
                                     {
                                         WriteDebug(String.Format(
                                         StringTable.GetString("SMEPSSNAPIN_0EXCEPTIONOCCU_244"), exception, job.JobID, job.JobType,
-                                        job.JobStatus, job.Server, exception.Message));
+                                        SMJobDetailedStatus.StatusName(job.JobStatus), job.Server, exception.Message));
                                     }
                                 }
                                 else if (job.JobStatus == SMJobStatus.Started || job.JobStatus == SMJobStatus.Scheduled)
@@ -280,7 +280,7 @@ namespace SMEPSSnapin
                                     {
                                         WriteDebug(String.Format(
                                         StringTable.GetString("SMEPSSNAPIN_0EXCEPTIONOCCU_246"), exception, job.JobID, job.JobType,
-                                        job.JobStatus, job.Server, exception.Message));
+                                        SMJobDetailedStatus.StatusName(job.JobStatus), job.Server, exception.Message));
                                     }
                                 }
                                 else
@@ -293,7 +293,7 @@ namespace SMEPSSnapin
                                     {
                                         WriteDebug(String.Format(
                                         StringTable.GetString("SMEPSSNAPIN_0EXCEPTIONOCCU_245"), exception, job.JobID, job.JobType,
-                                        job.JobStatus, job.Server, exception.Message));
+                                        SMJobDetailedStatus.StatusName(job.JobStatus), job.Server, exception.Message));
                                     }
                                 }
                                 break;

@@ -116,9 +116,9 @@ namespace SMEUISnapin
                                     SMEStrings.StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"),
                                     MessageBoxButtons.OK, 
                                     MessageBoxIcon.Warning);
-                        // The OK button carries DialogResult.OK, which would close the form after
-                        // this handler; resetting it to None keeps the dialog open so the user can
-                        // correct the entry.
+                        // The OK button carries no DialogResult (Mono closes a modal form as soon
+                        // as the button sets one), so returning keeps the dialog open for the user
+                        // to correct the entry.
                         this.DialogResult = DialogResult.None;
                     return;
                 }

@@ -131,8 +131,8 @@ namespace SMEUISnapin
                 if (num < 0)
                 {
                     MessageBox.Show(StringTable.GetString("SMEPSSNAPIN_UTMERRORPLEASE_346"), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    // buttonOK has DialogResult.OK, so resetting it to None keeps the dialog open
-                    // after a rejected value.
+                    // buttonOK carries no DialogResult (Mono closes a modal form as soon as the
+                    // button sets one), so returning keeps the dialog open after a rejected value.
                     this.DialogResult = DialogResult.None;
                     return;
                 }
@@ -295,7 +295,6 @@ namespace SMEUISnapin
             // 
             // buttonOK
             // 
-            this.buttonOK.DialogResult = DialogResult.OK;
             resources.ApplyResources(this.buttonOK, "buttonOK");
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.UseVisualStyleBackColor = true;

@@ -207,18 +207,18 @@ namespace SMEUISnapin
             }
             else
             {
-                // MSEXCHHandling3
-                // SMSvr knows its object model is empty!  So it must go to 
-                // disk fetch settings
-                uint retCode = m_Agent.GetEseutilPathFromSmeSrvr(m_Agent.m_VerData.m_strEseComputer, out m_VerData.m_strExchEsePath,
-                                                                       m_bFirstTime, out m_MPData.m_strMountPointDir,
-                                                                       out m_MPData.m_bUseDrvIfAvail, out m_VerData.m_ulEseutilVersion,
-                                                                       out m_VerData.m_bEseUtilThrottlingEnabled, out m_VerData.m_nEseUtilThrottling);
-
-                // The out arguments above wrote directly into m_VerData and m_MPData, and the
-                // pages below read from those objects.
                 this.m_VerData.m_strEseComputer = m_Agent.m_VerData.m_strEseComputer;
             }
+            // MSEXCHHandling3
+            // SMSvr knows its object model is empty!  So it must go to 
+            // disk fetch settings, on first use as well: the pages then show the server's stored
+            // mount-point folder, which the setup call needs to save the drive-letter choice.
+            uint retCode = m_Agent.GetEseutilPathFromSmeSrvr(this.m_VerData.m_strEseComputer, out m_VerData.m_strExchEsePath,
+                                                                   m_bFirstTime, out m_MPData.m_strMountPointDir,
+                                                                   out m_MPData.m_bUseDrvIfAvail, out m_VerData.m_ulEseutilVersion,
+                                                                   out m_VerData.m_bEseUtilThrottlingEnabled, out m_VerData.m_nEseUtilThrottling);
+            // The out arguments above wrote directly into m_VerData and m_MPData, and the
+            // pages below read from those objects.
             //MSEXCHHandling4
             this.ctrlVerServer.m_Agent = this.m_Agent;
             this.ctrlVerServer.m_bFirstTime = this.m_bFirstTime;
@@ -288,21 +288,20 @@ namespace SMEUISnapin
             try
             {
                 // OK saves only when a page reported a change (Apply enabled) or bInit is set.
-                // Otherwise the button's DialogResult.OK closes the dialog without calling
-                // ProcessPage.
+                // Otherwise the dialog closes without calling ProcessPage.
                 if (this.buttonApply.Enabled || bInit)
                 {
                     if (!this.ValidateInput())
                     {
-                        // buttonOK carries DialogResult.OK, so the form would close after this
-                        // handler. Resetting it to None keeps the dialog open so the user can
-                        // correct the tab that ValidateInput just selected.
+                        // buttonOK carries no DialogResult (Mono closes a modal form as soon as
+                        // the button sets one), so returning keeps the dialog open for the user
+                        // to correct the tab that ValidateInput just selected.
                         this.DialogResult = DialogResult.None;
                         return;
                     }
                     this.ProcessPage();
-                    this.Close();
                 }
+                this.DialogResult = DialogResult.OK;
             }
             catch (Exception except)
             {
@@ -723,7 +722,6 @@ namespace SMEUISnapin
             // 
             // buttonOK
             // 
-            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             resources.ApplyResources(this.buttonOK, "buttonOK");
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.UseVisualStyleBackColor = true;

@@ -289,6 +289,31 @@ namespace SME.Tests
         }
 
         [Fact]
+        public void RestoreDialogRestoresOneDatabaseOfTheGroupAlone()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            SmeExchangeInfo ex = ExchangeInfo(p);
+            string name = Backup(p, ex);
+            string[] dbs = ex.rgSG[0].rgDatabase.Select(d => d.strDatabaseDisplayName).ToArray();
+            Ui.Run(ui =>
+            {
+                HostForm host;
+                SMERestoreCtrl ctrl = ChooseInRestoreView(ui, out host, ex, name);
+                ctrl.treeRestore.HandleBackupSelection();
+                string report = null;
+                ui.OnDialog = form => form is SMERstDlg && WhenLoaded(form, () =>
+                {
+                    Ui.Named<DataGridView>(form, "gridDatabase").Rows[1].Cells[0].Value = false;
+                    Ui.Named<Button>(form, "buttonRestore").PerformClick();
+                    report = Run(ui, ((SMERstDlg)form).m_pDlg);
+                });
+                Click(host, "Restore...");
+                Assert.True(report != null && report.Contains("Database [" + dbs[0] + "] restored") && !report.Contains("Database [" + dbs[1] + "] restored"),
+                    report + "; said: " + string.Join(" | ", ui.Messages));
+            });
+        }
+
+        [Fact]
         public void DeleteBackupRemovesTheChosenOne()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
@@ -371,6 +396,28 @@ namespace SME.Tests
                 });
                 Click(host, SMEExchNode.Backup_Verification_Settings);
                 Assert.True(saved == read && throttled, "read " + read + " " + throttled + ": " + string.Join(" | ", ui.Messages));
+            });
+        }
+
+        [Fact]
+        public void VerificationSettingsSendTheDriveLetterChoiceAndTheServerToTheServer()
+        {
+            // First use: this client has chosen no verification server and the server keeps none.
+            SMEUICommon.SMConfig.SetCfgSetting(Host, SMEUICommon.SMEKeyStrings.CLIENT_ESEFILE_COMPUTER_KEY, string.Empty);
+            CElsatraSnapMgr.GetInstance().UpdateSettings(s => { s.VerifyServer = string.Empty; s.UseDrvLetterIfAvail = false; });
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                HostForm host = Connected(ui, out server);
+                ui.OnDialog = dlg => WhenLoaded(dlg, () =>
+                {
+                    ((SMEDBVerSettingsDlg)dlg).ctrlAccessLUN.radioAuto.Checked = true;
+                    Ui.Named<Button>(dlg, "buttonOK").PerformClick();
+                });
+                Click(host, SMEExchNode.Backup_Verification_Settings);
+                SMEEngineSettings settings = CElsatraSnapMgr.GetInstance().Settings;
+                Assert.True(settings.UseDrvLetterIfAvail && settings.VerifyServer == Host,
+                    settings.UseDrvLetterIfAvail + " " + settings.VerifyServer + ": " + string.Join(" | ", ui.Messages));
             });
         }
 

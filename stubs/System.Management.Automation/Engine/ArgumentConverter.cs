@@ -1,6 +1,6 @@
 // Stand-in for Windows PowerShell 1/2 (System.Management.Automation): converts typed values to the
 // type of the parameter they bind to (strings, numbers, bool, SwitchParameter, enums, DateTime,
-// arrays, Nullable and anything with a TypeConverter, a string constructor or a Parse method).
+// arrays, List<T>, Nullable and anything with a TypeConverter, a string constructor or a Parse method).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,9 +36,10 @@ namespace System.Management.Automation
             if (type == typeof(bool))
                 return ToBool(value);
 
-            if (type.IsArray)
+            bool list = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
+            if (type.IsArray || list)
             {
-                Type elementType = type.GetElementType();
+                Type elementType = list ? type.GetGenericArguments()[0] : type.GetElementType();
                 List<object> items = new List<object>();
                 if (value is IEnumerable && !(value is string))
                 {
@@ -50,7 +51,7 @@ namespace System.Management.Automation
                 Array array = Array.CreateInstance(elementType, items.Count);
                 for (int i = 0; i < items.Count; i++)
                     array.SetValue(Convert(items[i], elementType), i);
-                return array;
+                return list ? Activator.CreateInstance(type, array) : array;
             }
 
             if (value is IEnumerable && !(value is string))

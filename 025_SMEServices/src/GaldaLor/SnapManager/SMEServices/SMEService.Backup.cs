@@ -259,6 +259,8 @@ public partial class SMEService
 				{
 					if (Array.Exists(backup.Databases, delegate(string name) { return string.Equals(name, db.strDatabaseDisplayName, StringComparison.OrdinalIgnoreCase); }))
 					{
+						// Each database is a choice of its own in the restore (rows sharing an index go together).
+						db.nSelectIndex = dbs.Count;
 						dbs.Add(db);
 					}
 				}
