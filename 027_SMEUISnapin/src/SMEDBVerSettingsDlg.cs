@@ -423,10 +423,11 @@ namespace SMEUISnapin
                                                               out m_VerData.m_bEseUtilThrottlingEnabled, out m_VerData.m_nEseUtilThrottling);
                 // A status of 0 here means the settings were only read back from the server; no
                 // setup call is made in this branch. The pages are refreshed from the fetched
-                // values first, and then the page values are copied into the agent.
+                // values first, and then the page values are copied into the agent. The fetched
+                // values are the typed server's, which stays the chosen one.
                 if (status == 0)
                 {
-                    this.ctrlVerServer.textVerSer.Text = m_VerData.m_strEseComputer;
+                    m_VerData.m_strEseComputer = this.ctrlVerServer.textVerSer.Text;
                     this.ctrlVerServer.textESEPath.Text = m_VerData.m_strExchEsePath;
                     this.ctrlVerServer.textESEPath.Enabled = false;
                     this.ctrlAccessLUN.m_strESEMachine = this.m_VerData.m_strEseComputer;
