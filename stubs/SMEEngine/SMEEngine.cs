@@ -245,7 +245,19 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
                     host.wszServer = _data.Exchange.strServer;
             }
             sg.cServer = (uint)sg.rgHost.Length;
+            // A database of a database availability group is listed as its copy on this server.
+            if (_data.Exchange.bDAG && String.IsNullOrEmpty(sg.strExchHost))
+                sg.strExchHost = _data.Exchange.strServer;
         }
+        // The cluster's nodes (of a CCR cluster or a DAG); a node with no name is this server.
+        if (_data.Exchange.ppstrCNodeNames == null)
+            _data.Exchange.ppstrCNodeNames = new string[0];
+        for (int i = 0; i < _data.Exchange.ppstrCNodeNames.Length; i++)
+        {
+            if (String.IsNullOrEmpty(_data.Exchange.ppstrCNodeNames[i]))
+                _data.Exchange.ppstrCNodeNames[i] = _data.Exchange.strServer;
+        }
+        _data.Exchange.cClusterNodes = (uint)_data.Exchange.ppstrCNodeNames.Length;
         if (_data.Luns == null)
             _data.Luns = new SmeLunList();
         if (_data.Luns.rgVLDInfo == null)

@@ -24,6 +24,11 @@ public class SMEEngineData
     public GaldaLor.SnapManager.SMEServices.SmeExchangeInfo Exchange;
 
     /// <summary>
+    /// The protection policies the protection-policy manager (an outside server) offers for datasets.
+    /// </summary>
+    public GaldaLor.SnapManager.SMEServices.SmeDataSetPolicyList DataSetPolicies;
+
+    /// <summary>
     /// The disks (LUNs) the engine sees on the server.
     /// </summary>
     public GaldaLor.SnapManager.SMEServices.SmeLunList Luns;
