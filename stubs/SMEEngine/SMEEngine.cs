@@ -403,6 +403,20 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         return Array.Find(_data.Luns.rgVLDInfo, delegate(SmeLunInfo lun) { return String.Equals(lun.strVLD, strDisk, StringComparison.OrdinalIgnoreCase); });
     }
 
+    /// <summary>
+    /// The protection policies the layout names (a copy; none named: an empty list).
+    /// </summary>
+    public SmeDataSetPolicyList GetDataSetPolicies()
+    {
+        lock (_lock)
+        {
+            SmeDataSetPolicyList list = SMEEngineData.Copy(_data.DataSetPolicies) ?? new SmeDataSetPolicyList();
+            list.rgPolicy = list.rgPolicy ?? new SmeDataSetPolicy[0];
+            list.nPolicyCount = (uint)list.rgPolicy.Length;
+            return list;
+        }
+    }
+
     public SmeLunList GetLunList()
     {
         lock (_lock)
@@ -452,7 +466,8 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
 
     /// <summary>
     /// Applies the new paths a configuration sets (strNewEDB, strNewLOG, strSGNewSnapInfo,
-    /// strSGNewSysPath, strNewMtaDbDir/RunDir) to the layout of the named storage groups.
+    /// strSGNewSysPath, strNewMtaDbDir/RunDir) to the layout of the named storage groups, and, where
+    /// datasets are possible, each one's dataset and protection policy and the CCR node datasets are for.
     /// </summary>
     public void ApplyNewPaths(SmeExchangeInfo exInfo)
     {
@@ -481,6 +496,12 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
                     {
                         sg.strSGSnapInfo = newSG.strSGNewSnapInfo;
                         sg.strSGSnapInfoDisk = GetDiskOfPath(newSG.strSGNewSnapInfo);
+                    }
+                    if (exInfo.IsDataSetPossible())
+                    {
+                        sg.strDataSet = newSG.strDataSet;
+                        sg.strDataSetPolicy = newSG.strDataSetPolicy;
+                        sg.bDataSetEnabled = !String.IsNullOrEmpty(newSG.strDataSet);
                     }
                     if (newSG.rgDatabase == null || sg.rgDatabase == null)
                         continue;
@@ -513,6 +534,8 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
                 _data.Exchange.strMtaDbDir = exInfo.strNewMtaDbDir;
             if (!String.IsNullOrEmpty(exInfo.strNewMtaRunDir))
                 _data.Exchange.strMtaRunDir = exInfo.strNewMtaRunDir;
+            if (exInfo.IsDataSetPossible())
+                _data.Exchange.eConfigCCRNode = exInfo.eConfigCCRNode;
             SMEEngineData data = SMEEngineData.Copy(_data);
             data.FractSpace = null;
             SMEEngineData.SaveXml(Path.Combine(SMEEngineData.StateDirectory, "SMEEngineLayout.xml"), data);
@@ -583,23 +606,48 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
                 }
             }
         }
-        // Asked for active databases only: the storage groups whose copy on this server is passive are skipped.
-        if (bkInfo.bActiveDBOnly)
-            groups.RemoveAll(delegate(SmeStorageGroupInfo sg) { return Array.Exists(sg.rgHost, delegate(SmeExchHost h) { return !h.bActive && IsThisServer(h.wszServer); }); });
+        // The copies backed up are those on the target server asked for, else those on this server. A target
+        // server must hold a copy of a database (a member of the database availability group): another is
+        // refused, each storage group asked for failing with the reason.
+        string host = ServerName;
+        if (!String.IsNullOrEmpty(bkInfo.strBackupTargetServer))
+        {
+            host = FindCopyServer(bkInfo.strBackupTargetServer);
+            if (host == null)
+            {
+                string refusal = "The server " + bkInfo.strBackupTargetServer + " is not a member of the database availability group: it holds no copy of a database.";
+                Fire(refusal, unchecked((int)E_INVALIDARG), NOTIFY_TEXT);
+                SmeBackupResult refused = new SmeBackupResult();
+                refused.strServer = ServerName;
+                refused.rgSgResult = groups.ConvertAll(delegate(SmeStorageGroupInfo sg) { return new SmeBackupStorageGroupResult { strSGName = sg.strSGName, hr = E_INVALIDARG, nResultType = (int)EnumResultType.RESULT_ERROR, strErrorString = refusal }; }).ToArray();
+                refused.cSGs = (uint)refused.rgSgResult.Length;
+                return refused;
+            }
+        }
+        // Of those copies: active ones only, passive ones only (both flags, or neither, ask for all), those of
+        // an activation preference; a storage group with no copy on that server is skipped.
+        bool bActiveOnly = bkInfo.bActiveDBOnly && !bkInfo.bPassiveDBOnly;
+        bool bPassiveOnly = bkInfo.bPassiveDBOnly && !bkInfo.bActiveDBOnly;
+        groups.RemoveAll(delegate(SmeStorageGroupInfo sg)
+        {
+            SmeExchHost copy = Array.Find(sg.rgHost, delegate(SmeExchHost h) { return SameServer(h.wszServer, host); });
+            return copy == null || (bActiveOnly && !copy.bActive) || (bPassiveOnly && copy.bActive)
+                || (bkInfo.nBackOnActivationPreference > 0 && copy.nExchPreferenceNum != bkInfo.nBackOnActivationPreference);
+        });
         if (groups.Count == 0)
-            throw new SMEEngineException(SMEERR_BACK_NOSG, "No storage group to back up on server " + ServerName + ".");
+            throw new SMEEngineException(SMEERR_BACK_NOSG, "No storage group to back up on server " + host + ".");
 
         DateTime now = DateTime.Now;
         string timeStamp = String.IsNullOrEmpty(bkInfo.strTimeStamp) ? now.ToString("MM-dd-yyyy_HH.mm.ss") : bkInfo.strTimeStamp;
-        string snapshotName = SIF_PREFIX_SNAPSHOT + ServerName + "_" + timeStamp + RetentionSuffix(bkInfo.retentType);
+        string snapshotName = SIF_PREFIX_SNAPSHOT + host + "_" + timeStamp + RetentionSuffix(bkInfo.retentType);
 
         SmeBackupResult result = new SmeBackupResult();
-        result.strServer = ServerName;
+        result.strServer = host;
         result.strSnapshotName = snapshotName;
-        result.strInfoShotName = SIF_PREFIX_LOGSHOT + ServerName + "_" + timeStamp + RetentionSuffix(bkInfo.retentType);
+        result.strInfoShotName = SIF_PREFIX_LOGSHOT + host + "_" + timeStamp + RetentionSuffix(bkInfo.retentType);
         result.cSGs = (uint)groups.Count;
         result.rgSgResult = new SmeBackupStorageGroupResult[groups.Count];
-        Fire("Backup of server " + ServerName + " started (" + groups.Count + " storage group(s)).");
+        Fire("Backup of server " + host + " started (" + groups.Count + " storage group(s)).");
         for (int i = 0; i < groups.Count; i++)
         {
             SmeStorageGroupInfo sg = groups[i];
@@ -615,7 +663,7 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
                 continue;
             }
             SMEEngineBackup backup = new SMEEngineBackup();
-            backup.Server = ServerName;
+            backup.Server = host;
             backup.StorageGroup = sg.strSGName;
             backup.SnapshotName = snapshotName;
             backup.TimeStamp = timeStamp;
@@ -634,9 +682,22 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             }
             backup.Databases = dbs.ToArray();
             backup.SnapInfoPath = GetSnapInfoPath(sg) + "\\" + snapshotName + "\\" + SIF_PREFIX_SNAPFILE + timeStamp + SIF_SNAPFILE_EXT;
+            // With the copy backup asked for, the other copies are backed up too: of a CCR cluster, the passive
+            // node's; of a database availability group, those on the members chosen.
+            List<SMEEngineBackup> copies = new List<SMEEngineBackup>();
+            foreach (string node in CopyBackupNodes(bkInfo, sg, host))
+            {
+                SMEEngineBackup copy = SMEEngineData.Copy(backup);
+                copy.Server = node;
+                copy.SnapshotName = SIF_PREFIX_SNAPSHOT + node + "_" + timeStamp + RetentionSuffix(bkInfo.retentType);
+                copy.SnapInfoPath = GetSnapInfoPath(sg) + "\\" + copy.SnapshotName + "\\" + SIF_PREFIX_SNAPFILE + timeStamp + SIF_SNAPFILE_EXT;
+                copy.BackupType = EnumBackupType.CopyBackup;
+                copies.Add(copy);
+            }
             lock (_lock)
             {
                 _state.Backups.Add(backup);
+                _state.Backups.AddRange(copies);
                 Save();
             }
             sgResult.hr = S_OK;
@@ -644,18 +705,85 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             sgResult.strSnapInfoPath = backup.SnapInfoPath;
             sgResult.strSnapInfoName = SIF_PREFIX_SNAPFILE + timeStamp + SIF_SNAPFILE_EXT;
             Fire("Backup of storage group [" + sg.strSGName + "] completed: snapshot " + snapshotName + ".");
+            foreach (SMEEngineBackup copy in copies)
+                Fire("Copy backup of storage group [" + sg.strSGName + "] on " + copy.Server + " completed: snapshot " + copy.SnapshotName + ".");
 
             // bDel turns deletion on: bDelExcess keeps the newest fKeep backups of the management group,
-            // else those of the last fKeep days are kept.
+            // else those of the last fKeep days are kept; each member's copy backups are kept so by
+            // fDAGSecondaryKeep and bDAGSecondaryDelExcess.
             if (bkInfo.bDel && bkInfo.fKeep > 0)
+                KeepNewest(sg.strSGName, host, bkInfo.retentType, bkInfo.fKeep, bkInfo.bDelExcess, now);
+            foreach (SMEEngineBackup copy in copies)
             {
-                int keep = bkInfo.bDelExcess ? (int)Math.Ceiling(bkInfo.fKeep) : GetBackups(sg.strSGName).FindAll(delegate(SMEEngineBackup b)
-                    { return (bkInfo.retentType == EnumRetentionType.RetentAll || b.Retention == bkInfo.retentType) && b.BackupTime > now.AddDays(-bkInfo.fKeep); }).Count;
-                DeleteExcess(sg.strSGName, bkInfo.retentType, keep, false, null);
+                if (bkInfo.fDAGSecondaryKeep > 0)
+                    KeepNewest(sg.strSGName, copy.Server, bkInfo.retentType, bkInfo.fDAGSecondaryKeep, bkInfo.bDAGSecondaryDelExcess, now);
             }
         }
-        Fire("Backup of server " + ServerName + " completed.");
+        Fire("Backup of server " + host + " completed.");
         return result;
+    }
+
+    /// <summary>
+    /// Deletes a server's backups of a storage group in a management group beyond the newest fKeep
+    /// (bDelExcess) or older than fKeep days.
+    /// </summary>
+    void KeepNewest(string strSG, string strServer, EnumRetentionType retention, float fKeep, bool bDelExcess, DateTime now)
+    {
+        int keep = bDelExcess ? (int)Math.Ceiling(fKeep) : GetBackups(strSG).FindAll(delegate(SMEEngineBackup b)
+            { return SameServer(b.Server, strServer) && (retention == EnumRetentionType.RetentAll || b.Retention == retention) && b.BackupTime > now.AddDays(-fKeep); }).Count;
+        DeleteExcess(strSG, retention, keep, false, null, strServer);
+    }
+
+    /// <summary>
+    /// True when both names are one server (this server under any of its names, or the same name).
+    /// </summary>
+    bool SameServer(string strServer1, string strServer2)
+    {
+        return String.Equals(strServer1, strServer2, StringComparison.OrdinalIgnoreCase) || (IsThisServer(strServer1) && IsThisServer(strServer2));
+    }
+
+    /// <summary>
+    /// The name of a server holding a copy of a storage group, as the layout gives it, or null.
+    /// </summary>
+    string FindCopyServer(string strServer)
+    {
+        foreach (SmeStorageGroupInfo sg in _data.Exchange.rgSG)
+        {
+            SmeExchHost copy = Array.Find(sg.rgHost, delegate(SmeExchHost h) { return SameServer(h.wszServer, strServer); });
+            if (copy != null)
+                return copy.wszServer;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The servers a copy backup of a storage group goes to (bDoCCRSecondary): of a CCR cluster, its nodes
+    /// other than this server; of a database availability group, the members chosen (rgDAGSecondaryNode)
+    /// other than the one backed up that hold a copy of it.
+    /// </summary>
+    List<string> CopyBackupNodes(SmeBackupInfo bkInfo, SmeStorageGroupInfo sg, string host)
+    {
+        List<string> nodes = new List<string>();
+        if (!bkInfo.bDoCCRSecondary)
+            return nodes;
+        if (_data.Exchange.bCCR)
+        {
+            foreach (string node in _data.Exchange.ppstrCNodeNames)
+            {
+                if (!IsThisServer(node))
+                    nodes.Add(node);
+            }
+        }
+        else if (_data.Exchange.bDAG && bkInfo.rgDAGSecondaryNode != null)
+        {
+            foreach (string node in bkInfo.rgDAGSecondaryNode)
+            {
+                SmeExchHost copy = Array.Find(sg.rgHost, delegate(SmeExchHost h) { return SameServer(h.wszServer, node); });
+                if (copy != null && !SameServer(node, host))
+                    nodes.Add(copy.wszServer);
+            }
+        }
+        return nodes;
     }
 
     /// <summary>
@@ -736,9 +864,9 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
 
     /// <summary>
     /// Deletes (or with bPreview only lists) the backups of a storage group in a management group
-    /// (RetentAll: every group) beyond the newest nKeep. Returns the names deleted.
+    /// (RetentAll: every group) beyond the newest nKeep; with strServer, only that server's backups. Returns the names deleted.
     /// </summary>
-    public List<string> DeleteExcess(string strSG, EnumRetentionType retention, int nKeep, bool bPreview, List<SMEEngineBackup> deleted)
+    public List<string> DeleteExcess(string strSG, EnumRetentionType retention, int nKeep, bool bPreview, List<SMEEngineBackup> deleted, string strServer = null)
     {
         List<string> names = new List<string>();
         lock (_lock)
@@ -749,7 +877,8 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             foreach (SMEEngineBackup backup in _state.Backups)
             {
                 if (String.Equals(backup.StorageGroup, FindSGName(strSG), StringComparison.OrdinalIgnoreCase)
-                    && (retention == EnumRetentionType.RetentAll || backup.Retention == retention))
+                    && (retention == EnumRetentionType.RetentAll || backup.Retention == retention)
+                    && (strServer == null || SameServer(backup.Server, strServer)))
                     list.Add(backup);
             }
             list.Sort(delegate(SMEEngineBackup a, SMEEngineBackup b) { return b.BackupTime.CompareTo(a.BackupTime); });

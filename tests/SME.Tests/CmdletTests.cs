@@ -87,6 +87,24 @@ namespace SME.Tests
         }
 
         [Fact]
+        public void NewBackupKeepsToTheCopiesAsked()
+        {
+            // Of the two named, only Mailbox Database 2's copy here is passive; a target server holding no copy is refused.
+            Func<string, string[]> names = g => Snapshots(g).Select(s => s.strSnapShotName).ToArray();
+            Thread.Sleep(1000);
+            string[] group = names(Group), passive = names(Database);
+            Run("new-backup -Server '" + Host + "' -Database '" + Group + "','" + Database + "' -PassiveDatabaseOnly");
+            Assert.Equal(group, names(Group));
+            Assert.Single(names(Database).Except(passive));
+            passive = names(Database);
+            Thread.Sleep(1000);
+            IList errors;
+            Run("new-backup -Server '" + Host + "' -Database '" + Database + "' -BackupTargetServer NOSUCHSRV", out errors);
+            Assert.NotEmpty(errors);
+            Assert.Equal(passive, names(Database));
+        }
+
+        [Fact]
         public void VerifyBackupVerifiesIt()
         {
             // The newest backup of the management group is verified; a newer one of another group is not.

@@ -439,6 +439,21 @@ public partial class SMEService
 		TraceStart(strfunction);
 		strCCRPassiveNode = string.Empty;
 		bCCR = false;
+		try
+		{
+			// Of a CCR cluster, the passive node is the node that is not this server.
+			SmeLunList lunList;
+			SmeExchangeInfo exInfo = smeSrvr.GetExchangeInfo(strExchange, out lunList);
+			bCCR = exInfo.bCCR;
+			if (bCCR)
+			{
+				strCCRPassiveNode = Array.Find(exInfo.ppstrCNodeNames, delegate(string node) { return !smeSrvr.IsThisServer(node); }) ?? string.Empty;
+			}
+		}
+		catch (Exception ex)
+		{
+			ThrowFault(strfunction, ex);
+		}
 		TraceEnd(strfunction, 0);
 	}
 
@@ -917,14 +932,13 @@ public partial class SMEService
 	}
 
 	/// <summary>
-	/// No protection-policy manager is reachable: no policy is listed.
+	/// The policies of the protection-policy manager, as the engine's layout names them.
 	/// </summary>
 	public virtual void ListDataSetPolicies(out SmeDataSetPolicyList policyList)
 	{
 		string strfunction = FunctionName("ListDataSetPolicies");
 		TraceStart(strfunction);
-		policyList = new SmeDataSetPolicyList();
-		policyList.rgPolicy = new SmeDataSetPolicy[0];
+		policyList = smeSrvr.GetDataSetPolicies();
 		TraceEnd(strfunction, 0);
 	}
 
