@@ -757,31 +757,24 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
     }
 
     /// <summary>
-    /// The servers a copy backup of a storage group goes to (bDoCCRSecondary): of a CCR cluster, its nodes
-    /// other than this server; of a database availability group, the members chosen (rgDAGSecondaryNode)
-    /// other than the one backed up that hold a copy of it.
+    /// The servers a copy backup of a storage group goes to (bDoCCRSecondary): the cluster's nodes chosen
+    /// (rgDAGSecondaryNode; none named: every node) other than the one backed up; a CCR node holds a copy of
+    /// every storage group, a DAG member of those the layout gives it.
     /// </summary>
     List<string> CopyBackupNodes(SmeBackupInfo bkInfo, SmeStorageGroupInfo sg, string host)
     {
         List<string> nodes = new List<string>();
-        if (!bkInfo.bDoCCRSecondary)
+        if (!bkInfo.bDoCCRSecondary || !(_data.Exchange.bCCR || _data.Exchange.bDAG))
             return nodes;
-        if (_data.Exchange.bCCR)
+        foreach (string node in bkInfo.rgDAGSecondaryNode ?? _data.Exchange.ppstrCNodeNames)
         {
-            foreach (string node in _data.Exchange.ppstrCNodeNames)
-            {
-                if (!IsThisServer(node))
-                    nodes.Add(node);
-            }
-        }
-        else if (_data.Exchange.bDAG && bkInfo.rgDAGSecondaryNode != null)
-        {
-            foreach (string node in bkInfo.rgDAGSecondaryNode)
-            {
-                SmeExchHost copy = Array.Find(sg.rgHost, delegate(SmeExchHost h) { return SameServer(h.wszServer, node); });
-                if (copy != null && !SameServer(node, host))
-                    nodes.Add(copy.wszServer);
-            }
+            SmeExchHost copy = Array.Find(sg.rgHost, delegate(SmeExchHost h) { return SameServer(h.wszServer, node); });
+            if (SameServer(node, host))
+                continue;
+            if (_data.Exchange.bCCR)
+                nodes.Add(node);
+            else if (copy != null)
+                nodes.Add(copy.wszServer);
         }
         return nodes;
     }
