@@ -458,7 +458,7 @@ public partial class SMEService
 	}
 
 	/// <summary>
-	/// No passive node: the new paths are taken into the layout as on the active server.
+	/// The passive node is not served by this server: the new paths are taken into this server's layout as on the active server.
 	/// </summary>
 	public virtual uint MoveExchangeDbOnCCRPassiveNode(ref SmeExchangeInfo exInfo)
 	{
