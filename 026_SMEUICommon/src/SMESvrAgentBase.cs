@@ -948,9 +948,8 @@ namespace SMEUICommon
                     dwErr = (uint)Marshal.GetHRForException(e);
                 }
 
-                // A service error is shown as a warning and the node list stays as it was. New
-                // nodes are appended without clearing, so calling this twice lists the nodes
-                // twice.
+                // A service error is shown as a warning and the node list stays as it was. A new
+                // list replaces the old one, so a second connect does not list the nodes twice.
                 if (SMEHResults.FAILED(dwErr))
                 {
                     string msg = SMEErrorHandler.FormatError(dwErr, StringTable.GetString("SMEUICOMMON_FAILEDTORETRIE_13"));
@@ -963,6 +962,7 @@ namespace SMEUICommon
                         return;
 
                     m_ClusterData.m_strActiveNode = pCluster_Nodes.strActiveNode;
+                    m_ClusterData.m_lstNodes.Clear();
 
                     for (int i = 0; i < pCluster_Nodes.cNodeCount; i++)
                     {

@@ -81,6 +81,8 @@ namespace SMEUISnapin
             m_treeFilter.bActiveDBOnly = radioAll.Checked || radioActive.Checked;
             m_treeFilter.bPassiveDBOnly = radioAll.Checked || radioPassive.Checked;
             m_treeFilter.modifiedByUser = true;
+            // The server data the view loaded, so the tree is filtered from it instead of fetched (and reset) again.
+            m_treeFilter.SetExchangeInfoForFilter(m_treeFilterOld.exInfoLast, m_treeFilterOld.listLUNLast);
             m_treeFilter.refreshWithFilter = m_treeFilter.HaveInputValuesChanged(m_treeFilterOld);
             DialogResult = DialogResult.OK;
         }

@@ -97,6 +97,8 @@ namespace SMEUISnapin
                 if (bConnected)
                 {
                     LoadExchangeInfo(agent);
+                    // The DAG and CCR flags and the node list the views and wizards offer their cluster parts by.
+                    agent.LoadClusterInfo();
                     // The Reports view reads the server's reports through the report folder's share.
                     agent.SetServerReportFolderOption(out agent.m_Data.strReportFolder);
                 }

@@ -135,6 +135,11 @@ namespace SMEUISnapin
                 {
                     sb.Append(" -GenericNaming");
                 }
+                // The DAG database filter of the wizard or the Backup view (both flags set: none).
+                if (m_bkInfo.bActiveDBOnly != m_bkInfo.bPassiveDBOnly)
+                {
+                    sb.Append(m_bkInfo.bActiveDBOnly ? " -ActiveDatabaseOnly" : " -PassiveDatabaseOnly");
+                }
             }
             if (SMSTR.Valid(m_strRunCmdPath))
             {

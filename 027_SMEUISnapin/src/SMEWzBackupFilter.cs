@@ -106,6 +106,7 @@ namespace SMEUISnapin
         {
             try
             {
+                SetTreeFilter();
                 Control ctlNext = NextPage();
                 if (ctlNext == null)
                 {
@@ -119,6 +120,32 @@ namespace SMEUISnapin
             {
                 MessageBox.Show(StringTable.GetString("SMEUISNAPIN_ANERROROCCURRED_1903") + ex.Message,
                     StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// The choice reaches the tree page, filtered from the server data read here (as the
+        /// Backup view's filter is), and the backup through the wizard's m_treeFilter.
+        /// </summary>
+        private void SetTreeFilter()
+        {
+            SmeExchangeInfo exInfo;
+            SmeLunList lunList;
+            string strError;
+            m_Agent.ServiceProvider.exchangeAdmin.GetExchangeInfo(m_Agent.m_strServer, out exInfo, false, out lunList, false, out strError);
+            SMEBackupTreeFilter treeFilter = new SMEBackupTreeFilter();
+            treeFilter.bActiveDBOnly = radioAllDBs.Checked || radioActiveDBs.Checked;
+            treeFilter.bPassiveDBOnly = radioAllDBs.Checked || radioPassiveDBs.Checked;
+            treeFilter.SetExchangeInfoForFilter(exInfo, lunList);
+            treeFilter.refreshWithFilter = true;
+            m_Wizard.m_treeFilter = m_Wizard.m_Provider.m_treeFilter = treeFilter;
+            // Back here after the tree page was loaded: load it again with this choice.
+            SMEBkUpTree tree = m_Wizard.ctlBkSGs.treeBackup;
+            if (tree.Nodes.Count > 0)
+            {
+                tree.Nodes.Clear();
+                tree.m_mapTypes = new Dictionary<string, SMNodeType>();
+                tree.InitializeCtrl();
             }
         }
 
