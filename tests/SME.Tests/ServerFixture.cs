@@ -46,6 +46,26 @@ namespace SME.Tests
             }
         }
 
+        /// <summary>
+        /// Runs the body with the engine's layout made a DAG member's (nodes this server and EXCHSRV2, each storage
+        /// group listed as this server's copy: First Storage Group active, Mailbox Database 2 passive), then puts it back.
+        /// </summary>
+        public static void AsDagMember(System.Action body)
+        {
+            GaldaLor.SnapManager.SMEServices.SmeExchangeInfo ex = ((SMEEngineData)typeof(CElsatraSnapMgr).GetField("_data", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(CElsatraSnapMgr.GetInstance())).Exchange;
+            string[] nodes = ex.ppstrCNodeNames;
+            ex.bDAG = true;
+            ex.ppstrCNodeNames = new[] { ex.strServer, "EXCHSRV2" };
+            Array.ForEach(ex.rgSG, sg => sg.strExchHost = ex.strServer);
+            try { body(); }
+            finally
+            {
+                ex.bDAG = false;
+                ex.ppstrCNodeNames = nodes;
+                Array.ForEach(ex.rgSG, sg => sg.strExchHost = null);
+            }
+        }
+
         public void Dispose()
         {
             Program.Stop(m_started, m_router);

@@ -189,6 +189,25 @@ namespace SME.Tests
         }
 
         [Fact]
+        public void BackupWizardFilterPageOfADagKeepsTheTreeAndTheBackupToTheChosenCopies()
+        {
+            ServerFixture.AsDagMember(() => Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                Connected(ui, out server);
+                SMEBackupWz wz = OpenBackupWizard(server);
+                NextUntil(ui, wz, wz.ctlBkFilter);
+                wz.ctlBkFilter.radioPassiveDBs.Checked = true;
+                NextUntil(ui, wz, wz.ctlBkSGs);
+                Assert.Equal(new[] { "Mailbox Database 2" }, wz.ctlBkSGs.treeBackup.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text.Split('\\', '(')[0]));
+                NextUntil(ui, wz, wz.ctlBkEnd, FirstGroup(wz));
+                SmeBackupInfo bk; string host, path, args;
+                Assert.True(wz.GetBackupInData(true, out bk, out host, out path, out args));
+                Assert.True(bk.bPassiveDBOnly && !bk.bActiveDBOnly, "the backup asks for all copies");
+            }));
+        }
+
+        [Fact]
         public void RunCommandPageRefusesAnEmptyCommandWithTheCodesMessage()
         {
             Ui.Run(ui =>
