@@ -93,7 +93,8 @@ namespace SMEUISnapin
             Cursor.Current = Cursors.WaitCursor;
             try
             {
-                bConnected = agent.ConnecttoExchangeServer(true, true, false);
+                // With the CCR check the agent learns a CCR cluster's passive node (staying on this one).
+                bConnected = agent.ConnecttoExchangeServer(true, true, true);
                 if (bConnected)
                 {
                     LoadExchangeInfo(agent);
