@@ -93,10 +93,13 @@ namespace SMEUISnapin
             Cursor.Current = Cursors.WaitCursor;
             try
             {
-                bConnected = agent.ConnecttoExchangeServer(true, true, false);
+                // With the CCR check the agent learns a CCR cluster's passive node (staying on this one).
+                bConnected = agent.ConnecttoExchangeServer(true, true, true);
                 if (bConnected)
                 {
                     LoadExchangeInfo(agent);
+                    // The DAG and CCR flags and the node list the views and wizards offer their cluster parts by.
+                    agent.LoadClusterInfo();
                     // The Reports view reads the server's reports through the report folder's share.
                     agent.SetServerReportFolderOption(out agent.m_Data.strReportFolder);
                 }
