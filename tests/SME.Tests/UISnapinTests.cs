@@ -266,30 +266,7 @@ namespace SME.Tests
         }
 
         [Fact]
-        public void RestoreViewListsTheBackupsAndRestoresTheChosenOne()
-        {
-            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
-            SmeExchangeInfo ex = ExchangeInfo(p);
-            string name = Backup(p, ex);
-            Ui.Run(ui =>
-            {
-                HostForm host;
-                SMERestoreCtrl ctrl = ChooseInRestoreView(ui, out host, ex, name);
-                ctrl.treeRestore.HandleBackupSelection();
-                string report = null;
-                // The restore dialog is modal: its run's status dialog is driven from inside it.
-                ui.OnDialog = form => form is SMERstDlg && WhenLoaded(form, () =>
-                {
-                    Ui.Named<Button>(form, "buttonRestore").PerformClick();
-                    report = Run(ui, ((SMERstDlg)form).m_pDlg);
-                });
-                Click(host, "Restore...");
-                Assert.True(report != null && report.Contains(name), report + "; said: " + string.Join(" | ", ui.Messages));
-            });
-        }
-
-        [Fact]
-        public void RestoreDialogRestoresOneDatabaseOfTheGroupAlone()
+        public void RestoreViewRestoresOneDatabaseOfTheChosenBackupAlone()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
             SmeExchangeInfo ex = ExchangeInfo(p);
@@ -301,6 +278,7 @@ namespace SME.Tests
                 SMERestoreCtrl ctrl = ChooseInRestoreView(ui, out host, ex, name);
                 ctrl.treeRestore.HandleBackupSelection();
                 string report = null;
+                // The restore dialog is modal: its run's status dialog is driven from inside it.
                 ui.OnDialog = form => form is SMERstDlg && WhenLoaded(form, () =>
                 {
                     Ui.Named<DataGridView>(form, "gridDatabase").Rows[1].Cells[0].Value = false;
@@ -308,7 +286,7 @@ namespace SME.Tests
                     report = Run(ui, ((SMERstDlg)form).m_pDlg);
                 });
                 Click(host, "Restore...");
-                Assert.True(report != null && report.Contains("Database [" + dbs[0] + "] restored") && !report.Contains("Database [" + dbs[1] + "] restored"),
+                Assert.True(report != null && report.Contains(name) && report.Contains("Database [" + dbs[0] + "] restored") && !report.Contains("Database [" + dbs[1] + "] restored"),
                     report + "; said: " + string.Join(" | ", ui.Messages));
             });
         }
