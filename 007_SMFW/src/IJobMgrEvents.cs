@@ -63,7 +63,7 @@ namespace SMFW
 
         public virtual void OnJobFinished(SMJobType jobType, int jobID, SMJobStatus jobStatus)
         {
-            Write(string.Format("{0:G} job {1} finished with status {2:G}", jobType, jobID, jobStatus), EventLogEntryType.Information);
+            Write(string.Format("{0:G} job {1} finished with status {2}", jobType, jobID, SMJobDetailedStatus.StatusName(jobStatus)), EventLogEntryType.Information);
         }
 
         public virtual void OnJobPriorityChanged(SMJobType jobType, int jobID, int newPosition)

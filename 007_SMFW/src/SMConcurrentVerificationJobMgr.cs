@@ -2560,7 +2560,7 @@ namespace SMFW
 						// of the lists.
 						if (null == workEntryFound)
 						{
-							message = string.Format("Job not found. jobID={0}, jobStatus={1}", jobID, jobStatus);
+							message = string.Format("Job not found. jobID={0}, jobStatus={1}", jobID, SMJobDetailedStatus.StatusName(jobStatus));
 							s_trace.WriteWarning(FUNC_NAME, message);
 							return;
 						}
@@ -2568,7 +2568,7 @@ namespace SMFW
 
 						break;
 					default:
-						message = string.Format("invalid parameter: jobID={0}, jobStatus={1}", jobID, jobStatus);
+						message = string.Format("invalid parameter: jobID={0}, jobStatus={1}", jobID, SMJobDetailedStatus.StatusName(jobStatus));
 						s_trace.WriteError(FUNC_NAME, message);
 						s_events.OnInvalidOperation(FUNC_NAME, message);
 						throw new ArgumentException(message);
@@ -2637,7 +2637,7 @@ namespace SMFW
 				// The sender must be an SMJobEx; any other type fails the cast, and the failure is
 				// only logged.
 				verificationJob = (SMJobEx) sender;
-				s_trace.WriteInfo(FUNC_NAME, string.Format("Sender={0}, job status={1})", sender.GetType().ToString(), jobStatus));
+				s_trace.WriteInfo(FUNC_NAME, string.Format("Sender={0}, job status={1})", sender.GetType().ToString(), SMJobDetailedStatus.StatusName(jobStatus)));
 				// The job's slot and list entry are freed before its parent is updated, and the
 				// dispatcher is woken last so it sees both changes.
 				SetRunningJobFinished(verificationJob.JobData.JobID, jobStatus);

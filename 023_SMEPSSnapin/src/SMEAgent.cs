@@ -1985,7 +1985,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		}
 		else if (SMSTR.Valid(wszMountPointDir) && wszMountPointDir.Length > 2)
 		{
-			string sMServer = m_strServer;
+			string sMServer = strEseComputer;
 			if (text2 != null && text2 != string.Empty)
 			{
 				_ = string.Empty;

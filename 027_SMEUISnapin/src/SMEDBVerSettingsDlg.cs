@@ -418,11 +418,15 @@ namespace SMEUISnapin
             {
                 // m_strESEMachine is updated only via the SetupESE method which also performs the setting of CLIENT_ESE_MACHINE
                 // property!
+                // The chosen server is set up with the pages' mount-point choice first, so the read
+                // below brings back what the server now keeps.
+                m_Agent.SetEseutilPathToSmeSrvr(this.ctrlVerServer.textVerSer.Text, this.ctrlAccessLUN.textPath.Text,
+                                                this.ctrlAccessLUN.radioAuto.Checked, ref strLocalEsePath, ref strLocalServer, ref bAutoDrive);
                 status = m_Agent.GetEseutilPathFromSmeSrvr(this.ctrlVerServer.textVerSer.Text, out m_VerData.m_strExchEsePath, false,
                                                               out m_MPData.m_strMountPointDir, out m_MPData.m_bUseDrvIfAvail, out m_VerData.m_ulEseutilVersion,
                                                               out m_VerData.m_bEseUtilThrottlingEnabled, out m_VerData.m_nEseUtilThrottling);
-                // A status of 0 here means the settings were only read back from the server; no
-                // setup call is made in this branch. The pages are refreshed from the fetched
+                // A status of 0 here means the settings were read back from the server after the
+                // setup call above. The pages are refreshed from the fetched
                 // values first, and then the page values are copied into the agent. The fetched
                 // values are the typed server's, which stays the chosen one.
                 if (status == 0)

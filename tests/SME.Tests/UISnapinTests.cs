@@ -414,14 +414,18 @@ namespace SME.Tests
             {
                 SMEExchNode server;
                 HostForm host = Connected(ui, out server);
+                // Another name of this machine is chosen as the verification server.
                 ui.OnDialog = dlg => WhenLoaded(dlg, () =>
                 {
+                    ((SMEDBVerSettingsDlg)dlg).ctrlVerServer.textVerSer.Text = "localhost";
                     ((SMEDBVerSettingsDlg)dlg).ctrlAccessLUN.radioAuto.Checked = true;
                     Ui.Named<Button>(dlg, "buttonOK").PerformClick();
                 });
                 Click(host, SMEExchNode.Backup_Verification_Settings);
                 SMEEngineSettings settings = CElsatraSnapMgr.GetInstance().Settings;
-                Assert.True(settings.UseDrvLetterIfAvail && settings.VerifyServer == Host,
+                SMEUICommon.SMConfig.SetCfgSetting(Host, SMEUICommon.SMEKeyStrings.CLIENT_ESEFILE_COMPUTER_KEY, Host);
+                CElsatraSnapMgr.GetInstance().UpdateSettings(s => s.VerifyServer = Host);
+                Assert.True(settings.UseDrvLetterIfAvail && settings.VerifyServer == "localhost",
                     settings.UseDrvLetterIfAvail + " " + settings.VerifyServer + ": " + string.Join(" | ", ui.Messages));
             });
         }
