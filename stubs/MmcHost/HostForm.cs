@@ -110,9 +110,13 @@ namespace MmcHost
                     treeNode.Nodes.RemoveAt(i);
                 }
             }
-            // The tree drops the selection with a removed node: its parent is selected, with its view and actions.
+            // The tree drops the selection with a removed node: its parent is selected, with a new view (the console
+            // makes a node's view anew at a selection, so it shows the parent's list without the removed node) and its actions.
             if (removed && m_tree.SelectedNode == null)
+            {
+                m_views.Remove(node);
                 m_tree.SelectedNode = treeNode;
+            }
             foreach (ScopeNode child in children)
             {
                 if (!m_treeNodes.ContainsKey(child))
@@ -263,7 +267,7 @@ namespace MmcHost
             label.Text = text ?? string.Empty;
             label.Font = new Font(Font, FontStyle.Bold);
             label.Width = m_actions.Width - 24;
-            FitHeight(label, 0);
+            FitHeight(label, 4);
             m_actions.Controls.Add(label);
         }
 

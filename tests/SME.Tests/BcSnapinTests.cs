@@ -260,6 +260,9 @@ namespace SME.Tests
                         Click(console, StringTable.GetString("SMBCSNAPIN_REMOVE_260"));
                         Assert.False(SMBCRegSiteManager.IsRegistered(Me));
                         Assert.Null(FindNode(console.ScopeTree.Nodes, Me));
+                        // The parent shown after it lists the sites without the removed one.
+                        sites = (SMBCSitesCtrl)((Microsoft.ManagementConsole.FormView)console.CurrentView).Control;
+                        Assert.DoesNotContain(sites.gridBcSites.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[0].Value == Me);
                     }
                     finally
                     {
