@@ -4,8 +4,11 @@
 // (DuplexChannelFactory) takes a message as the reply to its waiting call only when its action is one of
 // the contract's message actions, so it drops such a fault and the call waits out its send timeout. Here a
 // declared fault of a request/reply operation is sent with the operation's reply action and the request's
-// message id as RelatesTo, so the client's call throws the FaultException<T>.
+// message id as RelatesTo, so the client's call throws the FaultException<T>. It also gives each per-session
+// endpoint a locked instance context table: Mono's own (SessionInstanceContextProvider) fills a Dictionary
+// without a lock, so sessions opened at the same moment can break it and a first call is never answered.
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
@@ -47,7 +50,15 @@ namespace SnapManagerService
         public void ApplyDispatchBehavior(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
         {
             foreach (ChannelDispatcherBase dispatcher in serviceHostBase.ChannelDispatchers)
+            {
                 ((ChannelDispatcher)dispatcher).ErrorHandlers.Add(this);
+                foreach (EndpointDispatcher endpoint in ((ChannelDispatcher)dispatcher).Endpoints)
+                {
+                    IInstanceContextProvider provider = endpoint.DispatchRuntime.InstanceContextProvider;
+                    if (provider != null && provider.GetType().Name == "SessionInstanceContextProvider")
+                        endpoint.DispatchRuntime.InstanceContextProvider = new SessionInstanceContexts();
+                }
+            }
         }
 
         public void AddBindingParameters(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase, Collection<ServiceEndpoint> endpoints, BindingParameterCollection bindingParameters)
@@ -55,6 +66,41 @@ namespace SnapManagerService
         }
 
         public void Validate(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
+        {
+        }
+    }
+
+    /// <summary>A session's instance context by its session id, as Mono's SessionInstanceContextProvider, under a lock.</summary>
+    class SessionInstanceContexts : IInstanceContextProvider
+    {
+        readonly Dictionary<string, InstanceContext> _contexts = new Dictionary<string, InstanceContext>();
+
+        public InstanceContext GetExistingInstanceContext(Message message, IContextChannel channel)
+        {
+            InstanceContext context;
+            lock (_contexts)
+                return _contexts.TryGetValue(channel.SessionId ?? String.Empty, out context) ? context : null;
+        }
+
+        public void InitializeInstanceContext(InstanceContext instanceContext, Message message, IContextChannel channel)
+        {
+            string key = channel.SessionId ?? String.Empty;
+            lock (_contexts)
+                _contexts[key] = instanceContext;
+            channel.Closed += delegate
+            {
+                lock (_contexts)
+                    _contexts.Remove(key);
+                instanceContext.Close();
+            };
+        }
+
+        public bool IsIdle(InstanceContext instanceContext)
+        {
+            return false;
+        }
+
+        public void NotifyIdle(InstanceContextIdleCallback callback, InstanceContext instanceContext)
         {
         }
     }
