@@ -630,7 +630,7 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         bool bPassiveOnly = bkInfo.bPassiveDBOnly && !bkInfo.bActiveDBOnly;
         groups.RemoveAll(delegate(SmeStorageGroupInfo sg)
         {
-            SmeExchHost copy = Array.Find(sg.rgHost, delegate(SmeExchHost h) { return SameServer(h.wszServer, host); });
+            SmeExchHost copy = CopyOn(sg, host);
             return copy == null || (bActiveOnly && !copy.bActive) || (bPassiveOnly && copy.bActive)
                 || (bkInfo.nBackOnActivationPreference > 0 && copy.nExchPreferenceNum != bkInfo.nBackOnActivationPreference);
         });
@@ -743,13 +743,21 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
     }
 
     /// <summary>
+    /// The storage group's copy on a server, or null.
+    /// </summary>
+    SmeExchHost CopyOn(SmeStorageGroupInfo sg, string strServer)
+    {
+        return Array.Find(sg.rgHost, delegate(SmeExchHost h) { return SameServer(h.wszServer, strServer); });
+    }
+
+    /// <summary>
     /// The name of a server holding a copy of a storage group, as the layout gives it, or null.
     /// </summary>
     string FindCopyServer(string strServer)
     {
         foreach (SmeStorageGroupInfo sg in _data.Exchange.rgSG)
         {
-            SmeExchHost copy = Array.Find(sg.rgHost, delegate(SmeExchHost h) { return SameServer(h.wszServer, strServer); });
+            SmeExchHost copy = CopyOn(sg, strServer);
             if (copy != null)
                 return copy.wszServer;
         }
@@ -768,9 +776,9 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             return nodes;
         foreach (string node in bkInfo.rgDAGSecondaryNode ?? _data.Exchange.ppstrCNodeNames)
         {
-            SmeExchHost copy = Array.Find(sg.rgHost, delegate(SmeExchHost h) { return SameServer(h.wszServer, node); });
             if (SameServer(node, host))
                 continue;
+            SmeExchHost copy = CopyOn(sg, node);
             if (_data.Exchange.bCCR)
                 nodes.Add(node);
             else if (copy != null)
