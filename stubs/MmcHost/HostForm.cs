@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.ManagementConsole;
 using View = Microsoft.ManagementConsole.View;
@@ -50,6 +51,10 @@ namespace MmcHost
             Controls.Add(m_statusStrip);
 
             Status.Reported += OnStatusReported;
+            // Mono's WinForms hands an exception a snap-in's handler lets out in a message loop (a modal dialog's too)
+            // to this event; with no handler it calls Application.Exit, so every window goes while the process runs on.
+            Application.ThreadException += OnThreadException;
+            Disposed += delegate { Application.ThreadException -= OnThreadException; };
             FormClosed += delegate
             {
                 Status.Reported -= OnStatusReported;
@@ -302,6 +307,13 @@ namespace MmcHost
                 MessageBox.Show(this, ex.ToString(), "Snap-in error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
+        }
+
+        /// <summary>Shows the snap-in's error, as the console does; the loop it came from goes on.</summary>
+        private void OnThreadException(object sender, ThreadExceptionEventArgs e)
+        {
+            System.Console.Error.WriteLine(e.Exception);
+            MessageBox.Show(e.Exception.Message, "Snap-in error", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         private void OnStatusReported(string text)

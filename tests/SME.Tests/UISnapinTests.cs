@@ -313,6 +313,45 @@ namespace SME.Tests
             });
         }
 
+        [Fact]
+        public void ASnapInsErrorInAModalDialogIsShownAndTheDialogStaysUsable()
+        {
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                HostForm host = Connected(ui, out server);
+                Show(host, n => n is SMEBackupNode);
+                SMEBackupCtrl ctrl = (SMEBackupCtrl)((FormView)host.CurrentView).Control;
+                Assert.True(Ui.Until(() => !ctrl.treeBkUp.bLoadOn && ctrl.treeBkUp.Nodes.Count > 0), "backup view not loaded");
+                ctrl.treeBkUp.SetCheckState(ctrl.treeBkUp.Nodes[0].Nodes[0], true);
+                Click(host, StringTable.GetString("SMEUISNAPIN_BACKUPANDVERIF_3156"));
+                SMEBkupDlg dlg = Opened<SMEBkupDlg>();
+                // A mouse click as Mono's message loop hands it to the button, so what its handler lets out goes where a user's would.
+                System.Reflection.MethodInfo dispatch = typeof(NativeWindow).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+                Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+                Action<Button> click = b =>
+                {
+                    dispatch.Invoke(null, new object[] { b.Handle, Enum.ToObject(msg, 0x201), (IntPtr)1, (IntPtr)0x10001 });
+                    dispatch.Invoke(null, new object[] { b.Handle, Enum.ToObject(msg, 0x202), IntPtr.Zero, (IntPtr)0x10001 });
+                };
+                string kept = null;
+                bool stayed = false;
+                ui.OnDialog = form => form is SMEBkUtmOptions && WhenLoaded(form, () =>
+                {
+                    SMEBkUtmOptions utm = (SMEBkUtmOptions)form;
+                    kept = utm.comboUtmBkups.Text;
+                    utm.comboUtmBkups.Text = "";
+                    click(utm.buttonOK);
+                    stayed = utm.Visible && !utm.IsDisposed;
+                    utm.comboUtmBkups.Text = kept;
+                    click(utm.buttonOK);
+                });
+                Ui.Named<Button>(dlg, "buttonUtmRestore").PerformClick();
+                Assert.True(stayed && ui.Messages.Any(m => m.Contains("format")), "said: " + string.Join(" | ", ui.Messages));
+                Assert.Equal(int.Parse(kept), dlg.m_nUtmBkups);
+            });
+        }
+
         /// <summary>The command line (arguments joined by '|') of the running process this process started on the program; null when none is.</summary>
         static string Child(string program, out int pid)
         {
