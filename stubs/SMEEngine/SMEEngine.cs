@@ -993,6 +993,8 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         List<SMEEngineBackup> todo = BackupsToVerify(strSG, strSnapshot, nCount, retention);
         if (!String.IsNullOrEmpty(strSnapshot) && todo.Count == 0)
             throw new SMEEngineException(SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT, "Backup [" + strSnapshot + "] of storage group [" + strSG + "] is not found.");
+        if (todo.Count == 0 && GetBackups(FindSGName(strSG)).Count == 0)
+            throw new SMEEngineException(SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT, "Storage group [" + strSG + "] has no backup.");
         if (todo.Count == 0)
             Fire("Storage group [" + strSG + "] has no unverified backup.");
         List<SMEEngineBackup> done = new List<SMEEngineBackup>();

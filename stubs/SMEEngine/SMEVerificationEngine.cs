@@ -82,7 +82,8 @@ public class SMEVerificationEngine
     /// <summary>
     /// Verifies the backup (snapshotName; null or empty: the most recent one) of a storage group.
     /// Returns S_OK and records the result, E_ABORT when cancelEvent was set first (nothing is
-    /// recorded), or E_INVALIDARG without a storage group.
+    /// recorded), E_INVALIDARG without a storage group, or SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT
+    /// (nothing is recorded) for a group without a backup.
     /// </summary>
     public uint VerifyStorageGroup(string server, string storageGroup, string snapshotName, int jobID,
                                    WaitHandle cancelEvent, out SMEVerificationRecord record)
@@ -99,15 +100,17 @@ public class SMEVerificationEngine
         {
             Thread.Sleep(VerificationSeconds);
         }
+        if (String.IsNullOrEmpty(snapshotName))
+        {
+            // The group's most recent backup (newest first); a group without one has nothing to verify.
+            List<SMEEngineBackup> backups = CElsatraSnapMgr.GetInstance().GetBackups(storageGroup);
+            if (backups.Count == 0)
+                return CElsatraSnapMgr.SMEERR_SNAPINFO_SGDIR_NOSNAPSHOT;
+            snapshotName = backups[0].SnapshotName;
+        }
         record = new SMEVerificationRecord();
         record.Server = server ?? String.Empty;
         record.StorageGroup = storageGroup;
-        if (String.IsNullOrEmpty(snapshotName))
-        {
-            // The group's most recent backup (newest first); a group without one gives no name.
-            List<SMEEngineBackup> backups = CElsatraSnapMgr.GetInstance().GetBackups(storageGroup);
-            snapshotName = backups.Count > 0 ? backups[0].SnapshotName : String.Empty;
-        }
         record.SnapshotName = snapshotName;
         record.JobID = jobID;
         record.HResult = S_OK;

@@ -117,6 +117,20 @@ namespace SME.Tests
         }
 
         [Fact]
+        public void VerifyBackupOfADatabaseWithoutABackupFails()
+        {
+            CElsatraSnapMgr engine = CElsatraSnapMgr.GetInstance();
+            engine.GetBackups(Database).ForEach(b => engine.DeleteBackup(Database, b.SnapshotName));
+            Func<int> records = () => File.Exists(SMEVerificationEngine.ResultsFilePath) ? SMEEngineData.LoadXml<SMEVerificationResults>(SMEVerificationEngine.ResultsFilePath).Records.Count : 0;
+            int before = records();
+            IList errors;
+            Collection<PSObject> results = Run("verify-backup -Server '" + Host + "' -Database '" + Database + "'", out errors);
+            Assert.NotEmpty(errors);
+            Assert.Contains(Output(results), line => line.Contains("No backup"));
+            Assert.Equal(before, records());
+        }
+
+        [Fact]
         public void RestoreBackupRestoresIt()
         {
             // Every -Database entry must be a database of the storage group its first entry names, so the
