@@ -140,6 +140,28 @@ namespace SMEUISnapin
                 {
                     sb.Append(m_bkInfo.bActiveDBOnly ? " -ActiveDatabaseOnly" : " -PassiveDatabaseOnly");
                 }
+                // The backup's own choices, which verify-backup has no parameter for.
+                if (!m_bVerifyOnly)
+                {
+                    if (m_bkInfo.eBackupType != EnumBackupType.FullBackup)
+                    {
+                        Append(sb, "BackupType", m_bkInfo.eBackupType.ToString());
+                    }
+                    if (m_bkInfo.bNewUtm)
+                    {
+                        sb.Append(m_bkInfo.bUtmDays ? " -RetainUtmDays " : " -RetainUtmBackups ")
+                          .Append((m_bkInfo.bUtmDays ? m_bkInfo.fUtmKeep : (int)m_bkInfo.fUtmKeep).ToString(CultureInfo.InvariantCulture));
+                    }
+                    if (m_bkInfo.nBackOnActivationPreference > 0)
+                    {
+                        sb.Append(" -ActivationPreference ").Append(m_bkInfo.nBackOnActivationPreference.ToString(CultureInfo.InvariantCulture));
+                    }
+                    Append(sb, "BackupTargetServer", m_bkInfo.strBackupTargetServer);
+                    if (m_Agent.m_Data.m_bIsCCR)
+                    {
+                        sb.Append(" -CCRActiveNode ").Append(m_bkInfo.bDoCCRSecondary ? "$false" : "$true");
+                    }
+                }
             }
             if (SMSTR.Valid(m_strRunCmdPath))
             {

@@ -146,7 +146,7 @@ namespace SME.Tests
         }
 
         [Fact]
-        public void BackupWizardScheduleSavesATaskWhoseLauncherLineMakesABackup()
+        public void BackupWizardScheduleOfACopyBackupSavesATaskWhoseLauncherLineMakesACopyBackup()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
             const string sg = "First Storage Group";
@@ -157,7 +157,7 @@ namespace SME.Tests
                 SMEExchNode server;
                 Connected(ui, out server);
                 SMEBackupWz wz = OpenBackupWizard(server);
-                NextUntil(ui, wz, wz.ctlBkEnd, FirstGroup(wz));
+                NextUntil(ui, wz, wz.ctlBkEnd, page => { FirstGroup(wz)(page); if (page == wz.ctlBkType) wz.ctlBkType.rdbtnCopyBackupType.Checked = true; });
                 ui.OnDialog = dlg =>
                 {
                     SMEScheduleDlg schedule = (SMEScheduleDlg)dlg;
@@ -174,6 +174,7 @@ namespace SME.Tests
             using (StreamReader reader = new StreamReader(file))
                 task = (TaskScheduler.TaskFile)new System.Xml.Serialization.XmlSerializer(typeof(TaskScheduler.TaskFile)).Deserialize(reader);
             Assert.StartsWith("new-backup ", task.Parameters);
+            Assert.Contains(" -BackupType 'CopyBackup'", task.Parameters);
             // What the scheduler runs at the task's time; a snapshot's name carries its time to the second.
             System.Threading.Thread.Sleep(1000);
             int before = Backups(p, sg).Length;
@@ -186,6 +187,7 @@ namespace SME.Tests
                 Assert.True(launcher.ExitCode == 0, "the launcher failed on: " + task.Parameters);
             }
             Assert.True(Backups(p, sg).Length > before, "no backup made by: " + task.Parameters);
+            Assert.Equal(EnumBackupType.CopyBackup, CElsatraSnapMgr.GetInstance().GetBackups(sg)[0].BackupType);
         }
 
         [Fact]
