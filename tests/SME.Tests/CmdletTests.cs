@@ -105,6 +105,21 @@ namespace SME.Tests
         }
 
         [Fact]
+        public void NewBackupMailsAFailureButNotASuccessWhenOnlyFailuresAreReported()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            System.Threading.Tasks.Task<string> mail = UIWizardTests.ReceiveOneMail();
+            p.configure.SetSmeNotificationSettings(new SmeNotifyInfo { bNotifyAuto = true, bFailedReport = true, strSmtpServer = "localhost", strFrom = "sme@vm", strTo = "a@vm", strSubject = "Backup" });
+            NewBackup();
+            IList errors;
+            Run("new-backup -Server '" + Host + "' -Database '" + Database + "' -BackupTargetServer NOSUCHSRV", out errors);
+            p.configure.SetSmeNotificationSettings(new SmeNotifyInfo());
+            // The listener takes one mail: the failed backup's, not the successful one's before it.
+            Assert.True(mail.Wait(TimeSpan.FromSeconds(30)), "no mail");
+            Assert.Contains("Backup of storage group [" + Database + "] on " + Host + ": snapshot , hr=0x80070057", mail.Result);
+        }
+
+        [Fact]
         public void VerifyBackupVerifiesIt()
         {
             // The newest backup of the management group is verified; a newer one of another group is not.

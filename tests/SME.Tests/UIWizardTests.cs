@@ -363,7 +363,7 @@ namespace SME.Tests
         /// Serves one SMTP session, as a mail server would, on the port of the server's mail settings (this process's
         /// .config) and gives the lines it was sent.
         /// </summary>
-        static System.Threading.Tasks.Task<string> ReceiveOneMail()
+        internal static System.Threading.Tasks.Task<string> ReceiveOneMail()
         {
             int port = ((System.Net.Configuration.SmtpSection)System.Configuration.ConfigurationManager.GetSection("system.net/mailSettings/smtp")).Network.Port;
             System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, port);

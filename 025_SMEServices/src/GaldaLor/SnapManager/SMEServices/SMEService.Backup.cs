@@ -101,6 +101,10 @@ public partial class SMEService
 		{
 			ThrowFault(strfunction, ex);
 		}
+		finally
+		{
+			MailBackupReport(null != bkAllResults ? bkAllResults.rgBkResult[0] : null);
+		}
 		TraceEnd(strfunction, 0);
 	}
 
@@ -121,6 +125,10 @@ public partial class SMEService
 			TraceEnd(strfunction, hrFail);
 			return hrFail;
 		}
+		finally
+		{
+			MailBackupReport(null != bkAllResults ? bkAllResults.rgBkResult[0] : null);
+		}
 		TraceEnd(strfunction, 0);
 		return 0;
 	}
@@ -139,6 +147,10 @@ public partial class SMEService
 		catch (Exception ex)
 		{
 			ThrowFault(strfunction, ex);
+		}
+		finally
+		{
+			MailBackupReport(bkResult);
 		}
 		TraceEnd(strfunction, 0);
 	}
@@ -182,6 +194,23 @@ public partial class SMEService
 		foreach (SmeBackupStorageGroupResult sgResult in result.rgSgResult)
 		{
 			WriteToReport(string.Format("Backup of storage group [{0}] on {1}: snapshot {2}, hr=0x{3:X8}", sgResult.strSGName, result.strServer, result.strSnapshotName, sgResult.hr));
+		}
+	}
+
+	/// <summary>
+	/// At the end of a backup, mails its report by the notification settings, all OK when each storage group
+	/// succeeded; a mail that cannot be sent leaves the backup's result alone, as the PowerShell snap-in's
+	/// SendTextToServer leaves its operation's.
+	/// </summary>
+	private void MailBackupReport(SmeBackupResult result)
+	{
+		try
+		{
+			SendSmeEmail(smeSrvr.Settings.Notify, t_reportFile, System.IO.File.ReadAllText(t_reportFile),
+				null != result && Array.TrueForAll(result.rgSgResult, delegate(SmeBackupStorageGroupResult sgResult) { return 0 == sgResult.hr; }));
+		}
+		catch (Exception)
+		{
 		}
 	}
 
