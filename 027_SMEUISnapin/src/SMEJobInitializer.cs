@@ -113,16 +113,22 @@ namespace SMEUISnapin
             if (m_bkInfo != null)
             {
                 Append(sb, "ManagementGroup", GroupName(m_bkInfo.retentType));
-                if (m_bkInfo.bDel && m_bkInfo.fKeep > 0)
+                // Verify only: fKeep is the number of backups to verify (verify-backup's own form).
+                if (m_bVerifyOnly)
+                {
+                    sb.Append(" -VerifyBackups ").Append(((int)m_bkInfo.fKeep).ToString(CultureInfo.InvariantCulture));
+                    Append(sb, "VerificationServer", m_bkInfo.strEseComputer);
+                }
+                else if (m_bkInfo.bDel && m_bkInfo.fKeep > 0)
                 {
                     sb.Append(m_bkInfo.bDelExcess ? " -RetainBackups " : " -RetainDays ")
                       .Append(((int)m_bkInfo.fKeep).ToString(CultureInfo.InvariantCulture));
                 }
-                if (m_bkInfo.bNoBackTruncateLog)
+                if (!m_bVerifyOnly && m_bkInfo.bNoBackTruncateLog)
                 {
                     sb.Append(" -BackupTruncatedLogs $false");
                 }
-                if (m_bkInfo.bRunEse)
+                if (!m_bVerifyOnly && m_bkInfo.bRunEse)
                 {
                     sb.Append(" -Verify");
                     Append(sb, "VerificationServer", m_bkInfo.strEseComputer);
@@ -131,7 +137,7 @@ namespace SMEUISnapin
                 {
                     sb.Append(" -UpdateMirror");
                 }
-                if (m_bkInfo.bUseRecent)
+                if (!m_bVerifyOnly && m_bkInfo.bUseRecent)
                 {
                     sb.Append(" -GenericNaming");
                 }
@@ -181,6 +187,8 @@ namespace SMEUISnapin
                     return StringTable.GetString("SMEPSSNAPIN_DAILY_820");
                 case EnumRetentionType.RetentWeekly:
                     return StringTable.GetString("SMEPSSNAPIN_WEEKLY_821");
+                case EnumRetentionType.RetentAll:
+                    return StringTable.GetString("SMEPSSNAPIN_ALL_1345");
                 default:
                     return StringTable.GetString("SMEPSSNAPIN_STANDARD_819");
             }

@@ -191,6 +191,28 @@ namespace SME.Tests
         }
 
         [Fact]
+        public void ScheduledVerifyOnlyLineOfTheBackupDialogVerifiesTheNewestBackup()
+        {
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            SmeExchangeInfo ex; SmeLunList luns; string err;
+            p.exchangeAdmin.GetExchangeInfo(Host, out ex, false, out luns, false, out err);
+            string sg = ex.rgSG[0].strSGName, name = Backup(p, sg);
+            // What the Backup dialog hands over in verify-only mode: fKeep is the count to verify; its backup choices stay set.
+            SMEJobInitializer job = new SMEJobInitializer(null);
+            job.SetDataStructure(ex, new[] { true }, new SmeBackupInfo { retentType = EnumRetentionType.RetentDaily, fKeep = 1, bDel = true, bDelExcess = true,
+                bRunEse = true, bRunLogEse = true, bUseRecent = true, strEseComputer = Host }, true, null, null, null, DateTime.Now, 0);
+            string line = job.GetCommandLine();
+            System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo("mono", "SMEJobLauncher.exe " + line);
+            start.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            start.UseShellExecute = false;
+            using (System.Diagnostics.Process launcher = System.Diagnostics.Process.Start(start))
+            {
+                Assert.True(launcher.WaitForExit(120000) && launcher.ExitCode == 0, "the launcher failed on: " + line);
+            }
+            Assert.Equal(1, CElsatraSnapMgr.GetInstance().GetBackups(sg).Single(b => b.SnapshotName == name).Esefiled);
+        }
+
+        [Fact]
         public void BackupWizardFilterPageOfADagKeepsTheTreeAndTheBackupToTheChosenCopies()
         {
             ServerFixture.AsDagMember(() => Ui.Run(ui =>
