@@ -7,9 +7,13 @@
 // message id as RelatesTo, so the client's call throws the FaultException<T>. It also gives each per-session
 // endpoint a locked instance context table: Mono's own (SessionInstanceContextProvider) fills a Dictionary
 // without a lock, so sessions opened at the same moment can break it and a first call is never answered.
+// And it gives each channel dispatcher its endpoint binding's timeouts: Mono's reads each session with its
+// listener's base timeouts, WCF's defaults whatever the binding says, so it would close a session idle for
+// ten minutes (the default receive timeout) and the client's next call would wait out its send timeout.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Configuration;
@@ -20,6 +24,8 @@ namespace SnapManagerService
 {
     public class ReplyActionFaults : IServiceBehavior, IErrorHandler
     {
+        static readonly FieldInfo DispatcherTimeouts = typeof(ChannelDispatcher).GetField("timeouts", BindingFlags.NonPublic | BindingFlags.Instance);
+
         public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
         {
             OperationContext context = OperationContext.Current;
@@ -52,6 +58,9 @@ namespace SnapManagerService
             foreach (ChannelDispatcherBase dispatcher in serviceHostBase.ChannelDispatchers)
             {
                 ((ChannelDispatcher)dispatcher).ErrorHandlers.Add(this);
+                foreach (ServiceEndpoint endpoint in serviceDescription.Endpoints)
+                    if (endpoint.ListenUri == dispatcher.Listener.Uri)
+                        DispatcherTimeouts.SetValue(dispatcher, endpoint.Binding);
                 foreach (EndpointDispatcher endpoint in ((ChannelDispatcher)dispatcher).Endpoints)
                 {
                     IInstanceContextProvider provider = endpoint.DispatchRuntime.InstanceContextProvider;
