@@ -337,7 +337,8 @@ namespace SMEUISnapin
                 this.ctlAuto.SaveSettingToRegistry(ref exNotify, false);
                 ctlMonitor.SaveMonitoringSettings();
 
-                string strEseServer = SMConfig.GetCfgSetting(SMEKeyStrings.CLIENT_ESEFILE_COMPUTER_KEY, exNotify.strVerifyServer);
+                SMConfig.SetCfgSetting(m_Agent.m_strServer, SMEKeyStrings.CLIENT_ESEFILE_COMPUTER_KEY, exNotify.strVerifyServer);
+                m_Agent.m_VerData.m_strEseComputer = exNotify.strVerifyServer;
 
                 // The free-space check applies to a normal run or to an import that includes the
                 // server section. An import limited to common settings skips it.

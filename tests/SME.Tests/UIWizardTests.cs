@@ -333,6 +333,8 @@ namespace SME.Tests
                 {
                     if (page == wz.ctlAuto)
                         wz.ctlAuto.ctrlAutoNitification.textTo.Text = "a@vm;b@vm";
+                    if (page == wz.ctlVer)
+                        wz.ctlVer.textVerSvr.Text = "localhost";
                     if (page != wz.ctlMonitor)
                         return;
                     wz.ctlMonitor.BackupcheckBox.Checked = true;
@@ -348,6 +350,10 @@ namespace SME.Tests
                 SmeNotifyInfo notify;
                 p.configure.GetSmeNotificationSettings(out notify);
                 Assert.Equal("a@vm;b@vm", notify.strTo);
+                // The verification server is kept where the connect reads it.
+                string verifier = SMEUICommon.SMConfig.GetCfgSetting(Host, SMEUICommon.SMEKeyStrings.CLIENT_ESEFILE_COMPUTER_KEY);
+                SMEUICommon.SMConfig.SetCfgSetting(Host, SMEUICommon.SMEKeyStrings.CLIENT_ESEFILE_COMPUTER_KEY, Host);
+                Assert.Equal("localhost", verifier);
             });
         }
 
