@@ -18,7 +18,7 @@ namespace SME.Tests
         static readonly string Host = Dns.GetHostName();
 
         // Started as a program, since it reads its job from its own command line.
-        static int Launch(string job)
+        internal static int Launch(string job)
         {
             ProcessStartInfo start = new ProcessStartInfo("mono", "SMEJobLauncher.exe " + job);
             start.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;

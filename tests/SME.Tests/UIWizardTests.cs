@@ -201,14 +201,7 @@ namespace SME.Tests
             SMEJobInitializer job = new SMEJobInitializer(null);
             job.SetDataStructure(ex, new[] { true }, new SmeBackupInfo { retentType = EnumRetentionType.RetentDaily, fKeep = 1, bDel = true, bDelExcess = true,
                 bRunEse = true, bRunLogEse = true, bUseRecent = true, strEseComputer = Host }, true, null, null, null, DateTime.Now, 0);
-            string line = job.GetCommandLine();
-            System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo("mono", "SMEJobLauncher.exe " + line);
-            start.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            start.UseShellExecute = false;
-            using (System.Diagnostics.Process launcher = System.Diagnostics.Process.Start(start))
-            {
-                Assert.True(launcher.WaitForExit(120000) && launcher.ExitCode == 0, "the launcher failed on: " + line);
-            }
+            Assert.Equal(0, LauncherTests.Launch(job.GetCommandLine()));
             Assert.Equal(1, CElsatraSnapMgr.GetInstance().GetBackups(sg).Single(b => b.SnapshotName == name).Esefiled);
         }
 
