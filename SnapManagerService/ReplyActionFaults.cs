@@ -10,6 +10,9 @@
 // And it gives each channel dispatcher its endpoint binding's timeouts: Mono's reads each session with its
 // listener's base timeouts, WCF's defaults whatever the binding says, so it would close a session idle for
 // ten minutes (the default receive timeout) and the client's next call would wait out its send timeout.
+// Each timeout is capped at int.MaxValue milliseconds (about 24 days): Mono sets a session's socket
+// timeout to (int) timeout.TotalMilliseconds, which for the bindings' TimeSpan.MaxValue is int.MinValue
+// on x86-64 (the setter throws and no message is read) and int.MaxValue on Arm.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -48,6 +51,11 @@ namespace SnapManagerService
             }
         }
 
+        static TimeSpan Capped(TimeSpan timeout)
+        {
+            return timeout.TotalMilliseconds > int.MaxValue ? TimeSpan.FromMilliseconds(int.MaxValue) : timeout;
+        }
+
         public bool HandleError(Exception error)
         {
             return false;
@@ -60,7 +68,11 @@ namespace SnapManagerService
                 ((ChannelDispatcher)dispatcher).ErrorHandlers.Add(this);
                 foreach (ServiceEndpoint endpoint in serviceDescription.Endpoints)
                     if (endpoint.ListenUri == dispatcher.Listener.Uri)
-                        DispatcherTimeouts.SetValue(dispatcher, endpoint.Binding);
+                        DispatcherTimeouts.SetValue(dispatcher, new CustomBinding(endpoint.Binding)
+                        {
+                            OpenTimeout = Capped(endpoint.Binding.OpenTimeout), CloseTimeout = Capped(endpoint.Binding.CloseTimeout),
+                            SendTimeout = Capped(endpoint.Binding.SendTimeout), ReceiveTimeout = Capped(endpoint.Binding.ReceiveTimeout)
+                        });
                 foreach (EndpointDispatcher endpoint in ((ChannelDispatcher)dispatcher).Endpoints)
                 {
                     IInstanceContextProvider provider = endpoint.DispatchRuntime.InstanceContextProvider;
