@@ -137,6 +137,11 @@ namespace SMEUISnapin
                 {
                     sb.Append(" -UpdateMirror");
                 }
+                // Verification on the mirror's destination: a verify-only line's, or a backup's with -Verify.
+                if (m_bkInfo.bRunVerifOnDest && (m_bVerifyOnly || m_bkInfo.bRunEse))
+                {
+                    sb.Append(" -VerDestVolume");
+                }
                 if (!m_bVerifyOnly && m_bkInfo.bUseRecent)
                 {
                     sb.Append(" -GenericNaming");

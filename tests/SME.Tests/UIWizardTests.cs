@@ -175,6 +175,8 @@ namespace SME.Tests
                 task = (TaskScheduler.TaskFile)new System.Xml.Serialization.XmlSerializer(typeof(TaskScheduler.TaskFile)).Deserialize(reader);
             Assert.StartsWith("new-backup ", task.Parameters);
             Assert.Contains(" -BackupType 'CopyBackup'", task.Parameters);
+            // The group's volume is mirrored: the wizard ticks the mirror update and the verification on its destination.
+            Assert.Contains(" -UpdateMirror -VerDestVolume", task.Parameters);
             // What the scheduler runs at the task's time; a snapshot's name carries its time to the second.
             System.Threading.Thread.Sleep(1000);
             int before = Backups(p, sg).Length;
