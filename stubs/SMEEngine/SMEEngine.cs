@@ -46,6 +46,10 @@ public class SMEEngineBackup
     /// <summary>Log verification: 0 not verified, 1 succeeded, 2 failed.</summary>
     public int LogEse;
     public DateTime VerificationTime;
+    /// <summary>The backup updated the SnapMirror destination of its storage group's volumes (bUpdateMirror).</summary>
+    public bool MirrorUpdated;
+    /// <summary>The last verification ran on that SnapMirror destination (bRunVerifOnDest).</summary>
+    public bool VerifiedOnDestination;
     public bool FRPBackup;
     public EnumBackupType BackupType;
 
@@ -581,7 +585,8 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
 
     /// <summary>
     /// Backs up the named storage groups (bkInfo.rgSgName; none named: all) in one snapshot named
-    /// exchsnap__&lt;server&gt;_&lt;time stamp&gt;[__&lt;management group&gt;], then, when bkInfo.bDel is
+    /// exchsnap__&lt;server&gt;_&lt;time stamp&gt;[__&lt;management group&gt;], with bkInfo.bUpdateMirror updates the
+    /// SnapMirror destination of each storage group whose SnapMirror is on, then, when bkInfo.bDel is
     /// set, deletes the backups of that management group beyond bkInfo.fKeep (bDelExcess) or older than fKeep days.
     /// </summary>
     public SmeBackupResult Backup(SmeBackupInfo bkInfo)
@@ -694,6 +699,7 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
                 copy.BackupType = EnumBackupType.CopyBackup;
                 copies.Add(copy);
             }
+            backup.MirrorUpdated = bkInfo.bUpdateMirror && sg.eSnapMirror == EnumSnapMirrorStatus.SnapMirrorOn;
             lock (_lock)
             {
                 _state.Backups.Add(backup);
@@ -705,6 +711,9 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             sgResult.strSnapInfoPath = backup.SnapInfoPath;
             sgResult.strSnapInfoName = SIF_PREFIX_SNAPFILE + timeStamp + SIF_SNAPFILE_EXT;
             Fire("Backup of storage group [" + sg.strSGName + "] completed: snapshot " + snapshotName + ".");
+            if (bkInfo.bUpdateMirror)
+                Fire(backup.MirrorUpdated ? "SnapMirror of storage group [" + sg.strSGName + "] updated: its destination holds snapshot " + snapshotName + "."
+                    : "Storage group [" + sg.strSGName + "] is not on SnapMirror source volumes: no SnapMirror update.");
             foreach (SMEEngineBackup copy in copies)
                 Fire("Copy backup of storage group [" + sg.strSGName + "] on " + copy.Server + " completed: snapshot " + copy.SnapshotName + ".");
 
@@ -934,10 +943,10 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
     // Verification
 
     /// <summary>
-    /// Marks a backup verified (or failed) by a verification's result; returns a copy of it, or null
-    /// when the backup is gone.
+    /// Marks a backup verified (or failed) by a verification's result, on its SnapMirror destination or
+    /// not; returns a copy of it, or null when the backup is gone.
     /// </summary>
-    public SMEEngineBackup RecordVerification(string strSG, string strSnapshot, uint hr, bool bVerifyLog)
+    public SMEEngineBackup RecordVerification(string strSG, string strSnapshot, uint hr, bool bVerifyLog, bool bOnDestination = false)
     {
         lock (_lock)
         {
@@ -948,6 +957,7 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             if (bVerifyLog)
                 kept.LogEse = (hr == S_OK) ? 1 : 2;
             kept.VerificationTime = DateTime.Now;
+            kept.VerifiedOnDestination = bOnDestination;
             Save();
             return SMEEngineData.Copy(kept);
         }
@@ -981,9 +991,10 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
 
     /// <summary>
     /// Verifies the backups BackupsToVerify gives through the verification engine and records the
-    /// result on each backup.
+    /// result on each backup; bOnDestination verifies a backup on the SnapMirror destination it updated
+    /// (one that updated none, on its own volumes).
     /// </summary>
-    public List<SMEEngineBackup> Verify(string strSG, string strSnapshot, uint nCount, EnumRetentionType retention, bool bVerifyLog)
+    public List<SMEEngineBackup> Verify(string strSG, string strSnapshot, uint nCount, EnumRetentionType retention, bool bVerifyLog, bool bOnDestination = false)
     {
         lock (_lock)
         {
@@ -1000,12 +1011,14 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
         List<SMEEngineBackup> done = new List<SMEEngineBackup>();
         foreach (SMEEngineBackup backup in todo)
         {
-            Fire("Verifying backup [" + backup.SnapshotName + "] of storage group [" + backup.StorageGroup + "].");
+            bool bOnDest = bOnDestination && backup.MirrorUpdated;
+            Fire("Verifying backup [" + backup.SnapshotName + "] of storage group [" + backup.StorageGroup + "]"
+                + (bOnDest ? " on its SnapMirror destination." : bOnDestination ? " on its own volumes: it has no SnapMirror destination." : "."));
             SMEVerificationRecord record;
             uint hr = SMEVerificationEngine.GetInstance().VerifyStorageGroup(backup.Server, backup.StorageGroup, backup.SnapshotName, 0, _cancelRequested, out record);
             if (hr == SMEVerificationEngine.E_ABORT)
                 throw new SMEEngineException(SMEERR_OP_USERCANCEL, "The verification was cancelled by the user.");
-            SMEEngineBackup kept = RecordVerification(backup.StorageGroup, backup.SnapshotName, hr, bVerifyLog);
+            SMEEngineBackup kept = RecordVerification(backup.StorageGroup, backup.SnapshotName, hr, bVerifyLog, bOnDest);
             if (kept != null)
                 done.Add(kept);
             if (backup.Databases != null)

@@ -61,14 +61,14 @@ namespace SME.Tests
             return dir.rgSGDir[0].rgSnapShot ?? new SmeSnapshotDirInfo[0];
         }
 
-        // new-backup of a storage group (default the first) in a management group; the name of the snapshot it made.
-        static string NewBackup(string group = Group, string managementGroup = "Daily")
+        // new-backup of a storage group (default the first) in a management group, with more options; the name of the snapshot it made.
+        static string NewBackup(string group = Group, string managementGroup = "Daily", string options = "")
         {
             // A snapshot's name carries its time to the second: one taken in the same second as the last would
             // take its name.
             Thread.Sleep(1000);
             string[] before = Snapshots(group).Select(s => s.strSnapShotName).ToArray();
-            Run("new-backup -Server '" + Host + "' -Database '" + group + "' -ManagementGroup " + managementGroup);
+            Run("new-backup -Server '" + Host + "' -Database '" + group + "' -ManagementGroup " + managementGroup + options);
             return Snapshots(group).Select(s => s.strSnapShotName).Except(before).Single();
         }
 
@@ -116,7 +116,15 @@ namespace SME.Tests
             p.configure.SetSmeNotificationSettings(new SmeNotifyInfo());
             // The listener takes one mail: the failed backup's, not the successful one's before it.
             Assert.True(mail.Wait(TimeSpan.FromSeconds(30)), "no mail");
-            Assert.Contains("Backup of storage group [" + Database + "] on " + Host + ": snapshot , hr=0x80070057", mail.Result);
+            Assert.Contains("Backup of storage group [" + Database + "] on " + Host + ": snapshot , hr=0x80070057: The server NOSUCHSRV is not a member", mail.Result);
+        }
+
+        [Fact]
+        public void NewBackupUpdatesTheMirrorAndVerifiesOnItsDestination()
+        {
+            string name = NewBackup(Group, "Daily", " -UpdateMirror -Verify -VerDestVolume");
+            SMEEngineBackup backup = CElsatraSnapMgr.GetInstance().GetBackup(Group, name);
+            Assert.True(backup.MirrorUpdated && backup.VerifiedOnDestination && backup.Esefiled == 1);
         }
 
         [Fact]

@@ -172,7 +172,7 @@ public partial class SMEService
 					// A verification the user cancels is told in its storage group's result, as a cancelled backup is.
 					try
 					{
-						smeSrvr.Verify(sgResult.strSGName, result.strSnapshotName, 1, EnumRetentionType.RetentAll, bkInfo.bRunLogEse);
+						smeSrvr.Verify(sgResult.strSGName, result.strSnapshotName, 1, EnumRetentionType.RetentAll, bkInfo.bRunLogEse, bkInfo.bRunVerifOnDest).ForEach(ReportVerification);
 					}
 					catch (SMEEngineException ex) when (unchecked((uint)ex.ErrorCode) == CElsatraSnapMgr.SMEERR_OP_USERCANCEL)
 					{
@@ -189,11 +189,16 @@ public partial class SMEService
 		return all;
 	}
 
+	/// <summary>
+	/// A line for each storage group, with the reason of a failed one and the SnapMirror update of one whose backup updated it.
+	/// </summary>
 	private void ReportBackup(SmeBackupResult result)
 	{
 		foreach (SmeBackupStorageGroupResult sgResult in result.rgSgResult)
 		{
-			WriteToReport(string.Format("Backup of storage group [{0}] on {1}: snapshot {2}, hr=0x{3:X8}", sgResult.strSGName, result.strServer, result.strSnapshotName, sgResult.hr));
+			SMEEngineBackup backup = smeSrvr.GetBackup(sgResult.strSGName, result.strSnapshotName);
+			WriteToReport(string.Format("Backup of storage group [{0}] on {1}: snapshot {2}, hr=0x{3:X8}{4}{5}", sgResult.strSGName, result.strServer, result.strSnapshotName, sgResult.hr,
+				string.IsNullOrEmpty(sgResult.strErrorString) ? "" : ": " + sgResult.strErrorString, null != backup && backup.MirrorUpdated ? ", SnapMirror destination updated" : ""));
 		}
 	}
 

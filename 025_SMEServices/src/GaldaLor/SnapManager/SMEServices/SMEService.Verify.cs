@@ -191,11 +191,17 @@ public partial class SMEService
 			snap.preFRPSnapInfoList = new SmeSnapInfoList();
 			snap.preFRPSnapInfoList.ppwszSnapInfo = new string[0];
 			snapshots.Add(snap);
-			WriteToReport(string.Format("Verification of backup {0} of storage group [{1}]: {2}", backup.SnapshotName, backup.StorageGroup, 1 == backup.Esefiled ? "succeeded" : "failed"));
+			ReportVerification(backup);
 		}
 		result.rgSnapshot = snapshots.ToArray();
 		result.cSnapshots = (uint)snapshots.Count;
 		return result;
+	}
+
+	private void ReportVerification(SMEEngineBackup backup)
+	{
+		WriteToReport(string.Format("Verification of backup {0} of storage group [{1}]{2}: {3}", backup.SnapshotName, backup.StorageGroup,
+			backup.VerifiedOnDestination ? " on its SnapMirror destination" : "", 1 == backup.Esefiled ? "succeeded" : "failed"));
 	}
 
 	public virtual void SetVerifyEsefilePath(string strServer, string strEsefile, bool bEseutil, uint uSpecVersion, string strMountPointDir, bool bUseDrvLetterIfAvail)
