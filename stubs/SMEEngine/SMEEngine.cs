@@ -943,8 +943,8 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
     // Verification
 
     /// <summary>
-    /// Marks a backup verified (or failed) by a verification's result, on its SnapMirror destination or
-    /// not; returns a copy of it, or null when the backup is gone.
+    /// Marks a backup verified (or failed) by a verification's result, on the SnapMirror destination it
+    /// updated or not; returns a copy of it, or null when the backup is gone.
     /// </summary>
     public SMEEngineBackup RecordVerification(string strSG, string strSnapshot, uint hr, bool bVerifyLog, bool bOnDestination = false)
     {
@@ -957,7 +957,7 @@ public partial class CElsatraSnapMgr : CNtapSnapMgr
             if (bVerifyLog)
                 kept.LogEse = (hr == S_OK) ? 1 : 2;
             kept.VerificationTime = DateTime.Now;
-            kept.VerifiedOnDestination = bOnDestination;
+            kept.VerifiedOnDestination = bOnDestination && kept.MirrorUpdated;
             Save();
             return SMEEngineData.Copy(kept);
         }

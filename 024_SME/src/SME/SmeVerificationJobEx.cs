@@ -149,7 +149,7 @@ namespace SME
                     }
                     if (record != null)
                     {
-                        CElsatraSnapMgr.GetInstance().RecordVerification(storageGroup, record.SnapshotName, hr, deferVerifyIn.bVerifyLog);
+                        CElsatraSnapMgr.GetInstance().RecordVerification(storageGroup, record.SnapshotName, hr, deferVerifyIn.bVerifyLog, deferVerifyIn.bRunVerifOnDest);
                     }
                     SmeEseFileSnapshotInfo snapshot = new SmeEseFileSnapshotInfo();
                     snapshot.hrEseResult = hr;
