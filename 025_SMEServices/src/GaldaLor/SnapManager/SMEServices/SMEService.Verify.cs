@@ -80,7 +80,7 @@ public partial class SMEService
 		foreach (string name in names)
 		{
 			results.Add(VerifyStorageGroup(deferVerifyIn.strServer, name, null, deferVerifyIn.ulCount, deferVerifyIn.nRetentLevel, deferVerifyIn.bVerifyLog,
-			                               deferVerifyIn.strMountPointDir, deferVerifyIn.bUseDrvLetterIfAvail, deferVerifyIn.dwIOPause));
+			                               deferVerifyIn.strMountPointDir, deferVerifyIn.bUseDrvLetterIfAvail, deferVerifyIn.dwIOPause, deferVerifyIn.bRunVerifOnDest));
 		}
 		return results.ToArray();
 	}
@@ -97,7 +97,7 @@ public partial class SMEService
 		eseFileSGInfo = null;
 		try
 		{
-			eseFileSGInfo = VerifyStorageGroup(strServer, strSGName, null, count, nRetentLevel, bVerifyLog, strMountPointDir, bUseDrvLetterIfAvail, (uint)Math.Max(IOPause, 0));
+			eseFileSGInfo = VerifyStorageGroup(strServer, strSGName, null, count, nRetentLevel, bVerifyLog, strMountPointDir, bUseDrvLetterIfAvail, (uint)Math.Max(IOPause, 0), bRunVerifiOnDest);
 		}
 		catch (Exception ex)
 		{
@@ -143,12 +143,12 @@ public partial class SMEService
 	}
 
 	private SmeEseFileStorageGroupInfo VerifyStorageGroup(string strServer, string strSG, string strSnapshot, uint count, EnumRetentionType retention,
-	                                                      bool bVerifyLog, string strMountPointDir, bool bUseDrvLetterIfAvail, uint dwIOPause)
+	                                                      bool bVerifyLog, string strMountPointDir, bool bUseDrvLetterIfAvail, uint dwIOPause, bool bOnDestination = false)
 	{
 		SmeLunList lunList;
 		SmeExchangeInfo exInfo = smeSrvr.GetExchangeInfo(strServer, out lunList);
 		SmeStorageGroupInfo sg = FindStorageGroup(exInfo, strSG);
-		List<SMEEngineBackup> verified = smeSrvr.Verify(strSG, strSnapshot, count, retention, bVerifyLog);
+		List<SMEEngineBackup> verified = smeSrvr.Verify(strSG, strSnapshot, count, retention, bVerifyLog, bOnDestination);
 		SmeEseFileStorageGroupInfo result = new SmeEseFileStorageGroupInfo();
 		result.bRunDb = true;
 		result.bRunLog = bVerifyLog;
