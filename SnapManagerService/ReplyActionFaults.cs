@@ -13,6 +13,11 @@
 // Each timeout is capped at int.MaxValue milliseconds (about 24 days): Mono sets a session's socket
 // timeout to (int) timeout.TotalMilliseconds, which for the bindings' TimeSpan.MaxValue is int.MinValue
 // on x86-64 (the setter throws and no message is read) and int.MaxValue on Arm.
+// And it keeps each net.tcp listener's list of accepted sessions empty: Mono's listener drops, unread and
+// unclosed, a new connection whose peer address and port are those of a session still in that list; on
+// loopback a closed connection's port is taken again at once, so a client connecting as an earlier
+// session from that port was ending waited for good in its open (busy machines most). The list only
+// serves that check and closing at the listener's close, which the dispatcher does for its sessions too.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -56,6 +61,15 @@ namespace SnapManagerService
             return timeout.TotalMilliseconds > int.MaxValue ? TimeSpan.FromMilliseconds(int.MaxValue) : timeout;
         }
 
+        static void KeepNoSessionList(object listener)
+        {
+            for (FieldInfo inner; (inner = listener.GetType().GetField("inner_listener", BindingFlags.NonPublic | BindingFlags.Instance)) != null; )
+                listener = inner.GetValue(listener);
+            FieldInfo list = listener.GetType().GetField("accepted_channels", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (list != null)
+                list.SetValue(listener, Activator.CreateInstance(typeof(NoSessions<>).MakeGenericType(list.FieldType.GetGenericArguments())));
+        }
+
         public bool HandleError(Exception error)
         {
             return false;
@@ -66,6 +80,7 @@ namespace SnapManagerService
             foreach (ChannelDispatcherBase dispatcher in serviceHostBase.ChannelDispatchers)
             {
                 ((ChannelDispatcher)dispatcher).ErrorHandlers.Add(this);
+                KeepNoSessionList(dispatcher.Listener);
                 foreach (ServiceEndpoint endpoint in serviceDescription.Endpoints)
                     if (endpoint.ListenUri == dispatcher.Listener.Uri)
                         DispatcherTimeouts.SetValue(dispatcher, new CustomBinding(endpoint.Binding)
@@ -122,6 +137,14 @@ namespace SnapManagerService
         }
 
         public void NotifyIdle(InstanceContextIdleCallback callback, InstanceContext instanceContext)
+        {
+        }
+    }
+
+    /// <summary>A listener's list of accepted sessions that keeps none (see the header).</summary>
+    class NoSessions<T> : SynchronizedCollection<T>
+    {
+        protected override void InsertItem(int index, T item)
         {
         }
     }
