@@ -106,7 +106,7 @@ namespace SMUIBaseLib
         /// <summary>
         /// The field order must match the native hit-test structure that SendMessage fills in.
         /// </summary>
-        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential)]
         public struct TV_HITTESTINFO
         {
             public Point pt;
@@ -735,6 +735,12 @@ namespace SMUIBaseLib
         {
             // A null parent or null data adds nothing and returns null.
             if ( (nodeParent == null) || (smNode == null) )
+            {
+                return null;
+            }
+
+            SMNode parentData   = nodeParent.Tag as SMNode;
+            if ((parentData != null) && (parentData.m_lstChildren == null))
             {
                 return null;
             }
