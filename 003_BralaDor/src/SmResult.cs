@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 namespace BralaDor
 {
     [Serializable]
-    [DataContract()]
     public class SmResult : Exception
     {
         [DataMember()]
@@ -85,6 +84,24 @@ namespace BralaDor
             Message = e.Message;
             Detail = e.Source;
             StackTrace = e.StackTrace;
+        }
+
+        protected SmResult(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            ErrorCode = info.GetInt32("SmErrorCode");
+            Message = info.GetString("SmMessage");
+            Detail = info.GetString("SmDetail");
+            StackTrace = info.GetString("SmStackTrace");
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("SmErrorCode", ErrorCode);
+            info.AddValue("SmMessage", Message);
+            info.AddValue("SmDetail", Detail);
+            info.AddValue("SmStackTrace", StackTrace);
         }
 
         /// <summary>
