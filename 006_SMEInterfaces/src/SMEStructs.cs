@@ -784,7 +784,7 @@ namespace SMEInterfaces
     }
 
     [Serializable]
-    [StructLayout(LayoutKind.Sequential, Pack = 8)]
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 8)]
     public class SmeNotifyInfo
     {
         public string strSmtpServer;
