@@ -75,6 +75,7 @@ namespace SMFW
             FileInfo orgLogFile = null;
             TraceListener listenerToRename = null;
             TraceOptions orgTraceOptions = TraceOptions.None;
+            bool listenerRemoved = false;
 
             try
             {
@@ -158,6 +159,7 @@ namespace SMFW
                                 {
                                     listenerToRename.Flush();
                                     m_trace.Listeners.Remove(listenerToRename);
+                                    listenerRemoved = true;
                                     // The output options are saved so the recreated listener
                                     // writes the same fields as before.
                                     orgTraceOptions = listenerToRename.TraceOutputOptions;
@@ -218,6 +220,7 @@ namespace SMFW
                                 DelimitedListTraceListener newListener = new DelimitedListTraceListener(orgLogPath, JobManagementTraceListenerName);
                                 newListener.TraceOutputOptions = orgTraceOptions;
                                 m_trace.Listeners.Add(newListener);
+                                listenerRemoved = false;
                             }
                         }
                         else
@@ -239,6 +242,12 @@ namespace SMFW
                 // The error goes to the console rather than the trace, since the trace listener
                 // may be the thing that failed.
                 Console.WriteLine(ex.Message);
+                if (listenerRemoved && orgLogFile != null)
+                {
+                    DelimitedListTraceListener restoredListener = new DelimitedListTraceListener(orgLogFile.FullName, JobManagementTraceListenerName);
+                    restoredListener.TraceOutputOptions = orgTraceOptions;
+                    m_trace.Listeners.Add(restoredListener);
+                }
                 return;
             }
             finally
