@@ -83,18 +83,17 @@ namespace SMFW
 
                 mountPointsNeedToRemove = new List<string>();
 
-                // Stale keys are upper-cased here and removed by upper-cased name below, so that
-                // matching ignores case. GetMountPointAccessControlInfo compares exactly, so the
-                // later lookup of these upper-cased keys only finds entries whose stored name is
-                // already upper case.
+                // Stale keys keep their stored name and are removed below by upper-cased
+                // comparison, so that matching ignores case. GetMountPointAccessControlInfo
+                // compares exactly, so the later lookup of these keys finds the stored entries.
                 foreach (MountPointAccessControlInfo accessControlInfo in m_mountPointAccessControlInfoList)
                 {
-                    mountPointsNeedToRemove.Add(accessControlInfo.MountPoint.ToUpper());
+                    mountPointsNeedToRemove.Add(accessControlInfo.MountPoint);
                 }
 
                 foreach (MountFlexCloneInfoResponse flexCloneInfoItem in this.m_flexCloneInfoList)
                 {
-                    mountPointsNeedToRemove.Remove(flexCloneInfoItem.MountPoint.ToUpper());
+                    mountPointsNeedToRemove.RemoveAll(name => name.ToUpper() == flexCloneInfoItem.MountPoint.ToUpper());
                 }
 
                 foreach (string mountPoint in mountPointsNeedToRemove)
@@ -126,9 +125,11 @@ namespace SMFW
                     }
                     else
                     {
-                        // A new entry starts with the info type's own defaults. The reported clone
-                        // status is not copied onto it until a later refresh finds the entry.
-                        m_mountPointAccessControlInfoList.Add(new MountPointAccessControlInfo(flexCloneInfoItem.MountPoint));
+                        // A new entry starts with the info type's own defaults, and the reported
+                        // clone status is copied onto it before it is added.
+                        mountPointAccessControlInfo = new MountPointAccessControlInfo(flexCloneInfoItem.MountPoint);
+                        mountPointAccessControlInfo.FlexCloneStatus = flexCloneInfoItem.FlexCloneStatus;
+                        m_mountPointAccessControlInfoList.Add(mountPointAccessControlInfo);
                     }
                 }
             }
@@ -183,9 +184,9 @@ namespace SMFW
                     return false;
                 }
 
-                // Registration succeeds only when the status equals InvalidMountPoint. Any other
-                // status is rejected here.
-                if (mountPointAccessControlInfo.FlexCloneStatus != eStatusFlexClone.InvalidMountPoint)
+                // Registration is rejected when the status equals InvalidMountPoint. Any other
+                // status passes this check.
+                if (mountPointAccessControlInfo.FlexCloneStatus == eStatusFlexClone.InvalidMountPoint)
                 {
                     if (message != null)
                     {
@@ -433,10 +434,13 @@ namespace SMFW
             }
 
             // This wait runs after the lock is released so the backup holder can call Unregister.
-            // The Add that follows is not under the lock.
+            // The Add that follows takes the lock again.
             if (mountPointAccessControlInfo.BackupIdleEvent.WaitOne(waitTimeout, false) == true)
             {
-                mountPointAccessControlInfo.DeferredVerificationBackups.Add(backupName);
+                lock (m_lockObject)
+                {
+                    mountPointAccessControlInfo.DeferredVerificationBackups.Add(backupName);
+                }
                 returnValue = true;
             }
             else
