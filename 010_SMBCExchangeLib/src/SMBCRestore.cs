@@ -36,7 +36,7 @@ namespace SMBCExchangeLib
             {
                 // SMWkFlowSink routes completions by Name, so this value decides which client
                 // callback gets the restore results.
-                return SMEBcActivities._val_site;               
+                return SMEBcActivities._restore_bkup;               
             }          
         }
         public virtual string Description
