@@ -52,7 +52,10 @@ namespace GaldaLor.SnapManager.FSRServices
         public virtual void OnStop()
         {
             // If OnStart failed before the host was created, _serviceHost is null here.
-            _serviceHost.Close();
+            if (_serviceHost != null)
+            {
+                _serviceHost.Close();
+            }
         }
 
         public void InitializeAsync()
