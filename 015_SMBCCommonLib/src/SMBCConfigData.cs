@@ -524,17 +524,16 @@ namespace SMBCCommonLib
                     object obj = ReadConfig(_ConcurrencyLevelBreak);
                     if (obj == null)
                     {
-                        // The default concurrency is taken from the break abort flag as 1 or 0,
-                        // not from a concurrency default.
-                        return SMConfigValues._AbortOnErrorBreak ? 1 : 0; ;
+                        // The default concurrency is taken from the break concurrency default.
+                        return SMConfigValues._Concurreny_Break;
                     }
                     int val = (int)obj;
                     return val;
                 }
                 catch (Exception e)
                 {
-                    // Uses the same flag-derived default as the missing-value case.
-                    return SMConfigValues._AbortOnErrorBreak ? 1 : 0;
+                    // Uses the same break concurrency default as the missing-value case.
+                    return SMConfigValues._Concurreny_Break;
                 }
                 finally
                 {
