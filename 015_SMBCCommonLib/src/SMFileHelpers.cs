@@ -16,20 +16,59 @@ namespace SMBCCommonLib
         /// The native call returns a pointer into the input buffer. Marshaling it as a
         /// StringBuilder return value does not give a view into the caller's builder.
         /// </summary>
-        [DllImport("shlwapi.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-        public unsafe static extern StringBuilder PathFindExtensionW([In] StringBuilder lpszPath);
+        public unsafe static StringBuilder PathFindExtensionW([In] StringBuilder lpszPath)
+        {
+            fixed (char* p = lpszPath.ToString())
+            {
+                return new StringBuilder(new string(PathFindExtensionPtr(p)));
+            }
+        }
+
+        [DllImport("shlwapi.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode, EntryPoint = "PathFindExtensionW")]
+        private unsafe static extern char* PathFindExtensionPtr(char* lpszPath);
 
         [DllImport("shlwapi.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
         public unsafe static extern bool PathAppendW([In, Out] StringBuilder lpszPath, [In] StringBuilder pszMore);
 
-        [DllImport("shlwapi.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-        public unsafe static extern StringBuilder PathRemoveBackslashW([In, Out] StringBuilder lpszPath);
+        public unsafe static StringBuilder PathRemoveBackslashW([In, Out] StringBuilder lpszPath)
+        {
+            char[] buf = ToBuffer(lpszPath);
+            fixed (char* p = buf)
+            {
+                char* r = PathRemoveBackslashPtr(p);
+                lpszPath.Length = 0;
+                lpszPath.Append(new string(p));
+                return r == null ? null : new StringBuilder(new string(r));
+            }
+        }
+
+        [DllImport("shlwapi.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode, EntryPoint = "PathRemoveBackslashW")]
+        private unsafe static extern char* PathRemoveBackslashPtr(char* lpszPath);
+
+        private static char[] ToBuffer(StringBuilder sb)
+        {
+            char[] buf = new char[sb.Capacity + 2];
+            sb.CopyTo(0, buf, 0, sb.Length);
+            return buf;
+        }
 
         [DllImport("shlwapi.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
         public unsafe static extern bool PathIsDirectoryW([In] StringBuilder lpszPath);
 
-        [DllImport("shlwapi.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-        public unsafe static extern StringBuilder PathAddBackslashW([In, Out] StringBuilder lpszPath);
+        public unsafe static StringBuilder PathAddBackslashW([In, Out] StringBuilder lpszPath)
+        {
+            char[] buf = ToBuffer(lpszPath);
+            fixed (char* p = buf)
+            {
+                char* r = PathAddBackslashPtr(p);
+                lpszPath.Length = 0;
+                lpszPath.Append(new string(p));
+                return r == null ? null : new StringBuilder(new string(r));
+            }
+        }
+
+        [DllImport("shlwapi.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode, EntryPoint = "PathAddBackslashW")]
+        private unsafe static extern char* PathAddBackslashPtr(char* lpszPath);
 
         /// <summary>
         /// The third argument is the capacity in characters of the output builder. It must match
@@ -60,8 +99,16 @@ namespace SMBCCommonLib
         [DllImport("shlwapi.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
         public unsafe static extern void PathRemoveExtensionW([In, Out] StringBuilder pszPath);
 
-        [DllImport("shlwapi.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-        public unsafe static extern StringBuilder PathFindFileNameW([In] StringBuilder pszPath);
+        public unsafe static StringBuilder PathFindFileNameW([In] StringBuilder pszPath)
+        {
+            fixed (char* p = pszPath.ToString())
+            {
+                return new StringBuilder(new string(PathFindFileNamePtr(p)));
+            }
+        }
+
+        [DllImport("shlwapi.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode, EntryPoint = "PathFindFileNameW")]
+        private unsafe static extern char* PathFindFileNamePtr(char* pszPath);
 
         [DllImport("shlwapi.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
         public unsafe static extern void PathStripPathW([In, Out] StringBuilder pszPath);
