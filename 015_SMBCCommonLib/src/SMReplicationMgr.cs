@@ -55,6 +55,16 @@ namespace SMBCCommonLib {
                         SMLogMgr.ReportandLog(eSM, this.events);
                         throw eSM;
                     }
+                    finally {
+                        if (proxy != null) {
+                            try {
+                                proxy.CloseServiceChannel();
+                            }
+                            catch (Exception closeEx) {
+                                SMLogMgr.Log("Closing the service channel failed. Details: " + closeEx.Message);
+                            }
+                        }
+                    }
 
                     // An empty input returns an empty list, but an empty reply to a real request
                     // is treated as an error and thrown.
