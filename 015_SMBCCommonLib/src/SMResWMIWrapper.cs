@@ -757,6 +757,7 @@ namespace SMBCCommonLib
             {
                 try
                 {
+                    List<SMClusterResource> listCaller = listRes;
                     listRes = null;
 
                     if (!SMStr.IsValid(strType) || !SMStr.IsValid(strProperty) || !SMStr.IsValid(strValue))
@@ -778,7 +779,8 @@ namespace SMBCCommonLib
                     // The full result set is kept aside so listRes can be rebuilt with the group
                     // matches only.
                     List<SMClusterResource> listFound = listRes;
-                    listRes = new List<SMClusterResource>();
+                    listRes = listCaller ?? new List<SMClusterResource>();
+                    listRes.Clear();
                     foreach (SMClusterResource resx in listFound)
                     {
                         if (resx.strResGroup.ToLower() == strResGroup.ToLower())
