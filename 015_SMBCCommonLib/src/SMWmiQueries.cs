@@ -78,8 +78,8 @@ namespace SMBCCommonLib
         }
 
         /// <summary>
-        /// Only two backslashes are used here, unlike the resource association query, so a name
-        /// holding a backslash is escaped differently in the two queries.
+        /// Four backslashes are used here, as in the resource association query, so a name
+        /// holding a backslash is escaped the same way in both queries.
         /// </summary>
         public static string _wql_group_owner(string strResGroup)
         {
@@ -88,7 +88,7 @@ namespace SMBCCommonLib
 
             // Escape backslashes and double quotation marks in the resource group name.
 
-            strResGroup = strResGroup.Replace("\\", @"\\");
+            strResGroup = strResGroup.Replace("\\", @"\\\\");
             // Backslashes are escaped before quotes; reversing the order would double the
             // backslash added for each quote.
             strResGroup = strResGroup.Replace("\"", "\\\"");
@@ -106,7 +106,7 @@ namespace SMBCCommonLib
 
             // Escape backslashes and double quotation marks in the resource name.
 
-            strRes = strRes.Replace("\\", @"\\");
+            strRes = strRes.Replace("\\", @"\\\\");
             strRes = strRes.Replace("\"", "\\\"");
 
             string strDependentRes =
