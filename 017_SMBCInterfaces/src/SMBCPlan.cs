@@ -578,7 +578,8 @@ namespace SMBCInterfaces
                 // When both sites carry an application name, strDestName can match either that
                 // name or the host name. Otherwise only host names are compared, because
                 // standalone configurations leave the application name empty.
-                if (!String.IsNullOrEmpty(plan.smSites[0].appInfo.strAppName) &&
+                if (plan.smSites[0].appInfo != null && plan.smSites[1].appInfo != null &&
+                    !String.IsNullOrEmpty(plan.smSites[0].appInfo.strAppName) &&
                     !String.IsNullOrEmpty(plan.smSites[1].appInfo.strAppName))
                 {
                     if ((plan.smSites[0].appInfo.strAppName.ToLower() == strDestName.ToLower()) ||
