@@ -199,10 +199,13 @@ namespace SMBCInterfaces
     [DataContractAttribute]
     public class SMBCLunConnectProgressInfo
     {
+        [DataMemberAttribute]
         public string strLun = string.Empty;
 
+        [DataMemberAttribute]
         public string strDescription = string.Empty;
 
+        [DataMemberAttribute]
         public SMBCOperationStatus opStatus = SMBCOperationStatus.eUnknown;
     }
 
