@@ -11,7 +11,7 @@ namespace SMBCInterfaces
     /// <summary>
     /// This object contains information related to exceptions thrown
     /// </summary>
-    [DataContract, Serializable, ComVisible(true)]
+    [Serializable, ComVisible(true)]
     public class SMException : Exception
     {
         protected int nErrorCode = 0;
@@ -241,6 +241,44 @@ namespace SMBCInterfaces
         public SMException(int ErrorCode)
         {
             this.ErrorCode = ErrorCode;
+        }
+
+        /// <summary>
+        /// This is the serialization constructor
+        /// </summary>
+        /// <param name="info">Serialization data</param>
+        /// <param name="context">Streaming context</param>
+        protected SMException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            nErrorCode = info.GetInt32("SMErrorCode");
+            strType = info.GetString("SMType");
+            strHelpLink = info.GetString("SMHelpLink");
+            strSource = info.GetString("SMSource");
+            strResolution = info.GetString("SMResolution");
+            strDescription = info.GetString("SMDescription");
+            strStackTrace = info.GetString("SMStackTrace");
+            strDetail = info.GetString("SMDetail");
+            strMessage = info.GetString("SMMessage");
+        }
+
+        /// <summary>
+        /// This function writes the object's details for serialization
+        /// </summary>
+        /// <param name="info">Serialization data</param>
+        /// <param name="context">Streaming context</param>
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("SMErrorCode", nErrorCode);
+            info.AddValue("SMType", strType);
+            info.AddValue("SMHelpLink", strHelpLink);
+            info.AddValue("SMSource", strSource);
+            info.AddValue("SMResolution", strResolution);
+            info.AddValue("SMDescription", strDescription);
+            info.AddValue("SMStackTrace", strStackTrace);
+            info.AddValue("SMDetail", strDetail);
+            info.AddValue("SMMessage", strMessage);
         }
 
         /// <summary>
