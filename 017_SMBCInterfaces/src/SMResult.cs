@@ -116,8 +116,8 @@ namespace SMBCInterfaces
         /// <param name="e">Managed exception thrown inside SM Code</param>
         public SMResult(Exception e)
         {
-            // ErrorCode stays 0 for a managed exception, so this result reads as success when cast
-            // to int unless the caller sets a code.
+            // The exception's HRESULT is kept as the error code, so this result does not read as success.
+            ErrorCode = Marshal.GetHRForException(e);
             Message = e.Message;
             Detail = e.Source;
             StackTrace = e.StackTrace;
