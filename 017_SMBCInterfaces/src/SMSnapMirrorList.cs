@@ -103,36 +103,36 @@ namespace SMBCInterfaces
 
 
 	/// <summary>
-	/// These request classes have no DataMember fields, so DataContract serialization sends none of
+	/// These request classes mark their fields DataMember, so DataContract serialization sends all of
 	/// their fields.
 	/// </summary>
 	[Serializable()]
 	[DataContract]
 	public class SMBreakMirrorsData
 	{
-		public bool bAbortOnError = false;	// default is false
-		public int nConcurrencyLevel = 1;  // default = 1 , thread num when specified, default = 1 to maintain backward compatible
-		public List<SMMirrorId> lstMirrors = new List<SMMirrorId>();
+		[DataMember] public bool bAbortOnError = false;	// default is false
+		[DataMember] public int nConcurrencyLevel = 1;  // default = 1 , thread num when specified, default = 1 to maintain backward compatible
+		[DataMember] public List<SMMirrorId> lstMirrors = new List<SMMirrorId>();
 	}
 
 	[Serializable()]
 	[DataContract]
 	public class SMReleaseMirrorsData
 	{
-		public List<SMMirrorId> lstMirrors = new List<SMMirrorId>();
+		[DataMember] public List<SMMirrorId> lstMirrors = new List<SMMirrorId>();
 	}
 
 	[Serializable()]
 	[DataContract]
 	public class SMResyncMirrorsData
 	{
-		public List<SMMirrorId> lstMirrors = new List<SMMirrorId>();
+		[DataMember] public List<SMMirrorId> lstMirrors = new List<SMMirrorId>();
 		/// <summary>
 		/// nThrottle is given in Kbps and nCallbackFrequency in milliseconds; 60000 ms is 60
 		/// seconds.
 		/// </summary>
-		public int nThrottle; // resync speed in Kbps
-		public int nCallbackFrequency = 60000; // Frequency in Ms  default is 60 seconds
+		[DataMember] public int nThrottle; // resync speed in Kbps
+		[DataMember] public int nCallbackFrequency = 60000; // Frequency in Ms  default is 60 seconds
 	}
 
 	/// <summary>
