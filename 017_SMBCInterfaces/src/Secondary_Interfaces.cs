@@ -196,19 +196,19 @@ namespace SMBCInterfaces
     public class SmSnapShotInfo
     {
         /// <summary>
-        /// None of these fields carry [DataMember], and the class is marked [DataContract]. So a
-        /// data contract serializer sends none of these values, and they arrive at their defaults.
+        /// Every field carries [DataMember], and the class is marked [DataContract]. So a
+        /// data contract serializer sends all of these values.
         /// </summary>
-        public String snapName;
-        public M_OLD_LARGE_INTEGER modTime;
-        public M_OLD_ULARGE_INTEGER total;
-        public M_OLD_ULARGE_INTEGER cum_total;
-        public String strPercentTotal;
-        public String strPercentUsed;
-        public System.DateTime timestamp;
-        public UInt64 busy;
-        public UInt64 type;
-        public SmSnapShotType eTypeOfSnapShot;
+        [DataMember] public String snapName;
+        [DataMember] public M_OLD_LARGE_INTEGER modTime;
+        [DataMember] public M_OLD_ULARGE_INTEGER total;
+        [DataMember] public M_OLD_ULARGE_INTEGER cum_total;
+        [DataMember] public String strPercentTotal;
+        [DataMember] public String strPercentUsed;
+        [DataMember] public System.DateTime timestamp;
+        [DataMember] public UInt64 busy;
+        [DataMember] public UInt64 type;
+        [DataMember] public SmSnapShotType eTypeOfSnapShot;
     };
 
     ///<summary>SMLunConnectResult stores result of connecting a Lun
