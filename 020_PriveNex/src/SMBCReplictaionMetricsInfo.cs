@@ -79,10 +79,11 @@ namespace PriveNex
                 if (mirrors == null || mirrors.Count <= 0)
                     return;
 
-                // The first entry seeds max and min so the loop only widens them. For example,
+                // The first valid entry seeds max and min so the loop only widens them. For example,
                 // lags 10, 40 and 25 give max 40 and min 10.
-                int nMaximumLag = mirrors[0].nLag;
-                int nMinimumLag = mirrors[0].nLag;
+                int nMaximumLag = -1;
+                int nMinimumLag = -1;
+                bool bLagSeeded = false;
                 long nSum = 0;
                 List<SMSnapMirror> connectedMirrors = new List<SMSnapMirror>();
                 foreach (SMSnapMirror mirror in mirrors)
@@ -96,10 +97,11 @@ namespace PriveNex
                     if(mirror.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATESNAPMIRRORED)
                         connectedMirrors.Add(mirror);
 
-                    if (mirror.nLag > nMaximumLag)
+                    if (!bLagSeeded || mirror.nLag > nMaximumLag)
                         nMaximumLag = mirror.nLag;
-                    if (mirror.nLag < nMinimumLag)
+                    if (!bLagSeeded || mirror.nLag < nMinimumLag)
                         nMinimumLag = mirror.nLag;
+                    bLagSeeded = true;
 
                     nSum += mirror.nLag;
                 }
@@ -180,13 +182,12 @@ namespace PriveNex
 
                 string strProdName = plan.mirrors.strProdStorage;
                 string strDRName = plan.mirrors.strDRStorage;
-                bool bAllInProd = prodDrMetrics.AreAllMirrorsUp();
+                bool bAllInProd = prodDrMetrics.nMirrors > 0 && prodDrMetrics.AreAllMirrorsUp();
                 bool bSomeInProd = prodDrMetrics.AreSomeMirrorsUp();
-                bool bAllInDr = drProdMetrics.AreAllMirrorsUp();
+                bool bAllInDr = drProdMetrics.nMirrors > 0 && drProdMetrics.AreAllMirrorsUp();
                 bool bSomeInDr = drProdMetrics.AreSomeMirrorsUp();
 
-                // Because empty metrics count as all up, a prod-to-DR set with no mirrors lands in
-                // this branch.
+                // A direction counts as all up here only when it has at least one mirror.
                 if (bAllInProd)
                 {
                     label.strSource = strProdName;
