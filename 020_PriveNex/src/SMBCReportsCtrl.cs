@@ -682,13 +682,13 @@ namespace PriveNex
                     strReportFolder = SMBCPlansNode.GetReportShare(strServer);
                     if (Directory.Exists(strReportFolder) == false)
                     {
-                        return;
+                        continue;
                     }
 
                     string[] strDirs = Directory.GetDirectories(strReportFolder);
                     if (strDirs == null || strDirs.Length <= 0)
                     {
-                        return;
+                        continue;
                     }
 
                     // Folders with the same name on different servers share one node through
