@@ -159,7 +159,7 @@ namespace PriveNex
 
 
                 // Rows.Add returns the index of the new row. The third column is left empty.
-                int index = gridBcSites.Rows.Add(new Object[] { host.strName, host.osInfo.strOSVersion});
+                int index = gridBcSites.Rows.Add(new Object[] { host.strName, host.osInfo == null ? String.Empty : host.osInfo.strOSVersion});
 
                 //
                 // Select the new added row
@@ -350,7 +350,7 @@ namespace PriveNex
                 listDetails.Items.Add(item);
 
                 // OS
-                if (!string.IsNullOrEmpty(idxHost.strName))
+                if (idxHost.osInfo != null && !string.IsNullOrEmpty(idxHost.osInfo.strOSName))
                 {
                     item = new ListViewItem();
                     item.Text = StringTable.GetString("SMBCSNAPIN_OPERATINGSYSTE_68");
@@ -390,7 +390,7 @@ namespace PriveNex
                 item.Text = StringTable.GetString("SMBCSNAPIN_VERSION_28");
                 // For example, major 10, minor 0, build 14393 and revision 0 show as
                 // "10.0.14393.0".
-                item.SubItems.Add(String.Format("{0}.{1}.{2}.{3}", idxHost.osInfo.nOSMajorVersion, idxHost.osInfo.nOSMinorVersion, idxHost.osInfo.nOSBuildVersion, idxHost.osInfo.nOSRevisionVersion));
+                item.SubItems.Add(idxHost.osInfo == null ? String.Empty : String.Format("{0}.{1}.{2}.{3}", idxHost.osInfo.nOSMajorVersion, idxHost.osInfo.nOSMinorVersion, idxHost.osInfo.nOSBuildVersion, idxHost.osInfo.nOSRevisionVersion));
                 listDetails.Items.Add(item);
 
                 // Clustered
