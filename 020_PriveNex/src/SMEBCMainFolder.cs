@@ -222,6 +222,8 @@ namespace PriveNex
             }
             catch (System.Exception ex)
             {
+                DiscardUnshownConsole();
+
                 // Errors raised during shutdown are not shown, because the UI may already be going
                 // away.
                 if (!SMEBCUISnapin.bShutDownInProgress)
@@ -232,6 +234,8 @@ namespace PriveNex
             }
             catch
             {
+                DiscardUnshownConsole();
+
                 if (!SMEBCUISnapin.bShutDownInProgress)
                 {
                     MessageBox.Show(SMEStrings.StringTable.GetString("SMBCSNAPIN_ANERROROCCUEDW_306")
@@ -242,6 +246,25 @@ namespace PriveNex
             {
                 // Runs on every path so the busy dialog is never left open after a failure.
                 CleanUpProgressBar();
+            }
+        }
+
+        /// <summary>
+        /// Releases a console window that was created but never shown, so the next Start opens a new one.
+        /// </summary>
+        private void DiscardUnshownConsole()
+        {
+            try
+            {
+                SMEReplicationMgmt console = smeReplicationMgmt;
+                if (console != null && !console.Visible)
+                {
+                    smeReplicationMgmt = null;
+                    console.Dispose();
+                }
+            }
+            catch
+            {
             }
         }
     }
