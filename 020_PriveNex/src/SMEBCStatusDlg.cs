@@ -319,6 +319,12 @@ namespace PriveNex
         {
             try
             {
+                if (dlgState == SMStatusDlgState.executing || !this.buttonExecute.Enabled)
+                {
+                    return;
+                }
+                this.buttonExecute.Enabled = false;
+
                 ConfigureDNSACL();
 
                 dlgState = SMStatusDlgState.executing;
