@@ -56,6 +56,7 @@ namespace PriveNex
 
         public string strWorkFlow = String.Empty;
         public string strBcSvr = String.Empty;
+        private bool bPlanBuilt = false;
         
         public string ExHost
         {
@@ -183,6 +184,7 @@ namespace PriveNex
         /// </summary>
         public void InitializeBcPlan()
         {
+            bPlanBuilt = false;
             try
             {
                 plan = new SMBCPlan();
@@ -420,6 +422,7 @@ namespace PriveNex
                 // relies on this order when it reads smSites[0] and smSites[1].
                 plan.smSites.Add(smProdSite);
                 plan.smSites.Add(smDrSite);
+                bPlanBuilt = true;
                 return;
             }
 
@@ -447,6 +450,10 @@ namespace PriveNex
                 Cursor.Current = Cursors.WaitCursor;
                  
                 InitializeBcPlan();
+                if (!bPlanBuilt)
+                {
+                    return;
+                }
                 bool bForceUpdate = false;
                 // The update checkbox is passed to CreateBCPlan as the force-update flag.
                 bForceUpdate = ctlBcPlanDetails.checkUpdate.Checked;
