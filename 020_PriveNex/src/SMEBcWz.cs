@@ -459,7 +459,7 @@ namespace PriveNex
         public delegate void SetStateDelegate(bool bbEnabled);
         /// <summary>
         /// Thread-safe setter that re-posts itself to the UI thread. Note that the posted delegate
-        /// is created without the enabled argument.
+        /// is invoked with the enabled argument.
         /// </summary>
         public void SetBackState(bool bEnabled)
         {
@@ -471,7 +471,7 @@ namespace PriveNex
                 }
                 if (this.InvokeRequired)
                 {
-                    this.BeginInvoke(new SetStateDelegate(SetBackState));
+                    this.BeginInvoke(new SetStateDelegate(SetBackState), bEnabled);
                     return;
                 }
                 this.btnBack.Enabled = bEnabled;
@@ -491,7 +491,7 @@ namespace PriveNex
                 }
                 if (this.InvokeRequired)
                 {
-                    this.BeginInvoke(new SetStateDelegate(SetNextState));
+                    this.BeginInvoke(new SetStateDelegate(SetNextState), bEnabled);
                     return;
                 }
                 this.btnNext.Enabled = bEnabled;
@@ -511,7 +511,7 @@ namespace PriveNex
                 }
                 if (this.InvokeRequired)
                 {
-                    this.BeginInvoke(new SetStateDelegate(SetCancelState));
+                    this.BeginInvoke(new SetStateDelegate(SetCancelState), bEnabled);
                     return;
                 }
                 this.btnCancel.Enabled = bEnabled;
