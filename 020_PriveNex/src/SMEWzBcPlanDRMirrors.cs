@@ -127,9 +127,9 @@ namespace PriveNex
                         DataGridViewRow row = smMirrors.gridBcMirrors.Rows[e.RowIndex];
                         // The three cells are addressed by offset from the mirror column (1), so
                         // their order depends on column 1 staying the mirror combo.
-                        row.Cells[e.ColumnIndex + 1].Value = SMMirrorStatusHelper.GetState(item.mirrorInfo.eSnapMirrorState);
+                        row.Cells[e.ColumnIndex + 1].Value = SMMirrorStatusHelper.GetStatus(item.mirrorInfo.eSnapMirrorStatus);
                         row.Cells[e.ColumnIndex + 2].Value = SMMirrorStatusHelper.GetLag(item.mirrorInfo.nLag);
-                        row.Cells[e.ColumnIndex + 3].Value = SMMirrorStatusHelper.GetStatus(item.mirrorInfo.eSnapMirrorStatus);
+                        row.Cells[e.ColumnIndex + 3].Value = SMMirrorStatusHelper.GetState(item.mirrorInfo.eSnapMirrorState);
                     }
                 }
             }
