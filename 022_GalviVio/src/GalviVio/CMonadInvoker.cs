@@ -116,7 +116,10 @@ namespace GalviVio
             InvokeMonadCmdlet(strCmdlets, ref results, ref strErr, 0);
 
 
-            strResult = results[0].ToString();
+            if (results != null && results.Count > 0)
+            {
+                strResult = results[0].ToString();
+            }
 
             return true;
         }
