@@ -1955,8 +1955,8 @@ namespace GalviVio
                         
                         IList List1;
 
-                        // The property value is a list of plain strings, not PSObjects.
-                         List1 = (IList) psTmpInfo.Value; 
+                        // The property value may wrap a list of plain strings in a PSObject.
+                         List1 = (IList)((psTmpInfo.Value is PSObject) ? ((PSObject)psTmpInfo.Value).BaseObject : psTmpInfo.Value); 
 
 
                          
