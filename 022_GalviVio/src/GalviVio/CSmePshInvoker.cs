@@ -460,7 +460,7 @@ namespace GalviVio
 
             InitCMonadInvoker();
 
-            strCmd = "Get-MailboxDatabase -identity \"" + EscapePsArg(strIdentity) + "\"";
+            strCmd = "Get-StorageGroup -identity \"" + EscapePsArg(strIdentity) + "\"";
 
             return m_pInvoker.InvokeMonadCmdlet(strCmd, ref oGets, ref m_strErr);
         }
