@@ -13,7 +13,7 @@ internal class SMERunspaceProvider : IDisposable
 {
     private RunspacePool runspace = null;
     private PowerShell remoteps = null;
-    private object LockRunspace;
+    private object LockRunspace = new object();
     private static SMERunspaceProvider ObjRunspaceprovider = null;
     private static object LockCreateObj = new object();
     private static WSManConnectionInfo connInfo = null;
@@ -96,6 +96,8 @@ internal class SMERunspaceProvider : IDisposable
     /// </summary>
     public RunspacePool GetExchangeRunspace(ref string StrMsg)
     {
+        lock (LockRunspace)
+        {
         if (null == runspace)
         {
             runspace = RunspaceFactory.CreateRunspacePool(1,1, GetWSManConnectionInfo());
@@ -127,6 +129,7 @@ internal class SMERunspaceProvider : IDisposable
         }
 
         return runspace;
+        }
     }
 
     protected virtual void Dispose(bool bDisposing)
