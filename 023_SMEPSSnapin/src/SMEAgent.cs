@@ -711,10 +711,12 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					// The local path reuses this agent's provider after ValidateISnapMgr. Remote
 					// computers get a new agent without event registration and without the CCR
 					// check.
+					num = 0u;
 					base.ServiceProvider.verify.GetVerifyEsefileThrottling(out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
 				}
 				else if (bSet)
 				{
+					num = 0u;
 					base.ServiceProvider.verify.SetVerifyEsefileThrottling(bEseUtilThrottlingEnabled, nEseUtilThrottling);
 				}
 				return num;
@@ -811,10 +813,12 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				}
 				else if (!bSet)
 				{
+					num = 0u;
 					sMEAgent.ServiceProvider.verify.GetVerifyEsefileThrottling(out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
 				}
 				else if (bSet)
 				{
+					num = 0u;
 					sMEAgent.ServiceProvider.verify.SetVerifyEsefileThrottling(bEseUtilThrottlingEnabled, nEseUtilThrottling);
 				}
 				return num;
@@ -1687,7 +1691,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					text2 = string.Empty;
 					try
 					{
-						m_Provider.configure.GetSmeServerVersion(out sVersion);
+						sMEAgent.m_Provider.configure.GetSmeServerVersion(out sVersion);
 					}
 					catch (ProtocolException ex5)
 					{
@@ -2079,7 +2083,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		}
 		else
 		{
-			stringBuilder2 = stringBuilder3;
+			stringBuilder2 = new StringBuilder(stringBuilder3.ToString());
 		}
 		StringBuilder pathName = new StringBuilder((int)SMEKeyStrings.MAX_PATH);
 		if (rgSGInfo != null && rgSGInfo.rgDatabase != null)
