@@ -84,14 +84,15 @@ namespace SMEPSSnapin {
 						DisplayReseedParameter();
 				}
 
-				// Confirmation is asked only after all the settings have been written, so the user
-				// sees them first. The target shown is the agent's server, not the restore server.
-				if (!cmd.ShouldProcess(m_Agent.m_strServer)){
-					cmd.ThrowTerminatingError(new ErrorRecord(new Exception(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THECMDLETWASCA_615")),SMEStrings.StringTable.GetString("SMEPSSNAPIN_OPERATIONCANCE_183"), ErrorCategory.OperationStopped, this));
-					return;
-				}
 			}catch(Exception  exp){
 				cmd.WriteObject(String.Format(SMEStrings.StringTable.GetString("SMEPSSNAPIN_ANERROROCCURRE_180"), exp.Message));							
+			}
+
+			// Confirmation is asked only after all the settings have been written, so the user
+			// sees them first. The target shown is the agent's server, not the restore server.
+			if (!cmd.ShouldProcess(m_Agent.m_strServer)){
+				cmd.ThrowTerminatingError(new ErrorRecord(new Exception(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THECMDLETWASCA_615")),SMEStrings.StringTable.GetString("SMEPSSNAPIN_OPERATIONCANCE_183"), ErrorCategory.OperationStopped, this));
+				return;
 			}
 		}//LoadInvoker()
 
@@ -715,11 +716,16 @@ namespace SMEPSSnapin {
 
                     m_svrAsyncAgent.StartRestore(m_pRestoreIn);
                     // This blocks until the restore ends. The success message below is written
-                    // without checking bErrorInJob, unlike the backup branch.
+                    // only when bErrorInJob is not set, as in the backup branch.
                     do{
                     }while (m_svrAsyncAgent.ProcessMessages() == true);
 
-                    cmd.WriteObject(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THERESTOREBACK_195"));
+                    if (m_svrAsyncAgent.bErrorInJob == false){
+                        cmd.WriteObject(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THERESTOREBACK_195"));
+                    }else{
+                        cmd.WriteError(new ErrorRecord(new Exception("The restore job did not complete successfully."),
+                                "ErrorRestore", ErrorCategory.InvalidResult, cmd));
+                    }
                 }else if (m_nType == SMEKeyStrings.TASK_TYPE_RESEED){
                     if (m_pRestoreIn == null) {
                         Text(SMEStrings.StringTable.GetString("SMEPSSNAPIN_ERRORTHERESEED_4214"));							
@@ -732,11 +738,16 @@ namespace SMEPSSnapin {
 
                     m_svrAsyncAgent.StartReseed(m_pRestoreIn);
                     // This blocks until the reseed ends. The completion message below is written
-                    // without checking bErrorInJob.
+                    // only when bErrorInJob is not set.
                     do{
                     }while (m_svrAsyncAgent.ProcessMessages() == true);
 
-                    cmd.WriteObject(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THERESEEDCMPLE_4215"));
+                    if (m_svrAsyncAgent.bErrorInJob == false){
+                        cmd.WriteObject(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THERESEEDCMPLE_4215"));
+                    }else{
+                        cmd.WriteError(new ErrorRecord(new Exception("The reseed job did not complete successfully."),
+                                "ErrorReseed", ErrorCategory.InvalidResult, cmd));
+                    }
                 }else if (m_nType == SMEKeyStrings.TASK_TYPE_CONFIG) {
                     // A configuration import needs both the Exchange info and the notification
                     // info. Either missing ends the call with a verbose-only message.
