@@ -156,6 +156,7 @@ namespace SMEPSSnapin
       public bool ValidateInput(out List<string> strLog)
       {
          strLog = new List<string>();
+         lstMirrors = null;
          try
          {
             WriteVerbose(SMEStrings.StringTable.GetString("SMEPSSNAPIN_VALIDATINGINPU_771"));
@@ -264,11 +265,11 @@ namespace SMEPSSnapin
 
             if (!isValid)
             {
-                // Even after failed validation the user may confirm. Invoke then runs with
-                // whatever lstMirrors and agent were set before the failure, and either can be
-                // null. Declining throws, and the catch below reports it as a non-terminating
+                // Even after failed validation the user may confirm, but only when this object's
+                // mirror ids were resolved; Invoke then runs with them. Declining, or having no
+                // mirror ids, throws, and the catch below reports it as a non-terminating
                 // error.
-                if (!ShouldContinue(SMEStrings.StringTable.GetString("SMEPSSNAPIN_PLEASECHECKTHE_859"), SMEStrings.StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERFOR_860")))
+                if (null == lstMirrors || !ShouldContinue(SMEStrings.StringTable.GetString("SMEPSSNAPIN_PLEASECHECKTHE_859"), SMEStrings.StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERFOR_860")))
                 {
                     string errorString = SMEStrings.StringTable.GetString("SMEPSSNAPIN_INPUTNOTVALID_437");
                     this.ThrowTerminatingError(new ErrorRecord(new Exception(errorString), SMEPSErrors.INPUT_INVALID, ErrorCategory.InvalidArgument, this));
