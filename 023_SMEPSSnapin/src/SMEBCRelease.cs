@@ -17,8 +17,8 @@ using SMEStrings;
 namespace SMEPSSnapin
 {
     /// <summary>
-    /// SupportsShouldProcess enables -WhatIf and -Confirm for the release. Only the path where
-    /// validation succeeds asks ShouldProcess before Invoke runs.
+    /// SupportsShouldProcess enables -WhatIf and -Confirm for the release. Both the path where
+    /// validation succeeds and the continue path ask ShouldProcess before Invoke runs.
     /// </summary>
     [Cmdlet("release", "mirrors", SupportsShouldProcess = true)]
     public class SMEBCRelease : Cmdlet, IDisposable
@@ -156,6 +156,7 @@ namespace SMEPSSnapin
         public bool ValidateInput(out List<string> strLog)
         {
             strLog = new List<string>();
+            lstMirrors = null;
 
             try
             {
@@ -276,7 +277,7 @@ namespace SMEPSSnapin
 
                 if (bStatus == false)
                 {
-                    // Answering yes goes on to release despite failed validation, and skips the
+                    // Answering yes goes on to release despite failed validation, after the same
                     // ShouldProcess confirmation that the success path requires.
                     if (ShouldContinue(StringTable.GetString("SMEPSSNAPIN_PLEASECHECKTHE_859"),
                         StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERFOR_860")) == false)
@@ -288,7 +289,18 @@ namespace SMEPSSnapin
                         return;
                     }
                     else
+                    {
                         WriteVerbose(StringTable.GetString("SMEPSSNAPIN_THEOPERATIONWI_961"));
+
+                        if (ShouldProcess(BcServer, StringTable.GetString("SMEPSSNAPIN_RELEASEMIRRORS_976")) == false)
+                        {
+                            ThrowTerminatingError(new ErrorRecord(new Exception(StringTable.GetString("SMEPSSNAPIN_THECMDLETWASCA_615")),
+                                                                  StringTable.GetString("SMEPSSNAPIN_OPERATIONCANCE_616"),
+                                                                  ErrorCategory.OperationStopped,
+                                                                  StringTable.GetString("SMEPSSNAPIN_RELEASEMIRRORS_976")));
+                            return;
+                        }
+                    }
                 }
                 else  //  Validation succeeded
                 {
