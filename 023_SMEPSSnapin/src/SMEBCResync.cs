@@ -151,6 +151,7 @@ namespace SMEPSSnapin
       public bool ValidateInput(out List<string> strLog)
       {
          strLog = new List<string>();
+         lstMirrors = null;
          try
          {
             WriteVerbose(SMEStrings.StringTable.GetString("SMEPSSNAPIN_VALIDATINGINPU_771"));            
@@ -261,8 +262,8 @@ namespace SMEPSSnapin
 
             if (!isValid)
             {
-                // Confirming here lets Invoke run after failed validation, with lstMirrors and
-                // agent as they were left, possibly null. Declining throws into the catch below,
+                // Confirming here runs Invoke only when validation left both lstMirrors and agent
+                // set; otherwise nothing is resynced. Declining throws into the catch below,
                 // which writes a non-terminating error.
                 if (!ShouldContinue(SMEStrings.StringTable.GetString("SMEPSSNAPIN_PLEASECHECKTHE_859"), SMEStrings.StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERFOR_860")))
                 {
@@ -271,6 +272,8 @@ namespace SMEPSSnapin
                 }
 
                 WriteVerbose(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THEOPERATIONWI_961"));
+                if (null == agent || null == lstMirrors)
+                   return;
             }
             else
             {
