@@ -259,10 +259,8 @@ namespace SMEPSSnapin
                                     this));
                             return false;
                         }
-                        // The old file is removed now, before the ShouldProcess prompt and before
-                        // the export. Cancelling later, or a failed export, therefore leaves
-                        // nothing at this path.
-                        File.Delete(ControlFilePath);
+                        // The old file is removed only once the export has produced the new
+                        // contents, so cancelling later or a failed export leaves it in place.
                     }
                 }
                 else
@@ -467,6 +465,10 @@ namespace SMEPSSnapin
                         return false;
                     }
                     //Contents now contain the information, we are ready to write it to an xml file
+                    if (File.Exists(ControlFilePath))
+                    {
+                        File.Delete(ControlFilePath);
+                    }
                     File.WriteAllText(ControlFilePath, strInfo);
                     string strConfig = string.Format(SMEStrings.StringTable.GetString("SMEPSSNAPIN_THECONFIGURATI_712"), ControlFilePath); //The configuration has been exported to: {0}
                     this.WriteObject(strConfig);
