@@ -899,6 +899,7 @@ namespace SMEPSSnapin
                 {
                     if (m_commConfig.reportFolder != null)
                     {
+                        nRetSts = 0;
                         try
                         {
                             m_Agent.ServiceProvider.configure.SetReportFolderPath(m_commConfig.reportFolder);
@@ -962,6 +963,7 @@ namespace SMEPSSnapin
                                 {
                                     m_commConfig.backupSettings.bkupSettingsSrvr.strRunCmdArgs = "";
                                 }
+                                nRetSts = 0;
                                 try
                                 {
                                     m_Agent.ServiceProvider.configure.SetRunCmd(m_commConfig.backupSettings.bkupSettingsSrvr.strRunCmdPath, m_commConfig.backupSettings.bkupSettingsSrvr.strRunCmdArgs);
@@ -1112,6 +1114,7 @@ namespace SMEPSSnapin
                             SmeSrcDestVolumeList selectedSrcDstVolumes = new SmeSrcDestVolumeList();
                             selectedSrcDstVolumes.cCount = selectedSrcDestVol.Count;
                             selectedSrcDstVolumes.pListSrcDestVolumes = selectedSrcDestVol.ToArray();
+                            nRetSts = 0;
                             try
                             {
                                 m_Agent.ServiceProvider.verify.SetSelectedVerifiFlexCloneDestVolumes(selectedSrcDstVolumes);
