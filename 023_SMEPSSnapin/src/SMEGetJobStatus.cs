@@ -228,10 +228,9 @@ namespace SMEPSSnapin
                     // Running and finished jobs are keyed by JobID, so each group is emitted in
                     // ascending ID order.
                     SortedDictionary<int, SMJobDetailedStatusData> runningJobs = new SortedDictionary<int, SMJobDetailedStatusData>();
-                    // Queued jobs are keyed by Priority instead of JobID. Two queued jobs with the
-                    // same priority share a key, and the later one in the array overwrites the
-                    // earlier. For example, jobs 7 and 9 both at priority 2 leave only job 9.
-                    SortedDictionary<int, SMJobDetailedStatusData> queuedJobs = new SortedDictionary<int, SMJobDetailedStatusData>();
+                    // Queued jobs are keyed by Priority and then JobID, so queued jobs with the
+                    // same priority each keep their own entry and are ordered by ID.
+                    SortedDictionary<long, SMJobDetailedStatusData> queuedJobs = new SortedDictionary<long, SMJobDetailedStatusData>();
                     SortedDictionary<int, SMJobDetailedStatusData> finishedJobs = new SortedDictionary<int, SMJobDetailedStatusData>();
 
                     WriteDebug(StringTable.GetString("SMEPSSNAPIN_FOREACHMJOBS_906"));
@@ -261,7 +260,7 @@ namespace SMEPSSnapin
                                         // The indexer assignment overwrites on a duplicate key
                                         // instead of throwing, so this catch only logs unexpected
                                         // failures.
-                                        queuedJobs[job.Priority] = job;
+                                        queuedJobs[((long)job.Priority << 32) + (long)(uint)job.JobID] = job;
                                     }
                                     catch (Exception exception)
                                     {
