@@ -168,6 +168,7 @@ namespace SMEPSSnapin
             {
                 m_refreshRate = 0;
             }
+            m_currentServerIndex = 0;
             // One server per iteration: connect, act, close in finally, then sleep and move to the
             // next index. With a nonzero refresh this repeats until Stopping is set.
             while (true)
