@@ -134,26 +134,6 @@ namespace SMEPSSnapin
             WriteVerbose(StringTable.GetString("SMEPSSNAPIN_BEGINPROCESSING_950"));
             string errorMessage;
 
-            // Priority 0 is accepted, and only negative values are rejected. Both this check and
-            // the JobID check run before any connection is made.
-            if (m_newPositionInQueue < 0)
-            {
-                errorMessage = String.Format(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBPRIO_447"), m_newPositionInQueue);
-                WriteError(new ErrorRecord(new ArgumentException(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBPRIO_446"),StringTable.GetString("SMEPSSNAPIN_PRIORITY_909")), errorMessage, ErrorCategory.InvalidArgument, this));
-                // ThrowTerminatingError does not return, so the return after it is never reached.
-                ThrowTerminatingError(new ErrorRecord(new ArgumentException(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBPRIO_446"),StringTable.GetString("SMEPSSNAPIN_PRIORITY_909")), errorMessage, ErrorCategory.InvalidArgument, this));
-                return;
-            }
-
-            // JobID should be greater than 0 to call MoveQueuedParentJob
-            if (m_jobID <= 0)
-            {
-                WriteError(new ErrorRecord(new ArgumentException(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_36"), "JobID"), StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_34"), ErrorCategory.InvalidArgument, this));
-                ThrowTerminatingError(new ErrorRecord(new ArgumentException(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_34")), StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_35"), ErrorCategory.InvalidArgument, this));
-                return;
-            }
-
-
             if (m_productionServer == String.Empty)
             {
                 m_productionServer = System.Net.Dns.GetHostName();
@@ -230,6 +210,26 @@ namespace SMEPSSnapin
             WriteVerbose(StringTable.GetString("SMEPSSNAPIN_PROCESSRECORD_951"));
             string errorMessage;
             int position = 0;
+            bool moved = false;
+
+            // Priority 0 is accepted, and only negative values are rejected. Both this check and
+            // the JobID check run for each record, after pipeline input has been bound.
+            if (m_newPositionInQueue < 0)
+            {
+                errorMessage = String.Format(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBPRIO_447"), m_newPositionInQueue);
+                WriteError(new ErrorRecord(new ArgumentException(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBPRIO_446"),StringTable.GetString("SMEPSSNAPIN_PRIORITY_909")), errorMessage, ErrorCategory.InvalidArgument, this));
+                // ThrowTerminatingError does not return, so the return after it is never reached.
+                ThrowTerminatingError(new ErrorRecord(new ArgumentException(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBPRIO_446"),StringTable.GetString("SMEPSSNAPIN_PRIORITY_909")), errorMessage, ErrorCategory.InvalidArgument, this));
+                return;
+            }
+
+            // JobID should be greater than 0 to call MoveQueuedParentJob
+            if (m_jobID <= 0)
+            {
+                WriteError(new ErrorRecord(new ArgumentException(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_36"), "JobID"), StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_34"), ErrorCategory.InvalidArgument, this));
+                ThrowTerminatingError(new ErrorRecord(new ArgumentException(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_34")), StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_35"), ErrorCategory.InvalidArgument, this));
+                return;
+            }
 
             try
             {
@@ -250,6 +250,7 @@ namespace SMEPSSnapin
                     Console.WriteLine(errorMessage);
                 }
                 Console.WriteLine("");
+                moved = true;
             }
             catch (FaultException<SMQueueServiceException> e)
             {
@@ -283,10 +284,9 @@ namespace SMEPSSnapin
             }
             finally
             {
-                // The connection is opened in BeginProcessing but closed after the first record. A
-                // second pipeline input would find m_jobClient null and fail with a
-                // NullReferenceException, which the general catch reports.
-                if (this.m_jobClient != null)
+                // The connection is opened in BeginProcessing and kept for later pipeline records.
+                // It is closed here only when a record fails, and otherwise in EndProcessing.
+                if (!moved && this.m_jobClient != null)
                 {
                     if (this.m_jobClient.IsConnected)
                     {
