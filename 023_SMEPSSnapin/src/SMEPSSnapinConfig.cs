@@ -94,10 +94,11 @@ namespace SMEPSSnapin
                 // to the file are not reread.
                 if (m_configuration == null)
                 {
-                    m_configuration =
+                    SMConfiguration configuration =
                         new SMConfiguration();
 
-                    m_configuration.Init(ConfigurationFile);
+                    configuration.Init(ConfigurationFile);
+                    m_configuration = configuration;
                 }
             }
             catch (Exception e)
