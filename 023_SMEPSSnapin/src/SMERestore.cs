@@ -93,6 +93,11 @@ namespace SMEPSSnapin
                     {
                         base.WriteDebug(StringTable.GetString("SMEPSSNAPIN_THEVALIDATIONO_910"));
                         base.WriteVerbose(StringTable.GetString("SMEPSSNAPIN_THERESTOREWILL_732"));
+                        if (!base.ShouldProcess(this.Server, "restore-backup"))
+                        {
+                            Exception exception = new Exception(StringTable.GetString("SMEPSSNAPIN_THECMDLETWASCA_615"));
+                            base.ThrowTerminatingError(new ErrorRecord(exception, StringTable.GetString("SMEPSSNAPIN_OPERATIONCANCE_616"), ErrorCategory.OperationStopped, this));
+                        }
                     }
                 }
                 else
@@ -204,8 +209,8 @@ namespace SMEPSSnapin
             pRestoreIn.bstrTempPath = strTempDir;
             pRestoreIn.bstrEsePC = strVerifyExch;
             // The default target version is the source server's; the branches below replace it
-            // with nTarVer for other destinations. nTarVer is set only by ConnecttoTarget in
-            // ValidateInput and stays zero when the destination server was defaulted.
+            // with nTarVer for other destinations. nTarVer is set by ConnecttoTarget in
+            // ValidateInput, or to the source version when the destination server was defaulted.
             pRestoreIn.TargetExchangeVersionNum = (uint) this.m_Agent.m_Data.lSpecVersion;
             pRestoreIn.bPointToTime = this.PointInTime;
             pRestoreIn.bVerify = bVerify;
@@ -642,6 +647,7 @@ namespace SMEPSSnapin
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
                 info.bPassiveDatabaseCopy = false;
                 uint exchangeInfo;
@@ -1607,7 +1613,7 @@ namespace SMEPSSnapin
                 }
                 if (SMSTR.Valid(this.Destination))
                 {
-                    if ((this.Destination.ToLower() != SMERestoreData.tosamesg) && (this.Destination.ToLower() != SMERestoreData.torsg))
+                    if ((this.Destination.ToLower() != SMERestoreData.tosamesg) && (this.Destination.ToLower() != SMERestoreData.torsg) && (this.Destination.ToLower() != SMERestoreData.todiffsg.ToLower()) && (this.Destination.ToLower() != SMERestoreData.filerestore.ToLower()))
                     {
                         strLog.Add(StringTable.GetString("SMEPSSNAPIN_ERRORTHEDESTIN_350"));
                         return false;
@@ -1678,6 +1684,7 @@ namespace SMEPSSnapin
                     {
                         strLog.Add(string.Format(StringTable.GetString("SMEPSSNAPIN_THEDESTINATION_722"), this.Server));
                         this.DestinationServer = this.Server;
+                        this.nTarVer = (uint) this.m_Agent.m_Data.lSpecVersion;
                     }
                     else
                     {
