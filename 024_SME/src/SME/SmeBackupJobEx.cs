@@ -121,6 +121,7 @@ namespace SME
                 SmeVerificationJobEx ie;
                 SmeJobClient sMERemoteService = null;
                 ie = null;
+                bool active = false;
 
                 try
                 {
@@ -132,6 +133,7 @@ namespace SME
                             if (ie.JobData.JobStatus == SMJobStatus.Running
                                 || ie.JobData.JobStatus == SMJobStatus.Canceling)
                             {
+                                active = true;
                                 return true;
                             }
                         }
@@ -141,6 +143,7 @@ namespace SME
                             if (sMERemoteService.Job.JobStatus == SMJobStatus.Running
                                 || sMERemoteService.Job.JobStatus == SMJobStatus.Canceling)
                             {
+                                active = true;
                                 return true;
                             }
                         }
@@ -151,13 +154,13 @@ namespace SME
                 }
                 finally
                 {
-                    // Only the last child that was inspected is disposed, even when the getter
-                    // returns true; reading this property therefore disposes child jobs.
-                    if (sMERemoteService != null)
+                    // Only the last child that was inspected is disposed, and only when no
+                    // active child was found; reading this property therefore disposes child jobs.
+                    if (sMERemoteService != null && !active)
                     {
                         ((IDisposable)sMERemoteService).Dispose();
                     }
-                    if (ie != null)
+                    if (ie != null && !active)
                     {
                         ((IDisposable)ie).Dispose();
                     }
