@@ -92,7 +92,7 @@ namespace SME
                 {
                     pSnapMgr = SnapMgrInstances.FromIntPtr(m_pRunningFullBackupSnapManager);
 
-                    SMConcurrentJobMgr.s_trace.WriteInfo(apiName, String.Format("Calls pSnapMgr=0x{0:X} pSnapMgr->SmeUserCancel() to cancel backup job with JobID={1}", m_pRunningFullBackupSnapManager.ToInt32(), m_fullBackupJob.JobData.JobID));
+                    SMConcurrentJobMgr.s_trace.WriteInfo(apiName, String.Format("Calls pSnapMgr=0x{0:X} pSnapMgr->SmeUserCancel() to cancel backup job with JobID={1}", m_pRunningFullBackupSnapManager.ToInt64(), m_fullBackupJob.JobData.JobID));
 
                     // Runs under m_backupLock so the backup cannot finish and release its native
                     // instance while the pointer is in use.
@@ -139,7 +139,7 @@ namespace SME
                 {
                     pSnapMgr = SnapMgrInstances.FromIntPtr(m_pRunningRestoreSnapManager);
 
-                    SMConcurrentJobMgr.s_trace.WriteInfo(apiName, String.Format("Calls pSnapMgr=0x{0:X} pSnapMgr->SmeUserCancel() to cancel restore job with JobID={1}.", m_pRunningRestoreSnapManager.ToInt32(), m_restoreJob.JobData.JobID));
+                    SMConcurrentJobMgr.s_trace.WriteInfo(apiName, String.Format("Calls pSnapMgr=0x{0:X} pSnapMgr->SmeUserCancel() to cancel restore job with JobID={1}.", m_pRunningRestoreSnapManager.ToInt64(), m_restoreJob.JobData.JobID));
 
                     pSnapMgr.SmeUserCancel();
 
@@ -487,6 +487,13 @@ namespace SME
             {
                 ex = e;
                 SMConcurrentJobMgr.s_trace.WriteException(apiName, jobData, ex);
+            }
+            finally
+            {
+                if (sMEService != null)
+                {
+                    sMEService.Close();
+                }
             }
         }
 
