@@ -487,7 +487,7 @@ namespace SMEUICommon
             {
                 strSGType = SMEKeyStrings.BADSG;
             }
-            else if (pSG.volumeInfos.Length > 0)
+            else if (pSG.volumeInfos != null && pSG.volumeInfos.Length > 0)
             {
                 strSGType = SMEKeyStrings.SG;
             }
@@ -1489,11 +1489,10 @@ namespace SMEUICommon
                 }
 
                 // When nothing is cached yet, the cache is seeded. A miss there creates an empty
-                // entry and returns null, so lstRPs becomes null and the Add calls that follow do
-                // nothing.
+                // entry and returns null, and lstRPs then keeps the empty list it already holds.
                 if (m_SGRecoveryPoint == null)
                 {
-                    lstRPs = LoadRecoveryPointInfo(strSGName, m_strNewStartTime, m_strNewEndTime);
+                    lstRPs = LoadRecoveryPointInfo(strSGName, m_strNewStartTime, m_strNewEndTime) ?? lstRPs;
                 }
 
                 // If the request lies wholly inside the cached range, it is answered from the
@@ -1597,6 +1596,7 @@ namespace SMEUICommon
             // yyyyMMddHHmmss strings, so string order is also time order.
             if (strNewStartTimeCmp.CompareTo(strNewEndTimeCmp) < 0)
             {
+                int err = 0;
                 Cursor.Current = Cursors.WaitCursor;
                 try
                 {
@@ -1604,23 +1604,28 @@ namespace SMEUICommon
                 }
                 catch (ProtocolException pe)
                 {
-                    int err = Marshal.GetHRForException(pe);
+                    err = Marshal.GetHRForException(pe);
                 }
                 catch (FaultException<SmException> fe)
                 {
-                    int err = fe.Detail.ErrorCode;
+                    err = fe.Detail.ErrorCode;
                 }
                 catch (FaultException fe)
                 {
-                    int err = Marshal.GetHRForException(fe);
+                    err = Marshal.GetHRForException(fe);
                 }
                 catch (Exception e)
                 {
-                    int err = Marshal.GetHRForException(e);
+                    err = Marshal.GetHRForException(e);
                 }
-                // The cursor is reset after every catch, because each catch swallows its
-                // exception; a failed call leaves pFRPs null and nothing is added.
+                // The cursor is reset after every catch, because each catch keeps only its
+                // error code; a failed call is reported, leaves pFRPs null and nothing is added.
                 Cursor.Current = Cursors.Default;
+                if (err != 0)
+                {
+                    MessageBox.Show(SMEErrorHandler.FormatError((uint)err, StringTable.GetString("SMEUICOMMON_ANERROROCCURRE_50")),
+                        StringTable.GetString("SMEUICOMMON_SNAPMANAGERFOR_38"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
             else
             {
