@@ -20,10 +20,10 @@ namespace SMEUISnapin
         public uint cwActual;
         public uint cwBuf;
         /// <summary>
-        /// The field is a single char, while the marshaller is told to copy an inline buffer of 100
-        /// characters; fields and marshalling must stay in step with the native layout.
+        /// The field is a single char, marshalled as one 16-bit character; fields and marshalling
+        /// must stay in step with the native layout.
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 100)]
+        [MarshalAs(UnmanagedType.U2)]
         public char rgwz;
     }
 
