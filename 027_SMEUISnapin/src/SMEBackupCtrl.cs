@@ -170,6 +170,7 @@ namespace SMEUISnapin
 
             }
 
+			bool bPosted = false;
 			try
 			{
                 // Load completion is raised off the UI thread. BeginInvoke posts the call and
@@ -179,6 +180,7 @@ namespace SMEUISnapin
                     AysnchronousLoadComplete aDelegate = treeBkUp_eventAysnchLoadComplete;
                     object[] args = { data };
                     BeginInvoke(aDelegate, args);
+                    bPosted = true;
                 }
                 else
                 {
@@ -211,10 +213,13 @@ namespace SMEUISnapin
 					// Always clear the load flag and swap the "refreshing" text for the filter
 					// status, even after a failure, so the next refresh can start. Failures here
 					// are swallowed so they cannot mask the main error.
-					treeBkUp.bLoadOn = false;
-					SetBackupLoadStatus(false);
-					status.ReportProgress(10, 10, this.nodeRoot.DisplayName + SMEStrings.StringTable.GetString("SMEUISNAPIN_LOADINGBACKUPD_224"));
-					status.Complete(SMEStrings.StringTable.GetString("SMEUISNAPIN_LOADDONE_1679"), true);
+					if (!bPosted)
+					{
+						treeBkUp.bLoadOn = false;
+						SetBackupLoadStatus(false);
+						status.ReportProgress(10, 10, this.nodeRoot.DisplayName + SMEStrings.StringTable.GetString("SMEUISNAPIN_LOADINGBACKUPD_224"));
+						status.Complete(SMEStrings.StringTable.GetString("SMEUISNAPIN_LOADDONE_1679"), true);
+					}
 				}
 				catch(Exception )
 				{
