@@ -126,8 +126,10 @@ namespace SMEUISnapin
             if (radioUtmDays.Checked)
             {
                 // Days may be fractional because the text is parsed as a double. Text that is not
-                // a number throws a FormatException here.
-                Single num = (Single)Convert.ToDouble(comboUtmDays.Text);
+                // a number is treated as negative and rejected below.
+                double dNum;
+                if (!Double.TryParse(comboUtmDays.Text, out dNum)) dNum = -1;
+                Single num = (Single)dNum;
                 if (num < 0)
                 {
                     MessageBox.Show(StringTable.GetString("SMEPSSNAPIN_UTMERRORPLEASE_346"), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -169,7 +171,9 @@ namespace SMEUISnapin
             else if (radioUtmBkups.Checked)
             {
                 // The cast truncates, so "2.9" becomes 2 and that is what gets stored.
-                int num = (int)Convert.ToDouble(comboUtmBkups.Text);
+                double dNum;
+                if (!Double.TryParse(comboUtmBkups.Text, out dNum)) dNum = -1;
+                int num = (int)dNum;
                 if (num < 0 || num > SMEKeyStrings.FILER_MAX_SNAPSHOT)
                 {
                     MessageBox.Show(String.Format(StringTable.GetString("SMEPSSNAPIN_UTMPLEASEENTER_532"), SMEKeyStrings.FILER_MAX_SNAPSHOT.ToString()), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
