@@ -788,6 +788,12 @@ namespace SMEUISnapin
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                m_Clock.Stop();
+                m_Clock.Dispose();
+                m_Watcher.Dispose();
+            }
             base.Dispose(disposing);
         }
 
