@@ -383,20 +383,25 @@ namespace SMEUISnapin
             // during the slow load.
             node.Text += SMEStrings.StringTable.GetString("SMEUISNAPIN_LOADING_4285");
             node.TreeView.Update();
-            node.TreeView.BeginUpdate();
+            TreeView tree = node.TreeView;
+            tree.BeginUpdate();
 
-            // Both calls take the node by ref, so the provider may swap in another node object for
-            // the rest of this method.
-            d.RemoveOnDemandLoadPlaceHolder(ref node);
+            try
+            {
+                // Both calls take the node by ref, so the provider may swap in another node object for
+                // the rest of this method.
+                d.RemoveOnDemandLoadPlaceHolder(ref node);
 
-            d.ExpandOnDemandLoadPlaceHolder(ref node);
+                d.ExpandOnDemandLoadPlaceHolder(ref node);
 
-            ConstructTree(node);
-
-            // Restores the saved caption. An exception before this point leaves the loading suffix
-            // on the node and drawing suspended.
-            node.Text = strText;
-            node.TreeView.EndUpdate();
+                ConstructTree(node);
+            }
+            finally
+            {
+                // Restores the saved caption and resumes drawing, even if loading throws.
+                node.Text = strText;
+                tree.EndUpdate();
+            }
         }
 
         #endregion
