@@ -239,7 +239,7 @@ namespace SMEUISnapin
                     // ignoring case. Only the first entry of strDatabaseNameList is compared.
                     for (i = 0; i < m_Agent.m_pExInfo.cSG; i++)
                     {
-                        if (!string.IsNullOrEmpty(pRestoreIn.strDatabaseNameList[0]) &&
+                        if (pRestoreIn.strDatabaseNameList.Length > 0 && !string.IsNullOrEmpty(pRestoreIn.strDatabaseNameList[0]) &&
                                 string.Compare(m_Agent.m_pExInfo.rgSG[i].strSGName, pRestoreIn.strDatabaseNameList[0], true) == 0)
                         {
                             foreach (GaldaLor.SnapManager.SMEServices.SmeExchHost pHost in m_Agent.m_pExInfo.rgSG[i].rgHost)
