@@ -32,7 +32,7 @@ namespace SMEUISnapin
 		public int m_nBackupVersion;
 		public string m_strLogPath;	//Path of Transaction Logs on source backup server
 		public string m_strSnapInfoPath; //Location of Snapinfo on the source backup server
-		public Dictionary<string, string> m_lstDetails;	//Attributes of backup/snapshot
+		public Dictionary<string, string> m_lstDetails = new Dictionary<string, string>();	//Attributes of backup/snapshot
 		public bool m_bPITOnly;
 		public SnapTag m_tagSnap;
 
@@ -71,6 +71,20 @@ namespace SMEUISnapin
 
 		private void btnStartSMBR_Click(object sender, EventArgs e)
 		{
+			if (backgroundWorker1.IsBusy)
+			{
+				return;
+			}
+			if (this.cbxDatabase.SelectedItem == null)
+			{
+				string strNoDb = string.Format(StringTable.GetString("SMEUISNAPIN_FAILEDTOGETTHE_952"), m_Agent.m_strServer);
+				MessageBox.Show(
+					strNoDb,
+					StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"),
+					MessageBoxButtons.OK,
+					MessageBoxIcon.Hand);
+				return;
+			}
 			this.progressBar1.Visible = true;
 			progressBar1.MarqueeAnimationSpeed = 30;
 
@@ -455,7 +469,15 @@ namespace SMEUISnapin
 					{
 						hr = (uint)Marshal.GetHRForException(ex);
 					}
-					SMEHResults.FAILED(hr);
+					if (SMEHResults.FAILED(hr))
+					{
+						MessageBox.Show(
+							string.Format(StringTable.GetString("SMEUISNAPIN_FAILEDTOGETTHE_952"), m_backupServer) + SmeErrors.GetErrorDescription((int)hr),
+							StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"),
+							MessageBoxButtons.OK,
+							MessageBoxIcon.Hand);
+						return;
+					}
 				}
 				hr = 0;
 				//Mounting database snapshot
