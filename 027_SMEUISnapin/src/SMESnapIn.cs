@@ -21,10 +21,7 @@ namespace SMEUISnapin
 	[SnapInSettings("B93421D9-7AF1-4fff-BAFA-7DB7F280EC54",
 		DisplayName = @"SnapManager for Exchange",
 		Description = "Example Vendor - SME SnapIn",
-		ConfigurationFile = @"C:\galdalor\SOURCE\SMEUI\SMUIBaseLib\bin\Debug\SMUIBaseLib.dll.config",
-		Vendor = "Example Vendor Inc",
-		PrivateBinPath = @"C:\galdalor\source\SMEUI\SMUIBaseLib\bin\Debug",
-		PrivateBinPathProbe = @"C:\galdalor\source\SMEUI\SMUIBaseLib\bin\Debug")]
+		Vendor = "Example Vendor Inc")]
 	public class SMESnapIn : SnapIn
 	{
 		protected ScopeNode m_nodeRoot = null;
