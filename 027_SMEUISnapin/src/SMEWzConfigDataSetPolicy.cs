@@ -396,7 +396,7 @@ namespace SMEUISnapin
                 }
                 else
                 {
-                    if (!m_pExInfo.bCCR)
+                    if (m_pExInfo == null || !m_pExInfo.bCCR)
                     {
                         if (m_pExInfo == null || m_pExInfo.bDependiSCSI)
                         {
