@@ -751,7 +751,7 @@ namespace SMEUISnapin
                             try
                             {
                                 m_Agent.ServiceProvider.verify.SetVerifyEsefilePath(m_Agent.m_VerData.m_strEseComputer, m_Agent.m_VerData.m_strExchEsePath, true,
-                                    (uint)m_Agent.m_Data.lSpecVersion, m_Agent.m_MPDataOld.m_strMountPointDir, m_Agent.m_MPData.m_bUseDrvIfAvail);
+                                    (uint)m_Agent.m_Data.lSpecVersion, m_Agent.m_MPData.m_strMountPointDir, m_Agent.m_MPData.m_bUseDrvIfAvail);
                             }
                             catch (System.ServiceModel.ProtocolException ex)
                             {
