@@ -740,7 +740,8 @@ namespace SMEUISnapin
                         // get lun id
                         int dwVLD0 = (treeStorage.SelectedRows[0].Tag as SMELunTag).Index;
                         // are the number of hosts in the vlds server List > the number of hosts for this SG
-                        if (m_pVldList.rgVLDInfo[dwVLD0].ppstrServers.Length > pExInfo.rgSG[lp.nSg].rgHost.Length)
+                        if (m_pVldList.rgVLDInfo[dwVLD0].ppstrServers != null &&
+                            m_pVldList.rgVLDInfo[dwVLD0].ppstrServers.Length > pExInfo.rgSG[lp.nSg].rgHost.Length)
                         {
                             // skip this DB, so we don't delete it
                             continue;
@@ -2096,7 +2097,7 @@ namespace SMEUISnapin
                     }
                     else
                     {
-                        bReturn = false;
+                        bReturn = true;
                     }
                 }
             }
