@@ -2593,7 +2593,7 @@ namespace SMEUISnapin
 					}
 					else
 					{
-						bRet = false;
+						bRet = true;
 					}
 				}
 			}
