@@ -1883,7 +1883,8 @@ namespace SMEUISnapin
                 }
                 else
                 {
-                    if (m_pExInfo.strMtaRunDirDisk.ToLower() != m_pExInfo.strMtaDbDirDisk.ToLower())
+                    if (m_pExInfo.strMtaDbDirDisk == null ||
+                        m_pExInfo.strMtaRunDirDisk.ToLower() != m_pExInfo.strMtaDbDirDisk.ToLower())
                     {
                         strVLD += ", ";
                         strVLD += m_pExInfo.strMtaRunDirDisk;
