@@ -231,6 +231,7 @@ namespace SMEUISnapin
                 List<SmeExchangeData> lstserver = new List<SmeExchangeData>();
                 // lstserver is replaced by the out argument; the empty list above is never used.
                 SMEExHelper.GetExchangeDataForAll(out lstserver);
+                comboServer.Items.Clear();
                 foreach (SmeExchangeData server in lstserver)
                 {
                     comboServer.Items.Add(server.strServerName);
@@ -305,6 +306,7 @@ namespace SMEUISnapin
                 {
                     return;
                 }
+                comboSIFPath.Items.Clear();
                 String snapinfoPath = String.Empty;
                 // cwSGs bounds the loop, so rgSGDir must hold at least that many entries.
                 for (UInt32 iSG = 0; iSG < snapshotdir.cwSGs; iSG++)
