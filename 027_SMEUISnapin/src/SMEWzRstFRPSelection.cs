@@ -120,13 +120,14 @@ namespace SMEUISnapin
 
                 List<string> listRPInServer = m_Agent.LoadRecoveryPointInfo(
                     m_Wizard.m_Provider.m_rgSGInfo.strSGName, m_strNewStartTime, m_strNewEndTime);
-                // An empty or null result leaves the previous list in place.
+                // DataSource must be cleared before Items.Clear, since a bound ListBox throws
+                // when its Items are changed.
+                listBoxRP.DataSource = null;
+                listBoxRP.Items.Clear();
+                textBoxRPSelected.Clear();
+                // An empty or null result leaves the list empty.
                 if (listRPInServer != null && listRPInServer.Count > 0)
                 {
-                    // DataSource must be cleared before Items.Clear, since a bound ListBox throws
-                    // when its Items are changed.
-                    listBoxRP.DataSource = null;
-                    listBoxRP.Items.Clear();
                     listBoxRP.DataSource = listRPInServer;
                 }
 
@@ -369,8 +370,9 @@ namespace SMEUISnapin
 
         private void buttonUnsel_Click(object sender, EventArgs e)
         {
-            // Only the text box is cleared; listBoxRP keeps its selection, which is what
-            // ActionNext reads.
+            // Both the list selection, which is what ActionNext reads, and the text box are
+            // cleared.
+            listBoxRP.ClearSelected();
             textBoxRPSelected.Clear();
         }
 
