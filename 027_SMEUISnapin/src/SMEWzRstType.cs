@@ -78,8 +78,8 @@ namespace SMEUISnapin
         }
         /// <summary>
         /// Runs on every activation. When the provider has m_bPointToTime set and bArchive clear,
-        /// only point-in-time restore is offered. This page never re-enables radioUptoMin, so the
-        /// lock stays for later visits.
+        /// only point-in-time restore is offered. Otherwise radioUptoMin is re-enabled if an earlier
+        /// visit disabled it.
         /// </summary>
         public void OnActivatePage()
         {
@@ -89,6 +89,11 @@ namespace SMEUISnapin
                 radioUptoMin.Checked = false;
                 radioPointinTime.Enabled = true;
                 radioPointinTime.Checked = true;
+            }
+            else if (!radioUptoMin.Enabled)
+            {
+                radioUptoMin.Enabled = true;
+                radioUptoMin.Checked = true;
             }
         }
         public string PageTitle
