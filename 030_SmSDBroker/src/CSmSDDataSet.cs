@@ -137,15 +137,19 @@ namespace SmSDBroker
                     string item = pLUNList[i];
                     if (item.Length == 1)
                     {
-                        // Entries in the new list are normalised, but entries in the old list are
-                        // compared as they are here. An old one-letter entry therefore never
-                        // matches in this pass.
+                        // Entries in both lists are normalised before they are compared, as in
+                        // the removal pass.
                         item = item + @":\";
                     }
                     bool found = false;
                     for (int j = 0; j < pOldLUNList.Count; j++)
                     {
-                        if (string.Compare(item, pOldLUNList[j], true) == 0)
+                        string oldItem = pOldLUNList[j];
+                        if (oldItem.Length == 1)
+                        {
+                            oldItem = oldItem + @":\";
+                        }
+                        if (string.Compare(item, oldItem, true) == 0)
                         {
                             found = true;
                             break;
