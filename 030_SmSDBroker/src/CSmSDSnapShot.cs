@@ -992,7 +992,7 @@ namespace SmSDBroker
 
 
             // Each access point is deleted separately, and the result is the AND of all of them. A
-            // caught exception for one access point leaves bRetAll unchanged, and the loop moves
+            // caught exception for one access point sets bRetAll to false, and the loop moves
             // on to the next.
             foreach (SnapDrive.Nsf.Interfaces.SDStorageResource AccPoint in pAccessPoints)
 
@@ -1086,6 +1086,8 @@ namespace SmSDBroker
 
                 {
 
+                    bRetAll = false;
+
                     DisplayErrorMessage(fe, false);
 
                 }
@@ -1095,6 +1097,8 @@ namespace SmSDBroker
                 catch (FaultException se)
 
                 {
+
+                    bRetAll = false;
 
                     string fException = "SDAPI Fault Exception";
 
@@ -1108,6 +1112,8 @@ namespace SmSDBroker
 
                 {
 
+                    bRetAll = false;
+
                     DisplayErrorMessage("SnapDrive Communication Error", ce);
 
 
@@ -1119,6 +1125,8 @@ namespace SmSDBroker
                 catch (Exception e)
 
                 {
+
+                    bRetAll = false;
 
                     DisplayErrorMessage("SDAPI SDSnapshotDelete exception", e);
 
@@ -3044,6 +3052,8 @@ namespace SmSDBroker
                     if (false == InitSDSnapMirrorProxy(ref m_SDSnapMirrorProxy))
 
                         return false;
+
+                    bRet = false;
 
                     vfmresponse = m_SDSnapMirrorProxy.SDSnapmirrorUpdate(vfmrequest);
 
