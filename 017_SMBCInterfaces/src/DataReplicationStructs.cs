@@ -368,25 +368,25 @@ namespace SMBCInterfaces
     #endregion
     #region structures
     /// <summary>
-    /// The fields have no DataMember attribute, so DataContract serialization writes neither part
-    /// and both arrive as zero on the other side.
+    /// Both parts are DataMember fields, so DataContract serialization carries them to the other
+    /// side.
     /// </summary>
     [DataContract]
     public struct M_OLD_LARGE_INTEGER
     {
-        public UInt64 LowPart;
-        public Int64 HighPart;
+        [DataMember] public UInt64 LowPart;
+        [DataMember] public Int64 HighPart;
     };
 
     /// <summary>
-    /// Same as the signed form: without DataMember on the fields, their values are not carried
+    /// Same as the signed form: both parts are DataMember fields, so their values are carried
     /// across the service boundary.
     /// </summary>
     [DataContract]
     public struct M_OLD_ULARGE_INTEGER
     {
-        public UInt64 LowPart;
-        public UInt64 HighPart;
+        [DataMember] public UInt64 LowPart;
+        [DataMember] public UInt64 HighPart;
     };
 
 
