@@ -295,6 +295,18 @@ namespace SME.Tests
                                 ((SMEWzBcPlanDRFilers)page).txtProdStorageRes.Text = "filer1";
                                 ((SMEWzBcPlanDRFilers)page).txtDRStorageRes.Text = "filer2";
                             }
+                            else if (page is SMEWzBcPlanDRMirrors)
+                            {
+                                // Picking a volume's mirror again shows the status, lag and state it showed at load.
+                                foreach (DataGridViewRow row in ((SMEWzBcPlanDRMirrors)page).smMirrors.gridBcMirrors.Rows)
+                                {
+                                    object[] loaded = row.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray();
+                                    object mirror = row.Cells[1].Value;
+                                    row.Cells[1].Value = null;
+                                    row.Cells[1].Value = mirror;
+                                    Assert.Equal(loaded, row.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray());
+                                }
+                            }
                             else if (page is SMEWzBcPlanDetails)
                                 ((SMEWzBcPlanDetails)page).txtPlan.Text = name;
                         }, pages, dialogs);
