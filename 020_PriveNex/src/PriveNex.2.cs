@@ -567,7 +567,7 @@ namespace PriveNex
                     // by the user is replaced by the name the agent returns.
                     tsc.smHost = host;
 
-                    SMBCUILib.SMBCSiteData siteData = new SMBCUILib.SMBCSiteData(host.strName, host.osInfo.strOSVersion);
+                    SMBCUILib.SMBCSiteData siteData = new SMBCUILib.SMBCSiteData(host.strName, host.osInfo == null ? String.Empty : host.osInfo.strOSVersion);
                     SMBCUILib.SMBCRegSiteManager.SaveBCSites(siteData);
                     SMBCPlansNode plansnode = new SMBCPlansNode(host.strName, siteData);
                     this.Children.Add(plansnode);
