@@ -604,7 +604,7 @@ namespace PriveNex
                 // On OS major version 6 the network combo stays editable, and its text ends up as
                 // the last interface in the list. On other versions it becomes a fixed list with
                 // the last interface selected, but only when at least one interface exists.
-                if (smHost.osInfo.nOSMajorVersion == 6)
+                if (smHost.osInfo != null && smHost.osInfo.nOSMajorVersion == 6)
                 {
                     ctlResNew.comboNetwork.DropDownStyle = ComboBoxStyle.DropDown;
                     if (networks != null && networks.Count > 0)
