@@ -155,6 +155,7 @@ namespace SMEPSSnapin
         public bool ValidateInput(out List<string> strLog)
         {
             strLog = new List<string>();
+            lstMirrors = null;
 
             try
             {
