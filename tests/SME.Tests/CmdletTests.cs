@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Management.Automation;
+using System.Management.Automation.Host;
 using System.Management.Automation.Runspaces;
 using System.Net;
 using System.ServiceModel;
@@ -26,12 +27,12 @@ namespace SME.Tests
         const string Database = "Mailbox Database 2";
 
         // SMEJobLauncher's SMEPSInvoker: the snap-in added to a configuration by its name, a runspace, RunspaceInvoke.
-        internal static Collection<PSObject> Run(string line, out IList errors)
+        internal static Collection<PSObject> Run(string line, out IList errors, PSHost host = null)
         {
             RunspaceConfiguration config = RunspaceConfiguration.Create();
             PSSnapInException warning;
             config.AddPSSnapIn("GaldaLor.SnapManager.Exchange.PS.Admin", out warning);
-            using (Runspace runspace = RunspaceFactory.CreateRunspace(config))
+            using (Runspace runspace = RunspaceFactory.CreateRunspace(host, config))
             {
                 runspace.Open();
                 return new RunspaceInvoke(runspace).Invoke(line, null, out errors);
@@ -199,6 +200,42 @@ namespace SME.Tests
             {
                 File.Delete(file);
                 File.Delete(file + "2");
+            }
+        }
+
+        // A console whose user answers every question with Yes.
+        sealed class YesHost : PSHost
+        {
+            public override string Name { get { return "Yes"; } }
+            public override PSHostUserInterface UI { get { return new YesUI(); } }
+        }
+
+        sealed class YesUI : PSHostUserInterface
+        {
+            public override string ReadLine() { return "Y"; }
+            public override void Write(string value) { }
+            public override void WriteLine(string value) { }
+            public override void WriteErrorLine(string value) { }
+            public override void WriteDebugLine(string message) { }
+            public override void WriteVerboseLine(string message) { }
+            public override void WriteWarningLine(string message) { }
+        }
+
+        [Fact]
+        public void ExportWithWhatIfKeepsTheExistingControlFile()
+        {
+            // Replacing the file is agreed to, but -WhatIf then stops the export: the old file stays.
+            string file = Path.Combine(Path.GetTempPath(), "t3-control-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                File.WriteAllText(file, "<old/>");
+                IList errors;
+                Run("export-config -Server '" + Host + "' -ControlFilePath '" + file + "' -WhatIf", out errors, new YesHost());
+                Assert.Equal("<old/>", File.ReadAllText(file));
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
 
