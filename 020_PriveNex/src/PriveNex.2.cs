@@ -689,9 +689,9 @@ namespace PriveNex
         public uint cwBuf;
 
         /// <summary>
-        /// With ByValTStr the 100-character buffer is marshalled into a single char field here.
+        /// The field is a single char, marshalled as one 16-bit character.
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 100)]
+        [MarshalAs(UnmanagedType.U2)]
         public char rgwz;
     };
     #endregion
