@@ -17,6 +17,12 @@ namespace PriveNex
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                m_Clock.Stop();
+                m_Clock.Dispose();
+                m_Watcher.Dispose();
+            }
             base.Dispose(disposing);
         }
 
