@@ -347,7 +347,7 @@ namespace SME.Tests
                     click(utm.buttonOK);
                 });
                 Ui.Named<Button>(dlg, "buttonUtmRestore").PerformClick();
-                Assert.True(stayed && ui.Messages.Any(m => m.Contains("format")), "said: " + string.Join(" | ", ui.Messages));
+                Assert.True(stayed && ui.Messages.Any(m => m.Contains(string.Format(StringTable.GetString("SMEPSSNAPIN_UTMPLEASEENTER_532"), SMEUICommon.SMEKeyStrings.FILER_MAX_SNAPSHOT))), "said: " + string.Join(" | ", ui.Messages));
                 Assert.Equal(int.Parse(kept), dlg.m_nUtmBkups);
             });
         }
