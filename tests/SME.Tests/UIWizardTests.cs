@@ -353,6 +353,40 @@ namespace SME.Tests
         }
 
         [Fact]
+        public void ConfigureWizardSnapInfoPageResolvesAGroupOnTheServersSnapInfoFolder()
+        {
+            // Mailbox Database 2 has no SnapInfo folder of its own, so it uses the server's (S:\SnapInfo).
+            SmeStorageGroupInfo sg = ((SMEEngineData)typeof(CElsatraSnapMgr).GetField("_data", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(CElsatraSnapMgr.GetInstance())).Exchange.rgSG.Single(g => g.strSGName == "Mailbox Database 2");
+            string folder = sg.strSGSnapInfo, disk = sg.strSGSnapInfoDisk;
+            sg.strSGSnapInfo = sg.strSGSnapInfoDisk = null;
+            try
+            {
+                Ui.Run(ui =>
+                {
+                    SMEExchNode server;
+                    Connected(ui, out server);
+                    SMEConfigureWz wz = new SMEConfigureWz(server.m_svrSME);
+                    wz.Show();
+                    // Hard links declined: the SnapInfo folders stay where they are.
+                    ui.AnswerNo = said => said.StartsWith(StringTable.GetString("SMEUISNAPIN_DOYOUWANTTOSETT_1893"));
+                    NextUntil(ui, wz, wz.ctlMoveSIF, page =>
+                    {
+                        if (page == wz.ctlVer)
+                            wz.ctlVer.textVerSvr.Text = "localhost";
+                    });
+                    Func<string, IEnumerable<string>> groups = list => Ui.Named<TreeGridView>(wz.ctlMoveSIF, list).Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[0].Value));
+                    Assert.Contains("Mailbox Database 2", groups("treeResults"));
+                    Assert.DoesNotContain("Mailbox Database 2", groups("treeExchange"));
+                });
+            }
+            finally
+            {
+                sg.strSGSnapInfo = folder;
+                sg.strSGSnapInfoDisk = disk;
+            }
+        }
+
+        [Fact]
         public void ConfigureWizardExportsTheControlFileAndItsImportAppliesIt()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);

@@ -18,6 +18,8 @@ namespace SME.Tests
     {
         public readonly List<string> Messages = new List<string>();
         public Func<Form, bool> OnDialog;
+        /// <summary>Message boxes whose text this accepts are answered No (when they have that button).</summary>
+        public Func<string, bool> AnswerNo;
         readonly System.Windows.Forms.Timer m_timer = new System.Windows.Forms.Timer();
         readonly HashSet<Form> m_answered = new HashSet<Form>();
 
@@ -100,9 +102,11 @@ namespace SME.Tests
                 if (f.GetType().FullName.StartsWith("System.Windows.Forms.MessageBox"))
                 {
                     m_answered.Add(f);
-                    Messages.Add(MessageText(f));
+                    string said = MessageText(f);
+                    Messages.Add(said);
                     // The box's first button is its Yes or OK.
-                    Button first = Controls<Button>(f).FirstOrDefault(b => b.Text.Replace("&", "") == "Yes") ?? Controls<Button>(f).FirstOrDefault();
+                    string answer = AnswerNo != null && AnswerNo(said) ? "No" : "Yes";
+                    Button first = Controls<Button>(f).FirstOrDefault(b => b.Text.Replace("&", "") == answer) ?? Controls<Button>(f).FirstOrDefault();
                     f.BeginInvoke((MethodInvoker)delegate { if (first != null) first.PerformClick(); else f.DialogResult = DialogResult.OK; });
                 }
                 else if (OnDialog != null)
