@@ -18,7 +18,7 @@ namespace SMFW
 
         public eStatusFlexClone FlexCloneStatus; // FlexClone for this mounted backup
         /// <summary>
-        /// The event is created non-signaled, so waiters block until some other code sets it.
+        /// The event is created signaled: no full backup holds a new mount point until one registers.
         /// </summary>
         public ManualResetEvent BackupIdleEvent;
 
@@ -29,7 +29,7 @@ namespace SMFW
             MountPoint = mountPoint;
             NewBackup = string.Empty;
             DeferredVerificationBackups = new List<string>();
-            BackupIdleEvent = new ManualResetEvent(false);
+            BackupIdleEvent = new ManualResetEvent(true);
         }
 
         public MountPointAccessControlInfo()
@@ -38,7 +38,7 @@ namespace SMFW
             MountPoint = string.Empty;
             NewBackup = string.Empty;
             DeferredVerificationBackups = new List<string>();
-            BackupIdleEvent = new ManualResetEvent(false);
+            BackupIdleEvent = new ManualResetEvent(true);
         }
     }
 }
