@@ -1,48 +1,28 @@
-using System.Collections.Generic;
+using System;
+using System.Reflection;
+using System.IO;
+using SMEUICommon;
 
 namespace SMEUISnapin
 {
-    public class SMESGData
+    public static class SMEHelper
     {
         /// <summary>
-        /// Keyed by int; adding a duplicate key with Add throws.
+        /// This method gets the name of the file that contains
+        /// the list of SME servers that need to be shown on 
+        /// the bottom of the MMC.
         /// </summary>
-        public Dictionary<int, ItemData> m_dDBs = new Dictionary<int, ItemData>();
-        public ItemData m_data;
-    }
+        /// <returns>FQ File Name.</returns>
+        public static string GetRegDataFile()
+        {
+            string assemblyFile = Assembly.GetCallingAssembly().CodeBase;
+            // The URI becomes a local path first (file:///c:/temp to c:\temp, file:///tmp to /tmp).
+            string fileDir = Path.GetDirectoryName(new Uri(assemblyFile).LocalPath);
+            string pathToXMLFile = Path.Combine(
+                fileDir, SMEKeyStrings.REG_FILE);
 
-    public class SMESelectionData
-    {
-        public bool bSG = false;
-        public bool bDB = false;
-        public ItemData itemSel;
-        /// <summary>
-        /// Starts empty, never null, so callers can add without checking.
-        /// </summary>
-        public List<ItemData> lstDbs = new List<ItemData>();
-    }
+            return pathToXMLFile;
+        }
 
-    public class SMExSelectionData
-    {
-        public bool bSG = false;
-        public bool bLog = false;
-        public bool bSIF = false;
-        public bool bSMTP = false;
-        public bool bMTA = false;
-        /// <summary>
-        /// Null until assigned.
-        /// </summary>
-        public ItemData m_dSGRoot;
-        /// <summary>
-        /// Each storage group entry holds its own database dictionary.
-        /// </summary>
-        public Dictionary<int, SMESGData> m_dSGs = new Dictionary<int, SMESGData>();
-        public Dictionary<int, ItemData> m_dLogs = new Dictionary<int, ItemData>();
-        public Dictionary<int, ItemData> m_dSIF = new Dictionary<int, ItemData>();
-        public Dictionary<int, ItemData> m_dSMTP = new Dictionary<int, ItemData>();
-        /// <summary>
-        /// Single item, unlike the keyed collections above; null until assigned.
-        /// </summary>
-        public ItemData m_dMTA;
     }
 }

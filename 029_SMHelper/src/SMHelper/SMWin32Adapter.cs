@@ -1,7 +1,7 @@
 namespace SMHelper
 {
 	/// <summary>
-	/// Win32 path helpers (SMWin32Adapter.2.cs).
+	/// Win32 path helpers (SMWin32Adapter.Paths.cs).
 	/// </summary>
 	public partial class SMWin32Adapter
 	{}
