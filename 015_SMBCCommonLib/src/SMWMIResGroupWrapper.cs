@@ -128,7 +128,7 @@ namespace SMBCCommonLib {
         /// <exception cref="System.Exception">All unhandled exceptions are wrapped in the SMException</exception>
         public void DeleteResourceGroup(string strResGroup) {
             SMException ex;
-            SMException ex2 = null;
+            SMException invalidInputEx = null;
             ManagementObjectCollection searchResultContainer = null;
             SMException smWmiException = null;
             System.Exception exception;
@@ -142,11 +142,11 @@ namespace SMBCCommonLib {
 
                 //validate input before proceeding
                 if (!SMStr.IsValid(strResGroup)) {
-                    ex2 = new SMException();
-                    ex2.Message = "The Input data for Resource Group Deletion is not valid\n";
-                    ex2.Source = "DeleteResourceGroup";
-                    SMLogMgr.Log(ex2);
-                    throw (ex2);
+                    invalidInputEx = new SMException();
+                    invalidInputEx.Message = "The Input data for Resource Group Deletion is not valid\n";
+                    invalidInputEx.Source = "DeleteResourceGroup";
+                    SMLogMgr.Log(invalidInputEx);
+                    throw (invalidInputEx);
                 }
 
                 //verify that the cluster resource group exists
@@ -213,17 +213,17 @@ namespace SMBCCommonLib {
         public void OnlineResourceGroup(string strResGroup, uint nTimeOut, SMWMIObserver observer) {
             ManagementObject[] searchArray;
             ManagementBaseObject inParams;
-            SMException ex, ex2, ex3, ex4;
+            SMException ex, notFoundEx, noSearcherEx, invalidInputEx;
             ManagementObjectCollection searchResultContainer = null;
-            ex4 = null;
+            invalidInputEx = null;
             searchResultContainer = null;
             SMException lastEx = null;
             string WQLQuery = null;
             System.Exception exception;
             InvokeMethodOptions invOpt = null;
             ManagementObjectSearcher searcher = null;
-            ex3 = null;
-            ex2 = null;
+            noSearcherEx = null;
+            notFoundEx = null;
             searchArray = null;
             inParams = null;
             invOpt = null;
@@ -235,11 +235,11 @@ namespace SMBCCommonLib {
 
                 //validate input before proceeding
                 if (!SMStr.IsValid(strResGroup)) {
-                    ex4 = new SMException();
-                    ex4.Message = "The Input data for Resource Group Online operation is not valid\n";
-                    ex4.Source = "OnlineResourceGroup";
-                    SMLogMgr.Log(ex4);
-                    throw (ex4);
+                    invalidInputEx = new SMException();
+                    invalidInputEx.Message = "The Input data for Resource Group Online operation is not valid\n";
+                    invalidInputEx.Source = "OnlineResourceGroup";
+                    SMLogMgr.Log(invalidInputEx);
+                    throw (invalidInputEx);
                 }
                 searchResultContainer = null;
                 WQLQuery = string.Format(SMWmiQueries._wql_resgroupexist, EscapeWql(strResGroup));
@@ -250,21 +250,21 @@ namespace SMBCCommonLib {
 
                 // Only the online path checks the searcher for null before calling Get.
                 if (searcher == null) {
-                    ex3 = new SMException("Onlining the Resource Group operation Failed.");
-                    ex3.Description = "Query [" + WQLQuery + "] failed.";
-                    ex3.Source = _scope_cluster;
-                    SMLogMgr.Log(ex3);
-                    throw (ex3);
+                    noSearcherEx = new SMException("Onlining the Resource Group operation Failed.");
+                    noSearcherEx.Description = "Query [" + WQLQuery + "] failed.";
+                    noSearcherEx.Source = _scope_cluster;
+                    SMLogMgr.Log(noSearcherEx);
+                    throw (noSearcherEx);
                 }
                 searchResultContainer = searcher.Get();
                 SMLogMgr.Log("searcher->Get() returns");
 
                 if ((searchResultContainer == null) || (searchResultContainer.Count <= 0)) {
-                    ex2 = new SMException("Onlining the Resource Group operation Failed.");
-                    ex2.Description = "The Resource Group: " + strResGroup + "does not exist";
-                    ex2.Source = _scope_cluster;
-                    SMLogMgr.Log(ex2);
-                    throw (ex2);
+                    notFoundEx = new SMException("Onlining the Resource Group operation Failed.");
+                    notFoundEx.Description = "The Resource Group: " + strResGroup + "does not exist";
+                    notFoundEx.Source = _scope_cluster;
+                    SMLogMgr.Log(notFoundEx);
+                    throw (notFoundEx);
                 }
                 //We found the resource group. 
                 //have to invoke the method on the object found
@@ -348,7 +348,7 @@ namespace SMBCCommonLib {
         /// <param name="observer">Observer Event</param>
         public void OfflineResourceGroup(string strResGroup, uint nTimeOut, SMWMIObserver observer) {
             ManagementObject[] searchArray;
-            SMException ex, ex2 = null;
+            SMException ex, invalidInputEx = null;
             ManagementObjectCollection searchResultContainer = null;
             SMException lastEx = null;
             System.Exception exception;
@@ -362,11 +362,11 @@ namespace SMBCCommonLib {
 
                 //validate input before proceeding
                 if (!SMStr.IsValid(strResGroup)) {
-                    ex2 = new SMException();
-                    ex2.Message = "The Input data for Resource Group Offline operation is not valid\n";
-                    ex2.Source = "OfflineResourceGroup";
-                    SMLogMgr.Log(ex2);
-                    throw (ex2);
+                    invalidInputEx = new SMException();
+                    invalidInputEx.Message = "The Input data for Resource Group Offline operation is not valid\n";
+                    invalidInputEx.Source = "OfflineResourceGroup";
+                    SMLogMgr.Log(invalidInputEx);
+                    throw (invalidInputEx);
                 }
 
                 //verify that the cluster resource group exists
