@@ -527,7 +527,7 @@ namespace PriveNex
 
                 SetExecuteState();
 
-                String text = SMBCHelper.GetBcWkFlowDescription(context.eWkflowType);
+                String strWkFlowDesc = SMBCHelper.GetBcWkFlowDescription(context.eWkflowType);
                 agent.iBCMgmt.Initialize(context);
                 // Blocks this worker thread until the workflow ends. Meanwhile the UI thread stays
                 // free to handle Continue and Cancel.
@@ -540,7 +540,7 @@ namespace PriveNex
                 {
                     SMEBCExceptionHandler.ShowMsgEx(this,
                                                     string.Format(SMEStrings.StringTable.GetString("SMBCSNAPIN_ERROR0RETURNED_110"),
-                                                                  text)
+                                                                  strWkFlowDesc)
                                                     + SMEStrings.StringTable.GetString("SMBCSNAPIN_PLEASECHECKTHE_111")
                                                     , MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
@@ -556,7 +556,7 @@ namespace PriveNex
                                             + results.strMessage
                                             + "\n";
 
-                Report("[" + text + "] " + SMEStrings.StringTable.GetString("SMBCSNAPIN_EXECUTIONRESUL_363"));
+                Report("[" + strWkFlowDesc + "] " + SMEStrings.StringTable.GetString("SMBCSNAPIN_EXECUTIONRESUL_363"));
                 Report(results.strMessage);
 
                 // Success shows an information icon and SuccessSetWTimeout a warning. Every other
