@@ -12,16 +12,16 @@ namespace SMBCUILib
         /// </summary>
         public static string FormatException(Exception ex)
         {
-            string text = string.Empty;
+            string strMsg = string.Empty;
             if (ex == null)
             {
-                return text;
+                return strMsg;
             }
             if (!string.IsNullOrEmpty(ex.Message))
             {
-                text += ex.Message;
+                strMsg += ex.Message;
             }
-            return text;
+            return strMsg;
         }
 
         /// <summary>
@@ -30,26 +30,26 @@ namespace SMBCUILib
         /// </summary>
         public static string FormatExceptionEx(Exception ex)
         {
-            string text = string.Empty;
+            string strMsg = string.Empty;
             if (ex == null)
             {
-                return text;
+                return strMsg;
             }
             if (!string.IsNullOrEmpty(ex.Message))
             {
-                text += ex.Message;
+                strMsg += ex.Message;
             }
             if (!string.IsNullOrEmpty(ex.Source))
             {
                 // The localized string supplies the label and separators, and must contain a {0}
                 // placeholder for the value.
-                text += string.Format(StringTable.GetString("SMBCUILIB_SOURCE0N_6"), ex.Source);
+                strMsg += string.Format(StringTable.GetString("SMBCUILIB_SOURCE0N_6"), ex.Source);
             }
             if (!string.IsNullOrEmpty(ex.StackTrace))
             {
-                text += string.Format(StringTable.GetString("SMBCUILIB_STACKTRACE0N_7"), ex.StackTrace);
+                strMsg += string.Format(StringTable.GetString("SMBCUILIB_STACKTRACE0N_7"), ex.StackTrace);
             }
-            return text;
+            return strMsg;
         }
     }
 }
