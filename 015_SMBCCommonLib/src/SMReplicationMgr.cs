@@ -876,8 +876,8 @@ namespace SMBCCommonLib {
                 SMLogMgr.Log("SourceLocation: " + smSnapMirror.strSourceLocation);
                 SMLogMgr.Log("DestinationLocation: " + smSnapMirror.strDestinationLocation);
                 SMLogMgr.Log("BaseSnapshotName: " + smSnapMirror.strSourceSnapshot);
-                SMLogMgr.Log("SnapMirrorState: " + (SMMirrorState)smSnapMirror.eSnapMirrorState);
-                SMLogMgr.Log("SnapMirrorStatus: " + (SMMirrorStatus)smSnapMirror.eSnapMirrorStatus);
+                SMLogMgr.Log("SnapMirrorState: " + smSnapMirror.eSnapMirrorState);
+                SMLogMgr.Log("SnapMirrorStatus: " + smSnapMirror.eSnapMirrorStatus);
                 SMLogMgr.Log("Lag: " + smSnapMirror.nLag);
 
                 // The operation status and message are set only when the service attached a
@@ -922,8 +922,8 @@ namespace SMBCCommonLib {
 
                 SMLogMgr.Log("DestinationLocation: " + smSnapMirror.strDestinationLocation);
                 SMLogMgr.Log("BaseSnapshotName: " + smSnapMirror.strSourceSnapshot);
-                SMLogMgr.Log("SnapMirrorState: " + (SMMirrorState)smSnapMirror.eSnapMirrorState);
-                SMLogMgr.Log("SnapMirrorStatus: " + (SMMirrorStatus)smSnapMirror.eSnapMirrorStatus);
+                SMLogMgr.Log("SnapMirrorState: " + smSnapMirror.eSnapMirrorState);
+                SMLogMgr.Log("SnapMirrorStatus: " + smSnapMirror.eSnapMirrorStatus);
                 SMLogMgr.Log("Lag: " + smSnapMirror.nLag);
 
                 if (sdStatus.Message != null) {
@@ -958,8 +958,8 @@ namespace SMBCCommonLib {
                 SMLogMgr.Log("SourceLocation: " + smSnapMirror.strSourceLocation);
                 SMLogMgr.Log("DestinationLocation: " + smSnapMirror.strDestinationLocation);
                 SMLogMgr.Log("BaseSnapshotName: " + smSnapMirror.strSourceSnapshot);
-                SMLogMgr.Log("SnapMirrorState: " + (SMMirrorState)smSnapMirror.eSnapMirrorState);
-                SMLogMgr.Log("SnapMirrorStatus: " + (SMMirrorStatus)smSnapMirror.eSnapMirrorStatus);
+                SMLogMgr.Log("SnapMirrorState: " + smSnapMirror.eSnapMirrorState);
+                SMLogMgr.Log("SnapMirrorStatus: " + smSnapMirror.eSnapMirrorStatus);
                 SMLogMgr.Log("Lag: " + smSnapMirror.nLag);
 
                 if (sdStatus.Message != null) {
@@ -1012,8 +1012,8 @@ namespace SMBCCommonLib {
                 SMLogMgr.Log("DestinationLocation: " + smSnapMirror.strDestinationLocation);
                 SMLogMgr.Log("SourceAlias: " + smSnapMirror.strSourceAlias);
                 SMLogMgr.Log("BaseSnapshotName: " + smSnapMirror.strSourceSnapshot);
-                SMLogMgr.Log("SnapMirrorState: " + (SMMirrorState)smSnapMirror.eSnapMirrorState);
-                SMLogMgr.Log("SnapMirrorStatus: " + (SMMirrorStatus)smSnapMirror.eSnapMirrorStatus);
+                SMLogMgr.Log("SnapMirrorState: " + smSnapMirror.eSnapMirrorState);
+                SMLogMgr.Log("SnapMirrorStatus: " + smSnapMirror.eSnapMirrorStatus);
                 SMLogMgr.Log("Lag: " + smSnapMirror.nLag);
 
                 if (sdStatus.Message != null) {
