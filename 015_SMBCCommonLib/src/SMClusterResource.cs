@@ -126,7 +126,7 @@ namespace SMBCCommonLib
 			SMCIMProperty pPP = null;
 			SMLogMgr.Log("SMBCCommonLib::SMClusterResource::InitializeSysAttRes - Begin");
 
-			strType = (string)SMResTypes._res_exsystemattendant;
+			strType = SMResTypes._res_exsystemattendant;
 
 			// The Initialize* helpers use Add, so calling one twice on the same object throws on
 			// the duplicate key. Each helper also sets strType to the matching resource type
