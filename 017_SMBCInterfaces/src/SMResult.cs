@@ -36,7 +36,7 @@ namespace SMBCInterfaces
             {
                 return -1;
             }
-            return ((int)(smRes.ErrorCode));
+            return smRes.ErrorCode;
         }
 
         /// <summary>
