@@ -41,7 +41,7 @@ namespace PriveNex
             // context's own activity list.
             this.lstAct = planContext.lstActivities;
 
-            SMEStrings.StringTable.InitializeCulture((System.Globalization.CultureInfo)null);
+            SMEStrings.StringTable.InitializeCulture(null);
             InitializeComponent();
 
             // Add "Clock" control for status dialog
@@ -857,7 +857,7 @@ namespace PriveNex
             try
             {
                 System.DateTime current = DateTime.Now;
-                System.TimeSpan IntervalTime = (System.TimeSpan)(current - m_timeStart);
+                System.TimeSpan IntervalTime = current - m_timeStart;
                 String strHours = IntervalTime.Hours + "";
                 if (strHours.Length == 1)
                     strHours = "0" + strHours;
