@@ -546,10 +546,8 @@ namespace PriveNex
                     return;
                 }
 
-                String text2 = SMBCHelper.GetBcWkFlowDescription(context.eWkflowType);
-
                 String strResult =
-                                            SMEBcMsgFormatter.WkStatusMsg(text2, results.eStatus)
+                                            SMEBcMsgFormatter.WkStatusMsg(SMBCHelper.GetBcWkFlowDescription(context.eWkflowType), results.eStatus)
                                             + "\n"
                                             + results.strSource
                                             + "\n"
