@@ -76,7 +76,7 @@ namespace SME
         public bool WaitIntegrityVerificationToComplete(Int32 timeout)
         {
             const bool shouldCast = true;
-            SmeJobClient sMEJobService;
+            SmeJobClient remoteJob;
 
             try
             {
@@ -94,10 +94,10 @@ namespace SME
                     }
                     else if (o.GetType().Equals(typeof(SmeJobClient)) == shouldCast)
                     {
-                        sMEJobService = (SmeJobClient)o;
-                        if (sMEJobService.Job.JobStatus == SMJobStatus.Running)
+                        remoteJob = (SmeJobClient)o;
+                        if (remoteJob.Job.JobStatus == SMJobStatus.Running)
                         {
-                            return sMEJobService.WaitToComplete(timeout);
+                            return remoteJob.WaitToComplete(timeout);
                         }
                     }
                 }
@@ -119,7 +119,7 @@ namespace SME
             {
                 const bool shouldCast = true;
                 SmeVerificationJobEx ie;
-                SmeJobClient sMERemoteService = null;
+                SmeJobClient remoteJob = null;
                 ie = null;
                 bool active = false;
 
@@ -139,9 +139,9 @@ namespace SME
                         }
                         else if (verificationJob.GetType().Equals(typeof(SmeJobClient)) == shouldCast)
                         {
-                            sMERemoteService = (SmeJobClient)verificationJob;
-                            if (sMERemoteService.Job.JobStatus == SMJobStatus.Running
-                                || sMERemoteService.Job.JobStatus == SMJobStatus.Canceling)
+                            remoteJob = (SmeJobClient)verificationJob;
+                            if (remoteJob.Job.JobStatus == SMJobStatus.Running
+                                || remoteJob.Job.JobStatus == SMJobStatus.Canceling)
                             {
                                 active = true;
                                 return true;
@@ -156,9 +156,9 @@ namespace SME
                 {
                     // Only the last child that was inspected is disposed, and only when no
                     // active child was found; reading this property therefore disposes child jobs.
-                    if (sMERemoteService != null && !active)
+                    if (remoteJob != null && !active)
                     {
-                        ((IDisposable)sMERemoteService).Dispose();
+                        ((IDisposable)remoteJob).Dispose();
                     }
                     if (ie != null && !active)
                     {
