@@ -234,7 +234,7 @@ namespace SME
                 throw new ArgumentNullException("parentJob");
             }
             Exception ex = null;
-            SmeJobClient sMEService = null;
+            SmeJobClient jobClient = null;
             SMEJob parentJobEx = null;
             SMEJob newJob = null;
 
@@ -256,9 +256,9 @@ namespace SME
                         // A copy is sent so that the remote call works on its own object rather
                         // than on the live parent job.
                         newJob = (SMEJob)parentJobEx.Copy();
-                        sMEService = new SmeJobClient();
-                        sMEService.Connect(newJob.VerificationServer);
-                        sMEService.QueueService.OnParentJobStatusChanged(newJob);
+                        jobClient = new SmeJobClient();
+                        jobClient.Connect(newJob.VerificationServer);
+                        jobClient.QueueService.OnParentJobStatusChanged(newJob);
                     }
                 }
             }
@@ -270,11 +270,11 @@ namespace SME
             }
             finally
             {
-                if (sMEService != null)
+                if (jobClient != null)
                 {
                     // The client is closed in every case, including when connecting or the remote
                     // call throws.
-                    sMEService.Close();
+                    jobClient.Close();
                 }
             }
         }
@@ -463,7 +463,7 @@ namespace SME
         {
             string apiName = "SME::SmeConcurrentVerificationMgr::CancelRemoteJob";
             Exception ex = null;
-            SmeJobClient sMEService = null;
+            SmeJobClient jobClient = null;
             try
             {
                 SMConcurrentJobMgr.s_trace.WriteInfo(apiName, jobData);
@@ -476,11 +476,11 @@ namespace SME
                 {
                     SMConcurrentJobMgr.s_trace.WriteInfo(apiName, jobData, String.Format("Canceling {0} remote job , JobID={1}, running in server {2}.", jobData.JobType, jobData.JobID, jobData.VerificationServer));
 
-                    sMEService = new SmeJobClient();
+                    jobClient = new SmeJobClient();
                     // The request goes to the production server even though the log line names the
                     // verification server.
-                    sMEService.Connect(jobData.ProductionSnapManagerServer);
-                    sMEService.QueueService.CancelJob(jobData.ProductionSnapManagerServer, jobData.JobID);
+                    jobClient.Connect(jobData.ProductionSnapManagerServer);
+                    jobClient.QueueService.CancelJob(jobData.ProductionSnapManagerServer, jobData.JobID);
                }
             }
             catch (Exception e)
@@ -490,9 +490,9 @@ namespace SME
             }
             finally
             {
-                if (sMEService != null)
+                if (jobClient != null)
                 {
-                    sMEService.Close();
+                    jobClient.Close();
                 }
             }
         }
