@@ -1741,13 +1741,13 @@ namespace SMFW
 			string info;
 			List<string> infoList;
 			bool status;
-			object[] args;
+			object[] runningParentArgs;
 			SMVerificationJobEx job;
 			SMJobEx jobEx;
 			Mutex mutex;
             Mutex dataRetreievalMutex;
-			object[] args2;
-			object[] args3;
+			object[] queuedParentArgs;
+			object[] runningJobArgs;
 			SMJobEx backupJobEx;
 			SMJobEx restoreJobEx;
             SMVerificationJobEx[] runningJobObjectList = null;
@@ -1868,45 +1868,45 @@ namespace SMFW
 
 				info = string.Format("{0,-50} :", "Current parent jobs");
 				infoList.Add(info);
-				foreach (SMJobEx item2 in m_runningParentJobList)
+				foreach (SMJobEx runningParentJob in m_runningParentJobList)
 				{
-					jobEx = item2;
-					args = new object[4];
-					args[0] = jobEx.JobData.ProductionSnapManagerServer;
-					args[1] = jobEx.JobData.JobID;
-					args[2] = jobEx.JobData.JobType;
-					args[3] = SMJobDetailedStatus.StatusName(jobEx.JobData.JobStatus);
-					info = string.Format("                              Source Server={0}, JobID={1}, JobType={2}, JobState={3}", args);
+					jobEx = runningParentJob;
+					runningParentArgs = new object[4];
+					runningParentArgs[0] = jobEx.JobData.ProductionSnapManagerServer;
+					runningParentArgs[1] = jobEx.JobData.JobID;
+					runningParentArgs[2] = jobEx.JobData.JobType;
+					runningParentArgs[3] = SMJobDetailedStatus.StatusName(jobEx.JobData.JobStatus);
+					info = string.Format("                              Source Server={0}, JobID={1}, JobType={2}, JobState={3}", runningParentArgs);
 					infoList.Add(info);
 				}
-				foreach (SMJobEx item3 in m_queuedParentJobList)
+				foreach (SMJobEx queuedParentJob in m_queuedParentJobList)
 				{
-					jobEx = item3;
-					args2 = new object[4];
-					args2[0] = jobEx.JobData.ProductionSnapManagerServer;
-					args2[1] = jobEx.JobData.JobID;
-					args2[2] = jobEx.JobData.JobType;
-					args2[3] = SMJobDetailedStatus.StatusName(jobEx.JobData.JobStatus);
-					info = string.Format("                              Source Server={0}, JobID={1}, JobType={2}, JobState={3}", args2);
+					jobEx = queuedParentJob;
+					queuedParentArgs = new object[4];
+					queuedParentArgs[0] = jobEx.JobData.ProductionSnapManagerServer;
+					queuedParentArgs[1] = jobEx.JobData.JobID;
+					queuedParentArgs[2] = jobEx.JobData.JobType;
+					queuedParentArgs[3] = SMJobDetailedStatus.StatusName(jobEx.JobData.JobStatus);
+					info = string.Format("                              Source Server={0}, JobID={1}, JobType={2}, JobState={3}", queuedParentArgs);
 					infoList.Add(info);
 				}
 
 				info = string.Format("{0,-50} :", "Current running job threads");
 				infoList.Add(info);
 				runningJobObjectList = m_runningVerificationJobs.ToArray();
-				foreach (SMVerificationJobEx item4 in runningJobObjectList)
+				foreach (SMVerificationJobEx runningJob in runningJobObjectList)
 				{
-					job = item4;
-					args3 = new object[6];
-					args3[0] = job.JobData.JobType;
-					args3[1] = job.JobData.JobID;
-					args3[2] = SMJobDetailedStatus.StatusName(job.JobData.JobStatus);
+					job = runningJob;
+					runningJobArgs = new object[6];
+					runningJobArgs[0] = job.JobData.JobType;
+					runningJobArgs[1] = job.JobData.JobID;
+					runningJobArgs[2] = SMJobDetailedStatus.StatusName(job.JobData.JobStatus);
 					// RunningThread is dereferenced without a check, so a running job that has no
 					// thread ends the report at this line.
-					args3[3] = job.RunningThread.ManagedThreadId;
-					args3[4] = job.RunningThread.ThreadState;
-					args3[5] = job.RunningThread.IsAlive;
-					info = string.Format("                              JobType={0}, JobID={1}, JobState={2}, ThreadID={3}, ThreadState={4}, IsAlive={5}", args3);
+					runningJobArgs[3] = job.RunningThread.ManagedThreadId;
+					runningJobArgs[4] = job.RunningThread.ThreadState;
+					runningJobArgs[5] = job.RunningThread.IsAlive;
+					info = string.Format("                              JobType={0}, JobID={1}, JobState={2}, ThreadID={3}, ThreadState={4}, IsAlive={5}", runningJobArgs);
 					infoList.Add(info);
 				}
 			}
