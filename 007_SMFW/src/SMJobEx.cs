@@ -326,7 +326,7 @@ namespace SMFW
             }
         }
 
-        protected void raise_OnJobNotifyEvent(object value0, EventArgs value1)
+        protected void raise_OnJobNotifyEvent(object sender, EventArgs e)
         {
             JobNotificationEventDelegate handler = null;
 
@@ -336,7 +336,7 @@ namespace SMFW
 
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, e);
             }
         }
 
