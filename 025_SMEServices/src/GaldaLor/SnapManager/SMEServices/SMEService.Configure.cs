@@ -921,7 +921,7 @@ public partial class SMEService
 		catch (InvalidOperationException ex)
 		{
 			// A control file that does not parse is a validation result, not a failure of the call.
-			hr = 0x80070057;
+			hr = CElsatraSnapMgr.E_INVALIDARG;
 			SmTrace.Trace(string.Format("{0}: control file not valid: {1}", strfunction, ex.Message));
 		}
 		catch (Exception ex)
