@@ -102,7 +102,7 @@ namespace GaldaLor.SnapManager.FSRServices
 		StreamWriter Writer;
 		string fileName;
 		static FsrTrace uniqueInstance;
-		object obj = new object();
+		object writeLock = new object();
 
 		private FsrTrace(string sFileName)
 		{
@@ -207,7 +207,7 @@ namespace GaldaLor.SnapManager.FSRServices
 		{
 			string szMsg;
 
-			lock (this.obj)
+			lock (this.writeLock)
 			{
 				try
 				{
