@@ -547,7 +547,7 @@ namespace GaldaLor.SnapManager.SMEServices
 
         private System.IO.StreamWriter Writer;
         private string fileName;
-        private object obj = new object();
+        private object writeLock = new object();
 
         private static SmTrace uniqueInstance;
 
@@ -727,7 +727,7 @@ namespace GaldaLor.SnapManager.SMEServices
         {
             string szMessage;
 
-            lock (obj)
+            lock (writeLock)
             {
                 try
                 {
