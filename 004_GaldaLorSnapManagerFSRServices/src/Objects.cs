@@ -140,23 +140,23 @@ namespace GaldaLor.SnapManager.FSRServices
 			try
 			{
 				// Writes the code as unsigned hex, e.g. -2147467259 becomes "0x80004005".
-				string str = String.Format("0x{0:X}\n", hr);
-				Trace(func + " Error: Return Code : " + str);
+				string sCode = String.Format("0x{0:X}\n", hr);
+				Trace(func + " Error: Return Code : " + sCode);
 			}
 			catch (System.Exception) { }
 		}
 
 		public static int TraceException( string func, Exception ex )
 		{
-			string str = String.Format("{0} Exception: {1} Stack {2}", func, ex.Message, ex.StackTrace);
-			Trace(str);
+			string sMessage = String.Format("{0} Exception: {1} Stack {2}", func, ex.Message, ex.StackTrace);
+			Trace(sMessage);
 			// Returns -1 so callers can hand it back as a failure code.
 			return -1;
 		}
 		public static int TraceUnknownException(string func)
 		{
-			string str = String.Format("{0} Exception: Unknown", func);
-			Trace(str);
+			string sMessage = String.Format("{0} Exception: Unknown", func);
+			Trace(sMessage);
 			return -1;
 		}
 		string FormatMessage(string szLogMessage)
