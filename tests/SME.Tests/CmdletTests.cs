@@ -188,7 +188,7 @@ namespace SME.Tests
         [Fact]
         public void ExportedControlFileIsReadBackByImport()
         {
-            string file = Path.Combine(Path.GetTempPath(), "t3-control-" + Guid.NewGuid().ToString("N") + ".xml");
+            string file = Path.Combine(Path.GetTempPath(), "sme-control-" + Guid.NewGuid().ToString("N") + ".xml");
             try
             {
                 Run("export-config -Server '" + Host + "' -ControlFilePath '" + file + "'");
@@ -225,7 +225,7 @@ namespace SME.Tests
         public void ExportWithWhatIfKeepsTheExistingControlFile()
         {
             // Replacing the file is agreed to, but -WhatIf then stops the export: the old file stays.
-            string file = Path.Combine(Path.GetTempPath(), "t3-control-" + Guid.NewGuid().ToString("N") + ".xml");
+            string file = Path.Combine(Path.GetTempPath(), "sme-control-" + Guid.NewGuid().ToString("N") + ".xml");
             try
             {
                 File.WriteAllText(file, "<old/>");
