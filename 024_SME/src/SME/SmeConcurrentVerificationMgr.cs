@@ -255,7 +255,7 @@ namespace SME
                         SMConcurrentJobMgr.s_trace.WriteInfo(apiName, parentJob, String.Format("Connected to remote verification server {0}", parentJob.VerificationServer));
                         // A copy is sent so that the remote call works on its own object rather
                         // than on the live parent job.
-                        newJob = (SMEJob)parentJobEx.Copy();
+                        newJob = parentJobEx.Copy();
                         jobClient = new SmeJobClient();
                         jobClient.Connect(newJob.VerificationServer);
                         jobClient.QueueService.OnParentJobStatusChanged(newJob);
