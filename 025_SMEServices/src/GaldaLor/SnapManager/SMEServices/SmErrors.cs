@@ -43,7 +43,7 @@ public class SmErrors
 		// final branch instead of its own.
 		if(exType == typeof (Exception))
 		{
-			SmException exSm = new SmException((Exception)ex);
+			SmException exSm = new SmException(ex);
 			exSm.ErrorCode = hr;
 			throw CreateFault(exSm);
 		}
