@@ -91,22 +91,22 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 	{
 		strCmdPath = string.Empty;
 		strCmdArgs = string.Empty;
-		uint num = SMEHResults.E_FAIL;
+		uint hr = SMEHResults.E_FAIL;
 		bool result = true;
-		string text = string.Empty;
-		bool flag = false;
+		string strMsg = string.Empty;
+		bool bLocal = false;
 		// Comparison ignores case. The target counts as local when it matches this agent's server
 		// or the Exchange host set by VerifySmeLaunch2. Local targets reuse this agent's provider;
 		// any other target gets a new connection.
 		if (strServer.ToLower() == m_strServer.ToLower())
 		{
-			flag = true;
+			bLocal = true;
 		}
 		else if (strServer.ToLower() == m_Data.strExchHost.ToLower())
 		{
-			flag = true;
+			bLocal = true;
 		}
-		if (flag)
+		if (bLocal)
 		{
 			if (!ValidateISnapMgr())
 			{
@@ -118,50 +118,50 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			else
 			{
 				string server = string.Empty;
-				num = 0u;
-				string empty = string.Empty;
+				hr = 0u;
+				string msg = string.Empty;
 				try
 				{
 					base.ServiceProvider.configure.GetRunCmd(out server, out strCmdPath, out strCmdArgs);
 				}
 				catch (ProtocolException ex)
 				{
-					num = (uint)Marshal.GetHRForException(ex);
-					empty = ex.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
 				catch (FaultException<SmException> ex2)
 				{
-					num = (uint)ex2.Detail.ErrorCode;
-					empty = ex2.Message;
+					hr = (uint)ex2.Detail.ErrorCode;
+					msg = ex2.Message;
 				}
 				catch (FaultException ex3)
 				{
-					num = (uint)Marshal.GetHRForException(ex3);
-					empty = ex3.Message;
+					hr = (uint)Marshal.GetHRForException(ex3);
+					msg = ex3.Message;
 				}
 				catch (Exception ex4)
 				{
-					num = (uint)Marshal.GetHRForException(ex4);
-					empty = ex4.Message;
+					hr = (uint)Marshal.GetHRForException(ex4);
+					msg = ex4.Message;
 				}
 				if (SMSTR.Valid(server))
 				{
 					strServer = server;
 				}
-				if (num != 0)
+				if (hr != 0)
 				{
 					// A run command that was never set is not an error on the local path:
 					// arguments are cleared and the result stays true. On the remote path below,
 					// the same code returns false without a message.
-					if (num == SMEHResults.SMEERR_RUNCMD_PATH_NOINIT)
+					if (hr == SMEHResults.SMEERR_RUNCMD_PATH_NOINIT)
 					{
 						strCmdArgs = string.Empty;
 					}
 					else
 					{
-						text = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETRUN_57"), m_strServer);
-						text += SmeErrors.GetErrorDescription((int)num);
-						WriteToCmd(text);
+						strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETRUN_57"), m_strServer);
+						strMsg += SmeErrors.GetErrorDescription((int)hr);
+						WriteToCmd(strMsg);
 						result = false;
 					}
 				}
@@ -169,116 +169,116 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		}
 		else
 		{
-			SMEAgent sMEAgent = new SMEAgent(strServer);
-			num = sMEAgent.ConnecttoServerEx(strServer);
-			if (SMEHResults.FAILED(num))
+			SMEAgent pTargetAgent = new SMEAgent(strServer);
+			hr = pTargetAgent.ConnecttoServerEx(strServer);
+			if (SMEHResults.FAILED(hr))
 			{
-				if (num == SMEHResults.REGDB_E_CLASSNOTREG)
+				if (hr == SMEHResults.REGDB_E_CLASSNOTREG)
 				{
-					text = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOINITIA_58"), strServer);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOINITIA_58"), strServer);
 				}
-				else if (SMEHResults.HRESULT_CODE(num) == SMEHResults.RPC_S_SERVER_UNAVAILABLE)
+				else if (SMEHResults.HRESULT_CODE(hr) == SMEHResults.RPC_S_SERVER_UNAVAILABLE)
 				{
-					text = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOINITIA_59"), strServer);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOINITIA_59"), strServer);
 				}
 				else
 				{
-					text = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOINITIA_60"), strServer);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOINITIA_60"), strServer);
 				}
 				// E_FAIL gets the connection-error wording. Every other code gets the message plus
 				// its error description on a new line.
-				text = ((num != SMEHResults.E_FAIL) ? (text + "\n" + SmeErrors.GetErrorDescription((int)num)) : SMEErrorHandler.FormatConnectionError(num, text));
-				WriteToCmd(text);
+				strMsg = ((hr != SMEHResults.E_FAIL) ? (strMsg + "\n" + SmeErrors.GetErrorDescription((int)hr)) : SMEErrorHandler.FormatConnectionError(hr, strMsg));
+				WriteToCmd(strMsg);
 				result = false;
 			}
 			else
 			{
 				// The remote server is asked to verify a launch for this agent's server name, not
 				// for its own name.
-				string sMServer = m_strServer;
+				string strAgentServer = m_strServer;
 				_ = string.Empty;
-				num = 0u;
+				hr = 0u;
 				try
 				{
-					num = sMEAgent.ServiceProvider.configure.VerifySmeLaunch(sMServer);
+					hr = pTargetAgent.ServiceProvider.configure.VerifySmeLaunch(strAgentServer);
 				}
 				catch (ProtocolException ex5)
 				{
-					num = (uint)Marshal.GetHRForException(ex5);
+					hr = (uint)Marshal.GetHRForException(ex5);
 					_ = ex5.Message;
 				}
 				catch (FaultException<SmException> ex6)
 				{
-					num = (uint)ex6.Detail.ErrorCode;
+					hr = (uint)ex6.Detail.ErrorCode;
 					_ = ex6.Message;
 				}
 				catch (FaultException ex7)
 				{
-					num = (uint)Marshal.GetHRForException(ex7);
+					hr = (uint)Marshal.GetHRForException(ex7);
 					_ = ex7.Message;
 				}
 				catch (Exception ex8)
 				{
-					num = (uint)Marshal.GetHRForException(ex8);
+					hr = (uint)Marshal.GetHRForException(ex8);
 					_ = ex8.Message;
 				}
-				if (num == SMEHResults.E_NOTIMPL)
+				if (hr == SMEHResults.E_NOTIMPL)
 				{
 					int sVersion = 0;
 					// This call has no handler here, so a fault from it reaches the caller.
-					sMEAgent.ServiceProvider.configure.GetSmeServerVersion(out sVersion);
+					pTargetAgent.ServiceProvider.configure.GetSmeServerVersion(out sVersion);
 					if (sVersion > SMEKeyStrings.SME_VERSION_CURRENT)
 					{
-						text = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_61"), strServer);
-						WriteToCmd(text);
+						strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_61"), strServer);
+						WriteToCmd(strMsg);
 						result = false;
 					}
 					else if (sVersion < SMEKeyStrings.SME_VERSION_CURRENT)
 					{
-						text = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_62"), strServer);
-						WriteToCmd(text);
+						strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_62"), strServer);
+						WriteToCmd(strMsg);
 						result = false;
 					}
 					else
 					{
 						string server2 = string.Empty;
-						num = 0u;
+						hr = 0u;
 						string msg2 = string.Empty;
 						try
 						{
-							sMEAgent.ServiceProvider.configure.GetRunCmd(out server2, out strCmdPath, out strCmdArgs);
+							pTargetAgent.ServiceProvider.configure.GetRunCmd(out server2, out strCmdPath, out strCmdArgs);
 						}
 						catch (ProtocolException ex9)
 						{
-							num = (uint)Marshal.GetHRForException(ex9);
+							hr = (uint)Marshal.GetHRForException(ex9);
 							msg2 = ex9.Message;
 						}
 						catch (FaultException<SmException> ex10)
 						{
-							num = (uint)ex10.Detail.ErrorCode;
+							hr = (uint)ex10.Detail.ErrorCode;
 							msg2 = ex10.Message;
 						}
 						catch (FaultException ex11)
 						{
-							num = (uint)Marshal.GetHRForException(ex11);
+							hr = (uint)Marshal.GetHRForException(ex11);
 							msg2 = ex11.Message;
 						}
 						catch (Exception ex12)
 						{
-							num = (uint)Marshal.GetHRForException(ex12);
+							hr = (uint)Marshal.GetHRForException(ex12);
 							msg2 = ex12.Message;
 						}
-						if (num != 0)
+						if (hr != 0)
 						{
-							if (num == SMEHResults.SMEERR_RUNCMD_PATH_NOINIT)
+							if (hr == SMEHResults.SMEERR_RUNCMD_PATH_NOINIT)
 							{
 								strCmdArgs = string.Empty;
 								result = false;
 							}
 							else
 							{
-								text = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETRUN_63"), strServer);
-								WriteToCmd(SMEErrorHandler.FormatError(num, text));
+								strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETRUN_63"), strServer);
+								WriteToCmd(SMEErrorHandler.FormatError(hr, strMsg));
 								result = false;
 							}
 						}
@@ -286,8 +286,8 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				}
 				else
 				{
-					text = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_64"), strServer);
-					WriteToCmd(text);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_64"), strServer);
+					WriteToCmd(strMsg);
 					result = false;
 				}
 			}
@@ -299,96 +299,96 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 	{
 		// The connection is made on a separate agent and is not kept. Only messages and nVersion
 		// come back to the caller.
-		SMEAgent sMEAgent = new SMEAgent(strServer);
+		SMEAgent pTargetAgent = new SMEAgent(strServer);
 		if (!bCheckCCR)
 		{
 			// bConActive always equals bCheckCCR here. A passive-node switch needs the CCR query
 			// (bCheckCCR true) and bConActive false at once, so this path never moves to the CCR
 			// passive node.
-			sMEAgent.bConActive = false;
+			pTargetAgent.bConActive = false;
 		}
 		else
 		{
-			sMEAgent.bConActive = true;
+			pTargetAgent.bConActive = true;
 		}
 		try
 		{
-			string text = string.Empty;
+			string strMsg = string.Empty;
 			WriteObject(string.Format(StringTable.GetString("SMEPSSNAPIN_VALIDATINGDEST_65"), strServer.ToUpper()));
-			uint num = 0u;
-			num = sMEAgent.GetINtapSnapMgrInterface(strServer, bCheckCCR);
-			if (SMEHResults.FAILED(num))
+			uint hr = 0u;
+			hr = pTargetAgent.GetINtapSnapMgrInterface(strServer, bCheckCCR);
+			if (SMEHResults.FAILED(hr))
 			{
-				if (num == SMEHResults.REGDB_E_CLASSNOTREG)
+				if (hr == SMEHResults.REGDB_E_CLASSNOTREG)
 				{
-					text = string.Format(StringTable.GetString("SMEPSSNAPIN_0RETURNEDFROM1_66"), SMEErrorHandler.GetErrorCodeInHex(num), strServer);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_0RETURNEDFROM1_66"), SMEErrorHandler.GetErrorCodeInHex(hr), strServer);
 				}
-				else if (SMEHResults.HRESULT_CODE(num) == SMEHResults.RPC_S_SERVER_UNAVAILABLE)
+				else if (SMEHResults.HRESULT_CODE(hr) == SMEHResults.RPC_S_SERVER_UNAVAILABLE)
 				{
-					text = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_67");
+					strMsg = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_67");
 				}
 				else
 				{
-					text = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_68");
+					strMsg = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_68");
 				}
-				text = ((num != SMEHResults.E_FAIL) ? SMEErrorHandler.FormatError(num, text) : SMEErrorHandler.FormatConnectionError(num, text));
-				WriteObject(text);
+				strMsg = ((hr != SMEHResults.E_FAIL) ? SMEErrorHandler.FormatError(hr, strMsg) : SMEErrorHandler.FormatConnectionError(hr, strMsg));
+				WriteObject(strMsg);
 				return false;
 			}
-			num = 0u;
+			hr = 0u;
 			string msg = string.Empty;
 			try
 			{
-				num = sMEAgent.m_Provider.configure.VerifySmeLaunch(strServer);
+				hr = pTargetAgent.m_Provider.configure.VerifySmeLaunch(strServer);
 			}
 			catch (ProtocolException ex)
 			{
-				num = (uint)Marshal.GetHRForException(ex);
+				hr = (uint)Marshal.GetHRForException(ex);
 				msg = ex.Message;
 			}
 			catch (FaultException<SmException> ex2)
 			{
-				num = (uint)ex2.Detail.ErrorCode;
+				hr = (uint)ex2.Detail.ErrorCode;
 				msg = ex2.Message;
 			}
 			catch (FaultException ex3)
 			{
-				num = (uint)Marshal.GetHRForException(ex3);
+				hr = (uint)Marshal.GetHRForException(ex3);
 				msg = ex3.Message;
 			}
 			catch (Exception ex4)
 			{
-				num = (uint)Marshal.GetHRForException(ex4);
+				hr = (uint)Marshal.GetHRForException(ex4);
 				msg = ex4.Message;
 			}
 			// Only E_NOTIMPL from VerifySmeLaunch leads on to the version check. Any other result,
 			// success included, gets the version-mismatch message and false.
-			if (num == SMEHResults.E_NOTIMPL)
+			if (hr == SMEHResults.E_NOTIMPL)
 			{
 				int sVersion = 0;
 				msg = string.Empty;
 				try
 				{
-					sMEAgent.m_Provider.configure.GetSmeServerVersion(out sVersion);
+					pTargetAgent.m_Provider.configure.GetSmeServerVersion(out sVersion);
 				}
 				catch (ProtocolException ex5)
 				{
-					num = (uint)Marshal.GetHRForException(ex5);
+					hr = (uint)Marshal.GetHRForException(ex5);
 					msg = ex5.Message;
 				}
 				catch (FaultException<SmException> ex6)
 				{
-					num = (uint)ex6.Detail.ErrorCode;
+					hr = (uint)ex6.Detail.ErrorCode;
 					msg = ex6.Message;
 				}
 				catch (FaultException ex7)
 				{
-					num = (uint)Marshal.GetHRForException(ex7);
+					hr = (uint)Marshal.GetHRForException(ex7);
 					msg = ex7.Message;
 				}
 				catch (Exception ex8)
 				{
-					num = (uint)Marshal.GetHRForException(ex8);
+					hr = (uint)Marshal.GetHRForException(ex8);
 					msg = ex8.Message;
 				}
 				// If GetSmeServerVersion throws, sVersion stays 0 and is treated as an older
@@ -403,51 +403,51 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					WriteToCmd(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_70") + strServer);
 					return false;
 				}
-				num = 0u;
+				hr = 0u;
 				msg = string.Empty;
 				try
 				{
-					num = sMEAgent.m_Provider.configure.VerifySmeLaunch2(strServer, out sMEAgent.m_Data.lUpgradeVersion, out sMEAgent.m_Data.strExchHost, false, out sMEAgent.m_Data.bMSCS, out sMEAgent.m_Data.strMSCSNode, out sMEAgent.m_Data.lSpecVersion);
+					hr = pTargetAgent.m_Provider.configure.VerifySmeLaunch2(strServer, out pTargetAgent.m_Data.lUpgradeVersion, out pTargetAgent.m_Data.strExchHost, false, out pTargetAgent.m_Data.bMSCS, out pTargetAgent.m_Data.strMSCSNode, out pTargetAgent.m_Data.lSpecVersion);
 				}
 				catch (ProtocolException ex9)
 				{
-					num = (uint)Marshal.GetHRForException(ex9);
+					hr = (uint)Marshal.GetHRForException(ex9);
 					msg = ex9.Message;
 				}
 				catch (FaultException<SmException> ex10)
 				{
-					num = (uint)ex10.Detail.ErrorCode;
+					hr = (uint)ex10.Detail.ErrorCode;
 					msg = ex10.Message;
 				}
 				catch (FaultException ex11)
 				{
-					num = (uint)Marshal.GetHRForException(ex11);
+					hr = (uint)Marshal.GetHRForException(ex11);
 					msg = ex11.Message;
 				}
 				catch (Exception ex12)
 				{
-					num = (uint)Marshal.GetHRForException(ex12);
+					hr = (uint)Marshal.GetHRForException(ex12);
 					msg = ex12.Message;
 				}
-				if (sMEAgent.m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_SNAPSHOT_UPGRADE_NO_NEEDED_VSS || sMEAgent.m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_SNAPSHOT_UPGRADE_NEEDED_VSS)
+				if (pTargetAgent.m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_SNAPSHOT_UPGRADE_NO_NEEDED_VSS || pTargetAgent.m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_SNAPSHOT_UPGRADE_NEEDED_VSS)
 				{
-					sMEAgent.m_Data.m_bVSS = true;
+					pTargetAgent.m_Data.m_bVSS = true;
 				}
 				else
 				{
-					sMEAgent.m_Data.m_bVSS = true;
+					pTargetAgent.m_Data.m_bVSS = true;
 				}
-				if (sMEAgent.m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_EXCHANGE55)
+				if (pTargetAgent.m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_EXCHANGE55)
 				{
 					WriteToCmd(StringTable.GetString("SMEPSSNAPIN_THISVERSIONOFS_71"));
 					return false;
 				}
 				// A nonzero launch result is not fatal if SwitchLaunchResult accepts it. Here that
 				// path returns true.
-				if (num != 0)
+				if (hr != 0)
 				{
 					msg = null;
-					if (!SMEErrorHandler.SwitchLaunchResult(num, strServer, m_Data.strExchHost, out msg))
+					if (!SMEErrorHandler.SwitchLaunchResult(hr, strServer, m_Data.strExchHost, out msg))
 					{
 						WriteToCmd(msg);
 						return false;
@@ -468,36 +468,36 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		{
 			// This runs on every exit, including failures before VerifySmeLaunch2. In those cases
 			// nVersion gets whatever lSpecVersion the new agent's m_Data already held.
-			nVersion = (uint)sMEAgent.m_Data.lSpecVersion;
+			nVersion = (uint)pTargetAgent.m_Data.lSpecVersion;
 		}
 	}
 
 	public uint GetINtapSnapMgrInterface(string strExchangeName, bool bCheckCCR)
 	{
-		uint num = 0u;
-		string sMServer = string.Empty;
+		uint hr = 0u;
+		string strNode = string.Empty;
 		// exchangeData is only set by IsNonAAPDAG. With no entry, or with an empty node list,
 		// connection goes straight to the given name.
 		if (exchangeData != null && exchangeData.bIsIPLessDAG && exchangeData.clusterNodes != null && exchangeData.clusterNodes.Length != 0)
 		{
 			string[] clusterNodes = exchangeData.clusterNodes;
-			foreach (string text in clusterNodes)
+			foreach (string strClusterNode in clusterNodes)
 			{
-				sMServer = text;
+				strNode = strClusterNode;
 				// A length of at least 2 counts as a forced owner node. Every iteration then
 				// connects to that owner instead of the listed node.
 				if (!NON_AAP_DAG_OWNER_NODE.Equals(string.Empty) && NON_AAP_DAG_OWNER_NODE.Length > 1)
 				{
-					sMServer = NON_AAP_DAG_OWNER_NODE;
+					strNode = NON_AAP_DAG_OWNER_NODE;
 				}
 				// Agents created with bRegisterforEvents false use ConnecttoServerEx. All others
 				// use ConnecttoServer.
-				num = ((!bRegisterforEvents) ? ConnecttoServerEx(sMServer) : ConnecttoServer(sMServer));
+				hr = ((!bRegisterforEvents) ? ConnecttoServerEx(strNode) : ConnecttoServer(strNode));
 				// The loop stops on a successful connect. It also stops as soon as an owner node
 				// was forced, even if that connect failed, so the recursion from the cluster-node
 				// query cannot repeat forever. The static is then cleared and m_strServer goes
 				// back to the DAG name, not the node name.
-				if (num == 0 || NON_AAP_DAG_OWNER_NODE.Length > 1)
+				if (hr == 0 || NON_AAP_DAG_OWNER_NODE.Length > 1)
 				{
 					m_strServer = strExchangeName;
 					NON_AAP_DAG_OWNER_NODE = string.Empty;
@@ -507,79 +507,79 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		}
 		else
 		{
-			num = ((!bRegisterforEvents) ? ConnecttoServerEx(strExchangeName) : ConnecttoServer(strExchangeName));
+			hr = ((!bRegisterforEvents) ? ConnecttoServerEx(strExchangeName) : ConnecttoServer(strExchangeName));
 		}
-		if (num != 0)
+		if (hr != 0)
 		{
-			return num;
+			return hr;
 		}
 		// Without bCheckCCR, the cluster query is skipped, so the CCR and DAG fields in m_Data
 		// keep their previous values.
 		if (!bCheckCCR)
 		{
-			return num;
+			return hr;
 		}
 		if (m_Provider == null)
 		{
 			string msg = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_68");
-			msg += SmeErrors.GetErrorDescription((int)num);
+			msg += SmeErrors.GetErrorDescription((int)hr);
 			WriteObject(msg);
-			return num;
+			return hr;
 		}
-		string sMServer2 = strExchangeName;
-		string empty = null;
-		bool flag = false;
-		SmeClusterNodes clusterNodes2 = null;
-		num = 0u;
+		string strServer = strExchangeName;
+		string strPassiveNode = null;
+		bool bIsCCR = false;
+		SmeClusterNodes smeClusterNodes = null;
+		hr = 0u;
 		string msg2 = string.Empty;
 		try
 		{
-			m_Provider.exchangeAdmin.GetExchangeClusterNodes(sMServer2, out clusterNodes2, out flag, out m_Data.m_bDAG);
+			m_Provider.exchangeAdmin.GetExchangeClusterNodes(strServer, out smeClusterNodes, out bIsCCR, out m_Data.m_bDAG);
 		}
 		catch (ProtocolException ex)
 		{
-			num = (uint)Marshal.GetHRForException(ex);
+			hr = (uint)Marshal.GetHRForException(ex);
 			msg2 = ex.Message;
 		}
 		catch (FaultException<SmException> ex2)
 		{
-			num = (uint)ex2.Detail.ErrorCode;
+			hr = (uint)ex2.Detail.ErrorCode;
 			msg2 = ex2.Message;
 		}
 		catch (FaultException ex3)
 		{
-			num = (uint)Marshal.GetHRForException(ex3);
+			hr = (uint)Marshal.GetHRForException(ex3);
 			msg2 = ex3.Message;
 		}
 		catch (Exception ex4)
 		{
-			num = (uint)Marshal.GetHRForException(ex4);
+			hr = (uint)Marshal.GetHRForException(ex4);
 			msg2 = ex4.Message;
 		}
 		// In an IP-less DAG the first node that answers may not own the DAG. When the reported
 		// active node differs from the node just used, it is stored in the static
 		// NON_AAP_DAG_OWNER_NODE and the method calls itself again. The node loop then connects
 		// straight to that owner.
-		if (exchangeData != null && exchangeData.bIsIPLessDAG && clusterNodes2 != null && clusterNodes2.strActiveNode != null && !clusterNodes2.strActiveNode.Trim().ToLower().Equals(sMServer.ToLower().Trim()))
+		if (exchangeData != null && exchangeData.bIsIPLessDAG && smeClusterNodes != null && smeClusterNodes.strActiveNode != null && !smeClusterNodes.strActiveNode.Trim().ToLower().Equals(strNode.ToLower().Trim()))
 		{
-			NON_AAP_DAG_OWNER_NODE = clusterNodes2.strActiveNode.Trim();
+			NON_AAP_DAG_OWNER_NODE = smeClusterNodes.strActiveNode.Trim();
 			return GetINtapSnapMgrInterface(strExchangeName, bCheckCCR);
 		}
 		// A CCR passive node counts only when the cluster query flags CCR and returns a valid
 		// passive name.
-		empty = SMESvrAgentBase.GetCCRPassiveNode(clusterNodes2);
-		if (flag && SMSTR.Valid(empty))
+		strPassiveNode = SMESvrAgentBase.GetCCRPassiveNode(smeClusterNodes);
+		if (bIsCCR && SMSTR.Valid(strPassiveNode))
 		{
 			bCCR = true;
 			m_Data.m_bIsCCR = true;
-			m_Data.m_strCCRPassiveNode = empty;
+			m_Data.m_strCCRPassiveNode = strPassiveNode;
 			// With bConActive false, the agent reconnects to the passive node with no further CCR
 			// check. It records that node and then puts m_strServer back to the name the caller
 			// used.
 			if (!bConActive)
 			{
-				WriteObject(string.Format(StringTable.GetString("SMEPSSNAPIN_CONNECTINGTOEX_74"), strExchangeName, empty));
-				num = GetINtapSnapMgrInterface(m_Data.m_strCCRPassiveNode, bCheckCCR: false);
+				WriteObject(string.Format(StringTable.GetString("SMEPSSNAPIN_CONNECTINGTOEX_74"), strExchangeName, strPassiveNode));
+				hr = GetINtapSnapMgrInterface(m_Data.m_strCCRPassiveNode, bCheckCCR: false);
 				m_bIsConnectedToCCRPassiveNode = true;
 				m_strPassiveNode = m_Data.m_strCCRPassiveNode;
 				m_strServer = strExchangeName;
@@ -589,7 +589,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				WriteObject(string.Format(StringTable.GetString("SMEPSSNAPIN_CONNECTINGTOEX_75"), strExchangeName));
 			}
 		}
-		else if (flag)
+		else if (bIsCCR)
 		{
 			m_Data.m_bIsCCR = true;
 			m_Data.m_strCCRPassiveNode = string.Empty;
@@ -598,7 +598,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			m_strServer = strExchangeName;
 			WriteObject(StringTable.GetString("SMEPSSNAPIN_CONNECTING_1338") + strExchangeName + StringTable.GetString("SMEPAANAPIN_SINGLENODE_1337"));
 		}
-		return num;
+		return hr;
 	}
 
 	/// <summary>
@@ -619,47 +619,47 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		{
 			return false;
 		}
-		string errPath = null;
-		string text = StringTable.GetString("SMEPSSNAPIN_UNKNOWN_76");
-		uint num = 0u;
+		string strFailoverNode = null;
+		string strNode = StringTable.GetString("SMEPSSNAPIN_UNKNOWN_76");
+		uint hr = 0u;
 		string msg = string.Empty;
 		try
 		{
-			m_Provider.exchangeAdmin.IsMSCSFailoverConfiguration(m_strServer, m_Data.strMSCSNode, out errPath);
+			m_Provider.exchangeAdmin.IsMSCSFailoverConfiguration(m_strServer, m_Data.strMSCSNode, out strFailoverNode);
 		}
 		catch (ProtocolException ex)
 		{
-			num = (uint)Marshal.GetHRForException(ex);
+			hr = (uint)Marshal.GetHRForException(ex);
 			msg = ex.Message;
 		}
 		catch (FaultException<SmException> ex2)
 		{
-			num = (uint)ex2.Detail.ErrorCode;
+			hr = (uint)ex2.Detail.ErrorCode;
 			msg = ex2.Message;
 		}
 		catch (FaultException ex3)
 		{
-			num = (uint)Marshal.GetHRForException(ex3);
+			hr = (uint)Marshal.GetHRForException(ex3);
 			msg = ex3.Message;
 		}
 		catch (Exception ex4)
 		{
-			num = (uint)Marshal.GetHRForException(ex4);
+			hr = (uint)Marshal.GetHRForException(ex4);
 			msg = ex4.Message;
 		}
 		// The failover check may report a node name even when it throws. That name replaces the
 		// "unknown" text in the message.
-		if (errPath != null)
+		if (strFailoverNode != null)
 		{
-			text = errPath;
+			strNode = strFailoverNode;
 		}
 		// After an MSCS failover, and if the user agrees, this agent reconnects as a first-time
 		// connect without the CCR check. Success also needs a provider afterwards.
-		if (num == SMEHResults.SMEERR_MSCS_FAILOVER)
+		if (hr == SMEHResults.SMEERR_MSCS_FAILOVER)
 		{
 			string arg = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERHAS_798");
-			string text2 = string.Format(arg, m_strServer, m_Data.strMSCSNode, text, m_strServer);
-			if (ShouldProcess(text2))
+			string strMsg = string.Format(arg, m_strServer, m_Data.strMSCSNode, strNode, m_strServer);
+			if (ShouldProcess(strMsg))
 			{
 				bool result = ConnecttoExchangeServer(bFirstTime: true, bInteractive: false, bCheckCCR: false);
 				if (m_Provider != null)
@@ -671,7 +671,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			WriteObject(StringTable.GetString("SMEPSSNAPIN_YOUSHOULDRELAU_77"));
 			return false;
 		}
-		if (num == 0)
+		if (hr == 0)
 		{
 			return true;
 		}
@@ -690,13 +690,13 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 	/// </summary>
 	public uint GetORSetEseutilThrottlingOnVerificationServer(string strEseComputer, ref bool bEseUtilThrottlingEnabled, ref int nEseUtilThrottling, bool bSet)
 	{
-		uint num = SMEHResults.E_FAIL;
-		string text;
+		uint hr = SMEHResults.E_FAIL;
+		string strMsg;
 		if (strEseComputer == null || strEseComputer == string.Empty)
 		{
-			return num;
+			return hr;
 		}
-		string sMServer = strEseComputer;
+		string strServer = strEseComputer;
 		if (strEseComputer.ToLower() == m_strServer.ToLower())
 		{
 			_ = string.Empty;
@@ -711,146 +711,146 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					// The local path reuses this agent's provider after ValidateISnapMgr. Remote
 					// computers get a new agent without event registration and without the CCR
 					// check.
-					num = 0u;
+					hr = 0u;
 					base.ServiceProvider.verify.GetVerifyEsefileThrottling(out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
 				}
 				else if (bSet)
 				{
-					num = 0u;
+					hr = 0u;
 					base.ServiceProvider.verify.SetVerifyEsefileThrottling(bEseUtilThrottlingEnabled, nEseUtilThrottling);
 				}
-				return num;
+				return hr;
 			}
 			catch (ProtocolException ex)
 			{
-				num = (uint)Marshal.GetHRForException(ex);
+				hr = (uint)Marshal.GetHRForException(ex);
 				_ = ex.Message;
-				return num;
+				return hr;
 			}
 			catch (FaultException<SmException> ex2)
 			{
-				num = (uint)ex2.Detail.ErrorCode;
+				hr = (uint)ex2.Detail.ErrorCode;
 				_ = ex2.Message;
-				return num;
+				return hr;
 			}
 			catch (FaultException ex3)
 			{
-				num = (uint)Marshal.GetHRForException(ex3);
+				hr = (uint)Marshal.GetHRForException(ex3);
 				_ = ex3.Message;
-				return num;
+				return hr;
 			}
 			catch (Exception ex4)
 			{
-				num = (uint)Marshal.GetHRForException(ex4);
+				hr = (uint)Marshal.GetHRForException(ex4);
 				_ = ex4.Message;
-				return num;
+				return hr;
 			}
 		}
-		SMEAgent sMEAgent = new SMEAgent(strEseComputer, bRegisterforEvents: false);
-		num = sMEAgent.GetINtapSnapMgrInterface(strEseComputer, bCheckCCR: false);
-		if (SMEHResults.FAILED(num))
+		SMEAgent pEseAgent = new SMEAgent(strEseComputer, bRegisterforEvents: false);
+		hr = pEseAgent.GetINtapSnapMgrInterface(strEseComputer, bCheckCCR: false);
+		if (SMEHResults.FAILED(hr))
 		{
-			if (num == SMEHResults.REGDB_E_CLASSNOTREG)
+			if (hr == SMEHResults.REGDB_E_CLASSNOTREG)
 			{
-				text = string.Format(StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_79"), strEseComputer);
+				strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_79"), strEseComputer);
 			}
-			else if (SMEHResults.HRESULT_CODE(num) == SMEHResults.RPC_S_SERVER_UNAVAILABLE)
+			else if (SMEHResults.HRESULT_CODE(hr) == SMEHResults.RPC_S_SERVER_UNAVAILABLE)
 			{
-				text = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOSETBAC_80"), strEseComputer);
+				strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOSETBAC_80"), strEseComputer);
 			}
 			else
 			{
-				text = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOSETTHE_81"), strEseComputer);
+				strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOSETTHE_81"), strEseComputer);
 			}
-			text = ((num != SMEHResults.E_FAIL) ? SMEErrorHandler.FormatError(num, text) : SMEErrorHandler.FormatConnectionError(num, text));
-			WriteObject(text);
-			return num;
+			strMsg = ((hr != SMEHResults.E_FAIL) ? SMEErrorHandler.FormatError(hr, strMsg) : SMEErrorHandler.FormatConnectionError(hr, strMsg));
+			WriteObject(strMsg);
+			return hr;
 		}
-		num = 0u;
+		hr = 0u;
 		string msg = string.Empty;
 		try
 		{
-			num = sMEAgent.ServiceProvider.configure.VerifySmeLaunch(sMServer);
+			hr = pEseAgent.ServiceProvider.configure.VerifySmeLaunch(strServer);
 		}
 		catch (ProtocolException ex5)
 		{
-			num = (uint)Marshal.GetHRForException(ex5);
+			hr = (uint)Marshal.GetHRForException(ex5);
 			msg = ex5.Message;
 		}
 		catch (FaultException<SmException> ex6)
 		{
-			num = (uint)ex6.Detail.ErrorCode;
+			hr = (uint)ex6.Detail.ErrorCode;
 			msg = ex6.Message;
 		}
 		catch (FaultException ex7)
 		{
-			num = (uint)Marshal.GetHRForException(ex7);
+			hr = (uint)Marshal.GetHRForException(ex7);
 			msg = ex7.Message;
 		}
 		catch (Exception ex8)
 		{
-			num = (uint)Marshal.GetHRForException(ex8);
+			hr = (uint)Marshal.GetHRForException(ex8);
 			msg = ex8.Message;
 		}
 		// Get or set is only attempted when the launch check returns E_NOTIMPL and the server
 		// version equals SME_VERSION_CURRENT. A mismatch only writes a message.
-		if (num == SMEHResults.E_NOTIMPL)
+		if (hr == SMEHResults.E_NOTIMPL)
 		{
 			msg = string.Empty;
 			try
 			{
 				int sVersion = 0;
-				sMEAgent.ServiceProvider.configure.GetSmeServerVersion(out sVersion);
+				pEseAgent.ServiceProvider.configure.GetSmeServerVersion(out sVersion);
 				if (sVersion > SMEKeyStrings.SME_VERSION_CURRENT)
 				{
-					text = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_82"), strEseComputer);
-					WriteObject(text);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_82"), strEseComputer);
+					WriteObject(strMsg);
 				}
 				else if (sVersion < SMEKeyStrings.SME_VERSION_CURRENT)
 				{
-					text = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_83"), strEseComputer);
-					WriteObject(text);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_83"), strEseComputer);
+					WriteObject(strMsg);
 				}
 				else if (!bSet)
 				{
-					num = 0u;
-					sMEAgent.ServiceProvider.verify.GetVerifyEsefileThrottling(out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
+					hr = 0u;
+					pEseAgent.ServiceProvider.verify.GetVerifyEsefileThrottling(out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
 				}
 				else if (bSet)
 				{
-					num = 0u;
-					sMEAgent.ServiceProvider.verify.SetVerifyEsefileThrottling(bEseUtilThrottlingEnabled, nEseUtilThrottling);
+					hr = 0u;
+					pEseAgent.ServiceProvider.verify.SetVerifyEsefileThrottling(bEseUtilThrottlingEnabled, nEseUtilThrottling);
 				}
-				return num;
+				return hr;
 			}
 			catch (ProtocolException ex9)
 			{
-				num = (uint)Marshal.GetHRForException(ex9);
+				hr = (uint)Marshal.GetHRForException(ex9);
 				msg = ex9.Message;
-				return num;
+				return hr;
 			}
 			catch (FaultException<SmException> ex10)
 			{
-				num = (uint)ex10.Detail.ErrorCode;
+				hr = (uint)ex10.Detail.ErrorCode;
 				msg = ex10.Message;
-				return num;
+				return hr;
 			}
 			catch (FaultException ex11)
 			{
-				num = (uint)Marshal.GetHRForException(ex11);
+				hr = (uint)Marshal.GetHRForException(ex11);
 				msg = ex11.Message;
-				return num;
+				return hr;
 			}
 			catch (Exception ex12)
 			{
-				num = (uint)Marshal.GetHRForException(ex12);
+				hr = (uint)Marshal.GetHRForException(ex12);
 				msg = ex12.Message;
-				return num;
+				return hr;
 			}
 		}
-		text = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_64"), strEseComputer);
-		WriteObject(text);
-		return num;
+		strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_64"), strEseComputer);
+		WriteObject(strMsg);
+		return hr;
 	}
 
 	/// <summary>
@@ -863,50 +863,50 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		strReportFolder = string.Empty;
 		try
 		{
-			string errPath = null;
-			string errPath2 = null;
-			uint num = 0u;
+			string strReportPath = null;
+			string strHostName = null;
+			uint hr = 0u;
 			string msg = string.Empty;
 			try
 			{
-				m_Provider.configure.GetReportFolderPath(out errPath, out errPath2);
+				m_Provider.configure.GetReportFolderPath(out strReportPath, out strHostName);
 			}
 			catch (ProtocolException ex)
 			{
-				num = (uint)Marshal.GetHRForException(ex);
+				hr = (uint)Marshal.GetHRForException(ex);
 				msg = ex.Message;
 			}
 			catch (FaultException<SmException> ex2)
 			{
-				num = (uint)ex2.Detail.ErrorCode;
+				hr = (uint)ex2.Detail.ErrorCode;
 				msg = ex2.Message;
 			}
 			catch (FaultException ex3)
 			{
-				num = (uint)Marshal.GetHRForException(ex3);
+				hr = (uint)Marshal.GetHRForException(ex3);
 				msg = ex3.Message;
 			}
 			catch (Exception ex4)
 			{
-				num = (uint)Marshal.GetHRForException(ex4);
+				hr = (uint)Marshal.GetHRForException(ex4);
 				msg = ex4.Message;
 			}
-			if (num == 0)
+			if (hr == 0)
 			{
-				string text = null;
-				if (SMSTR.Valid(errPath2))
+				string strHost = null;
+				if (SMSTR.Valid(strHostName))
 				{
-					text = errPath2;
+					strHost = strHostName;
 				}
 				else
 				{
-					text = m_strServer;
+					strHost = m_strServer;
 				}
 				// strReportFolder is filled only when SetReportFolderShare returns nonzero. On any
 				// other result it stays empty.
-				if (SMHelper.SMHelper.SetReportFolderShare(text, errPath, false, SMEKeyStrings.SERVER_REPORT_FOLDER_SHARE, SMEKeyStrings.SME_SHARE_REMARK, SMEKeyStrings.SME_APP_NAME) != 0)
+				if (SMHelper.SMHelper.SetReportFolderShare(strHost, strReportPath, false, SMEKeyStrings.SERVER_REPORT_FOLDER_SHARE, SMEKeyStrings.SME_SHARE_REMARK, SMEKeyStrings.SME_APP_NAME) != 0)
 				{
-					strReportFolder = "\\\\" + text + "\\" + SMEKeyStrings.SERVER_REPORT_FOLDER_SHARE + "\\";
+					strReportFolder = "\\\\" + strHost + "\\" + SMEKeyStrings.SERVER_REPORT_FOLDER_SHARE + "\\";
 				}
 			}
 			else
@@ -994,7 +994,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 	/// </summary>
 	public string GetDAGOwnerNode(string strDAG)
 	{
-		bool flag = false;
+		bool bIsCCR = false;
 		SmeClusterNodes smeClusterNodes = null;
 		_ = string.Empty;
 		try
@@ -1002,7 +1002,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			GetINtapSnapMgrInterface(strDAG, bCheckCCR: false);
 			if (m_Provider != null)
 			{
-				m_Provider.exchangeAdmin.GetExchangeClusterNodes(strDAG, out smeClusterNodes, out flag, out m_Data.m_bDAG);
+				m_Provider.exchangeAdmin.GetExchangeClusterNodes(strDAG, out smeClusterNodes, out bIsCCR, out m_Data.m_bDAG);
 			}
 		}
 		catch (Exception ex)
@@ -1018,14 +1018,14 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 
 	public bool ConnecttoExchangeServer(bool bFirstTime, bool bInteractive, bool bCheckCCR)
 	{
-		uint num;
-		return ConnecttoExchangeServerInternal(bFirstTime, bInteractive, bCheckCCR, out num);
+		uint hr;
+		return ConnecttoExchangeServerInternal(bFirstTime, bInteractive, bCheckCCR, out hr);
 	}
 
 	public bool ConnecttoExchangeServerInternal(bool bFirstTime, bool bInteractive, bool bCheckCCR, out uint hr)
 	{
 		hr = SMEHResults.S_FALSE;
-		string empty = string.Empty;
+		string msg = string.Empty;
 		try
 		{
 			// This must run before GetINtapSnapMgrInterface. It sets exchangeData, and
@@ -1035,24 +1035,24 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			{
 				WriteObject("Non - AAP DAG [" + m_strServer + "] is FOUND");
 			}
-			string text = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_68");
+			string strMsg = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_68");
 			hr = GetINtapSnapMgrInterface(m_strServer, bCheckCCR);
 			if (SMEHResults.FAILED(hr))
 			{
 				if (hr == SMEHResults.REGDB_E_CLASSNOTREG)
 				{
-					text = string.Format(StringTable.GetString("SMEPSSNAPIN_0RETURNEDFROM1_66"), SMEErrorHandler.GetErrorCodeInHex(hr), m_strServer);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_0RETURNEDFROM1_66"), SMEErrorHandler.GetErrorCodeInHex(hr), m_strServer);
 				}
 				else if (SMEHResults.HRESULT_CODE(hr) == SMEHResults.RPC_S_SERVER_UNAVAILABLE)
 				{
-					text = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_67");
+					strMsg = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_67");
 				}
 				else
 				{
-					text = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_68");
+					strMsg = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_68");
 				}
-				text = ((hr != SMEHResults.E_FAIL) ? SMEErrorHandler.FormatError(hr, text) : SMEErrorHandler.FormatConnectionError(hr, text));
-				WriteObject(text);
+				strMsg = ((hr != SMEHResults.E_FAIL) ? SMEErrorHandler.FormatError(hr, strMsg) : SMEErrorHandler.FormatConnectionError(hr, strMsg));
+				WriteObject(strMsg);
 				// On a reconnect, the user is offered one retry without the CCR check. Whatever
 				// that retry returns, control continues to the launch check below. On a first
 				// connect, only the two codes tested below stop here; other failures also
@@ -1065,13 +1065,13 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 						if (SMEHResults.FAILED(hr))
 						{
 							string format = StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERINI_86");
-							string text2 = ((hr != SMEHResults.E_FAIL) ? (format + SmeErrors.GetErrorDescription((int)hr)) : SMEErrorHandler.FormatConnectionError(hr, format));
-							WriteObject(text2);
+							string strRetryMsg = ((hr != SMEHResults.E_FAIL) ? (format + SmeErrors.GetErrorDescription((int)hr)) : SMEErrorHandler.FormatConnectionError(hr, format));
+							WriteObject(strRetryMsg);
 						}
 						else
 						{
 							hr = 0u;
-							empty = string.Empty;
+							msg = string.Empty;
 							try
 							{
 								hr = m_Provider.configure.VerifySmeLaunch2(m_strServer, out m_Data.lUpgradeVersion, out m_Data.strExchHost, false, out m_Data.bMSCS, out m_Data.strMSCSNode, out m_Data.lSpecVersion);
@@ -1079,22 +1079,22 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 							catch (ProtocolException ex)
 							{
 								hr = (uint)Marshal.GetHRForException(ex);
-								empty = ex.Message;
+								msg = ex.Message;
 							}
 							catch (FaultException<SmException> ex2)
 							{
 								hr = (uint)ex2.Detail.ErrorCode;
-								empty = ex2.Message;
+								msg = ex2.Message;
 							}
 							catch (FaultException ex3)
 							{
 								hr = (uint)Marshal.GetHRForException(ex3);
-								empty = ex3.Message;
+								msg = ex3.Message;
 							}
 							catch (Exception ex4)
 							{
 								hr = (uint)Marshal.GetHRForException(ex4);
-								empty = ex4.Message;
+								msg = ex4.Message;
 							}
 						}
 					}
@@ -1116,7 +1116,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				}
 			}
 			hr = 0u;
-			empty = string.Empty;
+			msg = string.Empty;
 			try
 			{
 				hr = m_Provider.configure.VerifySmeLaunch(m_strServer);
@@ -1124,28 +1124,28 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			catch (ProtocolException ex5)
 			{
 				hr = (uint)Marshal.GetHRForException(ex5);
-				empty = ex5.Message;
+				msg = ex5.Message;
 			}
 			catch (FaultException<SmException> ex6)
 			{
 				hr = (uint)ex6.Detail.ErrorCode;
-				empty = ex6.Message;
+				msg = ex6.Message;
 			}
 			catch (FaultException ex7)
 			{
 				hr = (uint)Marshal.GetHRForException(ex7);
-				empty = ex7.Message;
+				msg = ex7.Message;
 			}
 			catch (Exception ex8)
 			{
 				hr = (uint)Marshal.GetHRForException(ex8);
-				empty = ex8.Message;
+				msg = ex8.Message;
 			}
 			if (hr == SMEHResults.E_NOTIMPL)
 			{
 				int sVersion = 0;
 				hr = 0u;
-				empty = string.Empty;
+				msg = string.Empty;
 				try
 				{
 					m_Provider.configure.GetSmeServerVersion(out sVersion);
@@ -1153,22 +1153,22 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				catch (ProtocolException ex9)
 				{
 					hr = (uint)Marshal.GetHRForException(ex9);
-					empty = ex9.Message;
+					msg = ex9.Message;
 				}
 				catch (FaultException<SmException> ex10)
 				{
 					hr = (uint)ex10.Detail.ErrorCode;
-					empty = ex10.Message;
+					msg = ex10.Message;
 				}
 				catch (FaultException ex11)
 				{
 					hr = (uint)Marshal.GetHRForException(ex11);
-					empty = ex11.Message;
+					msg = ex11.Message;
 				}
 				catch (Exception ex12)
 				{
 					hr = (uint)Marshal.GetHRForException(ex12);
-					empty = ex12.Message;
+					msg = ex12.Message;
 				}
 				// This is stored before the comparison, so the server version is recorded even
 				// when the connect is rejected for a mismatch.
@@ -1184,7 +1184,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					return false;
 				}
 				hr = 0u;
-				empty = string.Empty;
+				msg = string.Empty;
 				try
 				{
 					// This fills m_Data.bMSCS, strMSCSNode, strExchHost and lSpecVersion.
@@ -1195,22 +1195,22 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				catch (ProtocolException ex13)
 				{
 					hr = (uint)Marshal.GetHRForException(ex13);
-					empty = ex13.Message;
+					msg = ex13.Message;
 				}
 				catch (FaultException<SmException> ex14)
 				{
 					hr = (uint)ex14.Detail.ErrorCode;
-					empty = ex14.Message;
+					msg = ex14.Message;
 				}
 				catch (FaultException ex15)
 				{
 					hr = (uint)Marshal.GetHRForException(ex15);
-					empty = ex15.Message;
+					msg = ex15.Message;
 				}
 				catch (Exception ex16)
 				{
 					hr = (uint)Marshal.GetHRForException(ex16);
-					empty = ex16.Message;
+					msg = ex16.Message;
 				}
 				if (m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_SNAPSHOT_UPGRADE_NO_NEEDED_VSS || m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_SNAPSHOT_UPGRADE_NEEDED_VSS)
 				{
@@ -1227,10 +1227,10 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				}
 				if (hr != 0)
 				{
-					empty = null;
-					if (!SMEErrorHandler.SwitchLaunchResult(hr, m_strServer, m_Data.strExchHost, out empty))
+					msg = null;
+					if (!SMEErrorHandler.SwitchLaunchResult(hr, m_strServer, m_Data.strExchHost, out msg))
 					{
-						WriteObject(empty);
+						WriteObject(msg);
 						return false;
 					}
 					// Unlike ConnecttoTarget, an accepted nonzero launch result still ends the
@@ -1268,84 +1268,84 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		{
 			return true;
 		}
-		string sMServer = pExInfo.strServer;
-		uint num = 0u;
-		string empty = null;
+		string strServer = pExInfo.strServer;
+		uint hr = 0u;
+		string strMsg = null;
 		ulong ullFreeBytesAvailable = 0uL;
 		ulong ulTotalFreeBytes = 0uL;
 		ulTotalLogs = 0uL;
 		// This array marks groups already handled, so each group is checked at most once across
 		// both loops.
-		bool[] array = new bool[pExInfo.cSG];
-		string empty2 = null;
+		bool[] rgbDone = new bool[pExInfo.cSG];
+		string strSnapInfoDisk = null;
 		bool result = true;
-		for (ulong num2 = 0uL; num2 < pExInfo.cSG; num2++)
+		for (ulong iSG = 0uL; iSG < pExInfo.cSG; iSG++)
 		{
-			if (array[num2])
+			if (rgbDone[iSG])
 			{
 				continue;
 			}
-			if (!pCheck[num2])
+			if (!pCheck[iSG])
 			{
-				array[num2] = true;
+				rgbDone[iSG] = true;
 				continue;
 			}
 			// When SnapInfo and logs share a disk, the group is checked alone by the service
 			// (final argument false). Only a no-free-space result lets the loop go on; any other
 			// error stops all checking.
-			if (pExInfo.rgSG[num2].strSGSnapInfoDisk.ToLower() == pExInfo.rgSG[num2].strLOGDisk.ToLower())
+			if (pExInfo.rgSG[iSG].strSGSnapInfoDisk.ToLower() == pExInfo.rgSG[iSG].strLOGDisk.ToLower())
 			{
-				array[num2] = true;
+				rgbDone[iSG] = true;
 				if (m_Provider == null)
 				{
 					continue;
 				}
 				ulTotalFreeBytes = 0uL;
-				string empty3 = string.Empty;
+				string msg = string.Empty;
 				try
 				{
-					m_Provider.backup.CheckBackupInfoFreeSpace(sMServer, pExInfo.rgSG[num2].strSGName, pExInfo.rgSG[num2].strLOG, out ulTotalFreeBytes, out ullFreeBytesAvailable, false);
+					m_Provider.backup.CheckBackupInfoFreeSpace(strServer, pExInfo.rgSG[iSG].strSGName, pExInfo.rgSG[iSG].strLOG, out ulTotalFreeBytes, out ullFreeBytesAvailable, false);
 				}
 				catch (ProtocolException ex)
 				{
-					num = (uint)Marshal.GetHRForException(ex);
-					empty3 = ex.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
 				catch (FaultException<SmException> ex2)
 				{
-					num = (uint)ex2.Detail.ErrorCode;
-					empty3 = ex2.Message;
+					hr = (uint)ex2.Detail.ErrorCode;
+					msg = ex2.Message;
 				}
 				catch (FaultException ex3)
 				{
-					num = (uint)Marshal.GetHRForException(ex3);
-					empty3 = ex3.Message;
+					hr = (uint)Marshal.GetHRForException(ex3);
+					msg = ex3.Message;
 				}
 				catch (Exception ex4)
 				{
-					num = (uint)Marshal.GetHRForException(ex4);
-					empty3 = ex4.Message;
+					hr = (uint)Marshal.GetHRForException(ex4);
+					msg = ex4.Message;
 				}
-				if (num == SMEHResults.SMEERR_BACK_NOFREESPACE)
+				if (hr == SMEHResults.SMEERR_BACK_NOFREESPACE)
 				{
 					result = false;
-					empty = string.Format(StringTable.GetString("SMEPSSNAPIN_THEREISONLY0KB_11"), ullFreeBytesAvailable, pExInfo.rgSG[num2].strSGSnapInfo);
-					WriteObject(empty);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_THEREISONLY0KB_11"), ullFreeBytesAvailable, pExInfo.rgSG[iSG].strSGSnapInfo);
+					WriteObject(strMsg);
 					continue;
 				}
-				if (num == 0)
+				if (hr == 0)
 				{
 					continue;
 				}
-				empty = StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETFRE_802");
-				empty = SMEErrorHandler.FormatError(num, empty);
-				WriteObject(empty);
+				strMsg = StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETFRE_802");
+				strMsg = SMEErrorHandler.FormatError(hr, strMsg);
+				WriteObject(strMsg);
 				result = false;
 				break;
 			}
-			empty2 = pExInfo.rgSG[num2].strSGSnapInfoDisk;
-			bool flag = true;
-			bool flag2 = true;
+			strSnapInfoDisk = pExInfo.rgSG[iSG].strSGSnapInfoDisk;
+			bool bContinue = true;
+			bool bDiskOK = true;
 			// These are reset for each SnapInfo disk. After the method returns, ulTotalLogs holds
 			// only the last disk's total.
 			ulTotalLogs = 0uL;
@@ -1353,91 +1353,91 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			// This inner loop starts at 0, so it includes the current group. It gathers every
 			// selected group whose SnapInfo disk matches, ignoring case, and sums their first
 			// outputs into ulTotalLogs.
-			for (ulong num3 = 0uL; num3 < pExInfo.cSG; num3++)
+			for (ulong jSG = 0uL; jSG < pExInfo.cSG; jSG++)
 			{
-				if (array[num3])
+				if (rgbDone[jSG])
 				{
 					continue;
 				}
-				if (!pCheck[num3])
+				if (!pCheck[jSG])
 				{
-					array[num3] = true;
+					rgbDone[jSG] = true;
 				}
 				else
 				{
-					if (!(empty2.ToLower() == pExInfo.rgSG[num3].strSGSnapInfoDisk.ToLower()))
+					if (!(strSnapInfoDisk.ToLower() == pExInfo.rgSG[jSG].strSGSnapInfoDisk.ToLower()))
 					{
 						continue;
 					}
-					array[num3] = true;
+					rgbDone[jSG] = true;
 					// A group that matches the disk but keeps SnapInfo and logs on the same disk
 					// is marked done here with no check and no count.
-					if (!(pExInfo.rgSG[num3].strSGSnapInfoDisk.ToLower() == pExInfo.rgSG[num3].strLOGDisk.ToLower()) && m_Provider != null)
+					if (!(pExInfo.rgSG[jSG].strSGSnapInfoDisk.ToLower() == pExInfo.rgSG[jSG].strLOGDisk.ToLower()) && m_Provider != null)
 					{
-						ulong ullFreeBytesAvailable2 = 0uL;
-						string empty4 = string.Empty;
+						ulong ulSGLogs = 0uL;
+						string msg = string.Empty;
 						try
 						{
-							m_Provider.backup.CheckBackupInfoFreeSpace(sMServer, pExInfo.rgSG[num3].strSGName, pExInfo.rgSG[num3].strLOG, out ullFreeBytesAvailable2, out ullFreeBytesAvailable, true);
+							m_Provider.backup.CheckBackupInfoFreeSpace(strServer, pExInfo.rgSG[jSG].strSGName, pExInfo.rgSG[jSG].strLOG, out ulSGLogs, out ullFreeBytesAvailable, true);
 						}
 						catch (ProtocolException ex5)
 						{
-							num = (uint)Marshal.GetHRForException(ex5);
-							empty4 = ex5.Message;
+							hr = (uint)Marshal.GetHRForException(ex5);
+							msg = ex5.Message;
 						}
 						catch (FaultException<SmException> ex6)
 						{
-							num = (uint)ex6.Detail.ErrorCode;
-							empty4 = ex6.Message;
+							hr = (uint)ex6.Detail.ErrorCode;
+							msg = ex6.Message;
 						}
 						catch (FaultException ex7)
 						{
-							num = (uint)Marshal.GetHRForException(ex7);
-							empty4 = ex7.Message;
+							hr = (uint)Marshal.GetHRForException(ex7);
+							msg = ex7.Message;
 						}
 						catch (Exception ex8)
 						{
-							num = (uint)Marshal.GetHRForException(ex8);
-							empty4 = ex8.Message;
+							hr = (uint)Marshal.GetHRForException(ex8);
+							msg = ex8.Message;
 						}
-						if (num == SMEHResults.SMEERR_BACK_NOFREESPACE)
+						if (hr == SMEHResults.SMEERR_BACK_NOFREESPACE)
 						{
-							flag2 = false;
+							bDiskOK = false;
 							result = false;
-							empty = string.Format(StringTable.GetString("SMEPSSNAPIN_THEREISONLY0KB_39"), ullFreeBytesAvailable, pExInfo.rgSG[num3].strSGSnapInfo, ullFreeBytesAvailable2);
-							WriteObject(empty);
+							strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_THEREISONLY0KB_39"), ullFreeBytesAvailable, pExInfo.rgSG[jSG].strSGSnapInfo, ulSGLogs);
+							WriteObject(strMsg);
 						}
-						else if (num != 0)
+						else if (hr != 0)
 						{
-							empty = StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETFRE_92");
-							empty = SMEErrorHandler.FormatError(num, empty);
-							WriteObject(empty);
-							flag2 = false;
+							strMsg = StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETFRE_92");
+							strMsg = SMEErrorHandler.FormatError(hr, strMsg);
+							WriteObject(strMsg);
+							bDiskOK = false;
 							result = false;
-							flag = false;
+							bContinue = false;
 							break;
 						}
-						ulTotalLogs += ullFreeBytesAvailable2;
+						ulTotalLogs += ulSGLogs;
 					}
 				}
 			}
 			// The free bytes come from the last call made for this disk. Zero, including when no
 			// call was made, skips the size check. Example: groups with 10, 20 and 30 logs need 60
 			// × the log size + FREESPACE_INFO_EXTRA.
-			if (flag2 && ullFreeBytesAvailable != 0L)
+			if (bDiskOK && ullFreeBytesAvailable != 0L)
 			{
-				ulong num4 = 0uL;
+				ulong ulBytesNeeded = 0uL;
 				// Servers with lSpecVersion at or above EXCHANGE_VERSION_2007 use
 				// EXCH_LOGFILE_SIZE_E12; older servers use EXCH_LOGFILE_SIZE.
-				num4 = ((m_Data.lSpecVersion >= SMEKeyStrings.EXCHANGE_VERSION_2007) ? (ulTotalLogs * SMEKeyStrings.EXCH_LOGFILE_SIZE_E12 + SMEKeyStrings.FREESPACE_INFO_EXTRA) : (ulTotalLogs * SMEKeyStrings.EXCH_LOGFILE_SIZE + SMEKeyStrings.FREESPACE_INFO_EXTRA));
-				if (ullFreeBytesAvailable < num4)
+				ulBytesNeeded = ((m_Data.lSpecVersion >= SMEKeyStrings.EXCHANGE_VERSION_2007) ? (ulTotalLogs * SMEKeyStrings.EXCH_LOGFILE_SIZE_E12 + SMEKeyStrings.FREESPACE_INFO_EXTRA) : (ulTotalLogs * SMEKeyStrings.EXCH_LOGFILE_SIZE + SMEKeyStrings.FREESPACE_INFO_EXTRA));
+				if (ullFreeBytesAvailable < ulBytesNeeded)
 				{
-					empty = string.Format(StringTable.GetString("SMEPSSNAPIN_THEREISONLY0KB_91"), ullFreeBytesAvailable, pExInfo.rgSG[num2].strSGSnapInfo, ulTotalLogs);
-					WriteObject(empty);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_THEREISONLY0KB_91"), ullFreeBytesAvailable, pExInfo.rgSG[iSG].strSGSnapInfo, ulTotalLogs);
+					WriteObject(strMsg);
 					result = false;
 				}
 			}
-			if (!flag)
+			if (!bContinue)
 			{
 				break;
 			}
@@ -1452,107 +1452,107 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 	/// </summary>
 	public bool SetEsefileOptions()
 	{
-		string text = string.Empty;
-		string text2 = string.Empty;
-		uint num = 0u;
+		string strEseHost = string.Empty;
+		string strEsePath = string.Empty;
+		uint hr = 0u;
 		if (ValidateISnapMgr())
 		{
-			string errPath = null;
-			string errPath2 = null;
-			string errPath3 = null;
+			string strExchHost = null;
+			string strEsefilePath = null;
+			string strMountPointDir = null;
 			bool bUseDrvIfAvail = true;
 			_ = string.Empty;
 			try
 			{
-				m_Provider.verify.GetVerifyEsefilePath(out errPath, out errPath2, true, (uint)m_Data.lSpecVersion, out errPath3, out bUseDrvIfAvail, out m_VerData.m_ulEseutilVersion, out m_VerData.m_bEseUtilThrottlingEnabled, out m_VerData.m_nEseUtilThrottling);
+				m_Provider.verify.GetVerifyEsefilePath(out strExchHost, out strEsefilePath, true, (uint)m_Data.lSpecVersion, out strMountPointDir, out bUseDrvIfAvail, out m_VerData.m_ulEseutilVersion, out m_VerData.m_bEseUtilThrottlingEnabled, out m_VerData.m_nEseUtilThrottling);
 			}
 			catch (ProtocolException ex)
 			{
-				num = (uint)Marshal.GetHRForException(ex);
+				hr = (uint)Marshal.GetHRForException(ex);
 				_ = ex.Message;
 			}
 			catch (FaultException<SmException> ex2)
 			{
-				num = (uint)ex2.Detail.ErrorCode;
+				hr = (uint)ex2.Detail.ErrorCode;
 				_ = ex2.Message;
 			}
 			catch (FaultException ex3)
 			{
-				num = (uint)Marshal.GetHRForException(ex3);
+				hr = (uint)Marshal.GetHRForException(ex3);
 				_ = ex3.Message;
 			}
 			catch (Exception ex4)
 			{
-				num = (uint)Marshal.GetHRForException(ex4);
+				hr = (uint)Marshal.GetHRForException(ex4);
 				_ = ex4.Message;
 			}
-			if (errPath != null && errPath != string.Empty)
+			if (strExchHost != null && strExchHost != string.Empty)
 			{
-				m_VerData.m_strEseComputer = errPath;
-				text = errPath;
+				m_VerData.m_strEseComputer = strExchHost;
+				strEseHost = strExchHost;
 			}
-			if (errPath3 != null && num == 0)
+			if (strMountPointDir != null && hr == 0)
 			{
-				m_MPData.m_strMountPointDir = errPath3;
+				m_MPData.m_strMountPointDir = strMountPointDir;
 			}
 			// This is stored even when the service call failed, and then keeps its default of
 			// true.
 			m_MPData.m_bUseDrvIfAvail = bUseDrvIfAvail;
-			if (errPath2 != null)
+			if (strEsefilePath != null)
 			{
-				m_VerData.m_strExchEsePath = errPath2;
-				text2 = errPath2;
+				m_VerData.m_strExchEsePath = strEsefilePath;
+				strEsePath = strEsefilePath;
 			}
-			if (num != 0)
+			if (hr != 0)
 			{
-				if (num == SMEHResults.SMEERR_SNAPDRIVE_NO)
+				if (hr == SMEHResults.SMEERR_SNAPDRIVE_NO)
 				{
-					string msg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETVER_806"), text, num, text);
+					string msg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETVER_806"), strEseHost, hr, strEseHost);
 					WriteObject(msg);
 				}
-				else if (num != SMEHResults.SMEERR_MOUNTPOINT_RETRIEVEFAIL && num != SMEHResults.SMEERR_MOUNTPOINT_FAILSETUP)
+				else if (hr != SMEHResults.SMEERR_MOUNTPOINT_RETRIEVEFAIL && hr != SMEHResults.SMEERR_MOUNTPOINT_FAILSETUP)
 				{
-					string arg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOVALIDA_807"), m_strServer, text);
-					arg = SMEErrorHandler.FormatError(num, arg);
+					string arg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOVALIDA_807"), m_strServer, strEseHost);
+					arg = SMEErrorHandler.FormatError(hr, arg);
 					WriteObject(arg);
-					if (errPath2 != null && num != SMEHResults.SMEERR_ESEUTIL_VERSION && num != SMEHResults.SMEERR_ESEUTIL_GETVER)
+					if (strEsefilePath != null && hr != SMEHResults.SMEERR_ESEUTIL_VERSION && hr != SMEHResults.SMEERR_ESEUTIL_GETVER)
 					{
-						arg = string.Format(StringTable.GetString("SMEPSSNAPIN_PLEASECOPYESEU_808"), text2);
-						arg = SMEErrorHandler.FormatError(num, arg);
+						arg = string.Format(StringTable.GetString("SMEPSSNAPIN_PLEASECOPYESEU_808"), strEsePath);
+						arg = SMEErrorHandler.FormatError(hr, arg);
 						WriteObject(arg);
 					}
 				}
-				else if (num == SMEHResults.SMEERR_MOUNTPOINT_RETRIEVEFAIL || num == SMEHResults.SMEERR_MOUNTPOINT_FAILSETUP)
+				else if (hr == SMEHResults.SMEERR_MOUNTPOINT_RETRIEVEFAIL || hr == SMEHResults.SMEERR_MOUNTPOINT_FAILSETUP)
 				{
 					WriteObject(StringTable.GetString("SMEPSSNAPIN_THEMOUNTPOINTC_941"));
 				}
 			}
 		}
-		bool flag = false;
+		bool bEseComputer = false;
 		string hostName = Dns.GetHostName();
 		// When the service names a verification computer other than this host and SnapDrive is
 		// missing there, that computer is accepted as is. In that case the configured setting is
 		// not read.
-		if (hostName.ToLower() != text.ToLower() && num == SMEHResults.SMEERR_SNAPDRIVE_NO)
+		if (hostName.ToLower() != strEseHost.ToLower() && hr == SMEHResults.SMEERR_SNAPDRIVE_NO)
 		{
-			flag = true;
+			bEseComputer = true;
 		}
 		else
 		{
 			m_VerData.m_strEseComputer = SMConfig.GetCfgSetting(m_strServer, SMEKeyStrings.CLIENT_ESEFILE_COMPUTER_KEY);
 			if (m_VerData.m_strEseComputer != null && m_VerData.m_strEseComputer != string.Empty)
 			{
-				flag = true;
+				bEseComputer = true;
 			}
-			if (flag)
+			if (bEseComputer)
 			{
 				// When the configured computer is the one the service named, it is kept unless the
 				// earlier call failed for a reason other than a missing SnapDrive.
-				if (m_VerData.m_strEseComputer.ToLower() == text.ToLower())
+				if (m_VerData.m_strEseComputer.ToLower() == strEseHost.ToLower())
 				{
-					if (num != 0 && num != SMEHResults.SMEERR_SNAPDRIVE_NO)
+					if (hr != 0 && hr != SMEHResults.SMEERR_SNAPDRIVE_NO)
 					{
-						flag = false;
+						bEseComputer = false;
 					}
 				}
 				else
@@ -1562,10 +1562,10 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					long ulEseutilVersion = 0L;
 					bool bEseUtilThrottlingEnabled = false;
 					int nEseUtilThrottling = 0;
-					num = GetEseutilPathFromSmeSrvr(m_VerData.m_strEseComputer, out var strExchEsePath, bFirstTime: false, out strMountPointDir, out bUseDrvIfAvail2, out ulEseutilVersion, out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
-					if (num != 0 && num != SMEHResults.SMEERR_SNAPDRIVE_NO)
+					hr = GetEseutilPathFromSmeSrvr(m_VerData.m_strEseComputer, out var strExchEsePath, bFirstTime: false, out strMountPointDir, out bUseDrvIfAvail2, out ulEseutilVersion, out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
+					if (hr != 0 && hr != SMEHResults.SMEERR_SNAPDRIVE_NO)
 					{
-						flag = false;
+						bEseComputer = false;
 					}
 					else
 					{
@@ -1581,7 +1581,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				}
 			}
 		}
-		if (!flag)
+		if (!bEseComputer)
 		{
 			WriteObject(StringTable.GetString("SMEPSSNAPIN_THEVERIFICATIO_942"));
 			// Throttling is cleared when no verification server was found and eseutil is older
@@ -1608,14 +1608,14 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		ulEseutilVersion = 0L;
 		bEseUtilThrottlingEnabled = true;
 		nEseUtilThrottling = 0;
-		uint num = SMEHResults.E_FAIL;
-		bool flag = true;
-		string empty = string.Empty;
+		uint hr = SMEHResults.E_FAIL;
+		bool bOK = true;
+		string strMsg = string.Empty;
 		if (strEseComputer == null || strEseComputer == string.Empty)
 		{
-			return num;
+			return hr;
 		}
-		SMEAgent sMEAgent = null;
+		SMEAgent pEseAgent = null;
 		WriteObject(StringTable.GetString("SMEPSSNAPIN_CURRENT_1339") + m_strServer);
 		if (strEseComputer.ToLower() == m_strServer.ToLower())
 		{
@@ -1624,180 +1624,180 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			{
 				// A local computer reuses this agent. The remote branch below connects a new agent
 				// without event registration.
-				sMEAgent = this;
-				flag = true;
+				pEseAgent = this;
+				bOK = true;
 			}
 			else
 			{
 				WriteObject(StringTable.GetString("SMEPSSNAPIN_SNAPMANAGERSER_56"));
-				flag = false;
+				bOK = false;
 			}
 		}
 		else
 		{
 			WriteObject(StringTable.GetString("SMEPSSNAPIN_REMOTE_1341") + strEseComputer);
-			string text = strEseComputer;
-			sMEAgent = new SMEAgent(text, bRegisterforEvents: false);
-			num = sMEAgent.GetINtapSnapMgrInterface(text, bCheckCCR: false);
-			if (SMEHResults.FAILED(num))
+			string strServer = strEseComputer;
+			pEseAgent = new SMEAgent(strServer, bRegisterforEvents: false);
+			hr = pEseAgent.GetINtapSnapMgrInterface(strServer, bCheckCCR: false);
+			if (SMEHResults.FAILED(hr))
 			{
-				if (num == SMEHResults.REGDB_E_CLASSNOTREG)
+				if (hr == SMEHResults.REGDB_E_CLASSNOTREG)
 				{
-					empty = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOINITIA_809"), strEseComputer);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOINITIA_809"), strEseComputer);
 				}
-				else if (SMEHResults.HRESULT_CODE(num) == SMEHResults.RPC_S_SERVER_UNAVAILABLE)
+				else if (SMEHResults.HRESULT_CODE(hr) == SMEHResults.RPC_S_SERVER_UNAVAILABLE)
 				{
-					empty = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETTHE_810"), strEseComputer);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETTHE_810"), strEseComputer);
 				}
 				else
 				{
-					empty = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETTHE_811"), strEseComputer);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETTHE_811"), strEseComputer);
 				}
-				empty = ((num != SMEHResults.E_FAIL) ? SMEErrorHandler.FormatError(num, empty) : SMEErrorHandler.FormatConnectionError(num, empty));
-				WriteObject(empty);
-				flag = false;
+				strMsg = ((hr != SMEHResults.E_FAIL) ? SMEErrorHandler.FormatError(hr, strMsg) : SMEErrorHandler.FormatConnectionError(hr, strMsg));
+				WriteObject(strMsg);
+				bOK = false;
 			}
 			else
 			{
-				num = 0u;
-				string text2 = string.Empty;
+				hr = 0u;
+				string msg = string.Empty;
 				try
 				{
-					num = sMEAgent.m_Provider.configure.VerifySmeLaunch(m_strServer);
+					hr = pEseAgent.m_Provider.configure.VerifySmeLaunch(m_strServer);
 				}
 				catch (ProtocolException ex)
 				{
-					num = (uint)Marshal.GetHRForException(ex);
-					text2 = ex.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
 				catch (FaultException<SmException> ex2)
 				{
-					num = (uint)ex2.Detail.ErrorCode;
-					text2 = ex2.Message;
+					hr = (uint)ex2.Detail.ErrorCode;
+					msg = ex2.Message;
 				}
 				catch (FaultException ex3)
 				{
-					num = (uint)Marshal.GetHRForException(ex3);
-					text2 = ex3.Message;
+					hr = (uint)Marshal.GetHRForException(ex3);
+					msg = ex3.Message;
 				}
 				catch (Exception ex4)
 				{
-					num = (uint)Marshal.GetHRForException(ex4);
-					text2 = ex4.Message;
+					hr = (uint)Marshal.GetHRForException(ex4);
+					msg = ex4.Message;
 				}
-				if (num == SMEHResults.E_NOTIMPL)
+				if (hr == SMEHResults.E_NOTIMPL)
 				{
 					int sVersion = 0;
-					text2 = string.Empty;
+					msg = string.Empty;
 					try
 					{
-						sMEAgent.m_Provider.configure.GetSmeServerVersion(out sVersion);
+						pEseAgent.m_Provider.configure.GetSmeServerVersion(out sVersion);
 					}
 					catch (ProtocolException ex5)
 					{
-						num = (uint)Marshal.GetHRForException(ex5);
-						text2 = ex5.Message;
+						hr = (uint)Marshal.GetHRForException(ex5);
+						msg = ex5.Message;
 					}
 					catch (FaultException<SmException> ex6)
 					{
-						num = (uint)ex6.Detail.ErrorCode;
-						text2 = ex6.Message;
+						hr = (uint)ex6.Detail.ErrorCode;
+						msg = ex6.Message;
 					}
 					catch (FaultException ex7)
 					{
-						num = (uint)Marshal.GetHRForException(ex7);
-						text2 = ex7.Message;
+						hr = (uint)Marshal.GetHRForException(ex7);
+						msg = ex7.Message;
 					}
 					catch (Exception ex8)
 					{
-						num = (uint)Marshal.GetHRForException(ex8);
-						text2 = ex8.Message;
+						hr = (uint)Marshal.GetHRForException(ex8);
+						msg = ex8.Message;
 					}
-					// Only a version equal to SME_VERSION_CURRENT keeps flag true.
+					// Only a version equal to SME_VERSION_CURRENT keeps bOK true.
 					if (sVersion > SMEKeyStrings.SME_VERSION_CURRENT)
 					{
 						WriteObject(string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_943"), strEseComputer));
-						flag = false;
+						bOK = false;
 					}
 					else if (sVersion < SMEKeyStrings.SME_VERSION_CURRENT)
 					{
 						WriteObject(string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_944"), strEseComputer));
-						flag = false;
+						bOK = false;
 					}
 				}
 				else
 				{
 					WriteObject(string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_945"), strEseComputer));
-					flag = false;
+					bOK = false;
 				}
 			}
 		}
-		if (flag)
+		if (bOK)
 		{
-			string text3 = StringTable.GetString("SMEPSSNAPIN_UNKNOWN_1342");
-			string errPath = null;
-			string errPath2 = null;
-			string errPath3 = null;
+			string strHostName = StringTable.GetString("SMEPSSNAPIN_UNKNOWN_1342");
+			string strExchHost = null;
+			string strEsefilePath = null;
+			string strMountDir = null;
 			_ = string.Empty;
 			try
 			{
-				num = 0u;
-				sMEAgent.m_Provider.verify.GetVerifyEsefilePath(out errPath, out errPath2, true, (uint)m_Data.lSpecVersion, out errPath3, out bUseDrvIfAvail, out ulEseutilVersion, out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
+				hr = 0u;
+				pEseAgent.m_Provider.verify.GetVerifyEsefilePath(out strExchHost, out strEsefilePath, true, (uint)m_Data.lSpecVersion, out strMountDir, out bUseDrvIfAvail, out ulEseutilVersion, out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
 			}
 			catch (ProtocolException ex9)
 			{
-				num = (uint)Marshal.GetHRForException(ex9);
+				hr = (uint)Marshal.GetHRForException(ex9);
 				_ = ex9.Message;
 			}
 			catch (FaultException<SmException> ex10)
 			{
-				num = (uint)ex10.Detail.ErrorCode;
+				hr = (uint)ex10.Detail.ErrorCode;
 				_ = ex10.Message;
 			}
 			catch (FaultException ex11)
 			{
-				num = (uint)Marshal.GetHRForException(ex11);
+				hr = (uint)Marshal.GetHRForException(ex11);
 				_ = ex11.Message;
 			}
 			catch (Exception ex12)
 			{
-				num = (uint)Marshal.GetHRForException(ex12);
+				hr = (uint)Marshal.GetHRForException(ex12);
 				_ = ex12.Message;
 			}
-			if (errPath != null && errPath != string.Empty)
+			if (strExchHost != null && strExchHost != string.Empty)
 			{
-				text3 = errPath;
+				strHostName = strExchHost;
 			}
-			if (num == 0)
+			if (hr == 0)
 			{
-				strExchEsePath = errPath2;
-				strMountPointDir = errPath3;
+				strExchEsePath = strEsefilePath;
+				strMountPointDir = strMountDir;
 			}
 			else
 			{
 				if (!bFirstTime)
 				{
-					if (num == SMEHResults.SMEERR_SNAPDRIVE_NO)
+					if (hr == SMEHResults.SMEERR_SNAPDRIVE_NO)
 					{
-						empty = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOVALIDA_812"), text3);
-						empty = SMEErrorHandler.FormatError(num, empty);
-						WriteObject(empty);
+						strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOVALIDA_812"), strHostName);
+						strMsg = SMEErrorHandler.FormatError(hr, strMsg);
+						WriteObject(strMsg);
 					}
 					else
 					{
-						empty = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOVALIDA_813"), strEseComputer, text3);
-						empty = SMEErrorHandler.FormatError(num, empty);
-						WriteObject(empty);
+						strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOVALIDA_813"), strEseComputer, strHostName);
+						strMsg = SMEErrorHandler.FormatError(hr, strMsg);
+						WriteObject(strMsg);
 					}
 				}
-				flag = false;
+				bOK = false;
 			}
 		}
-		// num can still hold E_NOTIMPL from the launch check, so success is reported as 0
+		// hr can still hold E_NOTIMPL from the launch check, so success is reported as 0
 		// regardless.
-		if (!flag)
+		if (!bOK)
 		{
-			return num;
+			return hr;
 		}
 		return 0u;
 	}
@@ -1808,8 +1808,8 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 	/// </summary>
 	public uint SetEseutilPathToSmeSrvr(string strEseComputer, string wszMountPointDir, bool bUseDrvIfAvail, ref string strPath, ref string strHost, ref bool bOK2)
 	{
-		uint num = SMEHResults.E_FAIL;
-		string sMServer = strEseComputer;
+		uint hr = SMEHResults.E_FAIL;
+		string strServer = strEseComputer;
 		if (strEseComputer.ToLower() == Dns.GetHostName().ToLower())
 		{
 			if (!ValidateISnapMgr())
@@ -1818,85 +1818,85 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			}
 			else
 			{
-				num = SetEseUtilPath(this, strEseComputer, bReport1Err: true, wszMountPointDir, bUseDrvIfAvail, ref strPath, ref strHost, ref bOK2);
+				hr = SetEseUtilPath(this, strEseComputer, bReport1Err: true, wszMountPointDir, bUseDrvIfAvail, ref strPath, ref strHost, ref bOK2);
 			}
 		}
 		else
 		{
-			SMEAgent sMEAgent = new SMEAgent(strEseComputer);
-			num = sMEAgent.ConnecttoServerEx(strEseComputer);
-			if (SMEHResults.FAILED(num))
+			SMEAgent pEseAgent = new SMEAgent(strEseComputer);
+			hr = pEseAgent.ConnecttoServerEx(strEseComputer);
+			if (SMEHResults.FAILED(hr))
 			{
-				string text;
-				if (num == SMEHResults.REGDB_E_CLASSNOTREG)
+				string strMsg;
+				if (hr == SMEHResults.REGDB_E_CLASSNOTREG)
 				{
-					text = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOINITIA_93"), strEseComputer);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOINITIA_93"), strEseComputer);
 				}
-				else if (SMEHResults.HRESULT_CODE(num) == SMEHResults.RPC_S_SERVER_UNAVAILABLE)
+				else if (SMEHResults.HRESULT_CODE(hr) == SMEHResults.RPC_S_SERVER_UNAVAILABLE)
 				{
-					text = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOSETTHE_94"), strEseComputer);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOSETTHE_94"), strEseComputer);
 				}
 				else
 				{
-					text = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOSETTHE_95"), strEseComputer);
+					strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOSETTHE_95"), strEseComputer);
 				}
-				text += SmeErrors.GetErrorDescription((int)num);
-				WriteObject(text);
+				strMsg += SmeErrors.GetErrorDescription((int)hr);
+				WriteObject(strMsg);
 			}
 			else
 			{
 				_ = string.Empty;
 				try
 				{
-					num = sMEAgent.ServiceProvider.configure.VerifySmeLaunch(sMServer);
+					hr = pEseAgent.ServiceProvider.configure.VerifySmeLaunch(strServer);
 				}
 				catch (ProtocolException ex)
 				{
-					num = (uint)Marshal.GetHRForException(ex);
+					hr = (uint)Marshal.GetHRForException(ex);
 					_ = ex.Message;
 				}
 				catch (FaultException<SmException> ex2)
 				{
-					num = (uint)ex2.Detail.ErrorCode;
+					hr = (uint)ex2.Detail.ErrorCode;
 					_ = ex2.Message;
 				}
 				catch (FaultException ex3)
 				{
-					num = (uint)Marshal.GetHRForException(ex3);
+					hr = (uint)Marshal.GetHRForException(ex3);
 					_ = ex3.Message;
 				}
 				catch (Exception ex4)
 				{
-					num = (uint)Marshal.GetHRForException(ex4);
+					hr = (uint)Marshal.GetHRForException(ex4);
 					_ = ex4.Message;
 				}
-				if (num == SMEHResults.E_NOTIMPL)
+				if (hr == SMEHResults.E_NOTIMPL)
 				{
 					int sVersion = 0;
-					sMEAgent.ServiceProvider.configure.GetSmeServerVersion(out sVersion);
+					pEseAgent.ServiceProvider.configure.GetSmeServerVersion(out sVersion);
 					if (sVersion > SMEKeyStrings.SME_VERSION_CURRENT)
 					{
-						string text = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_82"), strEseComputer);
-						WriteObject(text);
+						string strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_82"), strEseComputer);
+						WriteObject(strMsg);
 					}
 					else if (sVersion < SMEKeyStrings.SME_VERSION_CURRENT)
 					{
-						string text = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_83"), strEseComputer);
-						WriteObject(text);
+						string strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_83"), strEseComputer);
+						WriteObject(strMsg);
 					}
 					else
 					{
-						num = SetEseUtilPath(sMEAgent, strEseComputer, bReport1Err: false, wszMountPointDir, bUseDrvIfAvail, ref strPath, ref strHost, ref bOK2);
+						hr = SetEseUtilPath(pEseAgent, strEseComputer, bReport1Err: false, wszMountPointDir, bUseDrvIfAvail, ref strPath, ref strHost, ref bOK2);
 					}
 				}
 				else
 				{
-					string text = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_64"), strEseComputer);
-					WriteObject(text);
+					string strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_64"), strEseComputer);
+					WriteObject(strMsg);
 				}
 			}
 		}
-		return num;
+		return hr;
 	}
 
 	/// <summary>
@@ -1909,119 +1909,119 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		strPath = string.Empty;
 		strHost = string.Empty;
 		bOK2 = true;
-		string text = null;
-		string text2 = null;
-		string errPath = null;
+		string strExchHost = null;
+		string strEsefilePath = null;
+		string strMountPointDir = null;
 		bool bUseDrvIfAvail2 = true;
 		long ulEseutilVersion = 0L;
 		bool bEseUtilThrottlingEnabled = false;
 		int nEseUtilThrottling = 0;
-		uint num = 0u;
+		uint hr = 0u;
 		_ = string.Empty;
 		try
 		{
-			pISnapMgr2.ServiceProvider.verify.GetVerifyEsefilePath(out text, out text2, true, (uint)m_Data.lSpecVersion, out errPath, out bUseDrvIfAvail2, out ulEseutilVersion, out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
+			pISnapMgr2.ServiceProvider.verify.GetVerifyEsefilePath(out strExchHost, out strEsefilePath, true, (uint)m_Data.lSpecVersion, out strMountPointDir, out bUseDrvIfAvail2, out ulEseutilVersion, out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
 		}
 		catch (ProtocolException ex)
 		{
-			num = (uint)Marshal.GetHRForException(ex);
+			hr = (uint)Marshal.GetHRForException(ex);
 			_ = ex.Message;
 		}
 		catch (FaultException<SmException> ex2)
 		{
-			num = (uint)ex2.Detail.ErrorCode;
+			hr = (uint)ex2.Detail.ErrorCode;
 			_ = ex2.Message;
 		}
 		catch (FaultException ex3)
 		{
-			num = (uint)Marshal.GetHRForException(ex3);
+			hr = (uint)Marshal.GetHRForException(ex3);
 			_ = ex3.Message;
 		}
 		catch (Exception ex4)
 		{
-			num = (uint)Marshal.GetHRForException(ex4);
+			hr = (uint)Marshal.GetHRForException(ex4);
 			_ = ex4.Message;
 		}
-		if (num == 0)
+		if (hr == 0)
 		{
 			bOK2 = true;
 		}
 		else
 		{
-			if (num == SMEHResults.SMEERR_SNAPDRIVE_NO)
+			if (hr == SMEHResults.SMEERR_SNAPDRIVE_NO)
 			{
-				string text3 = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOVALIDA_96"), strEseComputer);
-				text3 += SmeErrors.GetErrorDescription((int)num);
-				WriteObject(text3);
+				string strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOVALIDA_96"), strEseComputer);
+				strMsg += SmeErrors.GetErrorDescription((int)hr);
+				WriteObject(strMsg);
 			}
-			else if (num != SMEHResults.SMEERR_MOUNTPOINT_RETRIEVEFAIL && num != SMEHResults.SMEERR_MOUNTPOINT_FAILSETUP)
+			else if (hr != SMEHResults.SMEERR_MOUNTPOINT_RETRIEVEFAIL && hr != SMEHResults.SMEERR_MOUNTPOINT_FAILSETUP)
 			{
 				bOK2 = false;
 			}
 		}
-		if (text != null && text != string.Empty)
+		if (strExchHost != null && strExchHost != string.Empty)
 		{
-			strHost = text;
+			strHost = strExchHost;
 		}
-		text = null;
-		if (text2 != null && text2 != string.Empty)
+		strExchHost = null;
+		if (strEsefilePath != null && strEsefilePath != string.Empty)
 		{
-			strPath = text2;
+			strPath = strEsefilePath;
 		}
 		if (!bOK2 && bReport1Err)
 		{
-			string text3;
+			string strMsg;
 			if (strPath != string.Empty)
 			{
-				text3 = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETTHE_97"), strPath, strHost, strEseComputer);
+				strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETTHE_97"), strPath, strHost, strEseComputer);
 			}
 			else
 			{
-				text3 = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOVALIDA_98"), strHost, strEseComputer);
+				strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOVALIDA_98"), strHost, strEseComputer);
 			}
-			text3 += SmeErrors.GetErrorDescription((int)num);
-			WriteObject(text3);
+			strMsg += SmeErrors.GetErrorDescription((int)hr);
+			WriteObject(strMsg);
 		}
-		if (!bOK2 && num != SMEHResults.SMEERR_SNAPDRIVE_NO)
+		if (!bOK2 && hr != SMEHResults.SMEERR_SNAPDRIVE_NO)
 		{
 			WriteObject(StringTable.GetString("SMEPSSNAPIN_PLEASESETTHEES_99"));
 			result = false;
 		}
 		else if (SMSTR.Valid(wszMountPointDir) && wszMountPointDir.Length > 2)
 		{
-			string sMServer = strEseComputer;
-			if (text2 != null && text2 != string.Empty)
+			string strServer = strEseComputer;
+			if (strEsefilePath != null && strEsefilePath != string.Empty)
 			{
 				_ = string.Empty;
 				try
 				{
-					pISnapMgr2.ServiceProvider.verify.SetVerifyEsefilePath(sMServer, text2, true, (uint)m_Data.lSpecVersion, wszMountPointDir, bUseDrvIfAvail);
+					pISnapMgr2.ServiceProvider.verify.SetVerifyEsefilePath(strServer, strEsefilePath, true, (uint)m_Data.lSpecVersion, wszMountPointDir, bUseDrvIfAvail);
 				}
 				catch (ProtocolException ex5)
 				{
-					num = (uint)Marshal.GetHRForException(ex5);
+					hr = (uint)Marshal.GetHRForException(ex5);
 					_ = ex5.Message;
 				}
 				catch (FaultException<SmException> ex6)
 				{
-					num = (uint)ex6.Detail.ErrorCode;
+					hr = (uint)ex6.Detail.ErrorCode;
 					_ = ex6.Message;
 				}
 				catch (FaultException ex7)
 				{
-					num = (uint)Marshal.GetHRForException(ex7);
+					hr = (uint)Marshal.GetHRForException(ex7);
 					_ = ex7.Message;
 				}
 				catch (Exception ex8)
 				{
-					num = (uint)Marshal.GetHRForException(ex8);
+					hr = (uint)Marshal.GetHRForException(ex8);
 					_ = ex8.Message;
 				}
-				if (num == SMEHResults.SMEERR_MOUNTPOINT_RETRIEVEFAIL || num == SMEHResults.SMEERR_MOUNTPOINT_FAILSETUP)
+				if (hr == SMEHResults.SMEERR_MOUNTPOINT_RETRIEVEFAIL || hr == SMEHResults.SMEERR_MOUNTPOINT_FAILSETUP)
 				{
-					string text3 = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOSETUPM_100"), strEseComputer);
-					text3 += SmeErrors.GetErrorDescription((int)num);
-					WriteObject(text3);
+					string strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_FAILEDTOSETUPM_100"), strEseComputer);
+					strMsg += SmeErrors.GetErrorDescription((int)hr);
+					WriteObject(strMsg);
 				}
 			}
 		}
@@ -2032,9 +2032,9 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			// service reported. A value that fails SMSTR.Valid is stored as given.
 			if (SMSTR.Valid(wszMountPointDir) && wszMountPointDir.Length < 3)
 			{
-				if (errPath != null && errPath != string.Empty)
+				if (strMountPointDir != null && strMountPointDir != string.Empty)
 				{
-					m_MPData.m_strMountPointDir = errPath;
+					m_MPData.m_strMountPointDir = strMountPointDir;
 				}
 			}
 			else
@@ -2043,7 +2043,7 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			}
 			m_MPData.m_bUseDrvIfAvail = bUseDrvIfAvail;
 		}
-		return num;
+		return hr;
 	}
 
 	/// <summary>
@@ -2061,45 +2061,45 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			WriteObject(StringTable.GetString("SMEPSSNAPIN_INVALIDTEMPORA_101"));
 			return false;
 		}
-		StringBuilder stringBuilder = new StringBuilder(strTempPath);
-		if (SMESvrAgentBase.PathIsRoot(stringBuilder) || strTempPath[strTempPath.Length - 1] == ':')
+		StringBuilder sbTempPath = new StringBuilder(strTempPath);
+		if (SMESvrAgentBase.PathIsRoot(sbTempPath) || strTempPath[strTempPath.Length - 1] == ':')
 		{
 			WriteObject(StringTable.GetString("SMEPSSNAPIN_CANNOTSPECIFYA_102"));
 			return false;
 		}
-		int num = SMESvrAgentBase.PathGetDriveNumber(stringBuilder);
-		if (num == -1)
+		int nDrive = SMESvrAgentBase.PathGetDriveNumber(sbTempPath);
+		if (nDrive == -1)
 		{
 			WriteObject(StringTable.GetString("SMEPSSNAPIN_INVALIDTEMPORA_103"));
 			return false;
 		}
-		StringBuilder stringBuilder2 = new StringBuilder((int)SMEKeyStrings.MAX_PATH);
-		StringBuilder stringBuilder3 = new StringBuilder((int)SMEKeyStrings.MAX_PATH);
-		if (!SMESvrAgentBase.GetVolumePathName(stringBuilder, stringBuilder3, SMEKeyStrings.MAX_PATH - 1))
+		StringBuilder sbTempVolume = new StringBuilder((int)SMEKeyStrings.MAX_PATH);
+		StringBuilder sbVolume = new StringBuilder((int)SMEKeyStrings.MAX_PATH);
+		if (!SMESvrAgentBase.GetVolumePathName(sbTempPath, sbVolume, SMEKeyStrings.MAX_PATH - 1))
 		{
 			// When the volume cannot be resolved, only the first character of the path (the drive
 			// letter) is used for comparison. Example: "D:\Temp" gives "D".
-			stringBuilder2.Append(strTempPath[0]);
+			sbTempVolume.Append(strTempPath[0]);
 		}
 		else
 		{
-			stringBuilder2 = new StringBuilder(stringBuilder3.ToString());
+			sbTempVolume = new StringBuilder(sbVolume.ToString());
 		}
 		StringBuilder pathName = new StringBuilder((int)SMEKeyStrings.MAX_PATH);
 		if (rgSGInfo != null && rgSGInfo.rgDatabase != null)
 		{
 			for (int i = 0; (long)i < rgSGInfo.cDatabase; i++)
 			{
-				StringBuilder stringBuilder4 = new StringBuilder(rgSGInfo.rgDatabase[i].strEDB);
-				if (!SMESvrAgentBase.GetVolumePathName(stringBuilder4, stringBuilder3, SMEKeyStrings.MAX_PATH - 1))
+				StringBuilder sbEdb = new StringBuilder(rgSGInfo.rgDatabase[i].strEDB);
+				if (!SMESvrAgentBase.GetVolumePathName(sbEdb, sbVolume, SMEKeyStrings.MAX_PATH - 1))
 				{
 					pathName.Append(rgSGInfo.rgDatabase[i].strEDB[0]);
 				}
 				else
 				{
-					pathName = stringBuilder3;
+					pathName = sbVolume;
 				}
-				if (stringBuilder2.ToString().ToLower() == pathName.ToString().ToLower())
+				if (sbTempVolume.ToString().ToLower() == pathName.ToString().ToLower())
 				{
 					WriteObject(StringTable.GetString("SMEPSSNAPIN_TEMPORARYPATHC_104"));
 					return false;
@@ -2108,30 +2108,30 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		}
 		if (m_Data.m_bVSS && rgSGInfo.strLOG != null && rgSGInfo.strLOG != string.Empty && rgSGInfo.strSGSysPath != null && rgSGInfo.strSGSysPath != string.Empty)
 		{
-			StringBuilder stringBuilder5 = new StringBuilder(rgSGInfo.strLOG);
-			if (!SMESvrAgentBase.GetVolumePathName(stringBuilder5, stringBuilder3, SMEKeyStrings.MAX_PATH - 1))
+			StringBuilder sbLog = new StringBuilder(rgSGInfo.strLOG);
+			if (!SMESvrAgentBase.GetVolumePathName(sbLog, sbVolume, SMEKeyStrings.MAX_PATH - 1))
 			{
 				pathName.Append(rgSGInfo.strLOG[0]);
 			}
 			else
 			{
-				pathName = stringBuilder3;
+				pathName = sbVolume;
 			}
-			if (stringBuilder2.ToString().ToLower() == pathName.ToString().ToLower())
+			if (sbTempVolume.ToString().ToLower() == pathName.ToString().ToLower())
 			{
 				WriteObject(StringTable.GetString("SMEPSSNAPIN_TEMPORARYPATHC_105"));
 				return false;
 			}
-			StringBuilder stringBuilder6 = new StringBuilder(rgSGInfo.strSGSysPath);
-			if (!SMESvrAgentBase.GetVolumePathName(stringBuilder6, stringBuilder3, SMEKeyStrings.MAX_PATH - 1))
+			StringBuilder sbSysPath = new StringBuilder(rgSGInfo.strSGSysPath);
+			if (!SMESvrAgentBase.GetVolumePathName(sbSysPath, sbVolume, SMEKeyStrings.MAX_PATH - 1))
 			{
 				pathName.Append(rgSGInfo.strSGSysPath[0]);
 			}
 			else
 			{
-				pathName = stringBuilder3;
+				pathName = sbVolume;
 			}
-			if (stringBuilder2.ToString().ToLower() == pathName.ToString().ToLower())
+			if (sbTempVolume.ToString().ToLower() == pathName.ToString().ToLower())
 			{
 				WriteObject(StringTable.GetString("SMEPSSNAPIN_TEMPORARYPATHC_106"));
 				return false;
@@ -2153,56 +2153,56 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				WriteObject(StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETTRA_31"));
 				return false;
 			}
-			string empty = string.Empty;
+			string strTempDir = string.Empty;
 			if (!m_Data.m_bVSS)
 			{
-				empty = strTempPath;
+				strTempDir = strTempPath;
 			}
 			ulong ullFreeBytesAvailable = 0uL;
 			ulong ulTotalFreeBytes = 0uL;
 			bool bIsCircLogEnabled = false;
-			string text = string.Empty;
-			text = strInfoPath;
-			uint hRForException = 0u;
+			string strSnapInfoPath = string.Empty;
+			strSnapInfoPath = strInfoPath;
+			uint hr = 0u;
 			string msg = string.Empty;
 			try
 			{
-				base.ServiceProvider.restore.CheckRestoreFreeSpace(empty, rgSGInfo.strLOG, text, out ullFreeBytesAvailable, out ulTotalFreeBytes, out bIsCircLogEnabled);
+				base.ServiceProvider.restore.CheckRestoreFreeSpace(strTempDir, rgSGInfo.strLOG, strSnapInfoPath, out ullFreeBytesAvailable, out ulTotalFreeBytes, out bIsCircLogEnabled);
 			}
 			catch (ProtocolException ex)
 			{
-				hRForException = (uint)Marshal.GetHRForException(ex);
+				hr = (uint)Marshal.GetHRForException(ex);
 				msg = ex.Message;
 			}
 			catch (FaultException<SmException> ex2)
 			{
-				hRForException = (uint)ex2.Detail.ErrorCode;
+				hr = (uint)ex2.Detail.ErrorCode;
 				msg = ex2.Message;
 			}
 			catch (FaultException ex3)
 			{
-				hRForException = (uint)Marshal.GetHRForException(ex3);
+				hr = (uint)Marshal.GetHRForException(ex3);
 				msg = ex3.Message;
 			}
 			catch (Exception ex4)
 			{
-				hRForException = (uint)Marshal.GetHRForException(ex4);
+				hr = (uint)Marshal.GetHRForException(ex4);
 				msg = ex4.Message;
 			}
 			if (!string.IsNullOrEmpty(msg))
 			{
 				WriteObject(msg);
 			}
-			uint num = ulLogToLive;
-			if (hRForException == 0)
+			uint ulLogsNeeded = ulLogToLive;
+			if (hr == 0)
 			{
-				ulong num2;
+				ulong ulLogDiskFree;
 				if (!m_Data.m_bVSS)
 				{
 					if (ullFreeBytesAvailable < rgLogInfo.cwLogs * SMEKeyStrings.EXCH_LOGFILE_SIZE + SMEKeyStrings.FREESPACE_INFO_EXTRA)
 					{
-						string text2 = string.Format(StringTable.GetString("SMEPSSNAPIN_THEREISONLY0KB_8"), ullFreeBytesAvailable, strTempPath, rgLogInfo.cwLogs);
-						WriteObject(text2);
+						string strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_THEREISONLY0KB_8"), ullFreeBytesAvailable, strTempPath, rgLogInfo.cwLogs);
+						WriteObject(strMsg);
 						return false;
 					}
 				}
@@ -2211,34 +2211,34 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					// Under VSS, a restore that is not point-in-time needs the logs to keep plus
 					// the backup's logs; a point-in-time restore needs only the backup's logs.
 					// Example: 5 to keep and 12 backed up gives 17.
-					num += rgLogInfo.cwLogs;
+					ulLogsNeeded += rgLogInfo.cwLogs;
 				}
 				else
 				{
-					num = rgLogInfo.cwLogs;
+					ulLogsNeeded = rgLogInfo.cwLogs;
 				}
-				num2 = ulTotalFreeBytes;
-				bool flag = true;
+				ulLogDiskFree = ulTotalFreeBytes;
+				bool bFullCheck = true;
 				if (m_Data.m_bVSS)
 				{
 					// The full log-space check applies under VSS for a point-in-time restore or
 					// without circular logging. Without VSS, it applies only for a
 					// non-point-in-time restore without circular logging.
-					flag = bPointToTime || !bIsCircLogEnabled;
+					bFullCheck = bPointToTime || !bIsCircLogEnabled;
 				}
 				else
 				{
-					flag = !bPointToTime && !bIsCircLogEnabled;
+					bFullCheck = !bPointToTime && !bIsCircLogEnabled;
 				}
-				if (!flag)
+				if (!bFullCheck)
 				{
 					// When the full check is not needed, FREESPACE_INFO_EXTRA free bytes are
 					// enough. Below that, the message is written and the method falls through to
 					// return false.
 					if (ulTotalFreeBytes < SMEKeyStrings.FREESPACE_INFO_EXTRA)
 					{
-						string text2 = string.Format(StringTable.GetString("SMEPSSNAPIN_THEREISONLY0KB_10"), ulTotalFreeBytes, rgSGInfo.strLOG);
-						WriteObject(text2);
+						string strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_THEREISONLY0KB_10"), ulTotalFreeBytes, rgSGInfo.strLOG);
+						WriteObject(strMsg);
 					}
 					else
 					{
@@ -2247,24 +2247,24 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				}
 				else
 				{
-					ulong num3 = 0uL;
+					ulong ulBytesNeeded = 0uL;
 					// Example: 17 logs on a server at or above EXCHANGE_VERSION_2007 need 17 ×
 					// EXCH_LOGFILE_SIZE_E12 + FREESPACE_INFO_EXTRA bytes on the log disk.
-					num3 = ((m_Data.lSpecVersion >= SMEKeyStrings.EXCHANGE_VERSION_2007) ? ((ulong)((long)num * (long)SMEKeyStrings.EXCH_LOGFILE_SIZE_E12) + SMEKeyStrings.FREESPACE_INFO_EXTRA) : ((ulong)((long)num * (long)SMEKeyStrings.EXCH_LOGFILE_SIZE) + SMEKeyStrings.FREESPACE_INFO_EXTRA));
-					if (num2 < num3)
+					ulBytesNeeded = ((m_Data.lSpecVersion >= SMEKeyStrings.EXCHANGE_VERSION_2007) ? ((ulong)((long)ulLogsNeeded * (long)SMEKeyStrings.EXCH_LOGFILE_SIZE_E12) + SMEKeyStrings.FREESPACE_INFO_EXTRA) : ((ulong)((long)ulLogsNeeded * (long)SMEKeyStrings.EXCH_LOGFILE_SIZE) + SMEKeyStrings.FREESPACE_INFO_EXTRA));
+					if (ulLogDiskFree < ulBytesNeeded)
 					{
-						string text2 = string.Format(StringTable.GetString("SMEPSSNAPIN_THEREISONLY0KB_9"), num2, rgSGInfo.strLOG, num);
-						WriteObject(text2);
+						string strMsg = string.Format(StringTable.GetString("SMEPSSNAPIN_THEREISONLY0KB_9"), ulLogDiskFree, rgSGInfo.strLOG, ulLogsNeeded);
+						WriteObject(strMsg);
 						return false;
 					}
 					return true;
 				}
 			}
-			string text3 = StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETTEM_107");
-			text3 += SmeErrors.GetErrorDescription((int)hRForException);
+			string strErr = StringTable.GetString("SMEPSSNAPIN_FAILEDTOGETTEM_107");
+			strErr += SmeErrors.GetErrorDescription((int)hr);
 			// These two codes return false without a message. Other failures reach the
 			// storage-group message below.
-			if (hRForException == SMEHResults.SMEERR_TEMPDIR_INVALID || hRForException == 0x80070003u)
+			if (hr == SMEHResults.SMEERR_TEMPDIR_INVALID || hr == 0x80070003u)
 			{
 				return false;
 			}
@@ -2286,16 +2286,16 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			{
 				continue;
 			}
-			bool flag = false;
+			bool bEdbFound = false;
 			for (int j = 0; j < strList.Count; j++)
 			{
 				if (pSG.rgDatabase[i].strEDBDisk.ToLower() == strList[j].ToLower())
 				{
-					flag = true;
+					bEdbFound = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!bEdbFound)
 			{
 				strList.Add(pSG.rgDatabase[i].strEDBDisk);
 			}
@@ -2303,16 +2303,16 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		// Log and system disks are added only when bIncludeLogSys is set and their LUN is not -1.
 		if (bIncludeLogSys && pSG.nLogLUN != -1 && pSG.strLOGDisk != null && pSG.strLOGDisk != string.Empty)
 		{
-			bool flag2 = false;
+			bool bLogFound = false;
 			for (int k = 0; k < strList.Count; k++)
 			{
 				if (pSG.strLOGDisk.ToLower() == strList[k].ToLower())
 				{
-					flag2 = true;
+					bLogFound = true;
 					break;
 				}
 			}
-			if (!flag2)
+			if (!bLogFound)
 			{
 				strList.Add(pSG.strLOGDisk);
 			}
@@ -2321,16 +2321,16 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		{
 			return;
 		}
-		bool flag3 = false;
+		bool bSysFound = false;
 		for (int l = 0; l < strList.Count; l++)
 		{
 			if (pSG.strSGSysDisk.ToLower() == strList[l].ToLower())
 			{
-				flag3 = true;
+				bSysFound = true;
 				break;
 			}
 		}
-		if (!flag3)
+		if (!bSysFound)
 		{
 			strList.Add(pSG.strSGSysDisk);
 		}
