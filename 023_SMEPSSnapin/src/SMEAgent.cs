@@ -129,20 +129,20 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					hr = (uint)Marshal.GetHRForException(ex);
 					msg = ex.Message;
 				}
-				catch (FaultException<SmException> ex2)
+				catch (FaultException<SmException> ex)
 				{
-					hr = (uint)ex2.Detail.ErrorCode;
-					msg = ex2.Message;
+					hr = (uint)ex.Detail.ErrorCode;
+					msg = ex.Message;
 				}
-				catch (FaultException ex3)
+				catch (FaultException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex3);
-					msg = ex3.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
-				catch (Exception ex4)
+				catch (Exception ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex4);
-					msg = ex4.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
 				if (SMSTR.Valid(server))
 				{
@@ -202,25 +202,25 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				{
 					hr = pTargetAgent.ServiceProvider.configure.VerifySmeLaunch(strAgentServer);
 				}
-				catch (ProtocolException ex5)
+				catch (ProtocolException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex5);
-					_ = ex5.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					_ = ex.Message;
 				}
-				catch (FaultException<SmException> ex6)
+				catch (FaultException<SmException> ex)
 				{
-					hr = (uint)ex6.Detail.ErrorCode;
-					_ = ex6.Message;
+					hr = (uint)ex.Detail.ErrorCode;
+					_ = ex.Message;
 				}
-				catch (FaultException ex7)
+				catch (FaultException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex7);
-					_ = ex7.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					_ = ex.Message;
 				}
-				catch (Exception ex8)
+				catch (Exception ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex8);
-					_ = ex8.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					_ = ex.Message;
 				}
 				if (hr == SMEHResults.E_NOTIMPL)
 				{
@@ -248,25 +248,25 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 						{
 							pTargetAgent.ServiceProvider.configure.GetRunCmd(out server2, out strCmdPath, out strCmdArgs);
 						}
-						catch (ProtocolException ex9)
+						catch (ProtocolException ex)
 						{
-							hr = (uint)Marshal.GetHRForException(ex9);
-							msg2 = ex9.Message;
+							hr = (uint)Marshal.GetHRForException(ex);
+							msg2 = ex.Message;
 						}
-						catch (FaultException<SmException> ex10)
+						catch (FaultException<SmException> ex)
 						{
-							hr = (uint)ex10.Detail.ErrorCode;
-							msg2 = ex10.Message;
+							hr = (uint)ex.Detail.ErrorCode;
+							msg2 = ex.Message;
 						}
-						catch (FaultException ex11)
+						catch (FaultException ex)
 						{
-							hr = (uint)Marshal.GetHRForException(ex11);
-							msg2 = ex11.Message;
+							hr = (uint)Marshal.GetHRForException(ex);
+							msg2 = ex.Message;
 						}
-						catch (Exception ex12)
+						catch (Exception ex)
 						{
-							hr = (uint)Marshal.GetHRForException(ex12);
-							msg2 = ex12.Message;
+							hr = (uint)Marshal.GetHRForException(ex);
+							msg2 = ex.Message;
 						}
 						if (hr != 0)
 						{
@@ -346,20 +346,20 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				hr = (uint)Marshal.GetHRForException(ex);
 				msg = ex.Message;
 			}
-			catch (FaultException<SmException> ex2)
+			catch (FaultException<SmException> ex)
 			{
-				hr = (uint)ex2.Detail.ErrorCode;
-				msg = ex2.Message;
+				hr = (uint)ex.Detail.ErrorCode;
+				msg = ex.Message;
 			}
-			catch (FaultException ex3)
+			catch (FaultException ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex3);
-				msg = ex3.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				msg = ex.Message;
 			}
-			catch (Exception ex4)
+			catch (Exception ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex4);
-				msg = ex4.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				msg = ex.Message;
 			}
 			// Only E_NOTIMPL from VerifySmeLaunch leads on to the version check. Any other result,
 			// success included, gets the version-mismatch message and false.
@@ -371,25 +371,25 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				{
 					pTargetAgent.m_Provider.configure.GetSmeServerVersion(out sVersion);
 				}
-				catch (ProtocolException ex5)
+				catch (ProtocolException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex5);
-					msg = ex5.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
-				catch (FaultException<SmException> ex6)
+				catch (FaultException<SmException> ex)
 				{
-					hr = (uint)ex6.Detail.ErrorCode;
-					msg = ex6.Message;
+					hr = (uint)ex.Detail.ErrorCode;
+					msg = ex.Message;
 				}
-				catch (FaultException ex7)
+				catch (FaultException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex7);
-					msg = ex7.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
-				catch (Exception ex8)
+				catch (Exception ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex8);
-					msg = ex8.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
 				// If GetSmeServerVersion throws, sVersion stays 0 and is treated as an older
 				// server.
@@ -409,25 +409,25 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				{
 					hr = pTargetAgent.m_Provider.configure.VerifySmeLaunch2(strServer, out pTargetAgent.m_Data.lUpgradeVersion, out pTargetAgent.m_Data.strExchHost, false, out pTargetAgent.m_Data.bMSCS, out pTargetAgent.m_Data.strMSCSNode, out pTargetAgent.m_Data.lSpecVersion);
 				}
-				catch (ProtocolException ex9)
+				catch (ProtocolException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex9);
-					msg = ex9.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
-				catch (FaultException<SmException> ex10)
+				catch (FaultException<SmException> ex)
 				{
-					hr = (uint)ex10.Detail.ErrorCode;
-					msg = ex10.Message;
+					hr = (uint)ex.Detail.ErrorCode;
+					msg = ex.Message;
 				}
-				catch (FaultException ex11)
+				catch (FaultException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex11);
-					msg = ex11.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
-				catch (Exception ex12)
+				catch (Exception ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex12);
-					msg = ex12.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
 				if (pTargetAgent.m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_SNAPSHOT_UPGRADE_NO_NEEDED_VSS || pTargetAgent.m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_SNAPSHOT_UPGRADE_NEEDED_VSS)
 				{
@@ -459,9 +459,9 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			WriteToCmd(string.Format(StringTable.GetString("SMEPSSNAPIN_YOUARECONNECTI_72"), strServer));
 			return false;
 		}
-		catch (Exception ex13)
+		catch (Exception ex)
 		{
-			WriteToCmd(string.Format(StringTable.GetString("SMEPSSNAPIN_ANERROROCCURRE_73"), strServer, ex13.Message));
+			WriteToCmd(string.Format(StringTable.GetString("SMEPSSNAPIN_ANERROROCCURRE_73"), strServer, ex.Message));
 			return false;
 		}
 		finally
@@ -541,20 +541,20 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			hr = (uint)Marshal.GetHRForException(ex);
 			msg2 = ex.Message;
 		}
-		catch (FaultException<SmException> ex2)
+		catch (FaultException<SmException> ex)
 		{
-			hr = (uint)ex2.Detail.ErrorCode;
-			msg2 = ex2.Message;
+			hr = (uint)ex.Detail.ErrorCode;
+			msg2 = ex.Message;
 		}
-		catch (FaultException ex3)
+		catch (FaultException ex)
 		{
-			hr = (uint)Marshal.GetHRForException(ex3);
-			msg2 = ex3.Message;
+			hr = (uint)Marshal.GetHRForException(ex);
+			msg2 = ex.Message;
 		}
-		catch (Exception ex4)
+		catch (Exception ex)
 		{
-			hr = (uint)Marshal.GetHRForException(ex4);
-			msg2 = ex4.Message;
+			hr = (uint)Marshal.GetHRForException(ex);
+			msg2 = ex.Message;
 		}
 		// In an IP-less DAG the first node that answers may not own the DAG. When the reported
 		// active node differs from the node just used, it is stored in the static
@@ -632,20 +632,20 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			hr = (uint)Marshal.GetHRForException(ex);
 			msg = ex.Message;
 		}
-		catch (FaultException<SmException> ex2)
+		catch (FaultException<SmException> ex)
 		{
-			hr = (uint)ex2.Detail.ErrorCode;
-			msg = ex2.Message;
+			hr = (uint)ex.Detail.ErrorCode;
+			msg = ex.Message;
 		}
-		catch (FaultException ex3)
+		catch (FaultException ex)
 		{
-			hr = (uint)Marshal.GetHRForException(ex3);
-			msg = ex3.Message;
+			hr = (uint)Marshal.GetHRForException(ex);
+			msg = ex.Message;
 		}
-		catch (Exception ex4)
+		catch (Exception ex)
 		{
-			hr = (uint)Marshal.GetHRForException(ex4);
-			msg = ex4.Message;
+			hr = (uint)Marshal.GetHRForException(ex);
+			msg = ex.Message;
 		}
 		// The failover check may report a node name even when it throws. That name replaces the
 		// "unknown" text in the message.
@@ -727,22 +727,22 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				_ = ex.Message;
 				return hr;
 			}
-			catch (FaultException<SmException> ex2)
+			catch (FaultException<SmException> ex)
 			{
-				hr = (uint)ex2.Detail.ErrorCode;
-				_ = ex2.Message;
+				hr = (uint)ex.Detail.ErrorCode;
+				_ = ex.Message;
 				return hr;
 			}
-			catch (FaultException ex3)
+			catch (FaultException ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex3);
-				_ = ex3.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				_ = ex.Message;
 				return hr;
 			}
-			catch (Exception ex4)
+			catch (Exception ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex4);
-				_ = ex4.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				_ = ex.Message;
 				return hr;
 			}
 		}
@@ -772,25 +772,25 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		{
 			hr = pEseAgent.ServiceProvider.configure.VerifySmeLaunch(strServer);
 		}
-		catch (ProtocolException ex5)
+		catch (ProtocolException ex)
 		{
-			hr = (uint)Marshal.GetHRForException(ex5);
-			msg = ex5.Message;
+			hr = (uint)Marshal.GetHRForException(ex);
+			msg = ex.Message;
 		}
-		catch (FaultException<SmException> ex6)
+		catch (FaultException<SmException> ex)
 		{
-			hr = (uint)ex6.Detail.ErrorCode;
-			msg = ex6.Message;
+			hr = (uint)ex.Detail.ErrorCode;
+			msg = ex.Message;
 		}
-		catch (FaultException ex7)
+		catch (FaultException ex)
 		{
-			hr = (uint)Marshal.GetHRForException(ex7);
-			msg = ex7.Message;
+			hr = (uint)Marshal.GetHRForException(ex);
+			msg = ex.Message;
 		}
-		catch (Exception ex8)
+		catch (Exception ex)
 		{
-			hr = (uint)Marshal.GetHRForException(ex8);
-			msg = ex8.Message;
+			hr = (uint)Marshal.GetHRForException(ex);
+			msg = ex.Message;
 		}
 		// Get or set is only attempted when the launch check returns E_NOTIMPL and the server
 		// version equals SME_VERSION_CURRENT. A mismatch only writes a message.
@@ -823,28 +823,28 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				}
 				return hr;
 			}
-			catch (ProtocolException ex9)
+			catch (ProtocolException ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex9);
-				msg = ex9.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				msg = ex.Message;
 				return hr;
 			}
-			catch (FaultException<SmException> ex10)
+			catch (FaultException<SmException> ex)
 			{
-				hr = (uint)ex10.Detail.ErrorCode;
-				msg = ex10.Message;
+				hr = (uint)ex.Detail.ErrorCode;
+				msg = ex.Message;
 				return hr;
 			}
-			catch (FaultException ex11)
+			catch (FaultException ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex11);
-				msg = ex11.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				msg = ex.Message;
 				return hr;
 			}
-			catch (Exception ex12)
+			catch (Exception ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex12);
-				msg = ex12.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				msg = ex.Message;
 				return hr;
 			}
 		}
@@ -876,20 +876,20 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				hr = (uint)Marshal.GetHRForException(ex);
 				msg = ex.Message;
 			}
-			catch (FaultException<SmException> ex2)
+			catch (FaultException<SmException> ex)
 			{
-				hr = (uint)ex2.Detail.ErrorCode;
-				msg = ex2.Message;
+				hr = (uint)ex.Detail.ErrorCode;
+				msg = ex.Message;
 			}
-			catch (FaultException ex3)
+			catch (FaultException ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex3);
-				msg = ex3.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				msg = ex.Message;
 			}
-			catch (Exception ex4)
+			catch (Exception ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex4);
-				msg = ex4.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				msg = ex.Message;
 			}
 			if (hr == 0)
 			{
@@ -1081,20 +1081,20 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 								hr = (uint)Marshal.GetHRForException(ex);
 								msg = ex.Message;
 							}
-							catch (FaultException<SmException> ex2)
+							catch (FaultException<SmException> ex)
 							{
-								hr = (uint)ex2.Detail.ErrorCode;
-								msg = ex2.Message;
+								hr = (uint)ex.Detail.ErrorCode;
+								msg = ex.Message;
 							}
-							catch (FaultException ex3)
+							catch (FaultException ex)
 							{
-								hr = (uint)Marshal.GetHRForException(ex3);
-								msg = ex3.Message;
+								hr = (uint)Marshal.GetHRForException(ex);
+								msg = ex.Message;
 							}
-							catch (Exception ex4)
+							catch (Exception ex)
 							{
-								hr = (uint)Marshal.GetHRForException(ex4);
-								msg = ex4.Message;
+								hr = (uint)Marshal.GetHRForException(ex);
+								msg = ex.Message;
 							}
 						}
 					}
@@ -1121,25 +1121,25 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			{
 				hr = m_Provider.configure.VerifySmeLaunch(m_strServer);
 			}
-			catch (ProtocolException ex5)
+			catch (ProtocolException ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex5);
-				msg = ex5.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				msg = ex.Message;
 			}
-			catch (FaultException<SmException> ex6)
+			catch (FaultException<SmException> ex)
 			{
-				hr = (uint)ex6.Detail.ErrorCode;
-				msg = ex6.Message;
+				hr = (uint)ex.Detail.ErrorCode;
+				msg = ex.Message;
 			}
-			catch (FaultException ex7)
+			catch (FaultException ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex7);
-				msg = ex7.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				msg = ex.Message;
 			}
-			catch (Exception ex8)
+			catch (Exception ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex8);
-				msg = ex8.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				msg = ex.Message;
 			}
 			if (hr == SMEHResults.E_NOTIMPL)
 			{
@@ -1150,25 +1150,25 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				{
 					m_Provider.configure.GetSmeServerVersion(out sVersion);
 				}
-				catch (ProtocolException ex9)
+				catch (ProtocolException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex9);
-					msg = ex9.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
-				catch (FaultException<SmException> ex10)
+				catch (FaultException<SmException> ex)
 				{
-					hr = (uint)ex10.Detail.ErrorCode;
-					msg = ex10.Message;
+					hr = (uint)ex.Detail.ErrorCode;
+					msg = ex.Message;
 				}
-				catch (FaultException ex11)
+				catch (FaultException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex11);
-					msg = ex11.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
-				catch (Exception ex12)
+				catch (Exception ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex12);
-					msg = ex12.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
 				// This is stored before the comparison, so the server version is recorded even
 				// when the connect is rejected for a mismatch.
@@ -1192,25 +1192,25 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					// later, so they hold stale or default values until a connect gets this far.
 					hr = m_Provider.configure.VerifySmeLaunch2(m_strServer, out m_Data.lUpgradeVersion, out m_Data.strExchHost, false, out m_Data.bMSCS, out m_Data.strMSCSNode, out m_Data.lSpecVersion);
 				}
-				catch (ProtocolException ex13)
+				catch (ProtocolException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex13);
-					msg = ex13.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
-				catch (FaultException<SmException> ex14)
+				catch (FaultException<SmException> ex)
 				{
-					hr = (uint)ex14.Detail.ErrorCode;
-					msg = ex14.Message;
+					hr = (uint)ex.Detail.ErrorCode;
+					msg = ex.Message;
 				}
-				catch (FaultException ex15)
+				catch (FaultException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex15);
-					msg = ex15.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
-				catch (Exception ex16)
+				catch (Exception ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex16);
-					msg = ex16.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
 				if (m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_SNAPSHOT_UPGRADE_NO_NEEDED_VSS || m_Data.lUpgradeVersion == SMEKeyStrings.SME_VERSION_SNAPSHOT_UPGRADE_NEEDED_VSS)
 				{
@@ -1311,20 +1311,20 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					hr = (uint)Marshal.GetHRForException(ex);
 					msg = ex.Message;
 				}
-				catch (FaultException<SmException> ex2)
+				catch (FaultException<SmException> ex)
 				{
-					hr = (uint)ex2.Detail.ErrorCode;
-					msg = ex2.Message;
+					hr = (uint)ex.Detail.ErrorCode;
+					msg = ex.Message;
 				}
-				catch (FaultException ex3)
+				catch (FaultException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex3);
-					msg = ex3.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
-				catch (Exception ex4)
+				catch (Exception ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex4);
-					msg = ex4.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
 				if (hr == SMEHResults.SMEERR_BACK_NOFREESPACE)
 				{
@@ -1380,25 +1380,25 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 						{
 							m_Provider.backup.CheckBackupInfoFreeSpace(strServer, pExInfo.rgSG[jSG].strSGName, pExInfo.rgSG[jSG].strLOG, out ulSGLogs, out ullFreeBytesAvailable, true);
 						}
-						catch (ProtocolException ex5)
+						catch (ProtocolException ex)
 						{
-							hr = (uint)Marshal.GetHRForException(ex5);
-							msg = ex5.Message;
+							hr = (uint)Marshal.GetHRForException(ex);
+							msg = ex.Message;
 						}
-						catch (FaultException<SmException> ex6)
+						catch (FaultException<SmException> ex)
 						{
-							hr = (uint)ex6.Detail.ErrorCode;
-							msg = ex6.Message;
+							hr = (uint)ex.Detail.ErrorCode;
+							msg = ex.Message;
 						}
-						catch (FaultException ex7)
+						catch (FaultException ex)
 						{
-							hr = (uint)Marshal.GetHRForException(ex7);
-							msg = ex7.Message;
+							hr = (uint)Marshal.GetHRForException(ex);
+							msg = ex.Message;
 						}
-						catch (Exception ex8)
+						catch (Exception ex)
 						{
-							hr = (uint)Marshal.GetHRForException(ex8);
-							msg = ex8.Message;
+							hr = (uint)Marshal.GetHRForException(ex);
+							msg = ex.Message;
 						}
 						if (hr == SMEHResults.SMEERR_BACK_NOFREESPACE)
 						{
@@ -1471,20 +1471,20 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				hr = (uint)Marshal.GetHRForException(ex);
 				_ = ex.Message;
 			}
-			catch (FaultException<SmException> ex2)
+			catch (FaultException<SmException> ex)
 			{
-				hr = (uint)ex2.Detail.ErrorCode;
-				_ = ex2.Message;
+				hr = (uint)ex.Detail.ErrorCode;
+				_ = ex.Message;
 			}
-			catch (FaultException ex3)
+			catch (FaultException ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex3);
-				_ = ex3.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				_ = ex.Message;
 			}
-			catch (Exception ex4)
+			catch (Exception ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex4);
-				_ = ex4.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				_ = ex.Message;
 			}
 			if (strExchHost != null && strExchHost != string.Empty)
 			{
@@ -1670,20 +1670,20 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					hr = (uint)Marshal.GetHRForException(ex);
 					msg = ex.Message;
 				}
-				catch (FaultException<SmException> ex2)
+				catch (FaultException<SmException> ex)
 				{
-					hr = (uint)ex2.Detail.ErrorCode;
-					msg = ex2.Message;
+					hr = (uint)ex.Detail.ErrorCode;
+					msg = ex.Message;
 				}
-				catch (FaultException ex3)
+				catch (FaultException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex3);
-					msg = ex3.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
-				catch (Exception ex4)
+				catch (Exception ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex4);
-					msg = ex4.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					msg = ex.Message;
 				}
 				if (hr == SMEHResults.E_NOTIMPL)
 				{
@@ -1693,25 +1693,25 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					{
 						pEseAgent.m_Provider.configure.GetSmeServerVersion(out sVersion);
 					}
-					catch (ProtocolException ex5)
+					catch (ProtocolException ex)
 					{
-						hr = (uint)Marshal.GetHRForException(ex5);
-						msg = ex5.Message;
+						hr = (uint)Marshal.GetHRForException(ex);
+						msg = ex.Message;
 					}
-					catch (FaultException<SmException> ex6)
+					catch (FaultException<SmException> ex)
 					{
-						hr = (uint)ex6.Detail.ErrorCode;
-						msg = ex6.Message;
+						hr = (uint)ex.Detail.ErrorCode;
+						msg = ex.Message;
 					}
-					catch (FaultException ex7)
+					catch (FaultException ex)
 					{
-						hr = (uint)Marshal.GetHRForException(ex7);
-						msg = ex7.Message;
+						hr = (uint)Marshal.GetHRForException(ex);
+						msg = ex.Message;
 					}
-					catch (Exception ex8)
+					catch (Exception ex)
 					{
-						hr = (uint)Marshal.GetHRForException(ex8);
-						msg = ex8.Message;
+						hr = (uint)Marshal.GetHRForException(ex);
+						msg = ex.Message;
 					}
 					// Only a version equal to SME_VERSION_CURRENT keeps bOK true.
 					if (sVersion > SMEKeyStrings.SME_VERSION_CURRENT)
@@ -1744,25 +1744,25 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				hr = 0u;
 				pEseAgent.m_Provider.verify.GetVerifyEsefilePath(out strExchHost, out strEsefilePath, true, (uint)m_Data.lSpecVersion, out strMountDir, out bUseDrvIfAvail, out ulEseutilVersion, out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
 			}
-			catch (ProtocolException ex9)
+			catch (ProtocolException ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex9);
-				_ = ex9.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				_ = ex.Message;
 			}
-			catch (FaultException<SmException> ex10)
+			catch (FaultException<SmException> ex)
 			{
-				hr = (uint)ex10.Detail.ErrorCode;
-				_ = ex10.Message;
+				hr = (uint)ex.Detail.ErrorCode;
+				_ = ex.Message;
 			}
-			catch (FaultException ex11)
+			catch (FaultException ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex11);
-				_ = ex11.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				_ = ex.Message;
 			}
-			catch (Exception ex12)
+			catch (Exception ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex12);
-				_ = ex12.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				_ = ex.Message;
 			}
 			if (strExchHost != null && strExchHost != string.Empty)
 			{
@@ -1855,20 +1855,20 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 					hr = (uint)Marshal.GetHRForException(ex);
 					_ = ex.Message;
 				}
-				catch (FaultException<SmException> ex2)
+				catch (FaultException<SmException> ex)
 				{
-					hr = (uint)ex2.Detail.ErrorCode;
-					_ = ex2.Message;
+					hr = (uint)ex.Detail.ErrorCode;
+					_ = ex.Message;
 				}
-				catch (FaultException ex3)
+				catch (FaultException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex3);
-					_ = ex3.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					_ = ex.Message;
 				}
-				catch (Exception ex4)
+				catch (Exception ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex4);
-					_ = ex4.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					_ = ex.Message;
 				}
 				if (hr == SMEHResults.E_NOTIMPL)
 				{
@@ -1927,20 +1927,20 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			hr = (uint)Marshal.GetHRForException(ex);
 			_ = ex.Message;
 		}
-		catch (FaultException<SmException> ex2)
+		catch (FaultException<SmException> ex)
 		{
-			hr = (uint)ex2.Detail.ErrorCode;
-			_ = ex2.Message;
+			hr = (uint)ex.Detail.ErrorCode;
+			_ = ex.Message;
 		}
-		catch (FaultException ex3)
+		catch (FaultException ex)
 		{
-			hr = (uint)Marshal.GetHRForException(ex3);
-			_ = ex3.Message;
+			hr = (uint)Marshal.GetHRForException(ex);
+			_ = ex.Message;
 		}
-		catch (Exception ex4)
+		catch (Exception ex)
 		{
-			hr = (uint)Marshal.GetHRForException(ex4);
-			_ = ex4.Message;
+			hr = (uint)Marshal.GetHRForException(ex);
+			_ = ex.Message;
 		}
 		if (hr == 0)
 		{
@@ -1997,25 +1997,25 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				{
 					pISnapMgr2.ServiceProvider.verify.SetVerifyEsefilePath(strServer, strEsefilePath, true, (uint)m_Data.lSpecVersion, wszMountPointDir, bUseDrvIfAvail);
 				}
-				catch (ProtocolException ex5)
+				catch (ProtocolException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex5);
-					_ = ex5.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					_ = ex.Message;
 				}
-				catch (FaultException<SmException> ex6)
+				catch (FaultException<SmException> ex)
 				{
-					hr = (uint)ex6.Detail.ErrorCode;
-					_ = ex6.Message;
+					hr = (uint)ex.Detail.ErrorCode;
+					_ = ex.Message;
 				}
-				catch (FaultException ex7)
+				catch (FaultException ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex7);
-					_ = ex7.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					_ = ex.Message;
 				}
-				catch (Exception ex8)
+				catch (Exception ex)
 				{
-					hr = (uint)Marshal.GetHRForException(ex8);
-					_ = ex8.Message;
+					hr = (uint)Marshal.GetHRForException(ex);
+					_ = ex.Message;
 				}
 				if (hr == SMEHResults.SMEERR_MOUNTPOINT_RETRIEVEFAIL || hr == SMEHResults.SMEERR_MOUNTPOINT_FAILSETUP)
 				{
@@ -2174,20 +2174,20 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				hr = (uint)Marshal.GetHRForException(ex);
 				msg = ex.Message;
 			}
-			catch (FaultException<SmException> ex2)
+			catch (FaultException<SmException> ex)
 			{
-				hr = (uint)ex2.Detail.ErrorCode;
-				msg = ex2.Message;
+				hr = (uint)ex.Detail.ErrorCode;
+				msg = ex.Message;
 			}
-			catch (FaultException ex3)
+			catch (FaultException ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex3);
-				msg = ex3.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				msg = ex.Message;
 			}
-			catch (Exception ex4)
+			catch (Exception ex)
 			{
-				hr = (uint)Marshal.GetHRForException(ex4);
-				msg = ex4.Message;
+				hr = (uint)Marshal.GetHRForException(ex);
+				msg = ex.Message;
 			}
 			if (!string.IsNullOrEmpty(msg))
 			{
