@@ -1644,7 +1644,7 @@ namespace GalviVio
             if (m_pInvoker == null || m_pSGs == null)
                 return false;
 
-            bool flag = false;
+            bool bRecoveryFound = false;
             Collection<PSObject> SGList = null;
             Collection<PSObject> DBs = null;
             Collection<PSObject> psobj = null;
@@ -1657,7 +1657,7 @@ namespace GalviVio
                 //Recovery storage group is marked with property 'Recovery'
                 if (((bool)SGobj.Members["Recovery"].Value) == rtnval)
                 {
-                    flag = true;
+                    bRecoveryFound = true;
 
                     sCurrentStorageGroup = SGobj.Properties["Identity"].Value.ToString();
 
@@ -1728,7 +1728,7 @@ namespace GalviVio
             }
 
             // Return true when no storage group with recovery database.
-            return !flag;
+            return !bRecoveryFound;
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
