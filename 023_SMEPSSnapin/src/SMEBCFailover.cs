@@ -411,15 +411,15 @@ namespace SMEPSSnapin
                 WriteDebug(StringTable.GetString("SMEPSSNAPIN_ITERATINGTHROU_583"));
                 // Plan and application names are compared case-insensitively. The loop has no
                 // break, so if several plans match, the last one is kept.
-                foreach (SMBCPlan val in plans)
+                foreach (SMBCPlan candidate in plans)
                 {
-                    WriteVerbose(String.Format(StringTable.GetString("SMEPSSNAPIN_BUSINESSCONTIN_304"), val.strPlanPath));
-                    if (val.strPlan.ToLower() == BcPlan.ToLower()
-                        && val.strAppName.ToLower() == ExchServer.ToLower())
+                    WriteVerbose(String.Format(StringTable.GetString("SMEPSSNAPIN_BUSINESSCONTIN_304"), candidate.strPlanPath));
+                    if (candidate.strPlan.ToLower() == BcPlan.ToLower()
+                        && candidate.strAppName.ToLower() == ExchServer.ToLower())
                     {
-                        WriteDebug(String.Format(StringTable.GetString("SMEPSSNAPIN_0ISVALID_240"), val.strPlanPath));
+                        WriteDebug(String.Format(StringTable.GetString("SMEPSSNAPIN_0ISVALID_240"), candidate.strPlanPath));
                         isValid = true;
-                        plan = val;
+                        plan = candidate;
                     }
                 }
 

@@ -447,9 +447,9 @@ namespace SMEPSSnapin
                     
                     // The defaults are strings, so Convert.ToUInt32 throws if one is not numeric.
                     // The outer catch then reports the error and returns false.
-                    uint num1 = Convert.ToUInt32(SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_EXCS_DEFAULT);
-                    uint num2 = Convert.ToUInt32(SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_DAY_DEFAULT);
-                    backupSettingsClient.uKeepLastNSnapshot_RemCopyBackup = SMConfig.GetDwordCfgSettingEx(strServer, SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_CPBK_EXCS_KEY, num1);
+                    uint uKeepNumDefault = Convert.ToUInt32(SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_EXCS_DEFAULT);
+                    uint uKeepDayDefault = Convert.ToUInt32(SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_DAY_DEFAULT);
+                    backupSettingsClient.uKeepLastNSnapshot_RemCopyBackup = SMConfig.GetDwordCfgSettingEx(strServer, SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_CPBK_EXCS_KEY, uKeepNumDefault);
                     backupSettingsClient.fKeepLastNSnapshotOlder_RemCopyBackup = (float)Convert.ToDouble(SMConfig.GetStrCfgSettingEx(strServer, SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_CPBK_DAY_KEY, SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_DAY_DEFAULT));
                     backupSettingsClient.uKeepLastNSnapshotOpt_RemCopyBackup = SMConfig.GetDwordCfgSettingEx(strServer, SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_CPBK_OTYP_KEY, 0);
 

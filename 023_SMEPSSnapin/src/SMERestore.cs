@@ -527,12 +527,12 @@ namespace SMEPSSnapin
                 }
                 for (int i = 0; i < this.Database.Length; i++)
                 {
-                    bool flag = false;
+                    bool bFound = false;
                     foreach (SmeDatabaseInfo info in this.m_Provider.m_rgSGInfo.rgDatabase)
                     {
                         if (info.strDatabaseDisplayName.ToLower() == this.Database[i].ToLower())
                         {
-                            flag = true;
+                            bFound = true;
                             int nSelectIndex = info.nSelectIndex;
                             if (this.hash.ContainsKey(nSelectIndex))
                             {
@@ -542,7 +542,7 @@ namespace SMEPSSnapin
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!bFound)
                     {
                         strLog.Add(string.Format(StringTable.GetString("SMEPSSNAPIN_ERRORTHEDATABA_351"), this.Database[i]));
                         strLog.Add(StringTable.GetString("SMEPSSNAPIN_PLEASESPECIFYA_624"));
@@ -1722,11 +1722,11 @@ namespace SMEPSSnapin
         }
 
         /// <summary>
-        /// Finds the remote backup of sMNode whose volumes include every SnapVaultSecondary entry
+        /// Finds the remote backup of node whose volumes include every SnapVaultSecondary entry
         /// and stores its index in selectedBackup, which GetRestoreInData reads. Returns false when
         /// none matches or any check fails; the checks throw into the local catch.
         /// </summary>
-        public bool ValidateRemoteVolumesParam(SMNode sMNode)
+        public bool ValidateRemoteVolumesParam(SMNode node)
         {
             base.WriteObject(StringTable.GetString("SMEPSSNAPIN_VALIDATING_SNAPVAULT_4157"), true);
             base.WriteVerbose(StringTable.GetString("SMEPSSNAPIN_VALIDATING_SNAPVAULT_4157"));
@@ -1750,7 +1750,7 @@ namespace SMEPSSnapin
                             throw new Exception(StringTable.GetString("SMEPSSNAPIN_ERROR_SNAPVAULT_RESTORE_4153"));
                         }
                     }
-                    SmeSnapshotDirInfo info = (SmeSnapshotDirInfo) sMNode.m_Data["SS_DATA"];
+                    SmeSnapshotDirInfo info = (SmeSnapshotDirInfo) node.m_Data["SS_DATA"];
                     if (info.nRemoteBackup <= 0)
                     {
                         base.WriteObject(StringTable.GetString("SMEPSSNAPIN_ERROR_SNAPVAULT_RESTORE_4154"), true);
