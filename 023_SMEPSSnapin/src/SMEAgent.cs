@@ -196,7 +196,6 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				// The remote server is asked to verify a launch for this agent's server name, not
 				// for its own name.
 				string strAgentServer = m_strServer;
-				_ = string.Empty;
 				hr = 0u;
 				try
 				{
@@ -205,22 +204,18 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				catch (ProtocolException ex)
 				{
 					hr = (uint)Marshal.GetHRForException(ex);
-					_ = ex.Message;
 				}
 				catch (FaultException<SmException> ex)
 				{
 					hr = (uint)ex.Detail.ErrorCode;
-					_ = ex.Message;
 				}
 				catch (FaultException ex)
 				{
 					hr = (uint)Marshal.GetHRForException(ex);
-					_ = ex.Message;
 				}
 				catch (Exception ex)
 				{
 					hr = (uint)Marshal.GetHRForException(ex);
-					_ = ex.Message;
 				}
 				if (hr == SMEHResults.E_NOTIMPL)
 				{
@@ -699,7 +694,6 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		string strServer = strEseComputer;
 		if (strEseComputer.ToLower() == m_strServer.ToLower())
 		{
-			_ = string.Empty;
 			try
 			{
 				if (!ValidateISnapMgr())
@@ -724,25 +718,21 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			catch (ProtocolException ex)
 			{
 				hr = (uint)Marshal.GetHRForException(ex);
-				_ = ex.Message;
 				return hr;
 			}
 			catch (FaultException<SmException> ex)
 			{
 				hr = (uint)ex.Detail.ErrorCode;
-				_ = ex.Message;
 				return hr;
 			}
 			catch (FaultException ex)
 			{
 				hr = (uint)Marshal.GetHRForException(ex);
-				_ = ex.Message;
 				return hr;
 			}
 			catch (Exception ex)
 			{
 				hr = (uint)Marshal.GetHRForException(ex);
-				_ = ex.Message;
 				return hr;
 			}
 		}
@@ -996,7 +986,6 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 	{
 		bool bIsCCR = false;
 		SmeClusterNodes smeClusterNodes = null;
-		_ = string.Empty;
 		try
 		{
 			GetINtapSnapMgrInterface(strDAG, bCheckCCR: false);
@@ -1461,7 +1450,6 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			string strEsefilePath = null;
 			string strMountPointDir = null;
 			bool bUseDrvIfAvail = true;
-			_ = string.Empty;
 			try
 			{
 				m_Provider.verify.GetVerifyEsefilePath(out strExchHost, out strEsefilePath, true, (uint)m_Data.lSpecVersion, out strMountPointDir, out bUseDrvIfAvail, out m_VerData.m_ulEseutilVersion, out m_VerData.m_bEseUtilThrottlingEnabled, out m_VerData.m_nEseUtilThrottling);
@@ -1469,22 +1457,18 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			catch (ProtocolException ex)
 			{
 				hr = (uint)Marshal.GetHRForException(ex);
-				_ = ex.Message;
 			}
 			catch (FaultException<SmException> ex)
 			{
 				hr = (uint)ex.Detail.ErrorCode;
-				_ = ex.Message;
 			}
 			catch (FaultException ex)
 			{
 				hr = (uint)Marshal.GetHRForException(ex);
-				_ = ex.Message;
 			}
 			catch (Exception ex)
 			{
 				hr = (uint)Marshal.GetHRForException(ex);
-				_ = ex.Message;
 			}
 			if (strExchHost != null && strExchHost != string.Empty)
 			{
@@ -1738,7 +1722,6 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			string strExchHost = null;
 			string strEsefilePath = null;
 			string strMountDir = null;
-			_ = string.Empty;
 			try
 			{
 				hr = 0u;
@@ -1747,22 +1730,18 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			catch (ProtocolException ex)
 			{
 				hr = (uint)Marshal.GetHRForException(ex);
-				_ = ex.Message;
 			}
 			catch (FaultException<SmException> ex)
 			{
 				hr = (uint)ex.Detail.ErrorCode;
-				_ = ex.Message;
 			}
 			catch (FaultException ex)
 			{
 				hr = (uint)Marshal.GetHRForException(ex);
-				_ = ex.Message;
 			}
 			catch (Exception ex)
 			{
 				hr = (uint)Marshal.GetHRForException(ex);
-				_ = ex.Message;
 			}
 			if (strExchHost != null && strExchHost != string.Empty)
 			{
@@ -1845,7 +1824,6 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			}
 			else
 			{
-				_ = string.Empty;
 				try
 				{
 					hr = pEseAgent.ServiceProvider.configure.VerifySmeLaunch(strServer);
@@ -1853,22 +1831,18 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				catch (ProtocolException ex)
 				{
 					hr = (uint)Marshal.GetHRForException(ex);
-					_ = ex.Message;
 				}
 				catch (FaultException<SmException> ex)
 				{
 					hr = (uint)ex.Detail.ErrorCode;
-					_ = ex.Message;
 				}
 				catch (FaultException ex)
 				{
 					hr = (uint)Marshal.GetHRForException(ex);
-					_ = ex.Message;
 				}
 				catch (Exception ex)
 				{
 					hr = (uint)Marshal.GetHRForException(ex);
-					_ = ex.Message;
 				}
 				if (hr == SMEHResults.E_NOTIMPL)
 				{
@@ -1917,7 +1891,6 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		bool bEseUtilThrottlingEnabled = false;
 		int nEseUtilThrottling = 0;
 		uint hr = 0u;
-		_ = string.Empty;
 		try
 		{
 			pISnapMgr2.ServiceProvider.verify.GetVerifyEsefilePath(out strExchHost, out strEsefilePath, true, (uint)m_Data.lSpecVersion, out strMountPointDir, out bUseDrvIfAvail2, out ulEseutilVersion, out bEseUtilThrottlingEnabled, out nEseUtilThrottling);
@@ -1925,22 +1898,18 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 		catch (ProtocolException ex)
 		{
 			hr = (uint)Marshal.GetHRForException(ex);
-			_ = ex.Message;
 		}
 		catch (FaultException<SmException> ex)
 		{
 			hr = (uint)ex.Detail.ErrorCode;
-			_ = ex.Message;
 		}
 		catch (FaultException ex)
 		{
 			hr = (uint)Marshal.GetHRForException(ex);
-			_ = ex.Message;
 		}
 		catch (Exception ex)
 		{
 			hr = (uint)Marshal.GetHRForException(ex);
-			_ = ex.Message;
 		}
 		if (hr == 0)
 		{
@@ -1992,7 +1961,6 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 			string strServer = strEseComputer;
 			if (strEsefilePath != null && strEsefilePath != string.Empty)
 			{
-				_ = string.Empty;
 				try
 				{
 					pISnapMgr2.ServiceProvider.verify.SetVerifyEsefilePath(strServer, strEsefilePath, true, (uint)m_Data.lSpecVersion, wszMountPointDir, bUseDrvIfAvail);
@@ -2000,22 +1968,18 @@ public class SMEAgent : SMESvrAgentBase, IDisposable
 				catch (ProtocolException ex)
 				{
 					hr = (uint)Marshal.GetHRForException(ex);
-					_ = ex.Message;
 				}
 				catch (FaultException<SmException> ex)
 				{
 					hr = (uint)ex.Detail.ErrorCode;
-					_ = ex.Message;
 				}
 				catch (FaultException ex)
 				{
 					hr = (uint)Marshal.GetHRForException(ex);
-					_ = ex.Message;
 				}
 				catch (Exception ex)
 				{
 					hr = (uint)Marshal.GetHRForException(ex);
-					_ = ex.Message;
 				}
 				if (hr == SMEHResults.SMEERR_MOUNTPOINT_RETRIEVEFAIL || hr == SMEHResults.SMEERR_MOUNTPOINT_FAILSETUP)
 				{
