@@ -1376,8 +1376,8 @@ namespace SMEUISnapin
 
                     objSgRowValues[0] = pExInfo.rgSG[i].strSGName;
                     int iCountDB = 0;
-                    string str1 = "Mixed"; 
-                    GetDbVDiskList(pExInfo.rgSG[i], ref str1, ref iCountDB, true);
+                    string strDisk = "Mixed"; 
+                    GetDbVDiskList(pExInfo.rgSG[i], ref strDisk, ref iCountDB, true);
 
                     // Without VSS, a group spread over more than one distinct disk is flagged
                     // bBad_Sys. With VSS, the flag is set when no server-wide snapinfo folder
@@ -1398,7 +1398,7 @@ namespace SMEUISnapin
                     }
                     
                     // handle new panel:
-                    objSgRowValues[1] = str1;
+                    objSgRowValues[1] = strDisk;
 
                     // When storage was imported from a control file, the To column shows the disks
                     // from strNewEDB instead of the current ones.
@@ -1406,12 +1406,12 @@ namespace SMEUISnapin
                     {
                         if (m_Wizard.ctlImpExp.m_bStorageImported == true)
                         {
-                            GetDbNewDiskList(pExInfo.rgSG[i], ref str1);
+                            GetDbNewDiskList(pExInfo.rgSG[i], ref strDisk);
                             m_bModified = true;
                         }
                     }
 
-                    objSgRowValues[2] = str1;
+                    objSgRowValues[2] = strDisk;
 
                     ItemData lpItemSG = new ItemData((int)i, -1, -1, -1);
                     lpItemSG.Type = "sg";
@@ -1429,20 +1429,20 @@ namespace SMEUISnapin
 
                         objSgDbRowValues[0] = pExInfo.rgSG[i].rgDatabase[iDB].strDatabaseDisplayName;
 
-                        str1 = string.Format("{0}", pExInfo.rgSG[i].rgDatabase[iDB].strEDBDisk);
+                        strDisk = string.Format("{0}", pExInfo.rgSG[i].rgDatabase[iDB].strEDBDisk);
                         
-                        objSgDbRowValues[1] = str1;
+                        objSgDbRowValues[1] = strDisk;
 
                         if (m_Wizard.ctlStart.m_bUseCtrlFile == true && m_Wizard.ctlImpExp.m_bImport == true)
                         {
                             if (m_Wizard.ctlImpExp.m_bStorageImported == true)
                             {
-                                m_Agent.GetDiskNameFromFilePath(pExInfo.rgSG[i].rgDatabase[iDB].strNewEDB, pVldList, ref str1);
+                                m_Agent.GetDiskNameFromFilePath(pExInfo.rgSG[i].rgDatabase[iDB].strNewEDB, pVldList, ref strDisk);
                             }
                         }
 
                         // new panel
-                        objSgDbRowValues[2] = str1;
+                        objSgDbRowValues[2] = strDisk;
                         TreeGridNode hItem1 = hItem.Nodes.Add(objSgDbRowValues);
 
                         ItemData lpItemDB = new ItemData((int)i, iDB, -1, -1);
@@ -1463,21 +1463,21 @@ namespace SMEUISnapin
                     objSgRowValues[0] = pExInfo.rgSG[i].strSGName;
 
                     int iCountDB = 0;
-                    string str1 = "Mixed";
-                    GetDbVDiskList(pExInfo.rgSG[i], ref str1, ref iCountDB, true);
+                    string strDisk = "Mixed";
+                    GetDbVDiskList(pExInfo.rgSG[i], ref strDisk, ref iCountDB, true);
 
                     // The status shows "Local" for local databases and "Invalid" otherwise. Each
                     // database row repeats it.
-                    string str2 = "Invalid";
+                    string strStatus = "Invalid";
                     if (pExInfo.rgSG[i].bLocal_DBs == true)
                     {
-                        str2 = "Local";
+                        strStatus = "Local";
                     }
 
                     // panel 0 disk list
-                    objSgRowValues[1] = str1;
+                    objSgRowValues[1] = strDisk;
                     // panel 1 options
-                    objSgRowValues[2] = str2;
+                    objSgRowValues[2] = strStatus;
 
                     ItemData lpItemSG = new ItemData((int)i, -1, -1, -1);
                     lpItemSG.Type = "sg";
@@ -1492,10 +1492,10 @@ namespace SMEUISnapin
 
                         objSgDbRowValues[0] = pExInfo.rgSG[i].rgDatabase[iDB].strDatabaseDisplayName;
 
-                        str1 = string.Format("{0}",pExInfo.rgSG[i].rgDatabase[iDB].strEDBDisk);
+                        strDisk = string.Format("{0}",pExInfo.rgSG[i].rgDatabase[iDB].strEDBDisk);
 
-                        objSgDbRowValues[1] = str1;
-                        objSgDbRowValues[2] = str2;
+                        objSgDbRowValues[1] = strDisk;
+                        objSgDbRowValues[2] = strStatus;
 
                         TreeGridNode hItemDB = hItem.Nodes.Add(objSgDbRowValues);
 
