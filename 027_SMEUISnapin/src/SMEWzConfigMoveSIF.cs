@@ -308,8 +308,8 @@ namespace SMEUISnapin
             if (rows.Count <= 0)
                 return;
 
-            DataGridViewRow obj = rows[0];
-            ItemData pListObj = obj.Tag as ItemData;
+            DataGridViewRow objNode = rows[0];
+            ItemData pListObj = objNode.Tag as ItemData;
             
             //check if sg or db is selected
             if (pListObj.Type == "sg")
@@ -317,7 +317,7 @@ namespace SMEUISnapin
                 m_Sel.bSG = true;
                 m_Sel.itemSel = pListObj;
                 
-                TreeGridNode dataNode = obj as TreeGridNode;
+                TreeGridNode dataNode = objNode as TreeGridNode;
 
                 // A storage group selection carries all of its database rows, and
                 // InsertSpecifiedItemsToList lists each one.
@@ -1590,19 +1590,19 @@ namespace SMEUISnapin
                 if (SMEHResults.FAILED(status))
                 {
                     m_bInitFailed = true;
-                    string str1 = string.Format(
+                    string strMsg = string.Format(
                         StringTable.GetString("SMEUISNAPIN_FAILEDTOGETTHE_1029"), m_Agent.m_strServer );
                     // The service's extra detail is shown in preference to the generic text for
                     // the status code.
                     if (strMoreInfo != "")
                     {
-                        str1 += strMoreInfo;
+                        strMsg += strMoreInfo;
                     }
                     else
                     {
-                        str1 += SmeErrors.GetErrorDescription((int)status);
+                        strMsg += SmeErrors.GetErrorDescription((int)status);
                     }
-                    MessageBox.Show(str1, 
+                    MessageBox.Show(strMsg, 
                             StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"),
                             MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     
@@ -1630,9 +1630,9 @@ namespace SMEUISnapin
         {
             DataGridViewSelectedRowCollection rows = this.treeStorage.SelectedRows;
 
-            foreach (DataGridViewRow obj in rows)
+            foreach (DataGridViewRow objNode in rows)
             {
-                ItemData list = obj.Tag as ItemData;
+                ItemData lpItem = objNode.Tag as ItemData;
             }
             return true;
         }
