@@ -166,16 +166,16 @@ namespace SMEUISnapin
         {
             try
             {
-                SMEWzConfigMove sMEWzConfigMove = this.m_Wizard.ctlMove;
+                SMEWzConfigMove ctlMove = this.m_Wizard.ctlMove;
 
                 // The object cast forces a reference comparison, so any == overload on
                 // SmeExchangeInfo is not used.
-                if (sMEWzConfigMove == null || (object)sMEWzConfigMove.m_pExInfo == null)
+                if (ctlMove == null || (object)ctlMove.m_pExInfo == null)
                 {
                     return;
                 }
 
-                m_pExInfo = sMEWzConfigMove.m_pExInfo;
+                m_pExInfo = ctlMove.m_pExInfo;
 
                 // Here the method returns before policies are loaded. On a first call the combo
                 // therefore stays empty, and ProcessData goes through the no-policy prompt.
@@ -270,14 +270,14 @@ namespace SMEUISnapin
         /// </summary>
         public void SetActive()
         {
-            SMEWzConfigMove sMEWzConfigMove = this.m_Wizard.ctlMove;
+            SMEWzConfigMove ctlMove = this.m_Wizard.ctlMove;
 
-            if (sMEWzConfigMove == null || (object)sMEWzConfigMove.m_pExInfo == null)
+            if (ctlMove == null || (object)ctlMove.m_pExInfo == null)
             {
                 return;
             }
 
-            m_pExInfo = sMEWzConfigMove.m_pExInfo;
+            m_pExInfo = ctlMove.m_pExInfo;
         }
 
         /// <summary>
@@ -288,10 +288,10 @@ namespace SMEUISnapin
         public string GetDataSetName()
         {
             string strMachine = System.Environment.MachineName;
-            SMEWzConfigMove sMEWzConfigMove = this.m_Wizard.ctlMove;
-            if (sMEWzConfigMove != null && sMEWzConfigMove.m_pExInfo != null && !string.IsNullOrEmpty(sMEWzConfigMove.m_pExInfo.strServer))
+            SMEWzConfigMove ctlMove = this.m_Wizard.ctlMove;
+            if (ctlMove != null && ctlMove.m_pExInfo != null && !string.IsNullOrEmpty(ctlMove.m_pExInfo.strServer))
             {
-                strMachine = sMEWzConfigMove.m_pExInfo.strServer;
+                strMachine = ctlMove.m_pExInfo.strServer;
             }
             string strDataSetName = string.Format(_dataset, (object)strMachine);
 
@@ -306,14 +306,14 @@ namespace SMEUISnapin
         {
             try
             {
-                SMEWzConfigMove sMEWzConfigMove = this.m_Wizard.ctlMove;
+                SMEWzConfigMove ctlMove = this.m_Wizard.ctlMove;
 
-                if (sMEWzConfigMove == null || (object)sMEWzConfigMove.m_pExInfo == null)
+                if (ctlMove == null || (object)ctlMove.m_pExInfo == null)
                 {
                     return true;
                 }
 
-                m_pExInfo = sMEWzConfigMove.m_pExInfo;
+                m_pExInfo = ctlMove.m_pExInfo;
 
                 string selectedPolicy = string.Empty;
 
@@ -335,7 +335,7 @@ namespace SMEUISnapin
 
                 for (int i = 0; i < m_pExInfo.cSG; i++)
                 {
-                    SMEWzConfigDataSet sMEWzConfigDataSet = this.m_Wizard.ctlDataSetSel;
+                    SMEWzConfigDataSet ctlDataSetSel = this.m_Wizard.ctlDataSetSel;
                     SmeStorageGroupInfo pSG = m_pExInfo.rgSG[i];
 
                     if (pSG == null || string.IsNullOrEmpty(pSG.strSGName))
@@ -344,7 +344,7 @@ namespace SMEUISnapin
                     }
 
                     // ctlDataSetSel must be set, because it is dereferenced for every named group.
-                    bool protect = sMEWzConfigDataSet.IsSGSelectedforProtection(pSG.strSGName);
+                    bool protect = ctlDataSetSel.IsSGSelectedforProtection(pSG.strSGName);
 
                     if (protect)
                     {
