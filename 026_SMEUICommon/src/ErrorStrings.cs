@@ -22,7 +22,7 @@ namespace SMEUICommon
                 {
                     // Any failure inside the lookup gives null rather than the key; only a missing
                     // satellite assembly returns the key.
-                    return (string)null;
+                    return null;
                 }
             }
             catch (MissingSatelliteAssemblyException ex)

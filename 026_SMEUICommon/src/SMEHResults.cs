@@ -90,7 +90,7 @@ namespace SMEUICommon
         /// cannot tell the two apart, and a switch or lookup on these values would see them as one
         /// key.
         /// </summary>
-        public static uint RPC_SERVER_NOTAVAILABLE = ((uint)0x80004005);
+        public static uint RPC_SERVER_NOTAVAILABLE = 0x80004005;
 
         /// <summary>
         /// Event categories run 1 to 3. They are a separate number space from the MSG_ values

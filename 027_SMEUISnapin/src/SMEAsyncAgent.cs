@@ -1226,7 +1226,7 @@ namespace SMEUISnapin
 
             int theCount = theSetList.Count;
             int index;
-            for (index = 0; index < (int)theCount; index++)
+            for (index = 0; index < theCount; index++)
             {
                 int thisIndex = theSetList[index];
                 int index2, index3;

@@ -800,7 +800,7 @@ namespace SMEUISnapin
 					{
 						//first set of reg....
 						strkey = SMEUICommon.SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_KEY1_1;
-						SMEUICommon.SMConfig.SetCfgSetting(m_Agent.m_strServer, strkey, ((ComboBox)ctlBkDeletion.comboOlder).Text);
+						SMEUICommon.SMConfig.SetCfgSetting(m_Agent.m_strServer, strkey, ctlBkDeletion.comboOlder.Text);
 						uval = 1;
 					}
 					else if(ctlBkDeletion.radioExcessof.Checked)

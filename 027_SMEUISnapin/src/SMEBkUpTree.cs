@@ -72,7 +72,7 @@ namespace SMEUISnapin
                 if (m_bIsAlt) return;
                 SMNode nodeData = nodeSM.Tag as SMNode;
 
-                SMNodeType nodeType = (SMNodeType)(m_mapTypes[nodeData.m_strType]);
+                SMNodeType nodeType = m_mapTypes[nodeData.m_strType];
                 //If no checkbox we shouldnt be here
                 if (nodeType.CheckBox == false)
                 {
@@ -85,9 +85,9 @@ namespace SMEUISnapin
                 List<int> lstBackUpGroups = null;
                 // Every node passed in must carry a Dictionary with an int under "INDEX"; a
                 // missing key or other type throws and ends in the error box below.
-                int dwIndex = (int)(((Dictionary<object, object>)(nodeData.m_Data))["INDEX"]);
+                int dwIndex = (int)nodeData.m_Data["INDEX"];
                 SMEBkUpTreeProvider treeProvider = base.TreeProvider as SMEBkUpTreeProvider;
-                lstBackUpGroups = (List<int>)treeProvider.m_svrSME.GetBackupGroup(dwIndex, treeProvider.m_GrpBackup);
+                lstBackUpGroups = treeProvider.m_svrSME.GetBackupGroup(dwIndex, treeProvider.m_GrpBackup);
                 // A null group from the service means no grouping, so only the clicked node
                 // changes.
                 if (lstBackUpGroups == null) return;
@@ -143,7 +143,7 @@ namespace SMEUISnapin
 
                     // Every sibling, not only stores, must carry an int "INDEX", or the whole
                     // lookup fails and an empty list is returned.
-                    int mbIndex = (int)(((Dictionary<object, object>)(nodeData.m_Data))["INDEX"]);
+                    int mbIndex = (int)nodeData.m_Data["INDEX"];
                     bool flag = false;
                     foreach (int index in lstBackUpGroup)
                     {

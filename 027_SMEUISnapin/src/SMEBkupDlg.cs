@@ -498,7 +498,7 @@ namespace SMEUISnapin
 								// Throws if m_Data is not a Dictionary<object, object> or has no
 								// "DATA" key. The catch below then reports the error and the
 								// method returns false.
-								SmeStorageGroupInfo smeStorageGroupInfo = ((Dictionary<object, object>)node.m_Data)["DATA"] as SmeStorageGroupInfo;
+								SmeStorageGroupInfo smeStorageGroupInfo = node.m_Data["DATA"] as SmeStorageGroupInfo;
 								if (smeStorageGroupInfo != null)
 								{
 									this.bDataSetEnabled = smeStorageGroupInfo.bDataSetEnabled;

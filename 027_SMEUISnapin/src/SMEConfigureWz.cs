@@ -489,7 +489,7 @@ namespace SMEUISnapin
                 {
                     return;
                 }
-                SmeLunInfo lunInfo = (SmeLunInfo)listLun.rgVLDInfo[nIndex];
+                SmeLunInfo lunInfo = listLun.rgVLDInfo[nIndex];
                 if (lunInfo == null)
                 {
                     return;

@@ -2800,7 +2800,7 @@ namespace SMEUISnapin
                     Text( strFormat , 0);
 
                     j++;
-                    nDBTotal += (int)m_pExInfo.rgSG[i].cDatabase;
+                    nDBTotal += m_pExInfo.rgSG[i].cDatabase;
                 }
             }
             m_nSG = j - 1;
@@ -2851,7 +2851,7 @@ namespace SMEUISnapin
                                                 m_pBkInfo.fKeep);
                 Text( strFormat, 0 );
                 strFormat = String.Format( SMEStrings.StringTable.GetString("SMEUISNAPIN_THEVERIFICATIO_840"), 
-                                                (String)m_pBkInfo.strEseComputer);
+                                                m_pBkInfo.strEseComputer);
 
                 Text( strFormat, 0 );
 

@@ -168,9 +168,7 @@ namespace SMEUISnapin
             {
                 SMEWzConfigMove ctlMove = this.m_Wizard.ctlMove;
 
-                // The object cast forces a reference comparison, so any == overload on
-                // SmeExchangeInfo is not used.
-                if (ctlMove == null || (object)ctlMove.m_pExInfo == null)
+                if (ctlMove == null || ctlMove.m_pExInfo == null)
                 {
                     return;
                 }
@@ -272,7 +270,7 @@ namespace SMEUISnapin
         {
             SMEWzConfigMove ctlMove = this.m_Wizard.ctlMove;
 
-            if (ctlMove == null || (object)ctlMove.m_pExInfo == null)
+            if (ctlMove == null || ctlMove.m_pExInfo == null)
             {
                 return;
             }
@@ -293,7 +291,7 @@ namespace SMEUISnapin
             {
                 strMachine = ctlMove.m_pExInfo.strServer;
             }
-            string strDataSetName = string.Format(_dataset, (object)strMachine);
+            string strDataSetName = string.Format(_dataset, strMachine);
 
             return strDataSetName;
         }
@@ -308,7 +306,7 @@ namespace SMEUISnapin
             {
                 SMEWzConfigMove ctlMove = this.m_Wizard.ctlMove;
 
-                if (ctlMove == null || (object)ctlMove.m_pExInfo == null)
+                if (ctlMove == null || ctlMove.m_pExInfo == null)
                 {
                     return true;
                 }
@@ -478,7 +476,7 @@ namespace SMEUISnapin
         private void comboBoxPolicy_SelectedIndexChanged(object sender, EventArgs e)
         {
 
-            string selectedItem = this.comboBoxPolicy.SelectedItem.ToString() as string;
+            string selectedItem = this.comboBoxPolicy.SelectedItem.ToString();
 
             if (selectedItem == null || string.IsNullOrEmpty(selectedItem))
             {
@@ -557,10 +555,10 @@ namespace SMEUISnapin
             {
                 for (int j = 0; j < pExInfo.rgSG[i].cDatabase; j++)
                 {
-                    pExInfo.rgSG[i].rgDatabase[j].nQTree = GetQTreeID((int)pExInfo.rgSG[i].rgDatabase[j].nLUN, pVldList);
+                    pExInfo.rgSG[i].rgDatabase[j].nQTree = GetQTreeID(pExInfo.rgSG[i].rgDatabase[j].nLUN, pVldList);
                 }
-                pExInfo.rgSG[i].nLogQTree = GetQTreeID((int)pExInfo.rgSG[i].nLogLUN, pVldList);
-                pExInfo.rgSG[i].nSIFQTree = GetQTreeID((int)pExInfo.rgSG[i].nSIFLUN, pVldList);
+                pExInfo.rgSG[i].nLogQTree = GetQTreeID(pExInfo.rgSG[i].nLogLUN, pVldList);
+                pExInfo.rgSG[i].nSIFQTree = GetQTreeID(pExInfo.rgSG[i].nSIFLUN, pVldList);
             }
 
             return 0;

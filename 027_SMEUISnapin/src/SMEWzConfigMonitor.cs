@@ -371,7 +371,7 @@ namespace SMEUISnapin
                         // A stored 0 is shown as 0 days and 24 hours. Any other value is split
                         // into days and hours, so 53 becomes 2 days and 5 hours. The remainder of
                         // 0 to 23 always fits in the hour box.
-                        if (monitoroption.nIntervalHours != (int)0)
+                        if (monitoroption.nIntervalHours != 0)
                         {
                             numUpDownDay.Value = monitoroption.nIntervalHours / 24;
                             numUpDownHour.Value = monitoroption.nIntervalHours % 24;

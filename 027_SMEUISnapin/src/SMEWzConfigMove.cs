@@ -317,7 +317,7 @@ namespace SMEUISnapin
                     }
                     else
                     {
-                        SMEWzConfigMoveLogs ctlMoveLogs = (SMEWzConfigMoveLogs)m_Wizard.ctlMoveLogs;
+                        SMEWzConfigMoveLogs ctlMoveLogs = m_Wizard.ctlMoveLogs;
 
                         // hide this page
                         metadata.m_panelCurrent.Visible = false;

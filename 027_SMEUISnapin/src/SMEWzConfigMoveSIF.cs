@@ -403,7 +403,7 @@ namespace SMEUISnapin
 			}
 
             if (m_pVldList.rgVLDInfo[dwVLD].bGaldaLorDisk &&
-                (EnumLunType)m_pVldList.rgVLDInfo[dwVLD].eVDType == EnumLunType.NtapVldNfs)
+                m_pVldList.rgVLDInfo[dwVLD].eVDType == EnumLunType.NtapVldNfs)
             {
                 MessageBox.Show(StringTable.GetString("SMEUISNAPIN_WARNINGTHISVER_1447"),
                             StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"),
@@ -547,12 +547,12 @@ namespace SMEUISnapin
 
                 if (m_pVldList.rgVLDInfo[dwVLD].bGaldaLorDisk)
                 {
-                    if ((EnumLunType)m_pVldList.rgVLDInfo[dwVLD].eVDType == EnumLunType.NtapVldNfs)
+                    if (m_pVldList.rgVLDInfo[dwVLD].eVDType == EnumLunType.NtapVldNfs)
                     {
                         tmpString = string.Format(StringTable.GetString("SMEUISNAPIN_VLD0_2026"), 
                                                     m_pVldList.rgVLDInfo[dwVLD].strVLD);
                     }
-                    else if ((EnumLunType)m_pVldList.rgVLDInfo[dwVLD].eVDType == EnumLunType.NtapVdiskFCP)
+                    else if (m_pVldList.rgVLDInfo[dwVLD].eVDType == EnumLunType.NtapVdiskFCP)
                     {
                         tmpString = string.Format(StringTable.GetString("SMEUISNAPIN_LUN0_2027"),
                                                     m_pVldList.rgVLDInfo[dwVLD].strVLD);
@@ -1343,12 +1343,12 @@ namespace SMEUISnapin
 
 						if (pVldList.rgVLDInfo[j].bHasNTFS)
 						{
-						    if ((EnumLunType)pVldList.rgVLDInfo[j].eVDType == EnumLunType.NtapVldNfs)
+						    if (pVldList.rgVLDInfo[j].eVDType == EnumLunType.NtapVldNfs)
 							{
 								strOut = string.Format(StringTable.GetString("SMEUISNAPIN_VLD0NA_2029"),
                                                             pVldList.rgVLDInfo[j].strVLD);
 							}
-							else if ((EnumLunType)pVldList.rgVLDInfo[j].eVDType == EnumLunType.NtapVdiskFCP)
+							else if (pVldList.rgVLDInfo[j].eVDType == EnumLunType.NtapVdiskFCP)
 							{
 								strOut = string.Format(StringTable.GetString("SMEUISNAPIN_LUN01_2030"),
                                                             pVldList.rgVLDInfo[j].strVLD, strLicense);
@@ -1363,12 +1363,12 @@ namespace SMEUISnapin
 						{
 							//bug fix for 76162
 							bFirst = false;
-							if ((EnumLunType)pVldList.rgVLDInfo[j].eVDType == EnumLunType.NtapVldNfs)
+							if (pVldList.rgVLDInfo[j].eVDType == EnumLunType.NtapVldNfs)
 							{
 								strOut = string.Format(StringTable.GetString("SMEUISNAPIN_VLD0NA_2029"),
                                                             pVldList.rgVLDInfo[j].strVLD);
 							}
-							else if ((EnumLunType)pVldList.rgVLDInfo[j].eVDType == EnumLunType.NtapVdiskFCP)
+							else if (pVldList.rgVLDInfo[j].eVDType == EnumLunType.NtapVdiskFCP)
 							{
 								strOut = string.Format(StringTable.GetString("SMEUISNAPIN_LUN0NA_2032"),
                                                             pVldList.rgVLDInfo[j].strVLD);
@@ -1484,11 +1484,11 @@ namespace SMEUISnapin
                 if (pSG.volumeInfos[0] != null)
                 {
                     // The disk-type label comes from the first volume only.
-                    if ((EnumLunType)pSG.volumeInfos[0].eLunType == EnumLunType.NtapVldNfs)
+                    if (pSG.volumeInfos[0].eLunType == EnumLunType.NtapVldNfs)
                     {
                         strDB = StringTable.GetString("SMEUISNAPIN_VLD_2041");
                     }
-                    else if ((EnumLunType)pSG.volumeInfos[0].eLunType == EnumLunType.NtapVdiskFCP)
+                    else if (pSG.volumeInfos[0].eLunType == EnumLunType.NtapVdiskFCP)
                     {
                         strDB = StringTable.GetString("SMEUISNAPIN_LUN_2038");
                     }
@@ -2158,7 +2158,7 @@ namespace SMEUISnapin
 
 			if (m_pExInfo.rgSG[j].bVLDed_SIF)
 			{
-			    if ((EnumLunType)m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.NtapVldNfs)
+			    if (m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.NtapVldNfs)
 				{
 					// A VHD-backed SnapInfo location has bVLDed_SIF cleared here. The bad-SIF
 					// branch below therefore reports it with the local-SIF status rather than as
@@ -2167,7 +2167,7 @@ namespace SMEUISnapin
 					strDisk = string.Format(StringTable.GetString("SMEUISNAPIN_VLD0_2026"),
 	                                        m_pExInfo.rgSG[j].strSGSnapInfoDisk);
 				}
-				else if ((EnumLunType)m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.NtapVdiskFCP)
+				else if (m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.NtapVdiskFCP)
 				{
 					strDisk = string.Format(StringTable.GetString("SMEUISNAPIN_LUN0_2027"),
 	                                        m_pExInfo.rgSG[j].strSGSnapInfoDisk);
@@ -2263,7 +2263,7 @@ namespace SMEUISnapin
 
 			if (m_pExInfo.rgSG[j].bVLDed_SIF)
 			{
-				if ((EnumLunType)m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.NtapVldNfs)
+				if (m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.NtapVldNfs)
 				{
 					// Same rule as in DisplayOneSGOldPath: a VHD-backed SnapInfo location loses
 					// bVLDed_SIF here. If it then fails to resolve, it is reported with the
@@ -2272,7 +2272,7 @@ namespace SMEUISnapin
 					strDisk = string.Format(StringTable.GetString("SMEUISNAPIN_VLD0_2026"),
 	                                        m_pExInfo.rgSG[j].strSGSnapInfoDisk);
 				}
-				else if ((EnumLunType)m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.NtapVdiskFCP)
+				else if (m_pExInfo.rgSG[j].eSIFVDType == EnumLunType.NtapVdiskFCP)
 				{
 					strDisk = string.Format(StringTable.GetString("SMEUISNAPIN_LUN0_2027"),
 	                                        m_pExInfo.rgSG[j].strSGSnapInfoDisk);
@@ -2818,15 +2818,15 @@ namespace SMEUISnapin
 						m_pVldList.rgVLDInfo[nIndex].dwDbFlag = -1;
 												
 						if (m_pVldList.rgVLDInfo[nIndex].bGaldaLorDisk
-                            && (EnumLunType)m_pVldList.rgVLDInfo[nIndex].eVDType != EnumLunType.NtapVldNfs)
+                            && m_pVldList.rgVLDInfo[nIndex].eVDType != EnumLunType.NtapVldNfs)
 						{
 							string strOut;
-							if ((EnumLunType)m_pVldList.rgVLDInfo[nIndex].eVDType == EnumLunType.NtapVldNfs)
+							if (m_pVldList.rgVLDInfo[nIndex].eVDType == EnumLunType.NtapVldNfs)
 							{
                                 strOut = string.Format(StringTable.GetString("SMEUISNAPIN_VLD0_2026"), 
                                                         m_pVldList.rgVLDInfo[nIndex].strVLD);
 							}
-							else if ((EnumLunType)m_pVldList.rgVLDInfo[nIndex].eVDType == EnumLunType.NtapVdiskFCP)
+							else if (m_pVldList.rgVLDInfo[nIndex].eVDType == EnumLunType.NtapVdiskFCP)
 							{
                                 strOut = string.Format(StringTable.GetString("SMEUISNAPIN_LUN0_2027"), 
                                                         m_pVldList.rgVLDInfo[nIndex].strVLD);

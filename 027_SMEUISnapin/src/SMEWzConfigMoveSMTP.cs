@@ -649,7 +649,7 @@ namespace SMEUISnapin
             bool ret = true;
 
             #region common
-            int nListCount = (int) treeStorage.Nodes.Count;
+            int nListCount = treeStorage.Nodes.Count;
             int nLoop = nListCount;
             int dwIndex = -1;
             for (int k = 0; k < nLoop; k++)
@@ -852,10 +852,10 @@ namespace SMEUISnapin
                     string strDisk = string.Empty;
                     GetDbVDiskList(pExInfo.rgSG[lpAdd.nSg], ref strDisk, ref nCount, bFromTo);
                     ItemData itemSG = new ItemData("sg");
-                    itemSG.nSg = (int)lpAdd.nSg;
+                    itemSG.nSg = lpAdd.nSg;
                     itemSG.nDb = lpAdd.nDb;
                     itemSG.nLg = lpAdd.nLg;
-                    itemSG.nSys = (int)lpAdd.nSys;
+                    itemSG.nSys = lpAdd.nSys;
                     parentNode = treeResults.Nodes.Add(
                     pExInfo.rgSG[lpAdd.nSg].strSGName,
                     strDisk,
@@ -2111,7 +2111,7 @@ namespace SMEUISnapin
                 {
                     if (!bDisk)
                     {
-                        int dwCurLen = (int)m_pVldList.rgVLDInfo[i].strVLD.Length;
+                        int dwCurLen = m_pVldList.rgVLDInfo[i].strVLD.Length;
                         string wszCur = wszLongPath.Substring(0, dwCurLen);
                         if (m_pVldList.rgVLDInfo[i].strVLD.ToLower() == wszCur.ToLower())
                         {

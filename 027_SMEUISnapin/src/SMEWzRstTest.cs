@@ -133,7 +133,7 @@ namespace SMEUISnapin
                 // The context must be a Dictionary<string, object> with a RESTORE_DEST entry. A
                 // missing key or a wrong type throws, the catch reports it, and this page stays
                 // shown.
-                ctlRstVer.m_resType = (SMERestoreType)((Dictionary<string, object>)m_smWz.Context)[SMEKeyStrings.RESTORE_DEST];
+                ctlRstVer.m_resType = (SMERestoreType)m_smWz.Context[SMEKeyStrings.RESTORE_DEST];
 
                 // Hidden only after the lookups succeed, so a failure leaves the user on a visible
                 // page.

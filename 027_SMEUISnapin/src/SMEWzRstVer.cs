@@ -154,7 +154,7 @@ namespace SMEUISnapin
 
                 // Throws if the context lacks RESTORE_DEST or holds another type. The catch shows
                 // the error and the current panel stays visible.
-                SMERestoreType rstType = (SMERestoreType)((Dictionary<string, object>)m_smWz.Context)[SMEKeyStrings.RESTORE_DEST];
+                SMERestoreType rstType = (SMERestoreType)m_smWz.Context[SMEKeyStrings.RESTORE_DEST];
 
                 SMEWzRstBackup ctlBackup = m_Wizard[SMERestoreWz.RST_BKUP] as SMEWzRstBackup;
                 // Checked before the restore type, so an integrity check needs no other condition.
