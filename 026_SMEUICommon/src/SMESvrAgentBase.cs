@@ -628,11 +628,9 @@ namespace SMEUICommon
                 if (wszVolumePath.Length <= 3)
                 {
                     wszDriveLetterBuf[0] = wszVolumePath[0];
-                    int nDrive = PathGetDriveNumber(wszDriveLetterBuf);
-                    return nDrive;
+                    return PathGetDriveNumber(wszDriveLetterBuf);
                 }
-                int nDrive1 = PathGetDriveNumber(new StringBuilder(wszVolumePath));
-                return nDrive1;
+                return PathGetDriveNumber(new StringBuilder(wszVolumePath));
             }
 
             int nUniqueDiskID = -1;

@@ -61,8 +61,7 @@ namespace SMEUISnapin
             InitializeComponent();
             // The metadata in Tag is what ActionNext, ActionBack and IsNextSet read, so it must be
             // set here.
-            SMWzPageMetadata oSMWzPageMetadata = new SMWzPageMetadata(this);
-            this.Tag = oSMWzPageMetadata;
+            this.Tag = new SMWzPageMetadata(this);
         }
 
         public void OnActivatePage()
