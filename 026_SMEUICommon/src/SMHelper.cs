@@ -278,7 +278,7 @@ public class SMEErrorHandler
                     szErr = string.Format( StringTable.GetString("SMEUICOMMON_FAILEDTOVERIFY_129"),
                         strExchangeName, strExchHost );
                 }
-                else if (hr == 0x80040154)
+                else if (hr == SMEHResults.REGDB_E_CLASSNOTREG)
                 {
                     szErr = string.Format(
                         StringTable.GetString("SMEUICOMMON_FAILEDTOVERIFY_130"), strExchangeName);

@@ -107,7 +107,7 @@ namespace SMEUISnapin
                         {
                             errMessage = string.Format(SMEStrings.GetString("SMEUISNAPIN_FAILEDTODELETE_3125"), message.ToString());
                         }
-                        else if (SMEHResult == 0x80004005)
+                        else if (SMEHResult == SMEHResults.E_FAIL)
                         {
                             errMessage = string.Format(SMEStrings.GetString("SMEUISNAPIN_FAILEDTODELETE_38"),
                             SMEUICommon.SmeErrors.GetErrorDescription((int)SMEHResult));
