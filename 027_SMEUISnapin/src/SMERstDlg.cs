@@ -117,7 +117,7 @@ namespace SMEUISnapin
                 if (e.ColumnIndex == 0 && gridDatabase.Rows[e.RowIndex].Tag != null) // get the values of the checkbox bool value
                 {
                     object val = gridDatabase[e.ColumnIndex, e.RowIndex].Value;
-                    Boolean strVal = (Boolean)val;
+                    Boolean bChecked = (Boolean)val;
                     SmeDatabaseInfo info = gridDatabase.Rows[e.RowIndex].Tag as SmeDatabaseInfo;
                     SmeDatabaseInfo rcInfo;
                     foreach (DataGridViewRow row in gridDatabase.Rows)
@@ -646,12 +646,12 @@ namespace SMEUISnapin
             {
                 TreeNode tnode = m_ctrlRestore.treeRestore.SelectedNode;
                 SMNode mnode = tnode.Tag as SMNode;
-                object obj = null;
-                if (mnode.m_Data.TryGetValue("SS_DATA", out obj) != true)
+                object objSSData = null;
+                if (mnode.m_Data.TryGetValue("SS_DATA", out objSSData) != true)
                 {
                     return false;
                 }
-                SmeSnapshotDirInfo pRBkInfo = (SmeSnapshotDirInfo)obj;
+                SmeSnapshotDirInfo pRBkInfo = (SmeSnapshotDirInfo)objSSData;
                 pRestoreIn.nSelRemoteBackup = pRBkInfo.nSelRemoteBackup;
                 pRestoreIn.nRemoteBackup = pRBkInfo.nRemoteBackup;
                 // Remote volume descriptors are copied only when a remote backup is selected
