@@ -144,16 +144,16 @@ namespace SMEUISnapin
                     // Every sibling, not only stores, must carry an int "INDEX", or the whole
                     // lookup fails and an empty list is returned.
                     int mbIndex = (int)nodeData.m_Data["INDEX"];
-                    bool flag = false;
+                    bool bInGroup = false;
                     foreach (int index in lstBackUpGroup)
                     {
                         if (index == mbIndex)
                         {
-                            flag = true;
+                            bInGroup = true;
                             break;
                         }
                     }
-                    if (flag)
+                    if (bInGroup)
                     {
                         arrayOfNodes.Add(nodeTmp);
                     }
