@@ -129,8 +129,8 @@ namespace SMEUISnapin
                 // a number is treated as negative and rejected below.
                 double dNum;
                 if (!Double.TryParse(comboUtmDays.Text, out dNum)) dNum = -1;
-                Single num = (Single)dNum;
-                if (num < 0)
+                Single fDays = (Single)dNum;
+                if (fDays < 0)
                 {
                     MessageBox.Show(StringTable.GetString("SMEPSSNAPIN_UTMERRORPLEASE_346"), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     // buttonOK carries no DialogResult (Mono closes a modal form as soon as the
@@ -138,7 +138,7 @@ namespace SMEUISnapin
                     this.DialogResult = DialogResult.None;
                     return;
                 }
-                if (num == 0)
+                if (fDays == 0)
                 {
                     DialogResult nDlgResult = MessageBox.Show(StringTable.GetString("SMEPSSNAPIN_UTMCONFIRM_532"), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
                     if (nDlgResult == DialogResult.Cancel)
@@ -152,7 +152,7 @@ namespace SMEUISnapin
                 uint nDelOlder = Convert.ToUInt32(m_strDelOlder);
                 // Convert.ToUInt32 rounds half to even, so 2.5 days compares as 2 and 3.5 as 4.
                 // The text saved below keeps the fraction as typed.
-                uint delOpt = Convert.ToUInt32(num);
+                uint delOpt = Convert.ToUInt32(fDays);
                 // Checked only when the main retention is by age. On failure the dialog closes
                 // without writing any setting, including the retention option.
                 if ((delOpt > nDelOlder) && (!m_radioExcessofSelected))
@@ -173,27 +173,27 @@ namespace SMEUISnapin
                 // The cast truncates, so "2.9" becomes 2 and that is what gets stored.
                 double dNum;
                 if (!Double.TryParse(comboUtmBkups.Text, out dNum)) dNum = -1;
-                int num = (int)dNum;
-                if (num < 0 || num > SMEKeyStrings.FILER_MAX_SNAPSHOT)
+                int nBackups = (int)dNum;
+                if (nBackups < 0 || nBackups > SMEKeyStrings.FILER_MAX_SNAPSHOT)
                 {
                     MessageBox.Show(String.Format(StringTable.GetString("SMEPSSNAPIN_UTMPLEASEENTER_532"), SMEKeyStrings.FILER_MAX_SNAPSHOT.ToString()), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     this.DialogResult = DialogResult.None;
                     return;
                 }
-                if (num == 0)
+                if (nBackups == 0)
                 {
                     DialogResult nDlgResult = MessageBox.Show(StringTable.GetString("SMEPSSNAPIN_UTMCONFIRM_532"), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
                     if (nDlgResult == DialogResult.Cancel)
                     {
-                        num = (int)SMConfig.GetDWORDCfgSetting(m_Agent.m_strServer, SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_UTM_KEY);
-                        comboUtmBkups.Text = num.ToString();
+                        nBackups = (int)SMConfig.GetDWORDCfgSetting(m_Agent.m_strServer, SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_UTM_KEY);
+                        comboUtmBkups.Text = nBackups.ToString();
                         this.DialogResult = DialogResult.None;
                         return;
                     }
                 }
 
                 uint nDelExcess = Convert.ToUInt32(m_strDelExcess);
-                uint delOpt = Convert.ToUInt32(num);
+                uint delOpt = Convert.ToUInt32(nBackups);
                 // Checked only when the main retention is by count. On failure the dialog closes
                 // without writing any setting, including the retention option.
                 if ((delOpt > nDelExcess) && (m_radioExcessofSelected))
@@ -204,7 +204,7 @@ namespace SMEUISnapin
                     return;
                 }
                 strDelOpt = SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_UTM_KEY;
-                SMConfig.SetCfgSetting(m_Agent.m_strServer, strDelOpt, (UInt32)num);
+                SMConfig.SetCfgSetting(m_Agent.m_strServer, strDelOpt, (UInt32)nBackups);
                 nDelOpt = 0u;
 
             }
