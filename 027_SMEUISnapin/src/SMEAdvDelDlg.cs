@@ -107,10 +107,10 @@ namespace SMEUISnapin
             // find out which option is selected and write out to the config file
             if (this.radioUtmDays.Checked == true)
             {
-                float num;
+                float fDays;
 
                 // make sure it's valid
-                if (!float.TryParse(this.comboUtmDays.Text, out num) || num < 0)
+                if (!float.TryParse(this.comboUtmDays.Text, out fDays) || fDays < 0)
                 {
                     MessageBox.Show(SMEStrings.StringTable.GetString("SMEPSSNAPIN_UTMERRORPLEASE_346"), 
                                     SMEStrings.StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"),
@@ -132,10 +132,10 @@ namespace SMEUISnapin
             }
             else if (this.radioUtmBkups.Checked == true)
             {
-                float num;
+                float fBackups;
 
                 // make sure it's valid
-                if (!float.TryParse(this.comboUtmBkups.Text, out num) || num < 0 || num > SMEKeyStrings.FILER_MAX_SNAPSHOT)
+                if (!float.TryParse(this.comboUtmBkups.Text, out fBackups) || fBackups < 0 || fBackups > SMEKeyStrings.FILER_MAX_SNAPSHOT)
                 {
                     MessageBox.Show(string.Format(SMEStrings.StringTable.GetString("SMEPSSNAPIN_UTMPLEASEENTER_532"), SMEKeyStrings.FILER_MAX_SNAPSHOT.ToString()),
                                     SMEStrings.StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"),
@@ -147,7 +147,7 @@ namespace SMEUISnapin
                 }
 
                 // save the value
-                long lNum = (long)num;
+                long lNum = (long)fBackups;
                 keyToSet = SMEKeyStrings.CLIENT_DELSNAP_KEEPNUM_UTM_KEY;
                 SMConfig.SetCfgSetting(this.m_Agent.m_strServer, keyToSet, (uint)lNum);
 
