@@ -1598,7 +1598,7 @@ namespace SMEUISnapin
                     if ((m_pExInfo.strMtaDbDir != null && m_pExInfo.strMtaDbDir != string.Empty) ||
                             (m_pExInfo.strMtaRunDir != null && m_pExInfo.strMtaRunDir != string.Empty))
                     {
-                        string sVLD1 = string.Empty;
+                        string sNewVLD = string.Empty;
                         bool bUsed = false;
                         if (m_Wizard.ctlStart.m_bUseCtrlFile == true && m_Wizard.ctlImpExp.m_bImport == true
                             && m_Wizard.ctlImpExp.m_bStorageImported)
@@ -1617,7 +1617,7 @@ namespace SMEUISnapin
                                 }
                                 if (strImportingDisk != null && strImportingDisk != string.Empty)
                                 {
-                                    sVLD1 = strImportingDisk;
+                                    sNewVLD = strImportingDisk;
                                 }
                             }
                             if (m_pExInfo.strNewMtaRunDir != null && m_pExInfo.strNewMtaRunDir != string.Empty)
@@ -1642,10 +1642,10 @@ namespace SMEUISnapin
                                         // The second disk is appended only when it differs from
                                         // the first, giving for example "F:\, G:\".
                                         if (strImportingDisk != null && strImportingDisk != string.Empty
-                                            && strImportingDisk.ToLower() != sVLD1.ToLower())
+                                            && strImportingDisk.ToLower() != sNewVLD.ToLower())
                                         {
-                                            sVLD1 += ", ";
-                                            sVLD1 += strImportingDisk;
+                                            sNewVLD += ", ";
+                                            sNewVLD += strImportingDisk;
                                         }
                                     }
                                 }
@@ -1655,7 +1655,7 @@ namespace SMEUISnapin
                         {
                             if (bUsed == true && sStatus == "OK")
                             {
-                                sStatus = SMEStrings.StringTable.GetString("SMEUISNAPIN_INVALIDNEWLOCA_976") + sVLD1;
+                                sStatus = SMEStrings.StringTable.GetString("SMEUISNAPIN_INVALIDNEWLOCA_976") + sNewVLD;
                             }
 
                             string strTmp = SMEStrings.StringTable.GetString("SMEUISNAPIN_MTASYSTEMFILES_1390");
@@ -1673,15 +1673,15 @@ namespace SMEUISnapin
                         }
                         else
                         {
-                            if (sVLD1 == string.Empty)
+                            if (sNewVLD == string.Empty)
                             {
-                                sVLD1 = sVLD;
+                                sNewVLD = sVLD;
                             }
                             string strTmp = SMEStrings.StringTable.GetString("SMEUISNAPIN_MTASYSTEMFILES_1391");
                             string[] sTmp = new string[3];
                             sTmp[0] = strTmp;
                             sTmp[1] = sVLD;
-                            sTmp[2] = sVLD1;
+                            sTmp[2] = sNewVLD;
                             TreeGridNode node = treeResults.Nodes.Add(sTmp);
                             ItemData item = new ItemData("mta");
                             item.Index = node.Index;
