@@ -265,7 +265,7 @@ public class SMEErrorHandler
                     // Every code in the group above ends here, which blocks startup.
                     return false; //failed to start
                 }
-                //bug 139514 Ability to launch SME on a server and manage Exchange 5.5 environments
+                //Ability to launch SME on a server and manage Exchange 5.5 environments
                 else if (hr == SMEHResults.SMEERR_SME_NOTSUPPORT_E55)
                 {
                     szErr = StringTable.GetString("SMEUICOMMON_FAILEDTOVERIFY_25");

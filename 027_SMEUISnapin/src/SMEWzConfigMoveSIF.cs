@@ -2129,7 +2129,7 @@ namespace SMEUISnapin
                             {
                                 // The old path stays, so any new path carried over from an earlier
                                 // pass is dropped.
-                                m_pExInfo.rgSG[j].strSGNewSnapInfo = null;//bug #53259
+                                m_pExInfo.rgSG[j].strSGNewSnapInfo = null;
                             }
                         }
                     }
@@ -2756,7 +2756,7 @@ namespace SMEUISnapin
 
 			// The log disk and the system disk are added back only when they differ from the first
 			// database disk. A shared disk is therefore not returned twice.
-			if (lPrevLUN != pExInfo.rgSG[lp.nSg].nLogLUN)//Fix bug #34776
+			if (lPrevLUN != pExInfo.rgSG[lp.nSg].nLogLUN)
 			{
 				if (!AddOneDiskToList(pExInfo.rgSG[lp.nSg].nLogLUN))
 				{
@@ -2764,7 +2764,7 @@ namespace SMEUISnapin
 				}
 			}
 			
-			if (lPrevLUN != pExInfo.rgSG[lp.nSg].nSysLUN)//Fix bug #34881
+			if (lPrevLUN != pExInfo.rgSG[lp.nSg].nSysLUN)
 			{
 				if (!AddOneDiskToList(pExInfo.rgSG[lp.nSg].nSysLUN))
 				{
@@ -2777,7 +2777,7 @@ namespace SMEUISnapin
 		{
 			// -1 means no disk was assigned, so there is nothing to return and the call counts as
 			// success.
-			if (nDisk == -1)  //fix bug #66826
+			if (nDisk == -1)
 			{
 				return true;
 			}
@@ -2805,7 +2805,7 @@ namespace SMEUISnapin
 				}
             }
 			//if we didn't find it, we are in this nightmare situation
-			if (!bMovedToUsed)	//fix bug #66826 add Repeated SYS as white space to list
+			if (!bMovedToUsed)	//add Repeated SYS as white space to list
 			{
 				nIndex = -1;
 				for (uint i = 0; i < m_pVldList.cwVLDs; i++)
@@ -2855,7 +2855,7 @@ namespace SMEUISnapin
 				if (nIndex == -1)
 				{
 					//for some reason we can't find the disk we were looking for...
-					//fix bug #68991 Delete log after this error no message box
+					//Delete log after this error no message box
 					string strError = string.Format(StringTable.GetString("SMEUISNAPIN_CANNOTFINDDISK_1969"),
                                 nDisk);
                     MessageBox.Show(strError);
@@ -2894,7 +2894,7 @@ namespace SMEUISnapin
                     return;
                 }
 
-                //fix bug 24951  New Snap Info directories path in SMSE-9.
+                //New Snap Info directories path in SMSE-9.
                 string strHostName = Dns.GetHostName();
                 bool bMatch = true;
 

@@ -106,7 +106,7 @@ namespace SMEUpgradeJobs
                 PRINT(StringTable.GetString("SMEUPGRADEJOBS_APARSINGERRORO_12"));
                 return String.Empty;
             }
-            // modified for bug 218 - creating verification job when you click verification only in the command line
+            // creating verification job when you click verification only in the command line
             // this means - they are are not looking to backup , but rather they are looking for either verification 
             // alone or combined operations
             if (g_bOnlyRunEse)
@@ -162,10 +162,10 @@ namespace SMEUpgradeJobs
 
 			verJob.Server = g_wszExchange;		
 
-			// bug 78998 - if a user creates a verification only job	
+			// if a user creates a verification only job	
 			// the verification first expects the list of storagegroups and checks to see if they match
 			// if there are no storage groups - it checks for just Exchange
-			// Bug 100634 - we need to preserve SG names both in Additions and removals
+			// we need to preserve SG names both in Additions and removals
 			// so the collection of storage groups is added to the properties of the verify job
 
 			if(g_pwszSG != null && g_pwszSG.Count > 0)
@@ -234,7 +234,7 @@ namespace SMEUpgradeJobs
                 bkJob.ManagementGroup = StringTable.GetString("SMEUPGRADEJOBS_WEEKLY_76");
             }
 
-			// BUG 17992 - using a drive path
+			// using a drive path
 			// we now export as a mount point
             bkJob.MountPointDir = g_wszMountPointDir;
 
@@ -277,7 +277,6 @@ namespace SMEUpgradeJobs
             // This is the override from the command line
             bkJob.Throttle = g_dwIOPause;
 			
-            // Bug 97414
 			// SE_MEO_ESE_UPDATE_MIRROR
 			bkJob.UpdateMirror = g_bUpdateMirror;
             
@@ -288,7 +287,7 @@ namespace SMEUpgradeJobs
             bkJob.VerDestVolume = false;
             bkJob.VerificationServer = g_wszEseComputer;
 
-			// Bug 36906 - When you use DriveLetter - this switch has priority
+			// When you use DriveLetter - this switch has priority
             bkJob.UseMountPoint = !g_bDriveLetter;
 
 			// Use extended or standard naming convention
@@ -308,7 +307,7 @@ namespace SMEUpgradeJobs
 			int index = 0;
 			int argc = argv.Length;
 			string errMsg = String.Empty;
-			// bug 13117 - we need to do this for each and every server parameter..
+			// we need to do this for each and every server parameter..
 			int cSG = 0;
 
 			// Parsing starts at argv[1]; argv[0] is never read, so callers must pass a leading
@@ -368,7 +367,7 @@ namespace SMEUpgradeJobs
 					// examined.
 					if(index < argc)
 					{
-	                    // Bug 80241 - Check if we have the ese computer path after the storage groups have been composed
+	                    // Check if we have the ese computer path after the storage groups have been composed
 	                    // basically, we are expecting either -c or -nc
 	                    if (argv[index].ToLower() == "-c")
 	                    {
@@ -394,8 +393,8 @@ namespace SMEUpgradeJobs
 	                    }
 	                }
 					
-	                // BUG 38543 - Add a -d {KeepLast} switch - and change the command line parser to accomdate the change
-					// BUG 28524 - ensure we can support -d zero as the backup specification 
+	                // Add a -d {KeepLast} switch - and change the command line parser to accomdate the change
+					// ensure we can support -d zero as the backup specification 
 				}
 
 				else if(index < argc)
@@ -438,7 +437,7 @@ namespace SMEUpgradeJobs
 								index++;
 							}
 
-	                        // BUG 38543 - Add a -n switch - and change the command line parser to accomdate the change
+	                        // Add a -n switch - and change the command line parser to accomdate the change
 	                        if (index < argc)
 	                        {
 	                            // This count overwrites any value given earlier by -d, and it is
@@ -452,7 +451,7 @@ namespace SMEUpgradeJobs
 	                            index++;
 	                        }
 
-	                        // Bug 80373 - Added option for automatically running a subset of Storage Groups as part of a Backup Job.
+	                        // Added option for automatically running a subset of Storage Groups as part of a Backup Job.
 	                        if (index < argc)
 	                        {
 	                            // -nc implies not configuring ese, which may imply
