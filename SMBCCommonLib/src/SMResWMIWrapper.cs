@@ -1028,7 +1028,7 @@ namespace SMBCCommonLib
         /// the owner. Each step needs the result of the one before it. Any empty step throws the
         /// same "no resource available" SMException.
         /// </summary>
-        public void GetResourceData(string strRes, string strType, SMClusterResourceState state, string strOwner, string strResGroup, string strStatus)
+        public void GetResourceData(string strRes, string strType, out SMClusterResourceState state, out string strOwner, out string strResGroup, out string strStatus)
         {
             ManagementObjectCollection mObjs = null;
             ManagementObject[] listMOs = null;
