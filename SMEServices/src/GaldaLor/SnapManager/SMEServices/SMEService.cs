@@ -198,6 +198,7 @@ public partial class SMEService : System.IDisposable, SMFW.ISMService, ISMEServi
 			{
 				disposable.Dispose();
 			}
+			_searchResults.Dispose();
 		}
 		SmTrace.Trace(string.Format("{0}: END hr={1:X}", strfunction, nRetCode));
 	}
