@@ -645,8 +645,10 @@ namespace PriveNex
 
                     // The forward mirror decides eligibility here. A standby-to-production mirror
                     // is offered for resync only when its matching production-to-standby mirror is
-                    // broken, initializing, quiescing or not valid.
+                    // broken, initializing, quiescing or not valid. With no forward status (its
+                    // load failed), the forward state is unknown and the mirror is not offered.
                     SMSnapMirror forwardstate = LookupCurrentStatus(replConsole.prodToDrStatus, id);
+                    if (forwardstate == null) continue;
                     if (forwardstate.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATEBBROKENOFF ||
                         forwardstate.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATEUNINITIALIZED ||
                         forwardstate.eSnapMirrorState == SMMirrorState.SNAPMIRROR_STATEQUIESCED ||
