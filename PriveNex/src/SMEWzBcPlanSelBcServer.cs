@@ -263,8 +263,8 @@ namespace PriveNex
                 // Clearing the layout lets the next attempt load again, because loading is gated
                 // on exLayoutDr being null.
                 m_Wizard.exLayoutDr = null;
-                // An exception is reported and blocks Next only outside rehoming.
-                if( !m_Wizard.ctlFailoverType.radioRehoming.Checked )
+                // An exception (only the rehoming load can throw here) is reported and blocks Next.
+                if( m_Wizard.ctlFailoverType.radioRehoming.Checked )
                 {
                     MessageBox.Show(StringTable.GetString("SMBCSNAPIN_ANERROROCCURED_399")
                         + StringTable.GetString("SMBCSNAPIN_DETAILS_294") + 
