@@ -215,11 +215,11 @@ namespace PriveNex
             SMEWaitDlg oWait = new SMEWaitDlg();
             try
             {
-                // The layout loads only when rehoming, for a new name, and when no layout is held
+                // The layout loads only when rehoming, for a new name or when no layout is held
                 // yet. Every other case reaches the final return true without loading.
                 if (m_Wizard.ctlFailoverType.radioRehoming.Checked
-                    && textBcSvr.Text.ToLower() != m_strDrExSvr.ToLower()
-                    && m_Wizard.exLayoutDr == null)
+                    && (textBcSvr.Text.ToLower() != m_strDrExSvr.ToLower()
+                    || m_Wizard.exLayoutDr == null))
                 {
                     SMBCAgent Agent = SMEBCAgentFactory.GetAgent(textBcSvr.Text);
                     // No agent means no layout, so the page stays put; no message is shown here.
@@ -260,8 +260,8 @@ namespace PriveNex
             catch (Exception e)
             {
                 oWait.StopDialog();
-                // Clearing the layout lets the next attempt load again, because loading is gated
-                // on exLayoutDr being null.
+                // Clearing the layout lets the next attempt load again, even for the same name,
+                // because a missing layout is always loaded.
                 m_Wizard.exLayoutDr = null;
                 // An exception (only the rehoming load can throw here) is reported and blocks Next.
                 if( m_Wizard.ctlFailoverType.radioRehoming.Checked )
