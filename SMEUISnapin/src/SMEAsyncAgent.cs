@@ -206,9 +206,7 @@ namespace SMEUISnapin
 
                     if (hr == 0)
                     {
-                        // The first argument here is named bFailed in OperationDeleteEnd, and this
-                        // passes true on the success path.
-                        OperationDeleteEnd(true, true);
+                        OperationDeleteEnd(false, true);
                     }
                     else
                     {
@@ -218,7 +216,7 @@ namespace SMEUISnapin
                             strText = StringTable.GetString("SMEUISNAPIN_FAILEDTOPREVIE_39");
                         }
 
-                        OperationDeleteEnd(false, true);
+                        OperationDeleteEnd(true, true);
 
                         String error = SMEUICommon.SMEErrorHandler.FormatError(hr, strText);
                         MessageBox.Show(error, StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -226,7 +224,7 @@ namespace SMEUISnapin
                 }
                 else
                 {
-                    OperationDeleteEnd(false, true);
+                    OperationDeleteEnd(true, true);
                     MessageBox.Show(StringTable.GetString("SMEUISNAPIN_INVALIDSNAPMAN_1430"), StringTable.GetString("SMEUISNAPIN_MSG_TITLE_3041"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 return;
