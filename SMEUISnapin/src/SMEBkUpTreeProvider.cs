@@ -616,7 +616,7 @@ namespace SMEUISnapin
                 strStatus = statusError;
             }
             else if (pStatus.Equals("lag_warning") || pStatus.Equals("uninitialized")
-                || pStatus.Equals("protection_suspended") || pStatus.Equals("protection_suspended"))
+                || pStatus.Equals("protection_suspended") || pStatus.Equals("protection_failure"))
             {
                 strStatus = statusWarning;
             }

@@ -321,6 +321,12 @@ namespace SME.Tests
         }
 
         [Fact]
+        public void ADatasetsProtectionFailureIsShownAsAWarning()
+        {
+            Assert.Equal("Warning", new SMEBkUpTreeProvider((SMEAgent)null).GetProtectionStatusLevel("protection_failure", true, true));
+        }
+
+        [Fact]
         public void ASnapInsErrorInAModalDialogIsShownAndTheDialogStaysUsable()
         {
             Ui.Run(ui =>
