@@ -162,6 +162,7 @@ namespace SMEPSSnapin
 
             string          errorMessage = null;
             SMEJob[]        jobs = null;
+            bool            cancelled = false;
             
             try
             {
@@ -251,6 +252,7 @@ namespace SMEPSSnapin
                     }
                 }
                 System.Console.WriteLine(" ");
+                cancelled = true;
 
             }//end try
             catch (FaultException<SMFW.SMQueueServiceException> fe)
@@ -292,10 +294,9 @@ namespace SMEPSSnapin
             }
             finally
             {
-                // The client is closed and cleared after the first record, so it is not reused by
-                // later pipeline input; EndProcessing and StopProcessing check for null for this
-                // reason.
-                if (m_jobClient != null)
+                // The connection is opened in BeginProcessing and kept for later pipeline records.
+                // It is closed here only when a record fails, and otherwise in EndProcessing.
+                if (!cancelled && m_jobClient != null)
                 {
                     if (m_jobClient.IsConnected)
                     {
@@ -338,8 +339,7 @@ namespace SMEPSSnapin
             WriteVerbose(StringTable.GetString("SMEPSSNAPIN_ENDPROCESSING_954"));
             try
             {
-                // Normally the client has already been released by ProcessRecord; this covers the
-                // case where no record was processed after BeginProcessing connected.
+                // The client kept by ProcessRecord for later pipeline records is closed here.
                 if (m_jobClient != null)
                 {
                     if (m_jobClient.IsConnected)
