@@ -84,19 +84,6 @@ namespace SMEPSSnapin
         {
             WriteVerbose(StringTable.GetString("SMEPSSNAPIN_BEGINPROCESSING_950"));
 
-            // A JobID of zero (the unset default) or below is accepted only together with
-            // -AllJobs; otherwise the cmdlet stops here before any connection is made.
-            if (!m_cancelAllJobs && m_jobID <= 0)
-            {//user didn't want to cancel all jobs nor cancel a certein job by its jobid
-                ErrorRecord er = new ErrorRecord(
-                                new ArgumentException(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_36"), "JobID"),
-                                StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_36"), ErrorCategory.InvalidArgument, this);
-                WriteError(er);
-                ThrowTerminatingError(new ErrorRecord(
-                                new ArgumentException(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_36")),
-                                StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_36"), ErrorCategory.InvalidArgument, this));
-                return;
-            }
             if (m_productionServer == string.Empty)
             {
                 // With no -Server given, the local host name is used, so the connection and the
@@ -166,6 +153,21 @@ namespace SMEPSSnapin
             
             try
             {
+                // A JobID of zero (the unset default) or below is accepted only together with
+                // -AllJobs. The check runs for each record, after pipeline input has been bound,
+                // and a failed record closes the connection in the finally block below.
+                if (!m_cancelAllJobs && m_jobID <= 0)
+                {//user didn't want to cancel all jobs nor cancel a certein job by its jobid
+                    ErrorRecord er = new ErrorRecord(
+                                    new ArgumentException(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_36"), "JobID"),
+                                    StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_36"), ErrorCategory.InvalidArgument, this);
+                    WriteError(er);
+                    ThrowTerminatingError(new ErrorRecord(
+                                    new ArgumentException(StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_36")),
+                                    StringTable.GetString("SMEPSSNAPIN_INVALIDJOBID_36"), ErrorCategory.InvalidArgument, this));
+                    return;
+                }
+
                 System.Console.WriteLine(" ");
                 System.Console.WriteLine(StringTable.GetString("CON_SMEPSSNAPIN_THEFOLLOWINGJO_15"));
                 System.Console.WriteLine("-------------------------------------------------------------------------------");

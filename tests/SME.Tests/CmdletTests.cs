@@ -27,7 +27,7 @@ namespace SME.Tests
         const string Database = "Mailbox Database 2";
 
         // SMEJobLauncher's SMEPSInvoker: the snap-in added to a configuration by its name, a runspace, RunspaceInvoke.
-        internal static Collection<PSObject> Run(string line, out IList errors, PSHost host = null)
+        internal static Collection<PSObject> Run(string line, out IList errors, PSHost host = null, IEnumerable input = null)
         {
             RunspaceConfiguration config = RunspaceConfiguration.Create();
             PSSnapInException warning;
@@ -35,7 +35,7 @@ namespace SME.Tests
             using (Runspace runspace = RunspaceFactory.CreateRunspace(host, config))
             {
                 runspace.Open();
-                return new RunspaceInvoke(runspace).Invoke(line, null, out errors);
+                return new RunspaceInvoke(runspace).Invoke(line, input, out errors);
             }
         }
 
@@ -248,7 +248,7 @@ namespace SME.Tests
             {
                 // More verification jobs than the manager runs at once, so the last ones wait in the queue; jobs
                 // still running from earlier tests are let end first, so none of these starts while it is tested.
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < 7; i++)
                 {
                     SmeJobClient client = new SmeJobClient();
                     client.Connect(Host);
@@ -259,8 +259,9 @@ namespace SME.Tests
                     }
                     client.RunDeferredVerification(new SMEDeferredVerificationInput { deferVerifyIn = new SmeDeferVerifyIn { strServer = Host, strSGNames = new[] { "SG" + i } } });
                 }
-                int last = clients[5].Job.JobID;
-                Func<SMJobDetailedStatus> status = () => Run("Get-JobStatus -Server '" + Host + "'").Select(o => o.BaseObject).OfType<SMJobDetailedStatus>().Single(j => j.JobID == last);
+                int last = clients[6].Job.JobID;
+                Func<SMJobDetailedStatus[]> jobs = () => Run("Get-JobStatus -Server '" + Host + "'").Select(o => o.BaseObject).OfType<SMJobDetailedStatus>().ToArray();
+                Func<SMJobDetailedStatus> status = () => jobs().Single(j => j.JobID == last);
                 Assert.Equal("Queued", status().JobStatus);
 
                 Run("Change-JobPriority -Server '" + Host + "' -JobID " + last + " -Priority 0");
@@ -275,6 +276,13 @@ namespace SME.Tests
 
                 Run("Cancel-Job -Server '" + Host + "' -JobID " + last);
                 Assert.Equal("Canceled", status().JobStatus);
+
+                // The other queued jobs piped in, as Get-JobStatus writes them, are each cancelled.
+                int[] queued = { clients[4].Job.JobID, clients[5].Job.JobID };
+                IList errors;
+                Run("Cancel-Job -Server '" + Host + "' -SourceBackupServer '" + Host + "'", out errors, null, jobs().Where(j => queued.Contains(j.JobID)));
+                Assert.Empty(errors);
+                Assert.All(jobs().Where(j => queued.Contains(j.JobID)), j => Assert.Equal("Canceled", j.JobStatus));
             }
             finally
             {
