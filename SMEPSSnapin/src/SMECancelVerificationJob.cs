@@ -151,6 +151,11 @@ namespace SMEPSSnapin
             SMEJob[]        jobs = null;
             bool            cancelled = false;
             
+            if (!ShouldProcess(m_productionServer, "cancel-job"))
+            {
+                return;
+            }
+
             try
             {
                 // A JobID of zero (the unset default) or below is accepted only together with

@@ -231,6 +231,11 @@ namespace SMEPSSnapin
                 return;
             }
 
+            if (!ShouldProcess(m_productionServer, "change-jobpriority"))
+            {
+                return;
+            }
+
             try
             {
                 // The server returns the job's resulting queue position. A negative value means

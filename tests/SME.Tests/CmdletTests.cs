@@ -262,7 +262,12 @@ namespace SME.Tests
                 int last = clients[6].Job.JobID;
                 Func<SMJobDetailedStatus[]> jobs = () => Run("Get-JobStatus -Server '" + Host + "'").Select(o => o.BaseObject).OfType<SMJobDetailedStatus>().ToArray();
                 Func<SMJobDetailedStatus> status = () => jobs().Single(j => j.JobID == last);
+
+                // -WhatIf neither moves nor cancels the job.
+                Run("Change-JobPriority -Server '" + Host + "' -JobID " + last + " -Priority 0 -WhatIf");
+                Run("Cancel-Job -Server '" + Host + "' -JobID " + last + " -WhatIf");
                 Assert.Equal("Queued", status().JobStatus);
+                Assert.NotEqual(0, status().QueuePosition);
 
                 Run("Change-JobPriority -Server '" + Host + "' -JobID " + last + " -Priority 0");
                 Assert.Equal(0, status().QueuePosition);
