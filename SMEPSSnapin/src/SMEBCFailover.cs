@@ -635,7 +635,7 @@ namespace SMEPSSnapin
                 // sees it before being asked to continue.
                 WriteObject(strLog);
 
-                string strWarn = string.Format(StringTable.GetString("SMEPSSNAPIN_IMPORTANTPLEAS_228"), plan.strAppName);
+                string strWarn = string.Format(StringTable.GetString("SMEPSSNAPIN_IMPORTANTPLEAS_228"), plan != null ? plan.strAppName : ExchServer);
                 strWarn += StringTable.GetString("SMEPSSNAPIN_NIFTHISISAPLAN_48");
                 strWarn += StringTable.GetString("SMEPSSNAPIN_NPLEASEMAKESUR_49");
                 // When validation fails, the operator is still asked whether to continue.

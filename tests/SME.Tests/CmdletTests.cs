@@ -203,16 +203,18 @@ namespace SME.Tests
             }
         }
 
-        // A console whose user answers every question with Yes.
+        // A console whose user answers every question with Yes (or the Answer given).
         sealed class YesHost : PSHost
         {
+            public string Answer = "Y";
             public override string Name { get { return "Yes"; } }
-            public override PSHostUserInterface UI { get { return new YesUI(); } }
+            public override PSHostUserInterface UI { get { return new YesUI { Answer = Answer }; } }
         }
 
         sealed class YesUI : PSHostUserInterface
         {
-            public override string ReadLine() { return "Y"; }
+            public string Answer;
+            public override string ReadLine() { return Answer; }
             public override void Write(string value) { }
             public override void WriteLine(string value) { }
             public override void WriteErrorLine(string value) { }
@@ -237,6 +239,16 @@ namespace SME.Tests
             {
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void ExecBcWithAnUnreachableBcServerWarnsAndStopsOnNo()
+        {
+            // Validation fails before a plan is chosen: its log and the warning are shown, and No ends the command.
+            IList errors;
+            Collection<PSObject> results = Run("exec-bc -BcServer NOSUCHSRV -ExchServer '" + Host + "' -BcPlan NoPlan -ConfigureDNSACL $false", out errors, new YesHost { Answer = "N" });
+            Assert.Contains(Output(results), line => line.Contains("Exchange server " + Host + " is offline"));
+            Assert.Equal("Input not valid.", errors.Cast<object>().Single().ToString());
         }
 
         [Fact]
