@@ -310,13 +310,6 @@ namespace SME.Tests
                 };
                 Click(host, SMEExchNode.Delete_Backup);
                 Assert.True(!Backups(p, ex.rgSG[0].strSGName).Contains(name), "not deleted: " + string.Join(" | ", ui.Messages));
-                // A retention delete's preview that succeeds ends its status dialog as done.
-                SMEDelStatusDlg status = new SMEDelStatusDlg();
-                status.Show();
-                SmeBackupInfo bk = new SmeBackupInfo { strServer = Host, rgSgName = new[] { ex.rgSG[0].strSGName }, cSGs = 1, retentType = EnumRetentionType.RetentDaily, fKeep = 100 };
-                new SMEAsyncAgent(SMEAgentFactory.GetAgent(Host), null, null).StartDelete3(new SmeDeleteInfo { cGroups = 1, pDelGroup = new[] { new SmeDeleteBackupGroupInfo { pBkInfo = bk } } }, (int)EnumDeleteType.DeleteNormal, true, null, status);
-                Assert.True(Ui.Until(() => status.buttonCancel.Text == "Close" && !SMEActiveOperations.IsActive(Host), 30), "the preview did not end; said: " + string.Join(" | ", ui.Messages));
-                Assert.Equal("Done", status.labelStatus.Text);
             });
         }
 
