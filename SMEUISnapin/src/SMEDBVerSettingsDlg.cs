@@ -450,7 +450,7 @@ namespace SMEUISnapin
                         this.ctrlAccessLUN.buttonBrowse.Enabled = true;
                     }
 
-                    this.ctrlESEThrottle.checkThrottle.Enabled = this.m_VerData.m_bEseUtilThrottlingEnabled;
+                    this.ctrlESEThrottle.checkThrottle.Checked = this.m_VerData.m_bEseUtilThrottlingEnabled;
                     this.ctrlESEThrottle.nESE.Value = this.m_VerData.m_nEseUtilThrottling;
                     this.ctrlESEThrottle.m_strESEMachine = this.m_VerData.m_strEseComputer;
                     this.ctrlESEThrottle.m_strESEMachine = this.ctrlVerServer.textVerSer.Text;

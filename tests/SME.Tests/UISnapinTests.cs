@@ -476,6 +476,35 @@ namespace SME.Tests
         }
 
         [Fact]
+        public void VerificationSettingsShowTheChosenServersThrottlingAndKeepItInTheAgent()
+        {
+            // The server keeps throttling off; the user ticks it, then chooses another name of this machine and applies.
+            CElsatraSnapMgr.GetInstance().UpdateSettings(s => { s.ThrottlingEnabled = false; s.ThrottlingValue = 5; });
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                HostForm host = Connected(ui, out server);
+                bool usable = false, ticked = true, kept = true;
+                ui.OnDialog = dlg => WhenLoaded(dlg, () =>
+                {
+                    SMEDBVerSettingsDlg settings = (SMEDBVerSettingsDlg)dlg;
+                    settings.ctrlESEThrottle.checkThrottle.Checked = true;
+                    settings.ctrlVerServer.textVerSer.Text = "localhost";
+                    settings.ctrlAccessLUN.radioAuto.Checked = true;
+                    Ui.Named<Button>(dlg, "buttonApply").PerformClick();
+                    usable = settings.ctrlESEThrottle.checkThrottle.Enabled;
+                    ticked = settings.ctrlESEThrottle.checkThrottle.Checked;
+                    kept = settings.m_Agent.m_VerData.m_bEseUtilThrottlingEnabled;
+                    dlg.DialogResult = DialogResult.Cancel;
+                });
+                Click(host, SMEExchNode.Backup_Verification_Settings);
+                SMEUICommon.SMConfig.SetCfgSetting(Host, SMEUICommon.SMEKeyStrings.CLIENT_ESEFILE_COMPUTER_KEY, Host);
+                CElsatraSnapMgr.GetInstance().UpdateSettings(s => s.VerifyServer = Host);
+                Assert.True(usable && !ticked && !kept, usable + " " + ticked + " " + kept + ": " + string.Join(" | ", ui.Messages));
+            });
+        }
+
+        [Fact]
         public void ReportsViewListsTheReportOfARun()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
