@@ -533,7 +533,7 @@ namespace SMEUISnapin
                     m_Agent.m_VerData.m_ulEseutilVersion = m_VerData.m_ulEseutilVersion;
                     m_Agent.m_VerData.m_strEseComputer = this.ctrlVerServer.textVerSer.Text;
                     //MSEXCHHandling. 7/12
-                    m_Agent.m_VerData.m_strExchEsePath = this.ctrlVerServer.textESEPath.Text;
+                    m_Agent.m_VerData.m_strExchEsePath = strLocalEsePath;
                     m_Agent.m_MPData.m_strMountPointDir = ctrlAccessLUN.textPath.Text;
                     m_Agent.m_MPData.m_bUseDrvIfAvail = ctrlAccessLUN.radioAuto.Checked;
                 }

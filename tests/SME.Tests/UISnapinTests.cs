@@ -505,6 +505,35 @@ namespace SME.Tests
         }
 
         [Fact]
+        public void VerificationSettingsKeepThePathTheSetupReturns()
+        {
+            string before = CElsatraSnapMgr.GetInstance().Settings.EsefilePath;
+            CElsatraSnapMgr.GetInstance().UpdateSettings(s => s.UseDrvLetterIfAvail = false);
+            const string path = @"D:\Exchange\Bin\eseutil.exe";
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                HostForm host = Connected(ui, out server);
+                string kept = null, shown = null;
+                ui.OnDialog = dlg => WhenLoaded(dlg, () =>
+                {
+                    SMEDBVerSettingsDlg settings = (SMEDBVerSettingsDlg)dlg;
+                    // The server's executable path changes while the dialog is open: the setup of the same server returns it.
+                    CElsatraSnapMgr.GetInstance().UpdateSettings(s => s.EsefilePath = path);
+                    // A change on a page enables Apply.
+                    settings.ctrlAccessLUN.radioAuto.Checked = true;
+                    Ui.Named<Button>(dlg, "buttonApply").PerformClick();
+                    kept = settings.m_Agent.m_VerData.m_strExchEsePath;
+                    shown = settings.ctrlVerServer.textESEPath.Text;
+                    dlg.DialogResult = DialogResult.Cancel;
+                });
+                Click(host, SMEExchNode.Backup_Verification_Settings);
+                CElsatraSnapMgr.GetInstance().UpdateSettings(s => s.EsefilePath = before);
+                Assert.True(kept == path && shown == path, kept + " " + shown + ": " + string.Join(" | ", ui.Messages));
+            });
+        }
+
+        [Fact]
         public void ReportsViewListsTheReportOfARun()
         {
             SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
