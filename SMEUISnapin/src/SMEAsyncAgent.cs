@@ -2253,7 +2253,7 @@ namespace SMEUISnapin
                         break;
 
                     case 1:
-                        if (!pbOK[nInfoIndex] || ppEsefile[nExchIndex].cSnapshots == 0)
+                        if (!pbOK[nInfoIndex] || ppEsefile[nInfoIndex].cSnapshots == 0)
                         {
                             nInfoIndex++;
                             if (nInfoIndex >= cSG)
@@ -2287,7 +2287,7 @@ namespace SMEUISnapin
                         break;
 
                     case 2:
-                        if (!pbOK[nSnapInfoNameIndex] || ppEsefile[nExchIndex].cSnapshots == 0)
+                        if (!pbOK[nSnapInfoNameIndex] || ppEsefile[nSnapInfoNameIndex].cSnapshots == 0)
                         {
                             nSnapInfoNameIndex++;
                             if (nSnapInfoNameIndex >= cSG)
@@ -2319,7 +2319,7 @@ namespace SMEUISnapin
                         break;
 
                     case 3:
-                        if (!pbOK[nSnapInfoPathIndex] || ppEsefile[nExchIndex].cSnapshots == 0)
+                        if (!pbOK[nSnapInfoPathIndex] || ppEsefile[nSnapInfoPathIndex].cSnapshots == 0)
                         {
                             nSnapInfoPathIndex++;
                             if (nSnapInfoPathIndex >= cSG)

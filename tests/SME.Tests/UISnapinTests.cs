@@ -103,18 +103,22 @@ namespace SME.Tests
             return report.Text;
         }
 
-        /// <summary>Ticks the backup view's first storage group and starts Backup and Verify on it.</summary>
-        static SMEStatusDlg BackupAndVerify(HostForm host)
+        /// <summary>Ticks the backup view's first storage groups and starts Backup and Verify on them, its dialog set by choose.</summary>
+        static SMEStatusDlg BackupAndVerify(HostForm host, int groups = 1, Action<SMEBkupDlg> choose = null)
         {
             Show(host, n => n is SMEBackupNode);
             SMEBackupCtrl ctrl = (SMEBackupCtrl)((FormView)host.CurrentView).Control;
             Assert.True(Ui.Until(() => !ctrl.treeBkUp.bLoadOn && ctrl.treeBkUp.Nodes.Count > 0), "backup view not loaded");
-            TreeNode sg = ctrl.treeBkUp.Nodes[0].Nodes[0];
-            ctrl.treeBkUp.SetCheckState(sg, true);
-            ctrl.treeBkUp.UpdateContainment(sg, true);
+            foreach (TreeNode sg in ctrl.treeBkUp.Nodes[0].Nodes.Cast<TreeNode>().Take(groups))
+            {
+                ctrl.treeBkUp.SetCheckState(sg, true);
+                ctrl.treeBkUp.UpdateContainment(sg, true);
+            }
             Click(host, StringTable.GetString("SMEUISNAPIN_BACKUPANDVERIF_3156"));
             SMEBkupDlg dlg = Opened<SMEBkupDlg>();
             Assert.NotNull(dlg);
+            if (choose != null)
+                choose(dlg);
             Ui.Named<Button>(dlg, "buttonBkup").PerformClick();
             return dlg.m_pDlg;
         }
@@ -241,6 +245,51 @@ namespace SME.Tests
                 Assert.Equal(EnumRetentionType.RetentNormal, made.nRetentLevel);
                 Assert.Contains("Verif", report);
             });
+        }
+
+        [Fact]
+        public void VerifyOnlyRunCommandTakesEachPlaceholderFromItsOwnGroup()
+        {
+            // The first group has one unverified backup, the second none: the command gets that backup's name and its
+            // SnapInfo folder, though the snapshot placeholder has moved on to the second group. The run verifies without
+            // the job queue (whose results carry no SnapInfo path).
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            SmeExchangeInfo ex = ExchangeInfo(p);
+            SmeBackupInfo both = new SmeBackupInfo { strServer = Host, rgSgName = ex.rgSG.Select(g => g.strSGName).ToArray(), cSGs = 2, retentType = EnumRetentionType.RetentNormal };
+            SmeBackupAllResults all;
+            p.backup.BackupWithGroups(both, ex, out all);
+            SmeEseFileStorageGroupInfo[] done; SmeSrcDestVolumeList vols = null;
+            p.verify.VerifyEsefileLastNSnapShot2(ex, new SmeDeferVerifyIn { strServer = Host, strSGNames = both.rgSgName, ulCount = 1000, nRetentLevel = EnumRetentionType.RetentAll }, out done, ref vols);
+            both.rgSgName = new[] { ex.rgSG[0].strSGName }; both.cSGs = 1;
+            p.backup.BackupWithGroups(both, ex, out all);
+            SmeSnapshotDirInfo made = CmdletTests.Snapshots(ex.rgSG[0].strSGName).Single(s => s.strSnapShotName == all.rgBkResult[0].strSnapshotName);
+            System.Text.StringBuilder folder = new System.Text.StringBuilder(made.strSnapInfoPath);
+            SMEUICommon.SMESvrAgentBase.PathRemoveFileSpec(ref folder);
+            SmeJobManagement.IsJobManagementEnabled = false;
+            try
+            {
+                Ui.Run(ui =>
+                {
+                    SMEExchNode server;
+                    HostForm host = Connected(ui, out server);
+                    ui.OnDialog = dlg =>
+                    {
+                        SMERunCommandDlg cmd = (SMERunCommandDlg)dlg;
+                        cmd.textMachine.Text = Host;
+                        cmd.textPath.Text = "/bin/true";
+                        cmd.richTextArguments.Text = "$ExchSnapshot $ExchSnapshot $SnapInfoPath";
+                        cmd.buttonOK.PerformClick();
+                        return true;
+                    };
+                    string report = Run(ui, BackupAndVerify(host, 2, dlg =>
+                    {
+                        Ui.Named<RadioButton>(dlg, "radioVerifyDBLog").Checked = true;
+                        Ui.Named<CheckBox>(dlg, "checkRuncmd").Checked = true;
+                    }));
+                    Assert.True(report.Contains(made.strSnapShotName.ToLower() + " " + folder), report);
+                });
+            }
+            finally { SmeJobManagement.IsJobManagementEnabled = true; }
         }
 
         [Fact]
