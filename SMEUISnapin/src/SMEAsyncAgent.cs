@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using GaldaLor.SnapManager.SMEServices;
 
@@ -2098,7 +2099,7 @@ namespace SMEUISnapin
                     if (m_strRunCmdArgs != null && m_strRunCmdArgs != String.Empty)
                     {
                         isRunCmdwithArgs = RunCmdAfterVerification(m_strRunCmdHost, m_strTimeStamp, m_strRunCmdPath, m_strRunCmdArgs,
-                            ref resultAllRunCmd, ppEsefile, m_pExInfo.cSG, bOK);
+                            ref resultAllRunCmd, ppEsefile, (uint)ppEsefile.Length, bOK.Where((b, k) => m_pCheck[k]).ToArray());
                     }
                     else
                     {

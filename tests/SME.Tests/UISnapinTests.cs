@@ -103,13 +103,13 @@ namespace SME.Tests
             return report.Text;
         }
 
-        /// <summary>Ticks the backup view's first storage groups and starts Backup and Verify on them, its dialog set by choose.</summary>
-        static SMEStatusDlg BackupAndVerify(HostForm host, int groups = 1, Action<SMEBkupDlg> choose = null)
+        /// <summary>Ticks the backup view's storage groups from the first one given and starts Backup and Verify on them, its dialog set by choose.</summary>
+        static SMEStatusDlg BackupAndVerify(HostForm host, int groups = 1, Action<SMEBkupDlg> choose = null, int first = 0)
         {
             Show(host, n => n is SMEBackupNode);
             SMEBackupCtrl ctrl = (SMEBackupCtrl)((FormView)host.CurrentView).Control;
             Assert.True(Ui.Until(() => !ctrl.treeBkUp.bLoadOn && ctrl.treeBkUp.Nodes.Count > 0), "backup view not loaded");
-            foreach (TreeNode sg in ctrl.treeBkUp.Nodes[0].Nodes.Cast<TreeNode>().Take(groups))
+            foreach (TreeNode sg in ctrl.treeBkUp.Nodes[0].Nodes.Cast<TreeNode>().Skip(first).Take(groups))
             {
                 ctrl.treeBkUp.SetCheckState(sg, true);
                 ctrl.treeBkUp.UpdateContainment(sg, true);
@@ -290,6 +290,43 @@ namespace SME.Tests
                 });
             }
             finally { SmeJobManagement.IsJobManagementEnabled = true; }
+        }
+
+        [Fact]
+        public void VerifyOnlyOfTheSecondGroupAloneRunsItsCommand()
+        {
+            // Only the second storage group is ticked, with one unverified backup: the command gets its name.
+            SMEServiceProvider p = SMEServiceFactory.GetServiceProvider(Host);
+            SmeExchangeInfo ex = ExchangeInfo(p);
+            SmeBackupInfo bk = new SmeBackupInfo { strServer = Host, rgSgName = new[] { ex.rgSG[1].strSGName }, cSGs = 1, retentType = EnumRetentionType.RetentNormal };
+            SmeBackupAllResults all;
+            p.backup.BackupWithGroups(bk, ex, out all);
+            SmeEseFileStorageGroupInfo[] done; SmeSrcDestVolumeList vols = null;
+            p.verify.VerifyEsefileLastNSnapShot2(ex, new SmeDeferVerifyIn { strServer = Host, strSGNames = bk.rgSgName, ulCount = 1000, nRetentLevel = EnumRetentionType.RetentAll }, out done, ref vols);
+            p.backup.BackupWithGroups(bk, ex, out all);
+            string made = all.rgBkResult[0].strSnapshotName;
+            Ui.Run(ui =>
+            {
+                SMEExchNode server;
+                HostForm host = Connected(ui, out server);
+                ui.OnDialog = dlg =>
+                {
+                    SMERunCommandDlg cmd = (SMERunCommandDlg)dlg;
+                    cmd.textMachine.Text = Host;
+                    cmd.textPath.Text = "/bin/true";
+                    cmd.richTextArguments.Text = "$ExchSnapshot";
+                    cmd.buttonOK.PerformClick();
+                    return true;
+                };
+                string report = Run(ui, BackupAndVerify(host, 1, dlg =>
+                {
+                    Ui.Named<RadioButton>(dlg, "radioVerifyDBLog").Checked = true;
+                    Ui.Named<CheckBox>(dlg, "checkRuncmd").Checked = true;
+                }, 1));
+                string label = StringTable.GetString("SMEUISNAPIN_COMMANDARGUMEN_188");
+                Assert.True(report.Contains(label) && report.Substring(report.IndexOf(label) + label.Length).TrimStart().StartsWith(made.ToLower()),
+                    report + "; said: " + string.Join(" | ", ui.Messages));
+            });
         }
 
         [Fact]
