@@ -463,6 +463,7 @@ namespace SMEUISnapin
                     this.m_Agent.m_VerData.m_nEseUtilThrottling = (int)this.ctrlESEThrottle.nESE.Value;
                     this.m_Agent.m_VerData.m_bEseUtilThrottlingEnabled = this.ctrlESEThrottle.checkThrottle.Checked;
                     this.m_Agent.m_VerData.m_ulEseutilVersion = m_VerData.m_ulEseutilVersion;
+                    this.m_Agent.m_VerData.m_strExchEsePath = m_VerData.m_strExchEsePath;
                 }
                 else if (status == SMEUICommon.SMEHResults.SMEERR_ESEUTIL_E2K3SP1_VERSION)
                 {
