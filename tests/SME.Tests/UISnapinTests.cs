@@ -247,6 +247,28 @@ namespace SME.Tests
             });
         }
 
+        /// <summary>Verifies the given storage groups alone in the backup view, with /bin/true on this machine and the
+        /// arguments given to run after the verification; returns the status dialog's report.</summary>
+        static string VerifyOnlyWithCommand(Ui ui, string arguments, int groups, int first)
+        {
+            SMEExchNode server;
+            HostForm host = Connected(ui, out server);
+            ui.OnDialog = dlg =>
+            {
+                SMERunCommandDlg cmd = (SMERunCommandDlg)dlg;
+                cmd.textMachine.Text = Host;
+                cmd.textPath.Text = "/bin/true";
+                cmd.richTextArguments.Text = arguments;
+                cmd.buttonOK.PerformClick();
+                return true;
+            };
+            return Run(ui, BackupAndVerify(host, groups, dlg =>
+            {
+                Ui.Named<RadioButton>(dlg, "radioVerifyDBLog").Checked = true;
+                Ui.Named<CheckBox>(dlg, "checkRuncmd").Checked = true;
+            }, first));
+        }
+
         [Fact]
         public void VerifyOnlyRunCommandTakesEachPlaceholderFromItsOwnGroup()
         {
@@ -270,22 +292,7 @@ namespace SME.Tests
             {
                 Ui.Run(ui =>
                 {
-                    SMEExchNode server;
-                    HostForm host = Connected(ui, out server);
-                    ui.OnDialog = dlg =>
-                    {
-                        SMERunCommandDlg cmd = (SMERunCommandDlg)dlg;
-                        cmd.textMachine.Text = Host;
-                        cmd.textPath.Text = "/bin/true";
-                        cmd.richTextArguments.Text = "$ExchSnapshot $ExchSnapshot $SnapInfoPath";
-                        cmd.buttonOK.PerformClick();
-                        return true;
-                    };
-                    string report = Run(ui, BackupAndVerify(host, 2, dlg =>
-                    {
-                        Ui.Named<RadioButton>(dlg, "radioVerifyDBLog").Checked = true;
-                        Ui.Named<CheckBox>(dlg, "checkRuncmd").Checked = true;
-                    }));
+                    string report = VerifyOnlyWithCommand(ui, "$ExchSnapshot $ExchSnapshot $SnapInfoPath", 2, 0);
                     Assert.True(report.Contains(made.strSnapShotName.ToLower() + " " + folder), report);
                 });
             }
@@ -307,22 +314,7 @@ namespace SME.Tests
             string made = all.rgBkResult[0].strSnapshotName;
             Ui.Run(ui =>
             {
-                SMEExchNode server;
-                HostForm host = Connected(ui, out server);
-                ui.OnDialog = dlg =>
-                {
-                    SMERunCommandDlg cmd = (SMERunCommandDlg)dlg;
-                    cmd.textMachine.Text = Host;
-                    cmd.textPath.Text = "/bin/true";
-                    cmd.richTextArguments.Text = "$ExchSnapshot";
-                    cmd.buttonOK.PerformClick();
-                    return true;
-                };
-                string report = Run(ui, BackupAndVerify(host, 1, dlg =>
-                {
-                    Ui.Named<RadioButton>(dlg, "radioVerifyDBLog").Checked = true;
-                    Ui.Named<CheckBox>(dlg, "checkRuncmd").Checked = true;
-                }, 1));
+                string report = VerifyOnlyWithCommand(ui, "$ExchSnapshot", 1, 1);
                 string label = StringTable.GetString("SMEUISNAPIN_COMMANDARGUMEN_188");
                 Assert.True(report.Contains(label) && report.Substring(report.IndexOf(label) + label.Length).TrimStart().StartsWith(made.ToLower()),
                     report + "; said: " + string.Join(" | ", ui.Messages));
